@@ -1,0 +1,28 @@
+#pragma warning disable 1591 
+
+namespace Codeblocks
+{
+    /// <summary>
+    /// Passes only the first Eval argument on to Functions._Break and returns whatever it returns.
+    /// The remaining arguments are ignored.
+    /// </summary>
+    [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
+    internal sealed class BreakCodeblockTwo : Vulcan.Codeblock
+    {
+        Vulcan.__Usual CallBreak(Vulcan.__Usual o)
+        {
+            return VulcanRTFuncs.Functions._Break(o);
+        }
+
+        public override Vulcan.__Usual Eval(params Vulcan.__Usual[] a)
+        {
+            BreakCodeblockTwo self = this;
+            Vulcan.__Usual result = self.CallBreak((Vulcan.__Usual)Vulcan.Codeblock._BlockArg(a, 0)); return (Vulcan.__Usual)result;
+        }
+
+        [System.Diagnostics.DebuggerNonUserCode]
+        internal BreakCodeblockTwo() : base(1)
+        {
+        }
+    }
+}

@@ -1,0 +1,36 @@
+namespace Codeblocks
+{
+using System;
+using System.Diagnostics;
+using Vulcan;
+using Vulcan.Internal;
+using Vulcan.Runtime;
+    using VulcanRTFuncs;
+using System.Runtime.InteropServices;
+#pragma warning disable 1591
+
+[StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
+internal sealed class FieldNameBlock : Codeblock
+{
+	private ax _scope;
+	private __Usual Matches(__Usual aFld)
+	{
+		// Matches when the first element of a field row equals the scope's cName.
+		return (__Usual)(((__Array)aFld).__GetElement(0) == (__Usual)(_scope.cName)); 
+	}
+
+	public override __Usual Eval(params  __Usual[]? args)
+	{
+		var block = this;
+		var arg = _BlockArg(args, (Int32)0); 
+		return block.Matches(arg);
+	}
+
+	[DebuggerNonUserCode]
+	internal FieldNameBlock(ax scope) : base(1)
+	{
+		_scope = scope;
+	}
+}
+#pragma warning restore 1591
+}// namespace Codeblocks

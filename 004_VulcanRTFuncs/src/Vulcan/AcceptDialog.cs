@@ -1,0 +1,32 @@
+using System;
+using System.Windows.Forms;
+namespace Vulcan
+{
+    [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
+    internal partial class AcceptDialog : Form
+    {
+        public AcceptDialog(string prompt)
+        {
+            AcceptDialog self = this;
+            self.InitializeComponent();
+            PromptText.Text = prompt;
+        }
+        /// <summary>
+        /// The dialog is shown modally. The text is read before Dispose releases the controls, so
+        /// each instance serves only one call.
+        /// </summary>
+        public string Accept()
+        {
+            AcceptDialog self=this;
+            string texto = "";
+            self.ShowDialog();
+            texto = InputText.Text;
+            self.Dispose();
+            return texto;
+        }
+        private void OKButton_Click(object sender, EventArgs e)
+        {
+            ((Form)((Button)sender).Parent).Close();
+        }
+    }
+}

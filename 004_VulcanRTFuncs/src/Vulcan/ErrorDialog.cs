@@ -1,0 +1,34 @@
+namespace Vulcan
+{
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+    [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
+    public partial class ErrorDialog : Form
+    {
+        public ErrorDialog(Exception e)
+        {
+            ErrorDialog self = this;
+            self.InitializeComponent();
+            // The designer title ends in a separator, so this appends the path of the assembly
+            // that called this constructor.
+            Text = Text + Assembly.GetCallingAssembly().Location;
+            ErrorText.Text = e.ToString();
+            // This places the caret at the start with nothing selected.
+            ErrorText.Select(0, 0);
+        }
+
+        public ErrorDialog(string txt)
+        {
+            ErrorDialog self = this;
+            self.InitializeComponent();
+            Text = Text + Assembly.GetCallingAssembly().Location;
+            ErrorText.Text = txt;
+            ErrorText.Select(0, 0);
+        }
+
+        private void CopyButton_Click(object sender, EventArgs e){
+            Clipboard.SetDataObject(ErrorText.Text, true);
+        }
+    }
+}
