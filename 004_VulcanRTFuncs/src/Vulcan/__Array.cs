@@ -36,7 +36,7 @@ namespace Vulcan
         /// Initializes a new instance of the <see cref="__Array"/> class.
         /// </summary>
         /// <param name="elements">The elements.</param>
-        public __Array(__Usual[] elements)
+        public __Array(params __Usual[] elements)
         {
             // The elements are added to the list in the same order.
             _array = new ArrayList(elements);

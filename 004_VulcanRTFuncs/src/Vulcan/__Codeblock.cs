@@ -55,7 +55,7 @@ namespace Vulcan
             __Usual[] uArgs = new __Usual[nc];
             for (int ic = 1; ic <= nc; ic++)
             {
-                uArgs[ic - 1] = args[ic - 1];
+                uArgs[ic - 1] = new __Usual(args[ic - 1]);
             }
             object result = __Usual.ToObject(this.Eval(uArgs));
             return result;
@@ -67,6 +67,12 @@ namespace Vulcan
     {
         protected VulcanRt.ICodeblock iInnerBlock;
         protected string cMacro;
+
+        public _Codeblock(VulcanRt.ICodeblock innerBlock, string cMacro) : base(innerBlock.PCount())
+        {
+            this.iInnerBlock = innerBlock;
+            this.cMacro = cMacro;
+        }
 
         /// <summary>
         /// Goes the opposite way to EvalBlock: usual arguments are unwrapped to objects and handed
@@ -81,7 +87,7 @@ namespace Vulcan
             {
                 uArgs[ic - 1] = __Usual.ToObject(args[ic - 1]);
             }
-            result = this.iInnerBlock.EvalBlock(uArgs);
+            result = new __Usual(this.iInnerBlock.EvalBlock(uArgs));
             return result;
         }
 

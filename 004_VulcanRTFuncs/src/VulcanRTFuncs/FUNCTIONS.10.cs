@@ -677,7 +677,7 @@ namespace VulcanRTFuncs
 				}
 				// When the position is at a 36106 break, both of its characters are stepped over,
 				// so the column count starts on the next line.
-				if (GetLineBreak(cMemoStr, dwPos, ref nLineBreak) && nLineBreak == 36106)
+				if (IsLineBreak(cMemoStr, dwPos, ref nLineBreak) && nLineBreak == 36106)
 				{
 					dwPos +=   2;
 				}

@@ -12,7 +12,7 @@ namespace VulcanRTFuncs
 
 		static public Vulcan.__Usual Round(Vulcan.__Usual nNumber, int iDecimals) {
 			if ( !(nNumber.IsNumeric) ) {
-				throw Vulcan.Error.ArgumentError("VULCANRTFUNCS.FUNCTIONS:ROUND", nameof(nNumber), 1u, VulcanRTFuncs.SR.GetString("ArgNotNumeric"), new Vulcan.__Array(new Vulcan.__Usual[] { nNumber }));
+				throw Vulcan.Error.ArgumentError("VULCANRTFUNCS.FUNCTIONS:ROUND", nameof(nNumber), 1u, SR.GetString("ArgNotNumeric"), new Vulcan.__Array(new Vulcan.__Usual[] { nNumber }));
 			}
 			Vulcan.__Usual Result;
 			// An integer input stays an integer when rounded to positive decimals, because it has
@@ -234,13 +234,13 @@ namespace VulcanRTFuncs
 			var aColSaved = ArrayNew((int) iLen);
 			// BEGIN SEQUENCE semantics: the break block turns runtime errors into exceptions, and
 			// the catch hands them to the original block.
-			var __cb = __ErrorBlockNoWarning(new Codeblocks.BreakBlockFour());
+			var __cb = __ErrorBlockNoWarning(new Codeblocks.BreakCodeblockFour());
 			try {
 				Vulcan.Internal.CompilerServices.EnterBeginSequence();
 				try {
 					// Check if Used() = FALSE and raise flag if true
 					if ( !Used() ) {
-						object oBreak = Vulcan.__Usual.ToObject(NotUsedError());
+						object oBreak = Vulcan.__Usual.ToObject(BuildDbCommandError());
 						if ( !(oBreak is System.Exception) ) {
 							oBreak = new Vulcan.Internal.VulcanWrappedException(oBreak);
 						}
@@ -467,7 +467,7 @@ namespace VulcanRTFuncs
 			return Result;
 		}
 		static public Vulcan.__Usual CharOdd(string c) {
-			Vulcan.__Usual Result = CharEvenOdd(c, false);
+			Vulcan.__Usual Result = AlternateChars(c, false);
 			return Result;
 		}
 
@@ -482,7 +482,7 @@ namespace VulcanRTFuncs
 			// An unused area reports a no-data error and returns "". An out-of-range area has
 			// already recorded error info, but the lookup still goes ahead.
 			if ( Vulcan.RDD.RDDBase.GetArea(nArea) == null ) {
-				NoDataError("VULCANRTFUNCS.FUNCTIONS:VODBALIAS");
+				SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBALIAS");
 			} else {
 				cRet = Vulcan.RDD.RDDBase.GetAlias(nArea);
 			}
@@ -553,7 +553,7 @@ namespace VulcanRTFuncs
 					Result = r;
 				}
 			} else {
-				throw Vulcan.Error.ArgumentError("VULCANRTFUNCS.FUNCTIONS:FLOOR", nameof(nValue), 1u, VulcanRTFuncs.SR.GetString("ArgNotNumeric"), new Vulcan.__Array(new Vulcan.__Usual[] { nValue }));
+				throw Vulcan.Error.ArgumentError("VULCANRTFUNCS.FUNCTIONS:FLOOR", nameof(nValue), 1u, SR.GetString("ArgNotNumeric"), new Vulcan.__Array(new Vulcan.__Usual[] { nValue }));
 			}
 			return Result;
 		}
@@ -706,13 +706,13 @@ namespace VulcanRTFuncs
 			// switches areas.
 			savWorkArea = VODBGetSelect();
 			Default(ref lRest, false);
-			var ____cb = __ErrorBlockNoWarning(new Codeblocks.BreakBlockThree());
+			var ____cb = __ErrorBlockNoWarning(new Codeblocks.BreakCodeblockThree());
 			try {
 				Vulcan.Internal.CompilerServices.EnterBeginSequence();
 				try {
 					// Check if Used() = FALSE and raise flag if true
 					if ( !Used() ) {
-						object oBreak = Vulcan.__Usual.ToObject(NotUsedError());
+						object oBreak = Vulcan.__Usual.ToObject(BuildDbCommandError());
 						if ( !(oBreak is System.Exception) ) {
 							oBreak = new Vulcan.Internal.VulcanWrappedException(oBreak);
 						}
@@ -829,13 +829,13 @@ namespace VulcanRTFuncs
 			// Each part is range-checked before formatting, so h can only be 0..23 when the
 			// 12-hour conversion runs.
 			if ( (h < 0) || (h > 23) ) {
-				throw Vulcan.Error.ArgumentError("VULCANRTFUNCS.FUNCTIONS:_TIMESTRING", nameof(h), 1u, VulcanRTFuncs.SR.GetString("InvalidArgValue"), new Vulcan.__Array(new Vulcan.__Usual[] { h }));
+				throw Vulcan.Error.ArgumentError("VULCANRTFUNCS.FUNCTIONS:_TIMESTRING", nameof(h), 1u, SR.GetString("InvalidArgValue"), new Vulcan.__Array(new Vulcan.__Usual[] { h }));
 			}
 			if ( (m < 0) || (m > 59) ) {
-				throw Vulcan.Error.ArgumentError("VULCANRTFUNCS.FUNCTIONS:_TIMESTRING", nameof(m), 1u, VulcanRTFuncs.SR.GetString("InvalidArgValue"), new Vulcan.__Array(new Vulcan.__Usual[] { m }));
+				throw Vulcan.Error.ArgumentError("VULCANRTFUNCS.FUNCTIONS:_TIMESTRING", nameof(m), 1u, SR.GetString("InvalidArgValue"), new Vulcan.__Array(new Vulcan.__Usual[] { m }));
 			}
 			if ( (s < 0) || (s > 59) ) {
-				throw Vulcan.Error.ArgumentError("VULCANRTFUNCS.FUNCTIONS:_TIMESTRING", nameof(s), 1u, VulcanRTFuncs.SR.GetString("InvalidArgValue"), new Vulcan.__Array(new Vulcan.__Usual[] { s }));
+				throw Vulcan.Error.ArgumentError("VULCANRTFUNCS.FUNCTIONS:_TIMESTRING", nameof(s), 1u, SR.GetString("InvalidArgValue"), new Vulcan.__Array(new Vulcan.__Usual[] { s }));
 			}
 
 			string cSep = Chr(GetTimeSep());

@@ -692,7 +692,7 @@ namespace VulcanRTFuncs
                 Vulcan.Internal.CompilerServices.EnterBeginSequence();
                 try
                 {
-                    Directory.SetCurrentDirectory(c);
+                    System.IO.Directory.SetCurrentDirectory(c);
                 }
                 finally
                 {

@@ -186,7 +186,7 @@ namespace VulcanRTFuncs
         public unsafe static uint FWriteText(void* pHandle, string  c,  uint dwCount )
         {
             // The last argument is the negation of the current SetAnsi() setting.
-            uint RetVal = FWriteTextInternal(pHandle, c, dwCount, SetAnsi() == false);
+            uint RetVal = RawWrite(pHandle, c, dwCount, SetAnsi() == false);
             return RetVal;
         }
 
@@ -679,7 +679,7 @@ namespace VulcanRTFuncs
                 lock (liInfo)
                 {
                     RetVal = liInfo.OrderInfo((RDD.DBOrderInfo)(int) nOrdinal, orderInfo);
-                    retval = orderInfo.itmResult;
+                    retval = new __Usual(orderInfo.itmResult);
                 }
                 // Numeric results of request 24 are mapped to other values by the table below;
                 // numbers not listed pass through unchanged.
@@ -1179,7 +1179,7 @@ namespace VulcanRTFuncs
                     if (CopyInitFlag.State == 0)
                     {
                         CopyInitFlag.State = 2;
-                        _StaticLocal_VulcanRTFuncs_Functions_SetLiteral_1109_9_aLiteral = new __Array(new __Usual[0]);
+                        LiteralArray = new __Array(new __Usual[0]);
                     }
                     else if (CopyInitFlag.State == 2)
                     {
@@ -1199,7 +1199,7 @@ namespace VulcanRTFuncs
                     if (ColorInit.State == 0)
                     {
                         ColorInit.State = 2;
-                        _StaticLocal_VulcanRTFuncs_Functions_SetLiteral_1111_9_lInit = false;
+                        LiteralInitialized = false;
                     }
                     else if (ColorInit.State == 2)
                     {
@@ -1214,18 +1214,18 @@ namespace VulcanRTFuncs
             }
             // First use fills the ten-slot table with eight localized strings; slots 9 and 10 are
             // not filled here.
-            if (!_StaticLocal_VulcanRTFuncs_Functions_SetLiteral_1111_9_lInit)
+            if (!LiteralInitialized)
             {
-                _StaticLocal_VulcanRTFuncs_Functions_SetLiteral_1109_9_aLiteral = ArrayNew(10);
-                _StaticLocal_VulcanRTFuncs_Functions_SetLiteral_1109_9_aLiteral.__SetElement(_GetStringDXAX(VOStringResources.RT_MSG_SHORT_TRUE), 0);
-                _StaticLocal_VulcanRTFuncs_Functions_SetLiteral_1109_9_aLiteral.__SetElement(_GetStringDXAX(VOStringResources.RT_MSG_SHORT_FALSE), 1);
-                _StaticLocal_VulcanRTFuncs_Functions_SetLiteral_1109_9_aLiteral.__SetElement(_GetStringDXAX(VOStringResources.RT_MSG_LONG_TRUE), 2);
-                _StaticLocal_VulcanRTFuncs_Functions_SetLiteral_1109_9_aLiteral.__SetElement(_GetStringDXAX(VOStringResources.RT_MSG_LONG_FALSE), 3);
-                _StaticLocal_VulcanRTFuncs_Functions_SetLiteral_1109_9_aLiteral.__SetElement(_GetStringDXAX(VOStringResources.RT_MSG_SHORT_YES), 4);
-                _StaticLocal_VulcanRTFuncs_Functions_SetLiteral_1109_9_aLiteral.__SetElement(_GetStringDXAX(VOStringResources.RT_MSG_SHORT_NO), 5);
-                _StaticLocal_VulcanRTFuncs_Functions_SetLiteral_1109_9_aLiteral.__SetElement(_GetStringDXAX(VOStringResources.RT_MSG_LONG_YES), 6);
-                _StaticLocal_VulcanRTFuncs_Functions_SetLiteral_1109_9_aLiteral.__SetElement(_GetStringDXAX(VOStringResources.RT_MSG_LONG_NO), 7);
-                _StaticLocal_VulcanRTFuncs_Functions_SetLiteral_1111_9_lInit = true;
+                LiteralArray = ArrayNew(10);
+                LiteralArray.__SetElement(__CavoStr((uint)VOStringResources.RT_MSG_SHORT_TRUE), 0);
+                LiteralArray.__SetElement(__CavoStr((uint)VOStringResources.RT_MSG_SHORT_FALSE), 1);
+                LiteralArray.__SetElement(__CavoStr((uint)VOStringResources.RT_MSG_LONG_TRUE), 2);
+                LiteralArray.__SetElement(__CavoStr((uint)VOStringResources.RT_MSG_LONG_FALSE), 3);
+                LiteralArray.__SetElement(__CavoStr((uint)VOStringResources.RT_MSG_SHORT_YES), 4);
+                LiteralArray.__SetElement(__CavoStr((uint)VOStringResources.RT_MSG_SHORT_NO), 5);
+                LiteralArray.__SetElement(__CavoStr((uint)VOStringResources.RT_MSG_LONG_YES), 6);
+                LiteralArray.__SetElement(__CavoStr((uint)VOStringResources.RT_MSG_LONG_NO), 7);
+                LiteralInitialized = true;
             }
             if (!IsNumeric(nOrdinal) )
             {
@@ -1238,23 +1238,23 @@ namespace VulcanRTFuncs
                 }
                 // nOrdinal counts from RT_MSG_LITERAL, so RT_MSG_LITERAL + 1 selects slot 1 and
                 // RT_MSG_LITERAL + 10 selects slot 10. Any other number returns "".
-                int nLiteral = (int) (nOrdinal - (__Usual)(object) VOStringResources.RT_MSG_LITERAL);
+                int nLiteral = (int) (nOrdinal - new __Usual((object) VOStringResources.RT_MSG_LITERAL));
                 if (nLiteral > 0 && nLiteral <= 10)
                 {
                     // The value from before any change is what gets returned.
-                    cRet = (string)_StaticLocal_VulcanRTFuncs_Functions_SetLiteral_1109_9_aLiteral.__GetElement(nLiteral-1);
+                    cRet = (string)LiteralArray.__GetElement(nLiteral-1);
                     if (IsNil(cNew))
                     {
                         // With no new value, a true lSetDefault still writes, storing NIL in the
                         // slot.
                         if ((bool) lSetDefault )
                         {
-                            _StaticLocal_VulcanRTFuncs_Functions_SetLiteral_1109_9_aLiteral.__SetElement(cNew, nLiteral-1);
+                            LiteralArray.__SetElement(cNew, nLiteral-1);
                         }
                     }
                     else
                     {
-                        _StaticLocal_VulcanRTFuncs_Functions_SetLiteral_1109_9_aLiteral.__SetElement(cNew, nLiteral-1);
+                        LiteralArray.__SetElement(cNew, nLiteral-1);
                     }
                 }
                 else

@@ -11,13 +11,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Security;
 using System.Windows.Forms;
 using System.Threading;
-using Vulcan.IO;
-using Vulcan.INet;
-using Vulcan.Attributes;
-using Vulcan.Data;
-using Vulcan.Reflection;
-using Vulcan.Win32;
-using Vulcan.Extensions;
 using Microsoft.Win32;
 
 using __RecordID = System.UInt32;
@@ -30,20 +23,10 @@ using __SByte = System.SByte;
 using Vulcan.Internal;
 using Vulcan;
 using Vulcan.Runtime;
-using Vulcan.Runtime.Internal;
-using Vulcan.Win32.FileAPI;
-using Vulcan.VsaSdk;
 
 using Vulcan.RDD;
-using Vulcan.Data.SDClasses;
-using Vulcan.Data.Internal;
-using Vulcan.Data.Internal.Collections;
-using Vulcan.ADOData;
 using System.Data;
-using Vulcan.Security;
 
-using Vulcan.Extensions.VFP;
-using Vulcan.Extensions.FileSystem;
 
 namespace VulcanRTFuncs
 {
@@ -72,15 +55,15 @@ namespace VulcanRTFuncs
         }
         public static bool SetExclusive()
         {
-            bool Result = Runtime.State.Exclusive;
+            bool Result = Vulcan.Runtime.State.Exclusive;
             return Result;
         }
         public static bool SetExclusive(bool value)
         {
             bool Result;
             bool Exclusive;
-            Exclusive = (bool)Runtime.State.Exclusive;
-            Runtime.State.Exclusive = value;
+            Exclusive = (bool)Vulcan.Runtime.State.Exclusive;
+            Vulcan.Runtime.State.Exclusive = value;
             Result = Exclusive;
             return Result;
         }
@@ -222,7 +205,7 @@ namespace VulcanRTFuncs
                 // With SetExact off, a right operand that is empty or is a prefix of the left
                 // counts as equal: "ABC" vs "AB" gives 0. "AB" vs "ABC" does not, so the
                 // comparison is not symmetric.
-                if ((Runtime.State.Exact ? 0 : 1) != 0)
+                if ((Vulcan.Runtime.State.Exact ? 0 : 1) != 0)
                 {
                     int e = r.Length;
                     if ((e == 0 ? true : ! (e > l.Length) && string.Compare(l, 0, r, 0, e, StringComparison.Ordinal) == 0))
@@ -237,7 +220,7 @@ namespace VulcanRTFuncs
                 // can compare equal.
                 aL = Encoding.Default.GetBytes(l);
                 aR = Encoding.Default.GetBytes(r);
-                Result = Runtime.State.StringCompare(aL, aR, (uint)Math.Min(aL.Length, aR.Length));
+                Result = Vulcan.Runtime.State.StringCompare(aL, aR, (uint)Math.Min(aL.Length, aR.Length));
                 // Equal common prefix with different lengths: the longer string sorts after. For
                 // example "AB" vs "ABC" (Exact on) gives -1.
                 if ((Result != 0 ? 0 : (aL.Length == aR.Length ? 1 : 0) ^ 1) != 0)
@@ -362,7 +345,7 @@ namespace VulcanRTFuncs
         
         public static void SetPath(string cPath)
         {
-            Runtime.State.Path = cPath;
+            Vulcan.Runtime.State.Path = cPath;
         }
         
         public static __Usual Unformat(string cValue, string cSayPicture, string cType)
@@ -379,11 +362,11 @@ namespace VulcanRTFuncs
             cSayPicture = Upper(cSayPicture);
             if (cType == "N")
             {
-                xRes = UnformatNumber(cValue, cSayPicture, g);
+                xRes = ParseByPicture(cValue, cSayPicture, g);
             }
             else if (cType == "C")
             {
-                xRes = UnformatString(cValue, cSayPicture, g);
+                xRes = ApplyPicture(cValue, cSayPicture, g);
             }
             else if (cType == "L")
             {
@@ -420,10 +403,10 @@ namespace VulcanRTFuncs
                 TransInfo = new DBTRANSINFO(fldNames.uiFieldCount);
                 TransInfo.lpaDest = RDDBase.GetArea((uint)nDest);
                 TransInfo.uiItemCount = fldNames.uiFieldCount;
-                // Flag bit 1 is set only when every field maps into the destination area. Bit 2
+                // Flag bit 1 is set only when the fields map one to one, same position and type. Bit 2
                 // additionally needs both areas to report DBI_CANPUTREC as true. TransRec runs
                 // even when the fields do not map, just without these flags.
-                if (FillTransItems(TransInfo, fldNames, rdd, TransInfo.lpaDest))
+                if (IsStructureCompatible(TransInfo, fldNames, rdd, TransInfo.lpaDest))
                 {
                     TransInfo.uiFlags = TransInfo.uiFlags | 1;
                     object oRDDVal = null;
@@ -611,7 +594,7 @@ namespace VulcanRTFuncs
         }
         public static string GetDateFormat()
         {
-            string Result = Runtime.State.DateFormat;
+            string Result = Vulcan.Runtime.State.DateFormat;
             return Result;
         }
         public static bool IsLower(string c)
@@ -647,7 +630,7 @@ namespace VulcanRTFuncs
                 // no \ or / character at end of string: add one
                 cPathSpec = cPathSpec + Path.DirectorySeparatorChar;
             }
-            Runtime.State.Default = cPathSpec;
+            Vulcan.Runtime.State.Default = cPathSpec;
         }
         
         [DebuggerStepThrough]
@@ -656,8 +639,8 @@ namespace VulcanRTFuncs
             __Usual Result;
             // Switches to the target work area only for the write, and the finally block restores
             // the caller's area even when the write or DoError throws.
-            uint actualWA = Runtime.State.CurrentWorkarea;
-            Runtime.State.CurrentWorkarea = (uint)workarea;
+            uint actualWA = Vulcan.Runtime.State.CurrentWorkarea;
+            Vulcan.Runtime.State.CurrentWorkarea = (uint)workarea;
             try
             {
                 if ((VODBFieldPut(fieldpos, value) ? 0 : 1) != 0)
@@ -667,7 +650,7 @@ namespace VulcanRTFuncs
             }
             finally
             {
-                Runtime.State.CurrentWorkarea = actualWA;
+                Vulcan.Runtime.State.CurrentWorkarea = actualWA;
             }
             // The assigned value is returned whether or not the write succeeded, so the function
             // works as an assignment expression.
@@ -776,7 +759,7 @@ namespace VulcanRTFuncs
             // return the symbol of an empty string.
             if (nArea == 0)
             {
-                nArea = Runtime.State.CurrentWorkarea;
+                nArea = Vulcan.Runtime.State.CurrentWorkarea;
             }
             if (nArea > RDDBase.MaxWorkareas)
             {
@@ -784,7 +767,7 @@ namespace VulcanRTFuncs
             }
             else if (RDDBase.GetArea((uint)nArea) == null)
             {
-                RaiseNoTableError("VULCANRTFUNCS.FUNCTIONS:VODBALIASSYM");
+                SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBALIASSYM");
             }
             else
             {
@@ -886,11 +869,11 @@ namespace VulcanRTFuncs
             // formatted.
             if (d == new __VODate(0))
             {
-                cDate = Runtime.State.DateFormat_Empty;
+                cDate = Vulcan.Runtime.State.DateFormat_Empty;
             }
             else
             {
-                string format = Runtime.State.DateFormat_Internal;
+                string format = Vulcan.Runtime.State.DateFormat_Internal;
                 cDate = d.ToDateTime().ToString(format);
             }
             Result = cDate;
@@ -924,15 +907,15 @@ namespace VulcanRTFuncs
         {
             bool Result;
             bool uAnsiFlag;
-            uAnsiFlag = Runtime.State.Ansi;
-            Runtime.State.Ansi = d;
+            uAnsiFlag = Vulcan.Runtime.State.Ansi;
+            Vulcan.Runtime.State.Ansi = d;
             Result = uAnsiFlag;
             return Result;
         }
         
         public static bool SetAnsi()
         {
-            bool Result = Runtime.State.Ansi;
+            bool Result = Vulcan.Runtime.State.Ansi;
             return Result;
         }
         
@@ -1019,7 +1002,7 @@ namespace VulcanRTFuncs
                 while (T != null)
                 {
                     pi = T.GetProperty(cName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly |
-                        BindingFlags.IgnoreCase | (isSelf ? BindingFlags.NonPublic : 0), null, null, Type.EmptyTypes, null);
+                        BindingFlags.IgnoreCase | (isSelf ? BindingFlags.NonPublic : 0), null, null, System.Type.EmptyTypes, null);
                     if ((pi == null ? 1 : pi.CanWrite ? 0 : 1) != 0)
                     {
                         T = T.BaseType;
@@ -1035,7 +1018,7 @@ namespace VulcanRTFuncs
                     // With no writable field or property, NoIVarPut is called with the upper-cased
                     // name as a symbol. Only when that method is missing is the not-found error
                     // raised.
-                    if ((TryInvokeMethod(oObject, "NoIVarPut", new __Usual[] { (__Usual)(__Symbol)cName.ToUpperInvariant(), uValue }, ref noIVarResult) ? 0 : 1) != 0)
+                    if ((SendHelper(oObject, "NoIVarPut", new __Usual[] { (__Usual)(__Symbol)cName.ToUpperInvariant(), uValue }, ref noIVarResult) ? 0 : 1) != 0)
                     {
                         throw Error.VOError(16U, (!(isSelf) ? "IVarPut" : "IVarPutSelf"), "cName", 2, new __Array(new __Usual[] { cName }));
                     }

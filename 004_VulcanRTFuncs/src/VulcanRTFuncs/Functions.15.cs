@@ -220,7 +220,7 @@ namespace VulcanRTFuncs
         #endregion
 
         [DebuggerStepThrough]
-        [Obsolete("__GetFParam__ is for internal use only, use _GetFParam()", true)]
+        [Obsolete("__GetFParam__ is for internal use only, use _GetFParam()", false)]
         public static __Usual __GetFParam__(uint argnum, __Usual[] args)
         {
             // <exception cref="Vulcan.Error">The function parameter does not exist.</exception>
@@ -1111,7 +1111,7 @@ namespace VulcanRTFuncs
                 Vulcan.Internal.CompilerServices.EnterBeginSequence();
                 try
                 {
-                    Directory.CreateDirectory(c);
+                    System.IO.Directory.CreateDirectory(c);
                 }
                 finally
                 {

@@ -11,6 +11,7 @@ using Vulcan;
 using Vulcan.RDD;
 using Error = Vulcan.Error;
 using Vulcan.Internal;
+using DefaultParameterValueAttribute = Vulcan.Internal.DefaultParameterValueAttribute;
 
 namespace VulcanRTFuncs
 {
@@ -814,7 +815,7 @@ namespace VulcanRTFuncs
 										// Type is __Usual. Pass it as is without conversion
 										oArguments[i - 1] = args[j++ - 1];
 									}
-									else if (oParams.ParameterType.IsAssignableFrom(args[j - 1].SystemType) || args[j - 1] == (__Usual)(object)null)
+									else if (oParams.ParameterType.IsAssignableFrom(args[j - 1].SystemType) || args[j - 1] == new __Usual((object)null))
 									{
 										// Object is assignable to the parameter type. Unwrap it from a __Usual and pass directly
 										oArguments[i - 1] = __Usual.ToObject(args[j++ - 1]);

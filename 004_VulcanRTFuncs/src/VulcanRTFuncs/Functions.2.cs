@@ -473,7 +473,7 @@ namespace VulcanRTFuncs
                         int chr = cMemo[i + dOld];
                         // A line end is taken to be two characters wide, so both are skipped
                         // together.
-                        if (IsEndOfLine(cMemo, i + dOld, ref dwREOL))
+                        if (IsLineBreak(cMemo, i + dOld, ref dwREOL))
                             i = i + 2;
                         else if (chr == '\t')
                         {
@@ -689,7 +689,7 @@ namespace VulcanRTFuncs
         {
             System.UInt32 retVal;
             if (IsCodeBlock( x ))
-                retVal = __SelectCodeBlock(a, x, nStart, nCount, nSize);
+                retVal = FindElement(a, x, nStart, nCount, nSize);
             else if (lExact)
                 retVal = FindInArrayRange(a, x, nStart, nCount, nSize);
             else
@@ -864,7 +864,7 @@ namespace VulcanRTFuncs
 				// The point position is taken before masking so a mask that drops digits left of
 				// the point is caught below and turns into asterisks.
 				uiLenDec	= (UInt32) (cNum.IndexOf('.')+1);
-				cNum = FormatMask(cNum,uiLen, uiDec_user);
+				cNum = FormatFixedNumber(cNum,uiLen, uiDec_user);
 
 				// If the point moved left after masking, integer digits were lost, so the field is
 				// filled with uiLen asterisks instead.

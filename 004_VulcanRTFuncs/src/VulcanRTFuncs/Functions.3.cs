@@ -348,7 +348,7 @@ namespace VulcanRTFuncs
             bool result = State.SetRddInfo(nOrdinal, ref o);
             if ((o != null))
             {
-                ptrRet = ((Usual)(o));
+                ptrRet = new Usual(o);
             }
             else
             {
@@ -583,7 +583,7 @@ namespace VulcanRTFuncs
             Usual __return;
             if (uValue.IsString)
             {
-                __return = ((Usual)(Functions.DescendString(((string)(uValue)))));
+                __return = ((Usual)(Functions.ComplementChars(((string)(uValue)))));
             }
             else
             {
@@ -708,7 +708,7 @@ namespace VulcanRTFuncs
                 Vulcan.Error err = new Vulcan.Error(1u);
                 err.SubSystem = "DBCMD";
                 err.GenCode = 21u;
-                err.OsCode = Functions.DOSError();
+                err.OsCode = Functions.GetDOSError();
                 err.FuncSym = new Symbol("DBCOPY");
                 err.FileName = Functions.FPathName();
                 err.Throw();
@@ -986,7 +986,7 @@ namespace VulcanRTFuncs
 
             // call the method
             Usual retVal = Usual._NIL;
-            bool result = Functions.TryInvokeMethod(oInst, cName, aArgs, ref retVal);
+            bool result = Functions.SendHelper(oInst, cName, aArgs, ref retVal);
             if (((result == false)))
             {
                 // Try to call the NoMethod handler if it exists
@@ -998,7 +998,7 @@ namespace VulcanRTFuncs
                 State.NoMethod = cName;
                 aNoMethArgs[0] = ((Usual)(cName));
                 System.Array.Copy(aArgs, 0, aNoMethArgs, 1, aArgs.Length);
-                result = Functions.TryInvokeMethod(Usual.ToObject(oForm), "NoMethod", aNoMethArgs, ref retVal);
+                result = Functions.SendHelper(Usual.ToObject(oForm), "NoMethod", aNoMethArgs, ref retVal);
                 if ((result == false))
                 {
                     // This error is raised only when neither the named method nor NoMethod could
@@ -1061,7 +1061,7 @@ namespace VulcanRTFuncs
         public static int Header()
         {
             Usual[] __dimvar0 = new Usual[1];
-            __dimvar0[0] = (Usual)((object)Vulcan.RDD.DBInfo.DBI_GETHEADERSIZE);
+            __dimvar0[0] = new Usual((object)Vulcan.RDD.DBInfo.DBI_GETHEADERSIZE);
             int __tmp0 = ((int)(Functions.DBInfo(__dimvar0)));
             int __return = __tmp0;
             return __return;

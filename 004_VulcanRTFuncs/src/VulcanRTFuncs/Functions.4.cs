@@ -1210,7 +1210,7 @@ namespace VulcanRTFuncs
 			object[] aValues = new object[2];
 			aValues[0] = __Usual.ToObject(u1);
 			aValues[1] = __Usual.ToObject(u2);
-			__Usual uValues = (object)aValues;
+			__Usual uValues = new __Usual((object)aValues);
 			return DBInfo((__Usual)214, uValues);
 		}
 
@@ -1411,12 +1411,12 @@ namespace VulcanRTFuncs
 					{
 						flag = true;
 						object oList = new Vulcan._RDDLIST(oRDD);
-						retVal = oList;
+						retVal = new __Usual(oList);
 					}
 					else
 					{
 						flag = oRDD.Info((Vulcan.RDD.DBInfo)kInfoType, ref oValue);
-						retVal = oValue;
+						retVal = new __Usual(oValue);
 					}
 				}
 			}
@@ -1617,7 +1617,7 @@ namespace VulcanRTFuncs
 				}
 				else
 				{
-					uRetVal = oValue;
+					uRetVal = new __Usual(oValue);
 				}
 			}
 			return ret;

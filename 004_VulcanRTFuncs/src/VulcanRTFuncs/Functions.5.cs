@@ -713,7 +713,7 @@ namespace VulcanRTFuncs
 				// cannot loop forever.
 				while (nLineIdx < searchpos && lLen != 0)
 				{
-					lLen = Functions.GetLineLength(memo, nLineIdx, lineLen, tabSize, wordwrap);
+					lLen = Functions.MemoLineLength(memo, nLineIdx, lineLen, tabSize, wordwrap);
 					nLineIdx += lLen;
 					if (nLineIdx <= searchpos)
 					{
@@ -886,10 +886,10 @@ namespace VulcanRTFuncs
 					{
 						callargs[e - 1] = args.__GetElement(e - 1);
 					}
-					funcret = fi.Invoke(null, new object[]
+					funcret = new __Usual(fi.Invoke(null, new object[]
 					{
 						callargs
-					});
+					}));
 				}
 			}
 			result = found;
@@ -1317,18 +1317,18 @@ namespace VulcanRTFuncs
 			// Strings, PSZ values and symbols convert; every other type is a data type error.
 			switch (uValue.UsualType)
 			{
-			case UsualType.STRING:
+			case Vulcan.UsualType.STRING:
 			    {
 			            result = new __Symbol((string)uValue, true);
 				        break;
 			    }
-			case UsualType.PSZ:
+			case Vulcan.UsualType.PSZ:
 			    {
 		            result = new __Symbol(Functions.Psz2String((
                             PszString)uValue), true);
 		            break;
 			    }
-			case UsualType.SYMBOL:
+			case Vulcan.UsualType.SYMBOL:
 			    {
 			            result = (__Symbol)uValue;
 			            break;

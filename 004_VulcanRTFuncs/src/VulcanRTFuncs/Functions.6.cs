@@ -81,7 +81,7 @@ namespace VulcanRTFuncs
         /// <seealso cref="M:VulcanRTFuncs.Functions.FNext(System.String@)" />
         public static bool FFirst(PszString pszFile, uint wAttr)
         {
-            return FF.FFirst(Psz2String(pszFile), wAttr);
+            return FileSearch.FFirst(Psz2String(pszFile), wAttr);
         }
 
         /// <summary>FFirst function</summary>
@@ -93,7 +93,7 @@ namespace VulcanRTFuncs
         /// <seealso cref="M:VulcanRTFuncs.Functions.FNext(System.String@)" />
         public static bool FFirst(string sFile, uint wAttr)
         {
-            return FF.FFirst(sFile, wAttr);
+            return FileSearch.FFirst(sFile, wAttr);
         }
 
         /// <summary>SetTimeSep function</summary>
@@ -352,7 +352,7 @@ namespace VulcanRTFuncs
         /// </returns>
         public static __VODate FDate()
         {
-            return FF.FDate();
+            return FileSearch.FDate();
         }
 
         /// <summary>IsUpper function</summary>
@@ -429,7 +429,7 @@ namespace VulcanRTFuncs
                 {
                     for (int n = nStart; n <= Math.Min(nStart + (nCount - 1), len); n++)
                     {
-                        Eval(cbBlock, new __Usual[] { (object)cString[n - 1], (__Usual)n });
+                        Eval(cbBlock, new __Usual[] { new __Usual((object)cString[n - 1]), (__Usual)n });
                         cRes = cRes + cString[n - 1].ToString();
                     }
                 }
@@ -439,7 +439,7 @@ namespace VulcanRTFuncs
                     // start 5 with count -3 visits 5, 4 and 3.
                     for (int n = nStart; n >= Math.Max(1, nStart + nCount + 1); n--)
                     {
-                        Eval(cbBlock, new __Usual[] { (object)cString[n - 1], (__Usual)n });
+                        Eval(cbBlock, new __Usual[] { new __Usual((object)cString[n - 1]), (__Usual)n });
                         cRes = cRes + cString[n - 1].ToString();
                     }
                 }
@@ -619,7 +619,7 @@ namespace VulcanRTFuncs
         /// </returns>
         public static string FTime()
         {
-            return FF.FTime();
+            return FileSearch.FTime();
         }
 
         /// <summary>FieldPutArea function</summary>
@@ -1150,7 +1150,7 @@ namespace VulcanRTFuncs
             {
                 nLength = Math.Min(nLength, 30u);
             }
-            return FormatFloat(nNumber, nLength, (uint)nNumber.Decimals);
+            return FormatFloat(nNumber, nLength, (uint)nNumber.Decimals, Vulcan.Runtime.State.Digits);
         }
 
         /// <summary>SwapWord function</summary>
@@ -1241,7 +1241,7 @@ namespace VulcanRTFuncs
                 if (IsNil(uRecID))
                 {
                     oWorkArea.Recno(ref recno);
-                    uRecID = recno;
+                    uRecID = new __Usual(recno);
                 }
                 // A NIL value is passed as null, so RecInfo reads instead of setting. The result
                 // is always written back through uValue.
@@ -1250,7 +1250,7 @@ namespace VulcanRTFuncs
                     value = __Usual.ToObject(uValue);
                 }
                 lRet = oWorkArea.RecInfo(__Usual.ToObject(uRecID), (DBRecordInfo)(int)nOrdinal, ref value);
-                uValue = value;
+                uValue = new __Usual(value);
             }
             return lRet;
         }

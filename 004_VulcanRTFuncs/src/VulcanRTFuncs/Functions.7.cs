@@ -247,7 +247,7 @@ namespace VulcanRTFuncs {
             MemBlockStart* start = null;
             bool flag2 = false;
             try {
-                if (MemCheck_(p, ref start)) {
+                if (_ValidPtr(p, ref start)) {
                     // The block counts as valid only if its recorded size equals wBytes exactly.
                     // Any exception while probing gives false.
                     if ((*start).dwSize == wBytes) {
@@ -289,7 +289,7 @@ namespace VulcanRTFuncs {
             if (String.IsNullOrEmpty(sInstanceVar)) {
                 throw Error.NullArgumentError("VULCANRTFUNCS.FUNCTIONS:IVARGETSELF", "sInstanceVar", 2);
             }
-            return Functions.IVarGetHelper(oObject, sInstanceVar, true);
+            return Functions.LateBoundGet(oObject, sInstanceVar, true);
         }
         public static uint MakeDWord(ushort wLow, ushort wHigh) {
             uint result;
@@ -432,13 +432,13 @@ namespace VulcanRTFuncs {
         public static __Usual Abs(__Usual u) {
             __Usual result;
             switch (u.UsualType) {
-                case UsualType.INT64:
+                case Vulcan.UsualType.INT64:
                     return (__Usual)Math.Abs((long)u);
 
-                case UsualType.INT:
+                case Vulcan.UsualType.INT:
                     return (__Usual)Math.Abs((int)u);
 
-                case UsualType.FLOAT:
+                case Vulcan.UsualType.FLOAT:
                     return (__Usual)AbsFloat((__VOFloat)u);
             }
             throw Error.ArgumentError("VULCANRTFUNCS.FUNCTIONS:ABS", "u", 1, SR.GetString("ArgNotNumeric"), new __Array(new __Usual[] { u }));
@@ -635,7 +635,7 @@ namespace VulcanRTFuncs {
             return codeblock;
         }
         public static uint FSize() {
-            return (uint)FF.FSize();
+            return (uint)FileSearch.FSize();
         }
         public static __Usual Val(string str) {
             __Usual usual;
@@ -739,7 +739,7 @@ namespace VulcanRTFuncs {
             // A break block is installed for the duration so that errors raised inside the
             // sequence reach the catch below. The previous block is kept in usual7, is called with
             // the error, and is restored afterwards.
-            usual7 = (__Usual)VulcanRTFuncs.Functions.__ErrorBlockNoWarning(new BreakBlockSix());
+            usual7 = (__Usual)VulcanRTFuncs.Functions.__ErrorBlockNoWarning(new Codeblocks.BreakCodeblockSix());
             try {
                 CompilerServices.EnterBeginSequence();
                 try {

@@ -14,18 +14,18 @@ namespace VulcanRTFuncs
         internal static Type __FindClass(string cName)
         {
             Type aType = null;
-            lock (bs)
+            lock (FindClassCacheInit)
             {
                 try
                 {
-                    if (bs.State == 0)
+                    if (FindClassCacheInit.State == 0)
                     {
-                        bs.State = 2;
+                        FindClassCacheInit.State = 2;
                         // Runs only on the first call: State 0 means the cache has never been
                         // created, and the lock stops two threads from both creating it.
-                        _StaticLocal_VulcanRTFuncs_Functions___FindClass_321_17_TypeCache = new Hashtable();
+                        FindClassTypeCache = new Hashtable();
                     }
-                    else if (bs.State == 2)
+                    else if (FindClassCacheInit.State == 2)
                     {
                         // State 2 is set only while the cache is being created. Seeing it here
                         // means the creation failed or was entered again on the same thread,
@@ -37,11 +37,11 @@ namespace VulcanRTFuncs
                 {
                     // Set even when creation throws, so the state never stays at 2 and later calls
                     // use whatever cache was assigned.
-                    bs.State = 1;
+                    FindClassCacheInit.State = 1;
                 }
             }
 
-            Hashtable typeCache = _StaticLocal_VulcanRTFuncs_Functions___FindClass_321_17_TypeCache;
+            Hashtable typeCache = FindClassTypeCache;
             string cTryName = "";
 
             if (string.IsNullOrEmpty(cName))
@@ -167,9 +167,9 @@ namespace VulcanRTFuncs
             Vulcan.RDD.RDDBase ox = Vulcan.RDD.RDDBase.CurrentWorkarea;
             if (ox == null)
             {
-                // When there is no work area, fh reports the error and the null is still returned,
+                // When there is no work area, SetErrorInfo records the error and the null is still returned,
                 // so callers check for null.
-                fh(sFuncName);
+                SetErrorInfo(sFuncName);
             }
             return ox;
         }
@@ -354,7 +354,7 @@ namespace VulcanRTFuncs
             {
                 throw Vulcan.Error.VOError(27u, "ClassTreeClass", "cClassName", 1u, new __Array(new __Usual[] { cClassName }));
             }
-            return ci(pClass);
+            return TypeHierarchy(pClass);
         }
 
         /// <summary>Append a wildcard file mask to a file specification that ends with a drive or directory separator.</summary>
@@ -411,12 +411,16 @@ namespace VulcanRTFuncs
                 wRet = 0xffff;
 
                 // Check if the passed pointer is a pointer which has been allocated with MemAlloc
-                if (ea(p, ref pHdr))
+                if (_ValidPtr(p, ref pHdr))
                 {
                     // Subtract size of allocated block from counter
                     AllocatedBytes -= pHdr->dwSize;
 
                     // Free Memory and return 0
+                    lock (MemBlocks)
+                    {
+                        MemBlocks.Remove((IntPtr)pHdr);
+                    }
                     Marshal.FreeHGlobal((IntPtr)pHdr);
                     wRet = 0;
                 }
@@ -998,7 +1002,7 @@ namespace VulcanRTFuncs
         public static unsafe string FreadStr(void* pHandle, uint dwCount)
         {
             string pBuffer = "";
-            ek(pHandle, ref pBuffer, dwCount, false);
+            RawRead(pHandle, ref pBuffer, dwCount, false);
             return pBuffer;
         }
 

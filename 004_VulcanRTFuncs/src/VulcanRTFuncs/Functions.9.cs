@@ -59,15 +59,15 @@ public sealed partial class Functions {
             // A no-warning error block is installed for the duration of the append. The old block
             // is returned here and reinstated after the catch, so any runtime error raised inside
             // goes through the catch below.
-            __Usual errorBlock = __ErrorBlockNoWarning(new Codeblocks.ac());
+            __Usual errorBlock = __ErrorBlockNoWarning(new Codeblocks.BreakCodeblockOne());
             try {
                 Vulcan.Internal.CompilerServices.EnterBeginSequence();
                 try {
                     uiArea = VODBGetSelect();
-                    // Appending needs an open target; without one the error built by es() is
+                    // Appending needs an open target; without one the error built by BuildDbCommandError() is
                     // thrown instead of continuing.
                     if (!(Used())) {
-                        object oUsedError = __Usual.ToObject(es());
+                        object oUsedError = __Usual.ToObject(BuildDbCommandError());
                         if (!(oUsedError is System.Exception)) {
                             oUsedError = new VulcanWrappedException(oUsedError);
                         }
@@ -255,7 +255,7 @@ public sealed partial class Functions {
             if (uValue.GetType() == typeof(__VOFloat)) {
                 // Floats are formatted with the current digit setting, and leading TrimChars are
                 // stripped so that padding starts from the significant text.
-                result = dn(((__VOFloat) uValue), State.Digits).TrimStart(TrimChars);
+                result = FormatWithDigits(((__VOFloat) uValue), State.Digits).TrimStart(TrimChars);
             }
             else {
                 result = uValue.ToString();
@@ -473,7 +473,7 @@ public sealed partial class Functions {
         }
         public static __Array IVarList(object o) {
 # pragma warning disable
-            return ep(o.GetType());
+            return GetMemberNames(o.GetType());
 # pragma warning restore
         }
         /// <summary>
@@ -696,7 +696,7 @@ public sealed partial class Functions {
         }
         public static PszString AsPsz(__Usual uValue) {
 # pragma warning disable
-            return ej(uValue.ToString());
+            return String2Psz(uValue.ToString());
 # pragma warning restore
         }
         public static bool IsInstanceOfUsual(__Usual o, string cName) {
@@ -933,7 +933,7 @@ public sealed partial class Functions {
             string RetVal;
             string result = "";
             if (uValue.GetType() == typeof(__VOFloat)) {
-                result = dn(((__VOFloat) uValue), State.Digits).TrimStart(TrimChars);
+                result = FormatWithDigits(((__VOFloat) uValue), State.Digits).TrimStart(TrimChars);
             }
             else {
                 result = uValue.ToString();
@@ -1075,7 +1075,7 @@ public sealed partial class Functions {
         }
         public static string FName() {
 # pragma warning disable
-            return FF.FName();
+            return FileSearch.FName();
 # pragma warning restore
         }
         public static int SetDigit(int n) {
@@ -1105,7 +1105,7 @@ public sealed partial class Functions {
         }
         public static __Array AClone(__Array a) {
 # pragma warning disable
-            return cd(a, false);
+            return CloneArray(a, false);
 # pragma warning restore
         }
     }

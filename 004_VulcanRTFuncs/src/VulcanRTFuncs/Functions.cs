@@ -396,7 +396,7 @@ namespace VulcanRTFuncs
 			// padding.
 			if (uValue.GetType() == typeof (__VOFloat))
 			{
-				cRes = FloatToString((__VOFloat) uValue, State.Digits).TrimStart(TrimChars);
+				cRes = FormatWithDigits((__VOFloat) uValue, State.Digits).TrimStart(TrimChars);
 			}
 			else
 			{
@@ -634,7 +634,7 @@ namespace VulcanRTFuncs
 				oRecno = 0;
 			else
 			    oRDD.Recno(ref oRecno);
-			result = oRecno;
+			result = new __Usual(oRecno);
 			return result;
 		}
 		/// <summary>
@@ -1038,12 +1038,12 @@ namespace VulcanRTFuncs
         }
         public static uint FFCount(PszString pszFile, uint wAttr)
 		{
-			uint result = FF.FFCount(Psz2String(pszFile), wAttr);
+			uint result = FileSearch.FFCount(Psz2String(pszFile), wAttr);
 			return result;
 		}
 		public static uint FFCount(string sFile, uint wAttr)
 		{
-			return FF.FFCount(sFile, wAttr);
+			return FileSearch.FFCount(sFile, wAttr);
 		}
 		public static PszString Cast2Psz(string s)
 		{
@@ -1131,7 +1131,7 @@ namespace VulcanRTFuncs
 		}
 		public static uint FAttrib()
 		{
-			uint result = FF.FAttrib();
+			uint result = FileSearch.FAttrib();
 			return result;
 		}
 		[Obsolete("'Oem2OAnsiA()' is not supported, use Oem2Ansi() or Oem2AnsiBuff() instead", true)]
@@ -1249,7 +1249,7 @@ namespace VulcanRTFuncs
 			uint wW = State.CurrentWorkarea;
 			if (Vulcan.RDD.RDDBase.GetArea(wW) == null)
 			{
-				NoDatabaseUsed(sFuncName);
+				SetErrorInfo(sFuncName);
 				wW = 0;
 			}
 
@@ -1258,7 +1258,7 @@ namespace VulcanRTFuncs
 		}
 		public static string CharEven(string c)
 		{
-			string result = ExtractAlternateChars(c, true);
+			string result = AlternateChars(c, true);
 			return result;
 		}
 		[ClipperCallingConvention(new string[]{ })]

@@ -114,7 +114,7 @@ namespace VulcanRTFuncs
 			bool lSuccess = false;
 			// The previous error block is kept so that the catch can report through it and it can
 			// be reinstated afterwards.
-			__Usual cbOldErr = (__Usual)__ErrorBlockNoWarning((Codeblock)new Codeblocks.BreakBlockOne());
+			__Usual cbOldErr = (__Usual)__ErrorBlockNoWarning((Codeblock)new Codeblocks.BreakCodeblockOne());
 
 			try
 			{
@@ -500,7 +500,7 @@ namespace VulcanRTFuncs
 		/// <include file="VulcanRTFuncs.Chm" path="F_Files_File_Functions_FReadText/*"/>
 		public static unsafe uint FReadText(void* pHandle, ref string refC, uint dwCount)
 		{
-			return ek(pHandle, ref refC, dwCount, !SetAnsi());
+			return RawRead(pHandle, ref refC, dwCount, !SetAnsi());
 		}
 
 		/// <include file="VulcanRTFuncs.Chm" path="F_Misc_Misc_Functions_IsMethodClass/*"/>
@@ -517,7 +517,7 @@ namespace VulcanRTFuncs
 		/// <include file="VulcanRTFuncs.Chm" path="F_Misc_Win32_Functions_StretchBitmap/*"/>
 		public static unsafe bool StretchBitmap(void* hWnd, string cFileName, string cTitle)
 		{
-			return fb(hWnd, cFileName, cTitle, true);
+			return ShowBitmap(hWnd, cFileName, cTitle, true);
 		}
 
 		/// <include file="VulcanRTFuncs.Chm" path="F_Misc_DosError/*"/>
@@ -739,7 +739,7 @@ namespace VulcanRTFuncs
 			uint nCount = 0;
 			object oCount = null;
 			// With no work area, or when Info fails, the result is 0 instead of an error.
-			if (RDDBase.CurrentWorkarea != null && RDDBase.CurrentWorkarea.Info(DBInfo.DBI_FCOUNT, ref oCount))
+			if (RDDBase.CurrentWorkarea != null && RDDBase.CurrentWorkarea.Info(Vulcan.RDD.DBInfo.DBI_FCOUNT, ref oCount))
 				nCount = Convert.ToUInt32(oCount);
 			return nCount;
 		}

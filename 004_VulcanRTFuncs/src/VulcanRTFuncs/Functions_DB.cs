@@ -688,7 +688,7 @@ public sealed partial class Functions
             lock(pWA)
             {
                 result = false;
-                bResult = pWA.RecInfo(0,DBRecordInfo.Refresh, ref result);
+                bResult = pWA.RecInfo(0,Vulcan.RDD.DBRecordInfo.Refresh, ref result);
                 return bResult;
             }
         }
@@ -1408,7 +1408,7 @@ public sealed partial class Functions
         
         // The break block turns errors raised during the join into exceptions for the catch below.
         // The caller's error block is kept in oldError and restored afterwards.
-        oldError = __ErrorBlockNoWarning(new Codeblocks.BreakBlockTwo());
+        oldError = __ErrorBlockNoWarning(new Codeblocks.BreakCodeblockTwo());
 
         try
         {
@@ -1460,7 +1460,7 @@ public sealed partial class Functions
                     // uCobFor is evaluated with the first area current.
                     VODBSetSelect((int)Area1);
                     if ((Boolean)Eval(uCobFor))
-                        DBJoinAppend(Dest, aJoinList);
+                        VODBJoinAppend(Dest, aJoinList);
                     VODBSetSelect((int)Area2);
                     DBSkip(1);
                 }
@@ -1603,7 +1603,7 @@ public sealed partial class Functions
 			{
 				lOk = pWA.BlobInfo(nOrdinal, nPos, ref result);
                 // ptrRet is set whenever BlobInfo was called, even when it returned false.
-                ptrRet = (__Usual)result;
+                ptrRet = new __Usual(result);
 			}
 		}
 		return lOk;

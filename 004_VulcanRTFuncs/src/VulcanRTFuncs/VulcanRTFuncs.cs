@@ -138,7 +138,7 @@ public sealed partial class Functions {
         // The three arguments are passed as plain objects in one array. A false result raises an
         // error through DoError before being returned.
         object[] values = new object[] { __Usual.ToObject(nPointer), __Usual.ToObject(cTargetFile), __Usual.ToObject(nMode) };
-        result = (bool) DBInfo(217, (object) values);
+        result = (bool) DBInfo(217, new __Usual((object) values));
         if(!result){
             DoError("BLOBDIRECTEXPORT");
         }
@@ -520,7 +520,7 @@ namespace Vulcan {
                 throw Error.NullArgumentError(cFunc, "oComObject", 1);
             }
             oComObject = OleUnWrapObject(oComObject, oType);
-            uValue = OleUnWrapObject(__Usual.ToObject(uValue));
+            uValue = new __Usual(OleUnWrapObject(__Usual.ToObject(uValue)));
             System.Type type = oType;
             bool isIndexed = dims != null;
             // A public instance field, matched ignoring case, is set directly. Otherwise the name
@@ -600,14 +600,14 @@ namespace Vulcan {
                     else {
                         OleDateTime odt = new OleDateTime();
                         odt.DateTime = (System.DateTime) oObject;
-                        result = (object) odt;
+                        result = new __Usual((object) odt);
                     }
                 }
                 else if (oType.IsCOMObject) {
-                    result = (object) new OleAutoObject(oObject, oType);
+                    result = new __Usual((object) new OleAutoObject(oObject, oType));
                 }
                 else {
-                    result = oObject;
+                    result = new __Usual(oObject);
                 }
             }
             return result;
@@ -708,7 +708,7 @@ namespace Vulcan {
                         __Usual* pU;
                         for (int i = 1; i <= iLimit; i++) {
                             object oArg = OleUnWrapObject(__Usual.ToObject(args[i-1]));
-                            __Usual uArg = oArg;
+                            __Usual uArg = new __Usual(oArg);
                             // When an argument holds a pointer, the __Usual it points to is
                             // passed. After a successful call, out parameters are written back
                             // through that same pointer, which is how by-reference arguments reach
@@ -739,7 +739,7 @@ namespace Vulcan {
                                 // A name that matches no parameter raises VO error 1, reporting
                                 // the position of the named argument.
                                 if (!found) {
-                                    throw Error.VOError(1, cFunc, na, (uint) i, new __Array(new __Usual[] { (object) narg }));
+                                    throw Error.VOError(1, cFunc, na, (uint) i, new __Array(new __Usual[] { new __Usual((object) narg) }));
                                 }
                             }
                             else {
@@ -765,7 +765,7 @@ namespace Vulcan {
                                 if ((p.Attributes & ParameterAttributes.Out) != ParameterAttributes.None) {
                                     if (VulcanRTFuncs.Functions.IsPtr(args[i-1])) {
                                         uPtr = (__Usual*) (IntPtr) args[i-1];
-                                        *uPtr = oArgs[i-1];
+                                        *uPtr = new __Usual(oArgs[i-1]);
                                     }
                                 }
                             }

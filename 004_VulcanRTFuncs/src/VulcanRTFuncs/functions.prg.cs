@@ -385,9 +385,9 @@ namespace VulcanRTFuncs
             DBFFIELD fieldSrc;
             DBFFIELD fieldDst;
 
-            src.Info(DBInfo.DBI_FCOUNT, ref oResult);
+            src.Info(Vulcan.RDD.DBInfo.DBI_FCOUNT, ref oResult);
             fldCnt = Convert.ToUInt32(oResult);
-            dst.Info(DBInfo.DBI_FCOUNT, ref oResult);
+            dst.Info(Vulcan.RDD.DBInfo.DBI_FCOUNT, ref oResult);
             m = Convert.ToUInt32(oResult);
             // The copy counts as structure-preserving only if the caller's item count equals both
             // field counts. Set dbti.uiItemCount before calling, because it is read here and
@@ -417,9 +417,9 @@ namespace VulcanRTFuncs
                     // still continues so that the transfer list is complete.
                     if (l)
                     {
-                        src.FieldInfo(fldCnt - 1U, DBFieldInfo.DBS_STRUCT, ref oResult);
+                        src.FieldInfo(fldCnt - 1U, Vulcan.RDD.DBFieldInfo.DBS_STRUCT, ref oResult);
                         fieldSrc = (DBFFIELD)oResult;
-                        dst.FieldInfo(m - 1U, DBFieldInfo.DBS_STRUCT, ref oResult);
+                        dst.FieldInfo(m - 1U, Vulcan.RDD.DBFieldInfo.DBS_STRUCT, ref oResult);
                         fieldDst = (DBFFIELD)oResult;
                         // The flag stays true only while each field has the same position on both
                         // sides and the same type. For example, source 2 with target 3 breaks it
@@ -542,7 +542,7 @@ namespace VulcanRTFuncs
             // returns the block itself, unevaluated.
             if (macro.PCount() == -1)
             {
-                functionReturnValue = macro.EvalBlock(new object[0]);
+                functionReturnValue = new __Usual(macro.EvalBlock(new object[0]));
             }
             else
             {

@@ -1,0 +1,55 @@
+using System;
+using System.Diagnostics;
+
+namespace Vulcan
+{
+    /// <summary>
+    /// A PSZ as native code sees it: one pointer to a zero-terminated ANSI string. It owns no
+    /// memory; whoever allocated the buffer frees it.
+    /// </summary>
+    [DebuggerDisplay("{ToString(),nq}", Type = "PSZ")]
+    public struct __Psz
+    {
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private IntPtr _value;
+
+        public __Psz(IntPtr p)
+        {
+            _value = p;
+        }
+
+        public static unsafe explicit operator __Psz(void* p)
+        {
+            return new __Psz((IntPtr)p);
+        }
+
+        /// <summary>
+        /// A PSZ or PTR usual gives its pointer; a STRING usual is copied into a new buffer
+        /// (MemAlloc memory, owned by the caller); NIL gives the null pointer.
+        /// </summary>
+        public static explicit operator __Psz(__Usual u)
+        {
+            return new __Psz(((PszString)u).Address);
+        }
+
+        public static implicit operator IntPtr(__Psz p)
+        {
+            return p._value;
+        }
+
+        public static implicit operator PszString(__Psz p)
+        {
+            return new PszString(p._value);
+        }
+
+        public static unsafe explicit operator void*(__Psz p)
+        {
+            return (void*)p._value;
+        }
+
+        public override string ToString()
+        {
+            return new PszString(_value).ToString();
+        }
+    }
+}
