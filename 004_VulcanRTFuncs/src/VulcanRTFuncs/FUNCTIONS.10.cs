@@ -1008,7 +1008,8 @@ namespace VulcanRTFuncs
 			// Clipper dayofweek starts at sundat 1
 			dt =   d.ToDateTime();
 			// DayOfWeek is 0 for Sunday, so the result runs from 1 for Sunday to 7 for Saturday.
-			dw =   System.Convert.ToUInt32((int) dt.DayOfWeek + 1);
+			// The empty date gives 0.
+			dw =   d.IsEmpty ? 0u : System.Convert.ToUInt32((int) dt.DayOfWeek + 1);
 			a =   dw;
 			return a;
 		}
@@ -1142,7 +1143,7 @@ namespace VulcanRTFuncs
 						else
 						{
 							// Use integer caclulation
-							cResult =   FormatNumber((int) number, (uint) nDigits, 0);
+							cResult =   Str3((int) number, (uint) nDigits, 0);
 						}
 					}
 					// Validate third parameter
@@ -1192,7 +1193,7 @@ namespace VulcanRTFuncs
 									nDigits +=   nDecimals + 1;
 							}
 							// Use Int32 calculation
-							cResult =   FormatNumber((int) number, (uint) nDigits, (uint) nDecimals);
+							cResult =   Str3((int) number, (uint) nDigits, (uint) nDecimals);
 						}
 					}
 				}

@@ -1150,7 +1150,7 @@ namespace VulcanRTFuncs
 #region xBaseToNet
 		public static PszString String2Psz(string s)
 		{
-			PszString RetVal = new PszString((string)null);
+			PszString RetVal = new PszString(s);
 			return RetVal;
 		}
 #endregion

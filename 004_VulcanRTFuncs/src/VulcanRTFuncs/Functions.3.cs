@@ -654,7 +654,7 @@ namespace VulcanRTFuncs
             }
             else
             {
-                __return = Functions.FormatNumber(nNumber, nLength, nDecimals);
+                __return = Functions.FormatFloatField(nNumber, nLength, nDecimals);
             }
 
             return __return;

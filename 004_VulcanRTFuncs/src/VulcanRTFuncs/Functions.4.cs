@@ -435,16 +435,17 @@ namespace VulcanRTFuncs
 			cPictureCopy = sPicTemplate.ToString();
 			if (nValue < new __VOFloat(0d, 0, 0))
 			{
-				// @( puts the parenthesis over the first character. @) puts it just before the
+				// The minus sign is blanked. @( puts the parenthesis over the first character.
+				// @) puts it just before the
 				// first non-blank character, taking one leading blank, or dropping the first
 				// character when there is none. Either way the result grows by one for ")".
 				if ((picturecode & TransformFunc.ParenLeft) == TransformFunc.ParenLeft)
 				{
-					cPictureCopy = "(" + SubStr((__Usual)cPictureCopy, (__Usual)2) + ")";
+					cPictureCopy = "(" + SubStr((__Usual)cPictureCopy.Replace('-', ' '), (__Usual)2) + ")";
 				}
 				else if ((picturecode & TransformFunc.ParenRight) == TransformFunc.ParenRight)
 				{
-					sTest = cPictureCopy.Trim();
+					sTest = cPictureCopy.Replace('-', ' ').Trim();
 					iLpos = cPictureCopy.Length - sTest.Length;
 					if (iLpos == 0)
 					{
@@ -529,7 +530,7 @@ namespace VulcanRTFuncs
 					else
 					{
 						m_sPic += cChar;
-						if (nFuncChar != TransformFunc.NonTemplate)
+						if ((nFuncChar & TransformFunc.NonTemplate) != TransformFunc.NonTemplate)
 						{
 							lByteLen++;
 						}

@@ -148,9 +148,8 @@ namespace VulcanRTFuncs
                 oException = new ArgumentException(SR.GetString("NotAVulcanLib", new object[] { libPath }));
                 throw oException;
             }
-            // Throws if the first module has no RunInitProcs method, because GetMethod then
-            // returns null.
-            loadedAssembly.GetModules()[0].GetMethod("RunInitProcs").Invoke(null, null);
+            // The library's INIT procedures run through its Module1.RunInitProcs.
+            loadedAssembly.GetType("Module1").GetMethod("RunInitProcs").Invoke(null, null);
             return loadedAssembly;
         }
 

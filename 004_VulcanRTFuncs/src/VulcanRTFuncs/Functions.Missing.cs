@@ -656,6 +656,12 @@ namespace VulcanRTFuncs
                 else
                 {
                     nNext += 1;
+                    // A CR that ends the buffer may be followed by the LF of the same line end.
+                    byte bNext = 0;
+                    if (aBytes[nLen] == 13 && nNext == nRead && FRead3(pHandle, &bNext, 1) == 1 && bNext != 10)
+                    {
+                        FSeek3(pHandle, -1, 1u);
+                    }
                 }
             }
             // The bytes read past the line end are given back by moving the file pointer.

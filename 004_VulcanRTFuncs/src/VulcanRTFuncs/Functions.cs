@@ -1047,7 +1047,7 @@ namespace VulcanRTFuncs
 		}
 		public static PszString Cast2Psz(string s)
 		{
-			PszString cString = new  PszString((string) null );
+			PszString cString = new  PszString(s);
 			return cString;
 		}
 		[ClipperCallingConvention(new string[]{ "uOrder", "cOrdBag"})]

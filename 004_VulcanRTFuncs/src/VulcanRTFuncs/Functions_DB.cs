@@ -528,8 +528,9 @@ public sealed partial class Functions
     public static string
     CDoW(__VODate d)
     {
-        // The day name follows the current culture, e.g. "Monday" under en-US.
-        return d.ToDateTime().ToString("dddd");
+        // The day name follows the current culture, e.g. "Monday" under en-US. The empty date
+        // gives "".
+        return d.IsEmpty ? "" : d.ToDateTime().ToString("dddd");
     }
     #endregion
     #region  FFUnLock()
