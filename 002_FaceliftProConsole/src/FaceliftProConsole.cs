@@ -6,7 +6,7 @@ internal class Module1
         {
             Vulcan.Runtime.State.AppModule = typeof(NativeMethods).Module;
             Vulcan.Runtime.State.CompilerOptionVO11 = false;
-            VulcanRTFuncs.Functions.__n9f7b49565799606c48825301();
+            VulcanRTFuncs.Functions.InitSettingsOnLoad();
         }
         catch (System.Exception ex)
         {

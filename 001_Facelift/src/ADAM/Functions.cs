@@ -164,9 +164,9 @@ namespace ADAM
 
             cAdamPath = GetModuleFilePath((void*)0);
 
-            // Keeps the path up to and including the last backslash; a path with no backslash
-            // yields an empty string.
-            return VulcanRTFuncs.Functions.Left(cAdamPath,VulcanRTFuncs.Functions.RAt("\\", cAdamPath));
+            // Keeps the path up to and including the last directory separator ("\\" on Windows,
+            // "/" under Mono on Linux); a path with none yields an empty string.
+            return VulcanRTFuncs.Functions.Left(cAdamPath,VulcanRTFuncs.Functions.RAt(System.IO.Path.DirectorySeparatorChar.ToString(), cAdamPath));
         }
 
         internal static string ExpandSystemVarsInPath(string cFile)

@@ -60,7 +60,7 @@ namespace Facelift.Wizard
     }
     // CLASS VoRepoApplication
      [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
-    public class VoRepoApplication : VoRepoObject
+    public partial class VoRepoApplication : VoRepoObject
     {
         #region INSTANCE VARIABLES
         // Instance Variables
@@ -100,7 +100,7 @@ namespace Facelift.Wizard
 
                 nId = nAid;
 
-                return nId;
+                return (ushort)nId;
             }
         }
 
@@ -192,7 +192,7 @@ namespace Facelift.Wizard
 
     // CLASS VoRepoModule
      [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
-    public class VoRepoModule : VoRepoObject
+    public partial class VoRepoModule : VoRepoObject
     {
         #region INSTANCE VARIABLES
         // Instance Variables
@@ -228,7 +228,7 @@ namespace Facelift.Wizard
 
                 nValue = nRid;
 
-                return nValue;
+                return (uint)nValue;
             }
         }
 
@@ -310,7 +310,7 @@ namespace Facelift.Wizard
 
     // CLASS VoRepoRecord
      [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
-    public class VoRepoRecord : VoRepoObject
+    public partial class VoRepoRecord : VoRepoObject
     {
          #region INSTANCE VARIABLES
          // Instance Variables
@@ -352,7 +352,7 @@ namespace Facelift.Wizard
 
                 nValue = nRID;
 
-                return nValue;
+                return (uint)nValue;
             }
         }
 
@@ -364,7 +364,7 @@ namespace Facelift.Wizard
 
                 nValue = nSize;
 
-                return nValue;
+                return (uint)nValue;
             }
         }
 
@@ -381,7 +381,7 @@ namespace Facelift.Wizard
 
                 nValue = nType;
 
-                return nValue;
+                return (uint)nValue;
             }
         }
         #endregion

@@ -38,7 +38,7 @@ namespace Facelift.Wizard
 			// Only the text after the last backslash becomes the INI section. For example,
 			// "Software\\X\\Editor" gives "Editor", and a path with no backslash is used whole.
 			cSection = VulcanRTFuncs.Functions.SubStr(cSubKey, (__Usual)(VulcanRTFuncs.Functions.RAt("\\", (string)cSubKey) + 1u));
-			return this;
+			return new __Usual(this);
 		}
 
 		[ClipperCallingConvention(new string[] { "cValueName", "dwDefault" })]
@@ -175,7 +175,7 @@ namespace Facelift.Wizard
 		[ClipperCallingConvention(new string[] { })]
 		public virtual __Usual CreateKey(params __Usual[] args)
 		{
-			return this;
+			return new __Usual(this);
 		}
 
 		[ClipperCallingConvention(new string[] { "cValueName" })]
@@ -186,13 +186,13 @@ namespace Facelift.Wizard
 				cValueName = args[0];
 			// The key is not removed; it is written back with an empty string.
 			SetValue(cValueName, (__Usual)"");
-			return this;
+			return new __Usual(this);
 		}
 
 		[ClipperCallingConvention(new string[] { })]
 		public virtual __Usual CloseKey(params __Usual[] args)
 		{
-			return this;
+			return new __Usual(this);
 		}
 	}
 }

@@ -1,0 +1,7 @@
+public enum CipherAlgorithm
+{
+    DES,
+    RC2,
+    Rijndael,
+    TripleDES
+}
