@@ -204,7 +204,7 @@ namespace VulcanRTFuncs
 					}
 					if (lOk)
 					{
-						lOk = oRdd.CreateFields(ConvertStructure(aStru));
+						lOk = oRdd.CreateFields(ToDbfFields(aStru));
 	                    var info = new DBOPENINFO();
 	                    // The name without its extension and the extension are passed separately;
 	                    // a name ending in "." keeps "." as its extension.

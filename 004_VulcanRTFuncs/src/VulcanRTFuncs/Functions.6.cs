@@ -171,7 +171,7 @@ namespace VulcanRTFuncs
             {
                 // A missing alias and an alias with no open work area report the same subcode, and
                 // both return false without raising.
-                if (string.IsNullOrEmpty(cAlias) || (oChild = FindWorkArea(cAlias)) == null)
+                if (string.IsNullOrEmpty(cAlias) || (oChild = GetAreaByAlias(cAlias)) == null)
                 {
                     SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBSETRELATION", 1004u, "cAlias", 1u, new __Array(new __Usual[] { (__Usual)cAlias }));
                 }

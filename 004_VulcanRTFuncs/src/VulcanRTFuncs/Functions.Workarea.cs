@@ -221,18 +221,6 @@ namespace VulcanRTFuncs
             }
         }
 
-        /// <summary>The driver of the area that holds cAlias; null when that alias is not open.</summary>
-        internal static RDDBase FindWorkArea(string cAlias)
-        {
-            RDDBase oRdd = null;
-            uint nArea = AliasToWorkarea(cAlias);
-            if (nArea != 0)
-            {
-                oRdd = RDDBase.GetArea(nArea);
-            }
-            return oRdd;
-        }
-
         /// <summary>
         /// The block held by a usual: a codeblock as it is, a string compiled as the body of a
         /// block without parameters; null for anything else.
@@ -270,12 +258,6 @@ namespace VulcanRTFuncs
                 }
             }
             return lOk;
-        }
-
-        /// <summary>The field list of a structure array (rows {name, type, len, dec}).</summary>
-        internal static DBFFIELD[] ConvertStructure(__Array aStru)
-        {
-            return ToDbfFields(aStru);
         }
 
         /// <summary>
