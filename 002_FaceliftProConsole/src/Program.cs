@@ -1,3 +1,4 @@
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("FaceliftProConsole.Tests")]
 internal static class Program
 {
     private static int Main()
