@@ -894,24 +894,19 @@ EXPORT void *GetModuleHandleW(const char *lpModuleName)
     return PROGRAM_HANDLE;
 }
 
-static void debug_out(const char *s)
-{
-    size_t len;
-    if (!s) return;
-    len = strlen(s);
-    fputs(s, stderr);
-    if (!len || s[len - 1] != '\n') fputc('\n', stderr);
-    fflush(stderr);
-}
-
 EXPORT void OutputDebugStringA(const char *lpOutputString)
 {
-    debug_out(lpOutputString);
+    size_t len;
+    if (!lpOutputString) return;
+    len = strlen(lpOutputString);
+    fputs(lpOutputString, stderr);
+    if (!len || lpOutputString[len - 1] != '\n') fputc('\n', stderr);
+    fflush(stderr);
 }
 
 EXPORT void OutputDebugStringW(const char *lpOutputString)
 {
-    debug_out(lpOutputString);
+    OutputDebugStringA(lpOutputString);
 }
 
 /* ------------------------------------------------------------------------------------------
@@ -941,22 +936,23 @@ static const unsigned char oem_to_ansi[128] = {
     0x3F, 0xB1, 0x3F, 0x3F, 0x3F, 0x3F, 0xF7, 0x3F, 0xB0, 0x3F, 0xB7, 0x3F, 0x6E, 0xB2, 0x3F, 0xA0
 };
 
-EXPORT int CharToOemBuffA(const unsigned char *lpszSrc, unsigned char *lpszDst, uint32_t cchDstLength)
+static int convert_high(const unsigned char *src, unsigned char *dst, uint32_t n, const unsigned char *table)
 {
     uint32_t i;
-    if (!lpszSrc || !lpszDst) { errno = ERROR_INVALID_PARAMETER; return 0; }
-    for (i = 0; i < cchDstLength; i++)
-        lpszDst[i] = lpszSrc[i] < 0x80 ? lpszSrc[i] : ansi_to_oem[lpszSrc[i] - 0x80];
+    if (!src || !dst) { errno = ERROR_INVALID_PARAMETER; return 0; }
+    for (i = 0; i < n; i++)
+        dst[i] = src[i] < 0x80 ? src[i] : table[src[i] - 0x80];
     return 1;
+}
+
+EXPORT int CharToOemBuffA(const unsigned char *lpszSrc, unsigned char *lpszDst, uint32_t cchDstLength)
+{
+    return convert_high(lpszSrc, lpszDst, cchDstLength, ansi_to_oem);
 }
 
 EXPORT int OemToCharBuffA(const unsigned char *lpszSrc, unsigned char *lpszDst, uint32_t cchDstLength)
 {
-    uint32_t i;
-    if (!lpszSrc || !lpszDst) { errno = ERROR_INVALID_PARAMETER; return 0; }
-    for (i = 0; i < cchDstLength; i++)
-        lpszDst[i] = lpszSrc[i] < 0x80 ? lpszSrc[i] : oem_to_ansi[lpszSrc[i] - 0x80];
-    return 1;
+    return convert_high(lpszSrc, lpszDst, cchDstLength, oem_to_ansi);
 }
 
 EXPORT int LoadStringW(void *hInstance, uint32_t uID, void *lpBuffer, int cchBufferMax)
@@ -1265,6 +1261,13 @@ static uint32_t answer_num(int found, uint32_t value, void *out)
     return 0;
 }
 
+/* The body of a query that answers one field of the item find(id): text into the caller's
+ * buffer (QUERY_TEXT) or a 4-byte number (QUERY_NUM). */
+#define QUERY_TEXT(type, find, id, field, buf, len) \
+    type *x; uint32_t st; ENTER(); x = find(id); st = answer_text(x ? x->field : NULL, buf, len); LEAVE(st)
+#define QUERY_NUM(type, find, id, field, out) \
+    type *x; uint32_t st; ENTER(); x = find(id); st = answer_num(x != NULL, x ? (uint32_t)x->field : 0, out); LEAVE(st)
+
 /* Applications. */
 
 EXPORT uint32_t AppOpen(uint16_t nAID)
@@ -1275,73 +1278,41 @@ EXPORT uint32_t AppOpen(uint16_t nAID)
     LEAVE(st);
 }
 
+/* Opening and closing only check that the application exists. */
 EXPORT uint32_t AppClose(uint16_t nAID)
 {
-    uint32_t st;
-    ENTER();
-    st = find_app(nAID) ? 0 : 1;
-    LEAVE(st);
+    return AppOpen(nAID);
 }
 
 EXPORT uint32_t AppQueryName(uint16_t nAID, void *pBuffer, uint32_t nBufferSize)
 {
-    App *a;
-    uint32_t st;
-    ENTER();
-    a = find_app(nAID);
-    st = answer_text(a ? a->name : NULL, pBuffer, nBufferSize);
-    LEAVE(st);
+    QUERY_TEXT(App, find_app, nAID, name, pBuffer, nBufferSize);
 }
 
 EXPORT uint32_t AppQueryExpName(uint16_t nAID, void *pBuffer, uint32_t nBufferSize)
 {
-    App *a;
-    uint32_t st;
-    ENTER();
-    a = find_app(nAID);
-    st = answer_text(a ? a->exp : NULL, pBuffer, nBufferSize);
-    LEAVE(st);
+    QUERY_TEXT(App, find_app, nAID, exp, pBuffer, nBufferSize);
 }
 
 EXPORT uint32_t AppQueryExeName(uint32_t nAid, void *pBufferName, uint32_t nBufferLen)
 {
-    App *a;
-    uint32_t st;
-    ENTER();
-    a = find_app(nAid);
-    st = answer_text(a ? a->exe : NULL, pBufferName, nBufferLen);
-    LEAVE(st);
+    QUERY_TEXT(App, find_app, nAid, exe, pBufferName, nBufferLen);
 }
 
 EXPORT uint32_t AppQueryExpandedExeName(uint32_t nAid, void *pBufferName, uint32_t nBufferLen)
 {
-    App *a;
-    uint32_t st;
-    ENTER();
-    a = find_app(nAid);
-    st = answer_text(a ? a->expexe : NULL, pBufferName, nBufferLen);
-    LEAVE(st);
+    QUERY_TEXT(App, find_app, nAid, expexe, pBufferName, nBufferLen);
 }
 
 EXPORT uint32_t AppQueryGroupName(uint32_t nAid, void *pBufferName, uint32_t nBufferLen)
 {
-    App *a;
-    uint32_t st;
-    ENTER();
-    a = find_app(nAid);
-    st = answer_text(a ? a->group : NULL, pBufferName, nBufferLen);
-    LEAVE(st);
+    QUERY_TEXT(App, find_app, nAid, group, pBufferName, nBufferLen);
 }
 
 /* Writes a 4-byte BOOL. */
 EXPORT uint32_t AppQuerySysLib(uint16_t nAID, void *pIsSysLib)
 {
-    App *a;
-    uint32_t st;
-    ENTER();
-    a = find_app(nAID);
-    st = answer_num(a != NULL, a ? (uint32_t)a->syslib : 0, pIsSysLib);
-    LEAVE(st);
+    QUERY_NUM(App, find_app, nAID, syslib, pIsSysLib);
 }
 
 /* The search path of an application: the applications it uses, in file order. Ids are ushort.
@@ -1371,43 +1342,23 @@ EXPORT uint32_t AppSPathGetNext(uint16_t *pAIDSearch)
 
 EXPORT uint32_t ModQueryName(uint32_t nRIDMod, void *pBuffer, uint32_t nBufferLen)
 {
-    Mod *m;
-    uint32_t st;
-    ENTER();
-    m = find_mod(nRIDMod);
-    st = answer_text(m ? m->name : NULL, pBuffer, nBufferLen);
-    LEAVE(st);
+    QUERY_TEXT(Mod, find_mod, nRIDMod, name, pBuffer, nBufferLen);
 }
 
 EXPORT uint32_t ModQueryExpName(uint32_t nRIDMod, void *pBuffer, uint32_t nBufferSize)
 {
-    Mod *m;
-    uint32_t st;
-    ENTER();
-    m = find_mod(nRIDMod);
-    st = answer_text(m ? m->exp : NULL, pBuffer, nBufferSize);
-    LEAVE(st);
+    QUERY_TEXT(Mod, find_mod, nRIDMod, exp, pBuffer, nBufferSize);
 }
 
 EXPORT uint32_t ModQueryExtern(uint32_t nRIDMod, void *pBufferName, uint32_t nBufferNameLen)
 {
-    Mod *m;
-    uint32_t st;
-    ENTER();
-    m = find_mod(nRIDMod);
-    st = answer_text(m ? m->ext : NULL, pBufferName, nBufferNameLen);
-    LEAVE(st);
+    QUERY_TEXT(Mod, find_mod, nRIDMod, ext, pBufferName, nBufferNameLen);
 }
 
 /* Writes a 4-byte BOOL (the import passes ref bool). */
 EXPORT uint32_t ModQueryAppearance(uint32_t nRIDMod, int32_t *pVisible)
 {
-    Mod *m;
-    uint32_t st;
-    ENTER();
-    m = find_mod(nRIDMod);
-    st = answer_num(m != NULL, m ? (uint32_t)m->visible : 0, pVisible);
-    LEAVE(st);
+    QUERY_NUM(Mod, find_mod, nRIDMod, visible, pVisible);
 }
 
 /* The entities of a module in file order. ModGetNextEntity takes the current entity's rid and
@@ -1442,62 +1393,32 @@ EXPORT uint32_t ModGetNextEntity(void *pRIDEnt)
 
 EXPORT uint32_t EntQueryName(uint32_t nRIDEnt, void *pAtomName)
 {
-    Ent *e;
-    uint32_t st;
-    ENTER();
-    e = find_ent(nRIDEnt);
-    st = answer_num(e != NULL, e ? e->atom : 0, pAtomName);
-    LEAVE(st);
+    QUERY_NUM(Ent, find_ent, nRIDEnt, atom, pAtomName);
 }
 
 EXPORT uint32_t EntQueryType(uint32_t nRIDEnt, void *pType)
 {
-    Ent *e;
-    uint32_t st;
-    ENTER();
-    e = find_ent(nRIDEnt);
-    st = answer_num(e != NULL, e ? e->type : 0, pType);
-    LEAVE(st);
+    QUERY_NUM(Ent, find_ent, nRIDEnt, type, pType);
 }
 
 EXPORT uint32_t EntQueryBlockType(uint32_t nRIDEnt, void *pType)
 {
-    Ent *e;
-    uint32_t st;
-    ENTER();
-    e = find_ent(nRIDEnt);
-    st = answer_num(e != NULL, e ? e->btype : 0, pType);
-    LEAVE(st);
+    QUERY_NUM(Ent, find_ent, nRIDEnt, btype, pType);
 }
 
 EXPORT uint32_t EntQuerySubType(uint32_t nRIDEnt, void *pSubType)
 {
-    Ent *e;
-    uint32_t st;
-    ENTER();
-    e = find_ent(nRIDEnt);
-    st = answer_num(e != NULL, e ? e->subtype : 0, pSubType);
-    LEAVE(st);
+    QUERY_NUM(Ent, find_ent, nRIDEnt, subtype, pSubType);
 }
 
 EXPORT uint32_t EntQueryVis(uint32_t nRID, void *pVisibility)
 {
-    Ent *e;
-    uint32_t st;
-    ENTER();
-    e = find_ent(nRID);
-    st = answer_num(e != NULL, e ? e->vis : 0, pVisibility);
-    LEAVE(st);
+    QUERY_NUM(Ent, find_ent, nRID, vis, pVisibility);
 }
 
 EXPORT uint32_t EntQueryProt(uint32_t nRIDEnt, void *pBufferProt, uint32_t nBufferLen)
 {
-    Ent *e;
-    uint32_t st;
-    ENTER();
-    e = find_ent(nRIDEnt);
-    st = answer_text(e ? e->proto : NULL, pBufferProt, nBufferLen);
-    LEAVE(st);
+    QUERY_TEXT(Ent, find_ent, nRIDEnt, proto, pBufferProt, nBufferLen);
 }
 
 /* The data record of one kind of an entity: its record rid and length (4-byte each); the
@@ -1532,19 +1453,12 @@ EXPORT void *RecGet(uint32_t nRID, uint32_t nRIDLen, uint32_t nType)
 
 EXPORT void *RecLoaded(uint32_t nRID, uint32_t nRecLen, uint32_t nType)
 {
-    Rec *r;
-    (void)nRecLen; (void)nType;
-    ENTER();
-    r = find_rec(nRID);
-    LEAVE(r ? r->data : NULL);
+    return RecGet(nRID, nRecLen, nType);
 }
 
 EXPORT void *RecStore(uint32_t nRID)
 {
-    Rec *r;
-    ENTER();
-    r = find_rec(nRID);
-    LEAVE(r ? r->data : NULL);
+    return RecGet(nRID, 0, 0);
 }
 
 EXPORT void *RecInvalidate(uint32_t nRID)

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 
 namespace Vulcan
 {
@@ -7,10 +6,8 @@ namespace Vulcan
     /// A PSZ as native code sees it: one pointer to a zero-terminated ANSI string. It owns no
     /// memory; whoever allocated the buffer frees it.
     /// </summary>
-    [DebuggerDisplay("{ToString(),nq}", Type = "PSZ")]
     public struct __Psz
     {
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private IntPtr _value;
 
         public __Psz(IntPtr p)
@@ -45,11 +42,6 @@ namespace Vulcan
         public static unsafe explicit operator void*(__Psz p)
         {
             return (void*)p._value;
-        }
-
-        public override string ToString()
-        {
-            return new PszString(_value).ToString();
         }
     }
 }

@@ -1,6 +1,4 @@
 using System;
-using System.Diagnostics;
-using System.Runtime.InteropServices;
 
 namespace Vulcan
 {
@@ -38,30 +36,8 @@ namespace Vulcan
     /// <summary>The same codes as <see cref="UsualType"/>, under their PascalCase names.</summary>
     public enum __UsualType
     {
-        Void = 0,
-        Long = 1,
-        Date = 2,
-        Float = 3,
-        Fixed = 4,
-        Array = 5,
-        Object = 6,
         String = 7,
-        Logic = 8,
-        Codeblock = 9,
         Symbol = 10,
-        Byte = 11,
-        ShortInt = 12,
-        Word = 13,
-        DWord = 14,
-        Real4 = 15,
-        Real8 = 16,
-        Psz = 17,
-        Ptr = 18,
-        Usual = 19,
-        Unknown = 20,
-        ByRef = 21,
-        Int64 = 22,
-        UInt64 = 23,
     }
 
     /// <summary>
@@ -69,23 +45,17 @@ namespace Vulcan
     /// Integers are held as LONG (int) or INT64 (long), all floating values as FLOAT with their
     /// digits and decimals, so the only numeric codes a usual ever has are 1, 22 and 3.
     /// </summary>
-    [DebuggerDisplay("{DebuggerString(),nq}", Type = "USUAL")]
     public partial struct __Usual : IComparable
     {
         /// <summary>The NIL value.</summary>
         public static readonly __Usual _NIL;
 
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private UsualType _type;
         // LONG, INT64, LOGIC (0/1), PTR and PSZ (address), DATE (ticks), FLOAT (bits of the double)
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private long _value;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private int _digits;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private int _decimals;
         // STRING, ARRAY, OBJECT, CODEBLOCK, SYMBOL (boxed)
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private object _ref;
 
         #region Constructors
@@ -394,11 +364,6 @@ namespace Vulcan
             }
         }
 
-        internal string DebuggerString()
-        {
-            return _type == UsualType.STRING ? "\"" + Text + "\"" : ToString();
-        }
-
         /// <summary>Exact equality (==) with another usual; false for anything else.</summary>
         public override bool Equals(object obj)
         {
@@ -446,8 +411,6 @@ namespace Vulcan
         #region Conversions into __Usual
 
         public static implicit operator __Usual(bool b) { return new __Usual(UsualType.LOGIC, b ? 1 : 0, null); }
-        public static implicit operator __Usual(byte n) { return new __Usual(UsualType.INT, n, null); }
-        public static implicit operator __Usual(short n) { return new __Usual(UsualType.INT, n, null); }
         public static implicit operator __Usual(ushort n) { return new __Usual(UsualType.INT, n, null); }
         public static implicit operator __Usual(int n) { return new __Usual(UsualType.INT, n, null); }
         /// <summary>LONG while the value fits, otherwise INT64.</summary>

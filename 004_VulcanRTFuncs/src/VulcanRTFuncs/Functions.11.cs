@@ -82,7 +82,7 @@ namespace VulcanRTFuncs
 					rddID = 0;
 					if ( ((string) nWorkArea).Length == 1 ) {
 						rddID = (uint) Val((string) nWorkArea);
-						uint ch = (uint) Asc(Upper((string) nWorkArea));
+						uint ch = (uint) AscA(Upper((string) nWorkArea));
 						// A single letter from A to J (ASCII 65 to 74) picks work area 1 to 10.
 						// The letter overrides the numeric Val of the same string.
 						if ( (ch > 64) && (ch < 75) ) {

@@ -27,7 +27,6 @@ using Vulcan.Runtime;
 using Vulcan.RDD;
 using System.Data;
 
-
 namespace VulcanRTFuncs
 {
     public sealed partial class Functions
@@ -926,7 +925,7 @@ namespace VulcanRTFuncs
             try
             {
                 // Conversion errors are swallowed and give an empty string.
-                szResult = LongToString(lVal, -1);
+                szResult = FormatDigits(lVal, -1);
             }
             catch
             {

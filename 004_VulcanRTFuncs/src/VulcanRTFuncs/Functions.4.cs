@@ -435,8 +435,8 @@ namespace VulcanRTFuncs
 			cPictureCopy = sPicTemplate.ToString();
 			if (nValue < new __VOFloat(0d, 0, 0))
 			{
-				// The minus sign is blanked. @( puts the parenthesis over the first character.
-				// @) puts it just before the
+				// The minus sign is blanked.
+				// @( puts the parenthesis over the first character. @) puts it just before the
 				// first non-blank character, taking one leading blank, or dropping the first
 				// character when there is none. Either way the result grows by one for ")".
 				if ((picturecode & TransformFunc.ParenLeft) == TransformFunc.ParenLeft)

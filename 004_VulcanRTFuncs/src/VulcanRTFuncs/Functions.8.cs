@@ -1141,7 +1141,7 @@ namespace VulcanRTFuncs
                 {
                     // Each character becomes two hex digits followed by a space. For example, "AB"
                     // gives "41 42 ".
-                    oSB.Append(string.Format("{0:X2}", (object)Asc(SubStr(new __Usual[] { (string)u, dwCount, 1 }))) + " ");
+                    oSB.Append(string.Format("{0:X2}", (object)AscA(SubStr(new __Usual[] { (string)u, dwCount, 1 }))) + " ");
                 }
                 cResult = oSB.ToString();
             }

@@ -31,7 +31,6 @@ namespace VulcanRTFuncs
         /// </summary>
         static Functions()
         {
-            AsDateInitFlag = new StaticLocalInitFlag();
             FindClassCacheInit = new StaticLocalInitFlag();
             IVarCacheInitFlag = new StaticLocalInitFlag();
             LiteralArrayInitFlag = new StaticLocalInitFlag();
@@ -186,12 +185,6 @@ namespace VulcanRTFuncs
         #endregion
 
         #region Strings, numbers, dates, environment
-        /// <summary>The ANSI code of the first character of c.</summary>
-        public static uint Asc(string c)
-        {
-            return AscA(c);
-        }
-
         /// <summary>
         /// Position of cSearch in cTarget, searching from nOffset characters into cTarget. The
         /// position counts from the start of the whole target; 0 means not found.
@@ -226,20 +219,6 @@ namespace VulcanRTFuncs
                 aChars[i] = (char)aBytes[i];
             }
             return new string(aChars);
-        }
-
-        /// <summary>
-        /// The decimal text of val, padded on the left with spaces to nWidth when nWidth is
-        /// positive.
-        /// </summary>
-        internal static string LongToString(int val, int nWidth)
-        {
-            string s = val.ToString(CultureInfo.InvariantCulture);
-            if (nWidth > 0)
-            {
-                s = s.PadLeft(nWidth);
-            }
-            return s;
         }
 
         /// <summary>A number as text without leading or trailing spaces.</summary>

@@ -328,13 +328,7 @@ namespace VulcanRTFuncs
         [DebuggerStepThrough]
         public static __Usual __FieldSetNum(uint fieldpos, __Usual value)
         {
-            __Usual result;
-            if (!VODBFieldPut(fieldpos, value))
-            {
-                DoError("__FIELDSET");
-            }
-            result = value;
-            return result;
+            return __FieldSetWaNum(State.CurrentWorkarea, fieldpos, value);
         }
     }
 }

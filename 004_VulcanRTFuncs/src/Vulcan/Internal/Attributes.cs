@@ -9,11 +9,8 @@ namespace Vulcan.Internal
     [AttributeUsage(AttributeTargets.Method | AttributeTargets.Constructor, AllowMultiple = false)]
     public sealed class ClipperCallingConventionAttribute : Attribute
     {
-        public readonly string[] ParameterNames;
-
         public ClipperCallingConventionAttribute(string[] parameterNames)
         {
-            this.ParameterNames = parameterNames;
         }
     }
 
@@ -21,11 +18,8 @@ namespace Vulcan.Internal
     [AttributeUsage(AttributeTargets.Parameter | AttributeTargets.ReturnValue, AllowMultiple = false)]
     public sealed class ActualTypeAttribute : Attribute
     {
-        public readonly Type Value;
-
         public ActualTypeAttribute(Type value)
         {
-            this.Value = value;
         }
     }
 
@@ -33,13 +27,8 @@ namespace Vulcan.Internal
     [AttributeUsage(AttributeTargets.Struct, AllowMultiple = false)]
     public sealed class VOStructAttribute : Attribute
     {
-        public readonly int Size;
-        public readonly int Align;
-
         public VOStructAttribute(int size, int align)
         {
-            this.Size = size;
-            this.Align = align;
         }
     }
 
@@ -68,11 +57,8 @@ namespace Vulcan.Internal
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = false)]
     public sealed class VulcanCompilerVersionAttribute : Attribute
     {
-        public readonly string Version;
-
         public VulcanCompilerVersionAttribute(string version)
         {
-            this.Version = version;
         }
     }
 

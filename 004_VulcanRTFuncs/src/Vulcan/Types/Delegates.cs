@@ -24,11 +24,9 @@ internal sealed class ax
 
 /// <summary>
 /// Header in front of every MemAlloc block; the allocation starts with it and the caller's
-/// pointer follows it. dwMagic marks a block as allocated by MemAlloc, dwSize is the size the
-/// caller asked for.
+/// pointer follows it. dwSize is the size the caller asked for.
 /// </summary>
 internal struct MemBlockStart
 {
-    public uint dwMagic;
     public uint dwSize;
 }
