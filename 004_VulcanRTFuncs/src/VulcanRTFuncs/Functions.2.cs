@@ -221,6 +221,12 @@ namespace VulcanRTFuncs
 						else
 		                    lOk = oRdd.Create(info);
 					}	
+					// A driver that failed to create the table leaves the area empty.
+					if (!lOk)
+					{
+						oRdd.Dispose();
+						RDDBase.SetArea(State.CurrentWorkarea, null, null);
+					}
 				}
 				// Unless lKeep is set the new table is closed straight away and the previous area
 				// selected again.

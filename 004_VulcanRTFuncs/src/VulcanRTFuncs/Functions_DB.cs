@@ -57,7 +57,7 @@ public sealed partial class Functions
             // existing one.
             if (!Empty(aStru))
             {
-                __Tmp = DBCreate(cName, aStru, aHidden, lNew, cAlias, cDelim, true);
+                __Tmp = DBCreate(cName, aStru, ATail(aHidden), lNew, cAlias, cDelim, true);
             }
             else
             {

@@ -243,7 +243,7 @@ namespace Vulcan.RDD
         #region Locks
         /// <summary>The result goes into info.fResult.</summary>
         public virtual bool Lock(ref DBLOCKINFO info) { return false; }
-        /// <summary>Releases the lock of one record; 0 releases all, null is the current record.</summary>
+        /// <summary>Releases the lock of one record; null or 0 releases every lock of the area.</summary>
         public virtual bool Unlock(object oRecId) { return false; }
         #endregion
 

@@ -36,7 +36,7 @@ namespace Vulcan.Runtime
             internal bool NewIndexLock = false;
             internal uint CPU = 586;
             internal uint Math = 0;
-            internal uint CurrentWorkarea = 0;
+            internal uint CurrentWorkarea = 1;
             internal Stack<uint> WorkareaStack = new Stack<uint>();
             internal string DateFormat;
             internal string DateFormat_Internal;
