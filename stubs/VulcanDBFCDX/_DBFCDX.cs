@@ -6,5 +6,6 @@ namespace Vulcan.RDD
     /// <summary>dBase III tables with CDX order bags.</summary>
     public class _DBFCDX : DBF
     {
+        protected override string BagExt { get { return ".CDX"; } }
     }
 }

@@ -139,8 +139,8 @@ namespace VulcanRTFuncs
         }
 
         /// <summary>
-        /// Removes an order from the current work area. The driver is asked through
-        /// OrderListDelete, given the order and its bag.
+        /// Removes an order from the current work area and from its bag. The driver is asked
+        /// through OrderDestroy, given the order and its bag.
         /// </summary>
         public static bool VODBOrdDestroy(string cOrdBag, __Usual uOrder)
         {
@@ -156,7 +156,7 @@ namespace VulcanRTFuncs
                 orderInfo.itmOrder = __Usual.ToObject(uOrder);
                 lock (oRdd)
                 {
-                    lRet = oRdd.OrderListDelete(orderInfo);
+                    lRet = oRdd.OrderDestroy(orderInfo);
                 }
             }
             return lRet;

@@ -266,6 +266,8 @@ namespace Vulcan.RDD
         public virtual bool OrderCondition(DBORDERCONDINFO info) { return false; }
         public virtual bool OrderListAdd(DBORDERINFO info, string cBagName) { return false; }
         public virtual bool OrderListDelete(DBORDERINFO info) { return false; }
+        /// <summary>Closes an order and removes it from its bag.</summary>
+        public virtual bool OrderDestroy(DBORDERINFO info) { return false; }
         /// <summary>Sets the controlling order; the previous order's name goes into info.itmResult.</summary>
         public virtual bool OrderListFocus(DBORDERINFO info) { return false; }
         public virtual bool OrderListRebuild() { return false; }
