@@ -56,7 +56,7 @@ namespace VulcanRTFuncs
         protected internal static Codeblock CurrentErrorBlock;
         protected internal static uint ErrorLevelValue;
         protected internal static uint gDOSErrorCode;
-        protected internal static char[] TrimChars;
+        protected internal static char[] TrimChars = new char[] { ' ' };
         protected internal static Regex _ValRegex;
         protected internal static bool ImplicitSymbolUppercase;
         internal static bool AsDateValue;
