@@ -493,12 +493,13 @@ namespace VulcanRTFuncs
         }
 
         /// <summary>
-        /// Compiles the text of a codeblock, such as "{|x| x+1}", with the macro compiler and
-        /// returns the block.
+        /// Compiles the text of an expression, such as "1 + 2", or of a codeblock, such as "{|x|
+        /// x+1}", with the macro compiler and returns the block, unevaluated; MExec runs it.
         /// </summary>
         public static Codeblock MCompile(string cMacro)
         {
-            return (Codeblock)Evaluate(cMacro);
+            bool isBlock = false;
+            return new _Codeblock(State.MacroCompiler.Compile(cMacro, true, State.AppModule ?? typeof(Functions).Module, ref isBlock), cMacro);
         }
         #endregion
 
