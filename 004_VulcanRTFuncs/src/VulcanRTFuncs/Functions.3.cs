@@ -73,9 +73,9 @@ namespace VulcanRTFuncs
                 return;
             }
 
-            // At is 1-based, so nPos is the position of the volume separator. The drive keeps it,
-            // for example "C:" from "C:\x\y.txt".
-            uint nPos = Functions.At(Path.VolumeSeparatorChar.ToString(), cPath);
+            // A drive is a letter and a colon, which the drive keeps: "C:" from "C:\x\y.txt". nPos
+            // is the 1-based position of that colon, or 0 for a path without a drive.
+            uint nPos = (cPath.Length > 1 && char.IsLetter(cPath[0]) && cPath[1] == ':') ? 2u : 0u;
             if ((nPos != 0))
             {
                 cDrive = Functions.Left(cPath, nPos);

@@ -719,10 +719,10 @@ namespace VulcanRTFuncs
 			string pszRetVal;
 
 			pszRetVal = System.IO.Directory.GetCurrentDirectory();
-			int chPos = pszRetVal.IndexOf(System.IO.Path.VolumeSeparatorChar);
-			// Without a volume separator, as with UNC paths, the path is returned whole. "C:\Data"
-			// gives "Data" and "C:\" gives "".
-			if (chPos >= 0)
+			int chPos = (pszRetVal.Length > 1 && char.IsLetter(pszRetVal[0]) && pszRetVal[1] == ':') ? 1 : -1;
+			// A drive is a letter and a colon. The drive and the leading separator are left out:
+			// "C:\Data" gives "Data", "C:\" gives "" and "/tmp/x" gives "tmp/x".
+			if (chPos >= 0 || pszRetVal.StartsWith(System.IO.Path.DirectorySeparatorChar.ToString()))
 			{
 				pszRetVal = pszRetVal.Substring(chPos + 2);				// skip drive letter, colon, and (backslash or slash)
 			}
@@ -1314,8 +1314,8 @@ namespace VulcanRTFuncs
 			cPath = "";
 
 			cFull = System.IO.Directory.GetCurrentDirectory();
-			int nSep = cFull.IndexOf(System.IO.Path.VolumeSeparatorChar);
-			// "C:\Data" gives "C". With no volume separator the result is "".
+			int nSep = (cFull.Length > 1 && char.IsLetter(cFull[0]) && cFull[1] == ':') ? 1 : -1;
+			// "C:\Data" gives "C". A drive is a letter and a colon; without one the result is "".
 			if (nSep >= 0)
 			{
 				cPath = cFull.Substring(0, nSep); 				// get drive
