@@ -692,7 +692,7 @@ namespace VulcanRTFuncs
 		/// <include file="VulcanRTFuncs.Chm" path="F_Misc_Misc_Functions_DiskSpace/*" />
 		public static long DiskSpace()
 		{
-			return DiskSpace(CurDrive());
+			return DiskSpace(System.IO.Directory.GetCurrentDirectory());
 		}
 
 		public static long DiskSpace(uint nDrive)
@@ -704,7 +704,7 @@ namespace VulcanRTFuncs
 		public static long DiskSpace(string cDrive)
 		{
 			// DriveInfo throws ArgumentException for a name that is not a valid drive.
-			return new System.IO.DriveInfo(cDrive).TotalSize;
+			return new System.IO.DriveInfo(cDrive).AvailableFreeSpace;
 		}
 
 		/// <include file="VulcanRTFuncs.Chm" path="F_Files_File_Functions_FSize64/*"/>
