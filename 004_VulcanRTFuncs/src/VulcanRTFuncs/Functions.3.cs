@@ -1046,8 +1046,14 @@ namespace VulcanRTFuncs
             bool lRet = false;
             try
             {
+                if (!System.IO.File.Exists(cFile))
+                {
+                    FError(2);
+                    return false;
+                }
                 System.IO.File.Delete(cFile);
                 lRet = true;
+                FError(0);
 
             }
             catch

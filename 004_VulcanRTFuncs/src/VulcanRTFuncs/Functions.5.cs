@@ -59,6 +59,10 @@ namespace VulcanRTFuncs
 		public unsafe static bool FClose(void* p)
 		{
 			bool num = Functions.CloseHandle((IntPtr)p);
+			if (num)
+				FError(0);
+			else
+				__SetFError();
 			return num;
 		}
 

@@ -347,8 +347,8 @@ namespace VulcanRTFuncs
 			}
 			finally
 			{
-				// Open failure returns -1, not 0, so this test also calls FClose on the -1 handle.
-				if (pFile != (IntPtr) 0)
+				// Open failure returns -1, which is not closed.
+				if (pFile != (IntPtr) 0 && pFile != (IntPtr) (-1))
 				{
 					FClose((void*) pFile);
 				}
