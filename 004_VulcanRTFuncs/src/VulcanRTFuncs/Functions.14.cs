@@ -623,8 +623,8 @@ namespace VulcanRTFuncs
         public static void SetDefault(string cPathSpec)
         {
             // Guarantees a trailing separator, so the default path can be joined directly with
-            // file names. A null cPathSpec throws here.
-            if (!(cPathSpec.EndsWith(Path.DirectorySeparatorChar.ToString()) || cPathSpec.EndsWith(Path.AltDirectorySeparatorChar.ToString())))
+            // file names; an empty cPathSpec clears the default. A null cPathSpec throws here.
+            if (cPathSpec != "" && !(cPathSpec.EndsWith(Path.DirectorySeparatorChar.ToString()) || cPathSpec.EndsWith(Path.AltDirectorySeparatorChar.ToString())))
             {
                 // no \ or / character at end of string: add one
                 cPathSpec = cPathSpec + Path.DirectorySeparatorChar;
