@@ -238,7 +238,8 @@ namespace VulcanRTFuncs
         {
             byte* cVal1, cVal2 = null;
             byte cCipherVal;
-            ushort cnt, uiKeyCRC, uiRand1, uiShift, i;
+            ushort uiKeyCRC, uiRand1, uiShift;
+            uint cnt, i;
             ushort uiMagic = 0xAAAA;
             byte bMagic = 0;
             // Source or key shorter than two bytes leaves the buffer untouched, so the call
@@ -260,12 +261,10 @@ namespace VulcanRTFuncs
                 // start each time the key runs out.
                 for (i = 0, cnt = 0; i < uiSourceLen; i++, cnt--)
                 {
-                    // cnt and i are ushort, so a key or source longer than 65535 bytes wraps these
-                    // counters.
                     if (cnt == 0)
                     {
                         cVal2 = cKey;
-                        cnt = (ushort) uiKeyLen;  // Die Länge des Keys
+                        cnt = uiKeyLen;  // Die Länge des Keys
                     }
 
                     // Ber. Testverschlüsselung:
