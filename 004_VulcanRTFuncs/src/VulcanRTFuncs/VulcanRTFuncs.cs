@@ -529,7 +529,7 @@ namespace Vulcan {
             if (mi != null)
                 mi.SetValue(oComObject, __Usual.ToObject(uValue));
             else {
-                BindingFlags flags = BindingFlags.IgnoreCase|BindingFlags.FlattenHierarchy|BindingFlags.SetProperty|BindingFlags.SetField;
+                BindingFlags flags = BindingFlags.IgnoreCase|BindingFlags.Instance|BindingFlags.Public|BindingFlags.FlattenHierarchy|BindingFlags.SetProperty|BindingFlags.SetField;
                 object[] args;
                 // For an indexed put, the value goes in slot 0 and the unwrapped index values
                 // follow it.
