@@ -214,11 +214,11 @@ namespace VulcanRTFuncs
                     }
                 }
 
-                // Byte comparison uses the system ANSI code page and the runtime's collation.
+                // Byte comparison uses code page 1252 and the runtime's collation.
                 // Characters with no mapping in that code page become the same substitute byte and
                 // can compare equal.
-                aL = Encoding.Default.GetBytes(l);
-                aR = Encoding.Default.GetBytes(r);
+                aL = Encoding.GetEncoding(1252).GetBytes(l);
+                aR = Encoding.GetEncoding(1252).GetBytes(r);
                 Result = Vulcan.Runtime.State.StringCompare(aL, aR, (uint)Math.Min(aL.Length, aR.Length));
                 // Equal common prefix with different lengths: the longer string sorts after. For
                 // example "AB" vs "ABC" (Exact on) gives -1.

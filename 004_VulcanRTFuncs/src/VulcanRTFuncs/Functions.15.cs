@@ -1074,11 +1074,11 @@ namespace VulcanRTFuncs
             //Convert an ASCII value to a character
             string sResult = "";
             // c is reduced modulo 256, so 321 becomes 65, "A". Values above 127 are decoded with
-            // the system ANSI code page.
+            // code page 1252.
             byte dmpA = (byte)(c % 256);
             if (dmpA > 127)
             {
-                Encoding encoding = Encoding.Default;
+                Encoding encoding = Encoding.GetEncoding(1252);
                 char[] aChars = new char[1];
                 byte[] aBytes = new byte[1];
                 Decoder decoder = encoding.GetDecoder();

@@ -84,11 +84,11 @@ namespace VulcanRTFuncs
 			{
 				char c = cString[0];
 				retVal = (System.UInt32) Convert.ToInt32(c);
-				// Characters above 127 are returned as their byte value in the default ANSI code
-				// page, not as their Unicode value.
+				// Characters above 127 are returned as their byte value in code page 1252, not
+				// as their Unicode value.
 				if (retVal > 127) // Non ASCII => convert to LocalCodePage first
 				{
-                    var encoding = Encoding.Default;
+                    var encoding = Encoding.GetEncoding(1252);
 					char[] chars = { c };
 					if (encoding.IsSingleByte)
 					{

@@ -130,7 +130,7 @@ namespace VulcanRTFuncs
         }
 
         /// <summary>
-        /// The text of the len bytes at p, decoded with the system ANSI code page.
+        /// The text of the len bytes at p, decoded with code page 1252.
         /// </summary>
         [CLSCompliant(false)]
         public static unsafe string Mem2String(void* p, uint len)
@@ -141,11 +141,11 @@ namespace VulcanRTFuncs
             }
             byte[] aBytes = new byte[len];
             Marshal.Copy((IntPtr)p, aBytes, 0, (int)len);
-            return Encoding.Default.GetString(aBytes);
+            return Encoding.GetEncoding(1252).GetString(aBytes);
         }
 
         /// <summary>
-        /// A zero-terminated copy of s in the system ANSI code page, allocated with MemAlloc (so
+        /// A zero-terminated copy of s in code page 1252, allocated with MemAlloc (so
         /// MemFree releases it). A null string gives the null pointer.
         /// </summary>
         [CLSCompliant(false)]
@@ -155,7 +155,7 @@ namespace VulcanRTFuncs
             {
                 return null;
             }
-            byte[] aBytes = Encoding.Default.GetBytes(s);
+            byte[] aBytes = Encoding.GetEncoding(1252).GetBytes(s);
             byte* p = (byte*)MemAlloc((uint)aBytes.Length + 1);
             Marshal.Copy(aBytes, 0, (IntPtr)p, aBytes.Length);
             p[aBytes.Length] = 0;
@@ -245,7 +245,7 @@ namespace VulcanRTFuncs
         internal static bool IsWideChar(string s, int nPos, ref int nNext)
         {
             nNext = nPos + 1;
-            Encoding enc = Encoding.Default;
+            Encoding enc = Encoding.GetEncoding(1252);
             return !enc.IsSingleByte && enc.GetByteCount(s.ToCharArray(nPos, 1)) > 1;
         }
 
@@ -537,8 +537,8 @@ namespace VulcanRTFuncs
         }
 
         /// <summary>
-        /// Reads up to dwCount bytes from the file into refC, decoded with the system ANSI code
-        /// page and then converted from OEM to ANSI when lOem2Ansi is set. Returns the count of
+        /// Reads up to dwCount bytes from the file into refC, decoded with code page 1252
+        /// and then converted from OEM to ANSI when lOem2Ansi is set. Returns the count of
         /// bytes read.
         /// </summary>
         internal static unsafe uint RawRead(void* pHandle, ref string refC, uint dwCount, bool lOem2Ansi)
@@ -556,7 +556,7 @@ namespace VulcanRTFuncs
                     __SetFError();
                 }
             }
-            refC = Encoding.Default.GetString(aBytes, 0, (int)nRead);
+            refC = Encoding.GetEncoding(1252).GetString(aBytes, 0, (int)nRead);
             if (lOem2Ansi)
             {
                 refC = Oem2Ansi(refC);
@@ -565,7 +565,7 @@ namespace VulcanRTFuncs
         }
 
         /// <summary>
-        /// Writes the first dwCount bytes of c (system ANSI code page, converted to OEM first
+        /// Writes the first dwCount bytes of c (code page 1252, converted to OEM first
         /// when lAnsi2Oem is set). Returns the count of bytes written, 0 on failure.
         /// </summary>
         internal static unsafe uint RawWrite(void* pHandle, string c, uint dwCount, bool lAnsi2Oem)
@@ -574,7 +574,7 @@ namespace VulcanRTFuncs
             {
                 c = Ansi2Oem(c);
             }
-            byte[] aBytes = Encoding.Default.GetBytes(c);
+            byte[] aBytes = Encoding.GetEncoding(1252).GetBytes(c);
             if (dwCount > (uint)aBytes.Length)
             {
                 dwCount = (uint)aBytes.Length;
@@ -649,7 +649,7 @@ namespace VulcanRTFuncs
             {
                 FSeek3(pHandle, -(int)(nRead - nNext), 1u);
             }
-            return Encoding.Default.GetString(aBytes, 0, (int)nLen);
+            return Encoding.GetEncoding(1252).GetString(aBytes, 0, (int)nLen);
         }
         #endregion
 

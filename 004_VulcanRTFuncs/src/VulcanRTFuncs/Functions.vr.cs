@@ -665,7 +665,7 @@ namespace VulcanRTFuncs
 			string ret = "";
 			// Only the low byte counts, so Chr(321) equals Chr(65), which is "A".
 			byte byChar = (byte)(c & 0xFF);
-			// Bytes above 127 are decoded with the ANSI default code page or the DOS code page,
+			// Bytes above 127 are decoded with code page 1252 or the DOS code page,
 			// depending on the Ansi setting.
 			if (byChar <= 127)
 			{
@@ -675,7 +675,7 @@ namespace VulcanRTFuncs
 			{
 				Encoding enc;
 				if (Vulcan.Runtime.State.Ansi)
-					enc = Encoding.Default;
+					enc = Encoding.GetEncoding(1252);
 				else
 					enc = Encoding.GetEncoding((int)Vulcan.Runtime.State.DosCodePage);
 				char[] achar = new char[1];

@@ -608,8 +608,8 @@ public sealed partial class Functions
     internal unsafe static PszString ToScratchPsz(String s)
     {
         // Convert the String into an array of bytes, null-terminate
-        System.Text.Encoding Enc = System.Text.Encoding.Default;
-        // Encoding.Default is the system ANSI code page. Characters it lacks are substituted, and
+        System.Text.Encoding Enc = System.Text.Encoding.GetEncoding(1252);
+        // Code page 1252 is the runtime's one-byte character set. Characters it lacks are substituted, and
         // the byte count can differ from s.Length.
         byte[] pArrayChar = Enc.GetBytes(s);
         Int32 nLength = pArrayChar.Length;

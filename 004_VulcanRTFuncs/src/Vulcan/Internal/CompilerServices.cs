@@ -21,7 +21,7 @@ namespace Vulcan.Internal
             {
                 return IntPtr.Zero;
             }
-            byte[] bytes = Encoding.Default.GetBytes(s);
+            byte[] bytes = Encoding.GetEncoding(1252).GetBytes(s);
             IntPtr p = Marshal.AllocHGlobal(bytes.Length + 1);
             Marshal.Copy(bytes, 0, p, bytes.Length);
             Marshal.WriteByte(p, bytes.Length, 0);
