@@ -214,6 +214,13 @@ namespace VulcanRTFuncs
                     }
                 }
 
+                // With SetCollation("WINDOWS") strings compare by the culture's string comparison.
+                if (Vulcan.Runtime.State.Collation == "WINDOWS")
+                {
+                    Result = string.Compare(l, r, StringComparison.CurrentCulture);
+                    return Result;
+                }
+
                 // Byte comparison uses code page 1252 and the runtime's collation.
                 // Characters with no mapping in that code page become the same substitute byte and
                 // can compare equal.
