@@ -21,10 +21,29 @@ public class CollationTests
             Assert.False(F.SetNatDll("NOSUCH"));
             Assert.Equal("german.dll", F.GetNatDll());
             Assert.True(new __Usual("a") < new __Usual("B"));
+            // The tables and the comparison agree on one code page.
+            Assert.True(F.SetNatDll("swedish"));
+            Assert.True(new __Usual("\u00f6") > new __Usual("z"));
         }
         finally
         {
             F.SetNatDll("VO28NAT");
         }
+    }
+
+    [Fact]
+    public void WindowsCollationComparesByCulture()
+    {
+        Assert.True(F.SetNatDll("VO28NAT"));
+        Assert.Equal("CLIPPER", F.SetCollation("WINDOWS"));
+        try
+        {
+            Assert.True(new __Usual("a") < new __Usual("B"));
+        }
+        finally
+        {
+            F.SetCollation("CLIPPER");
+        }
+        Assert.True(new __Usual("a") > new __Usual("B"));
     }
 }

@@ -22,6 +22,15 @@ public unsafe class CryptTests
     }
 
     [Fact]
+    public void CryptOf64KOrMore()
+    {
+        string big = new string('x', 70000);
+        string cipher = F.Crypt(big, "secret");
+        Assert.Equal(big.Length, cipher.Length);
+        Assert.Equal(big, F.Crypt(cipher, "secret"));
+    }
+
+    [Fact]
     public void Crypt4WorksInPlaceAndSkipsShortInput()
     {
         byte[] data = { 1, 2, 3, 4, 5 };

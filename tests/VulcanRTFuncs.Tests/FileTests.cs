@@ -41,6 +41,8 @@ public unsafe class FileTests
             Assert.Equal(0u, F.FRewind(h));
             Assert.Equal("one", F.FreadStr(h, 10));
             Assert.True(F.FClose(h));
+            Assert.False(F.FClose(h));
+            Assert.Equal(6u, F.FError());
         }
         finally
         {
@@ -56,6 +58,10 @@ public unsafe class FileTests
         {
             Assert.True(F.MemoWrit(cFile, "memo\r\ntext"));
             Assert.Equal("memo\r\ntext", F.MemoRead(cFile));
+            // One byte a character (code page 1252).
+            Assert.True(F.MemoWrit(cFile, "Gr\u00fc\u00dfe"));
+            Assert.Equal(5, new FileInfo(cFile).Length);
+            Assert.Equal("Gr\u00fc\u00dfe", F.MemoRead(cFile));
         }
         finally
         {
@@ -94,6 +100,7 @@ public unsafe class FileTests
         Assert.True(Failed(F.FOpen(cFile)));
         Assert.Equal(2u, F.FError());
         Assert.Equal("", F.MemoRead(cFile));
+        Assert.Equal(2u, F.FError());
 
         // FOpen's default mode shares nothing: a second open of an open file is a sharing violation.
         void* h = F.FCreate(cFile);

@@ -1,5 +1,4 @@
 using Vulcan;
-using Vulcan.Runtime;
 using Xunit;
 using F = VulcanRTFuncs.Functions;
 
@@ -34,10 +33,7 @@ public class MacroCompilerTests
     [Fact]
     public void MExecEvaluatesAnExpressionAndReturnsABlock()
     {
-        bool isBlock = false;
-        ICodeblock code = State.MacroCompiler.Compile("1 + 2", true, typeof(F).Module, ref isBlock);
-        Assert.False(isBlock);
-        Assert.Equal(3, (int)F.MExec(new _Codeblock(code, "1 + 2")));
+        Assert.Equal(3, (int)F.MExec(F.MCompile("1 + 2")));
         Assert.True(F.MExec(F.MCompile("{|| 1 + 2}")).IsCodeBlock);
     }
 

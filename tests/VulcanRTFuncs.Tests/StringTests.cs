@@ -18,4 +18,12 @@ public class StringTests
         Assert.Equal("abc", F.Lower("aBc"));
         Assert.Equal("aXYd", F.Stuff("abcd", 2, 2, "XY"));
     }
+
+    [Fact]
+    public void TrimsStripBlanksOnly()
+    {
+        Assert.Equal("\tab\r\n", F.AllTrim(" \tab\r\n "));
+        Assert.Equal("\t ab", F.LTrim(" \t ab"));
+        Assert.Equal("ab \n", F.RTrim("ab \n "));
+    }
 }

@@ -47,5 +47,11 @@ public unsafe class SymbolMemoryTests
         Assert.Equal("xy", F.Psz2String(c));
         b.Free();
         c.Free();
+
+        // One byte a character (code page 1252).
+        PszString e = F.String2Psz("caf\u00e9");
+        Assert.Equal(4u, F.PszLen(e));
+        Assert.Equal("caf\u00e9", F.Psz2String(e));
+        e.Free();
     }
 }
