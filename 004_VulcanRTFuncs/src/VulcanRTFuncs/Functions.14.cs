@@ -214,11 +214,18 @@ namespace VulcanRTFuncs
                     }
                 }
 
-                // Byte comparison uses the system ANSI code page and the runtime's collation.
+                // With SetCollation("WINDOWS") strings compare by the culture's string comparison.
+                if (Vulcan.Runtime.State.Collation == "WINDOWS")
+                {
+                    Result = string.Compare(l, r, StringComparison.CurrentCulture);
+                    return Result;
+                }
+
+                // Byte comparison uses code page 1252 and the runtime's collation.
                 // Characters with no mapping in that code page become the same substitute byte and
                 // can compare equal.
-                aL = Encoding.Default.GetBytes(l);
-                aR = Encoding.Default.GetBytes(r);
+                aL = Encoding.GetEncoding(1252).GetBytes(l);
+                aR = Encoding.GetEncoding(1252).GetBytes(r);
                 Result = Vulcan.Runtime.State.StringCompare(aL, aR, (uint)Math.Min(aL.Length, aR.Length));
                 // Equal common prefix with different lengths: the longer string sorts after. For
                 // example "AB" vs "ABC" (Exact on) gives -1.
@@ -238,7 +245,8 @@ namespace VulcanRTFuncs
         {
             byte* cVal1, cVal2 = null;
             byte cCipherVal;
-            ushort cnt, uiKeyCRC, uiRand1, uiShift, i;
+            ushort uiKeyCRC, uiRand1, uiShift;
+            uint cnt, i;
             ushort uiMagic = 0xAAAA;
             byte bMagic = 0;
             // Source or key shorter than two bytes leaves the buffer untouched, so the call
@@ -260,12 +268,10 @@ namespace VulcanRTFuncs
                 // start each time the key runs out.
                 for (i = 0, cnt = 0; i < uiSourceLen; i++, cnt--)
                 {
-                    // cnt and i are ushort, so a key or source longer than 65535 bytes wraps these
-                    // counters.
                     if (cnt == 0)
                     {
                         cVal2 = cKey;
-                        cnt = (ushort) uiKeyLen;  // Die Länge des Keys
+                        cnt = uiKeyLen;  // Die Länge des Keys
                     }
 
                     // Ber. Testverschlüsselung:
@@ -623,8 +629,8 @@ namespace VulcanRTFuncs
         public static void SetDefault(string cPathSpec)
         {
             // Guarantees a trailing separator, so the default path can be joined directly with
-            // file names. A null cPathSpec throws here.
-            if (!(cPathSpec.EndsWith(Path.DirectorySeparatorChar.ToString()) || cPathSpec.EndsWith(Path.AltDirectorySeparatorChar.ToString())))
+            // file names; an empty cPathSpec clears the default. A null cPathSpec throws here.
+            if (cPathSpec != "" && !(cPathSpec.EndsWith(Path.DirectorySeparatorChar.ToString()) || cPathSpec.EndsWith(Path.AltDirectorySeparatorChar.ToString())))
             {
                 // no \ or / character at end of string: add one
                 cPathSpec = cPathSpec + Path.DirectorySeparatorChar;

@@ -665,7 +665,7 @@ namespace VulcanRTFuncs
 			string ret = "";
 			// Only the low byte counts, so Chr(321) equals Chr(65), which is "A".
 			byte byChar = (byte)(c & 0xFF);
-			// Bytes above 127 are decoded with the ANSI default code page or the DOS code page,
+			// Bytes above 127 are decoded with code page 1252 or the DOS code page,
 			// depending on the Ansi setting.
 			if (byChar <= 127)
 			{
@@ -675,7 +675,7 @@ namespace VulcanRTFuncs
 			{
 				Encoding enc;
 				if (Vulcan.Runtime.State.Ansi)
-					enc = Encoding.Default;
+					enc = Encoding.GetEncoding(1252);
 				else
 					enc = Encoding.GetEncoding((int)Vulcan.Runtime.State.DosCodePage);
 				char[] achar = new char[1];
@@ -692,7 +692,7 @@ namespace VulcanRTFuncs
 		/// <include file="VulcanRTFuncs.Chm" path="F_Misc_Misc_Functions_DiskSpace/*" />
 		public static long DiskSpace()
 		{
-			return DiskSpace(CurDrive());
+			return DiskSpace(System.IO.Directory.GetCurrentDirectory());
 		}
 
 		public static long DiskSpace(uint nDrive)
@@ -704,7 +704,7 @@ namespace VulcanRTFuncs
 		public static long DiskSpace(string cDrive)
 		{
 			// DriveInfo throws ArgumentException for a name that is not a valid drive.
-			return new System.IO.DriveInfo(cDrive).TotalSize;
+			return new System.IO.DriveInfo(cDrive).AvailableFreeSpace;
 		}
 
 		/// <include file="VulcanRTFuncs.Chm" path="F_Files_File_Functions_FSize64/*"/>
