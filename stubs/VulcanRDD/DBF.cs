@@ -519,6 +519,10 @@ namespace Vulcan.RDD
         {
             int nLen = (int)f.Length;
             string cText;
+            if (oValue is DBFloat)
+            {
+                oValue = ((DBFloat)oValue).Value;
+            }
             TypeCode code = oValue == null ? TypeCode.Empty : Type.GetTypeCode(oValue.GetType());
             switch (f.Type)
             {
