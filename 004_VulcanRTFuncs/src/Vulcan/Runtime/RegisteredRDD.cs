@@ -58,6 +58,8 @@ namespace Vulcan.Runtime
             Add(new RegisteredRDD("VulcanRDD", "DBFNTX", "Vulcan.RDD.DBFNTX"));
             Add(new RegisteredRDD("VulcanRDD", "DBFBLOB", "Vulcan.RDD.DBFBLOB"));
             Add(new RegisteredRDD("VulcanRDD", "DBFMEMO", "Vulcan.RDD.DBFMEMO"));
+            Add(new RegisteredRDD("VulcanRDD", "SDF", "Vulcan.RDD.SDF"));
+            Add(new RegisteredRDD("VulcanRDD", "DELIM", "Vulcan.RDD.DELIM"));
             Add(new RegisteredRDD("VulcanDBFCDX", "_DBFCDX", "Vulcan.RDD._DBFCDX"));
             Add(new RegisteredRDD("VulcanDBFFPT", "DBFCDX", "Vulcan.RDD.DBFCDX"));
         }
