@@ -752,7 +752,8 @@ namespace VulcanRTFuncs
             {
                  SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBJOINAPPEND");
             }
-            else
+            // A record is appended to the destination first; a failed append returns false.
+            else if (destRDD1.Append(true))
             {
                 // Entry j of the list is read from its source area and written to field position
                 // j-1 of the destination, so destination fields must be in list order. The first

@@ -1443,7 +1443,7 @@ public sealed partial class Functions
                 oDbCreateError.CanSubstitute = false;
                 throw oDbCreateError;
             }
-            DBCreate(cFile, (__Usual)jField, "", true, "");
+            DBCreate(cFile, (__Usual)jField, __Usual._NIL, true, "");
             // Area1 is current again for the outer loop. Dest is the area the records are appended
             // to and the one closed at the end.
             VODBSelect(Area1, ref Dest);
