@@ -199,7 +199,7 @@ namespace VulcanRTFuncs
 				lRest = false;
 			}
 			// A record number means only that one record is totalled. A Next count also implies
-			// REST. With neither, nNext is -1, and since the post-decrement never reaches 0 from
+			// REST. With neither, nNext is -1, and since the decrement never reaches 0 from
 			// there, it acts as no limit.
 			if ( !(IsNil(nRec)) ) {
 				DBGoTo(nRec);
@@ -284,15 +284,15 @@ namespace VulcanRTFuncs
 					iLen = Len(aFieldPos);
 
 					// One output record is written per run of equal key values. The inner loop
-					// advances the source until the key changes, the While fails or Next is used
-					// up.
+					// advances the source until the end of file, the key changes, the While fails
+					// or Next is used up.
 					while ( !(EOF()) && (nNext != 0) && (bool) Eval(uCobWhile) ) {
 						bool changed = false;
 						// The accumulators are reset for each key group, so the sums never carry
 						// over from one group to the next.
 						AFill(aColSaved, 0);
 						Vulcan.__Usual uKeyValue = Eval(bKey);
-						while ( (nNext-- != 0) && (bool) Eval(uCobWhile) && Vulcan.__Usual.__InexactEquals(uKeyValue, Eval(bKey)) ) {
+						while ( !(EOF()) && (nNext != 0) && (bool) Eval(uCobWhile) && Vulcan.__Usual.__InexactEquals(uKeyValue, Eval(bKey)) ) {
 							if ( (bool) Eval(uCobFor) ) {
 								// The first record of a group that passes the For condition is
 								// copied whole to the destination. The totals are written over its
@@ -307,6 +307,8 @@ namespace VulcanRTFuncs
 									aColSaved.__SetElement(aColSaved.__GetElement((int) i - 1) + FieldGet((uint) aFieldPos.__GetElement((int) i - 1)), (int) i - 1);
 								}
 							}
+							// Only a record of the group uses up the Next count.
+							nNext--;
 							DBSkip(1, false);
 						}
 					// we are on a record with new key value
