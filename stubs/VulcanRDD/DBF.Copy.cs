@@ -50,12 +50,8 @@ namespace Vulcan.RDD
                 for (int i = 0; i < keys.Length; i++)
                 {
                     int nField = info.lpdbsItem[i].iField;
-                    object oKey = Decode(fields[nField], buffer, offsets[nField]);
-                    if (oKey is DBFloat)
-                    {
-                        oKey = ((DBFloat)oKey).Value;
-                    }
-                    else if (oKey is string && (info.lpdbsItem[i].iFlags & 1) != 0)
+                    object oKey = Norm(Decode(fields[nField], buffer, offsets[nField]));
+                    if (oKey is string && (info.lpdbsItem[i].iFlags & 1) != 0)
                     {
                         oKey = ((string)oKey).ToUpperInvariant();
                     }
@@ -68,7 +64,7 @@ namespace Vulcan.RDD
             {
                 for (int i = 0; i < x.Value.Length; i++)
                 {
-                    int n = x.Value[i] is string ? VulcanRTFuncs.Functions.__StringCompare((string)x.Value[i], (string)y.Value[i]) : ((IComparable)x.Value[i]).CompareTo(y.Value[i]);
+                    int n = Compare(x.Value[i], y.Value[i]);
                     if (n != 0)
                     {
                         return (info.lpdbsItem[i].iFlags & 256) != 0 ? -n : n;

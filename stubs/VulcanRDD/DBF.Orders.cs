@@ -50,6 +50,10 @@ namespace Vulcan.RDD
             {
                 return "";
             }
+            if (oKey is DBFloat)
+            {
+                return ((DBFloat)oKey).Value;
+            }
             if (oKey is string || oKey is bool || oKey is DateTime)
             {
                 return oKey;
@@ -166,11 +170,6 @@ namespace Vulcan.RDD
                     o.Keys.Insert(i < 0 ? ~i : i, entry);
                 }
             }
-        }
-
-        private void RecordAdded()
-        {
-            RecordChanged();
         }
 
         private void RebuildOrders()

@@ -622,7 +622,7 @@ namespace Vulcan.RDD
             WriteHeader();
             recNo = n;
             bof = eof = found = false;
-            RecordAdded();
+            RecordChanged();
             return true;
         }
 
