@@ -45,7 +45,6 @@ namespace Vulcan.RDD
         {
             bool lStart = scopeFresh;
             scopeFresh = false;
-            bool lFound = false;
             if (lStart)
             {
                 ScopeStart(scope);
@@ -54,20 +53,8 @@ namespace Vulcan.RDD
             {
                 Skip(1);
             }
-            for (int nCount = 0; !eof && (scope.lNext <= 0 || nCount < scope.lNext); nCount++)
-            {
-                if (scope.itmCobWhile != null && !IsTrue(Eval(scope.itmCobWhile)))
-                {
-                    break;
-                }
-                if (scope.itmCobFor == null || IsTrue(Eval(scope.itmCobFor)))
-                {
-                    lFound = true;
-                    break;
-                }
-                Skip(1);
-            }
-            found = lFound;
+            // The action stops the walk on the first record that matches.
+            found = !WalkScope(scope, scope.lNext, () => false);
             return true;
         }
 
@@ -84,11 +71,13 @@ namespace Vulcan.RDD
             }
         }
 
-        /// <summary>Runs an action on every record of a scope that matches its FOR condition; false when an action fails.</summary>
-        protected bool EachInScope(DBSCOPEINFO info, Func<bool> action)
+        /// <summary>
+        /// From the current record on, at most nLimit records (0: no limit) while the WHILE
+        /// condition holds, runs an action on each record that matches the FOR condition. False
+        /// when an action fails; the area then stays on that record.
+        /// </summary>
+        private bool WalkScope(DBSCOPEINFO info, int nLimit, Func<bool> action)
         {
-            ScopeStart(info);
-            int nLimit = info.itmRecID != null ? 1 : info.lNext;
             for (int nCount = 0; !eof && (nLimit <= 0 || nCount < nLimit); nCount++)
             {
                 if (info.itmCobWhile != null && !IsTrue(Eval(info.itmCobWhile)))
@@ -102,6 +91,13 @@ namespace Vulcan.RDD
                 Skip(1);
             }
             return true;
+        }
+
+        /// <summary>Runs an action on every record of a scope that matches its FOR condition; false when an action fails.</summary>
+        protected bool EachInScope(DBSCOPEINFO info, Func<bool> action)
+        {
+            ScopeStart(info);
+            return WalkScope(info, info.itmRecID != null ? 1 : info.lNext, action);
         }
 
         public override bool DbEval(DBEVALINFO info)
