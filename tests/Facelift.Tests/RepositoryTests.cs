@@ -66,7 +66,9 @@ public class RepositoryTests : IDisposable
         Repository.Use(
             "app|3|Middle|Middle|mid.dll|mid.dll|Libraries|0|",
             "module|0x03000001|Start|StartExp|start.prg|1",
-            "module|0x03000002|Hidden|HiddenExp|hidden.prg|0");
+            "module|0x03000002|Hidden|HiddenExp|hidden.prg|0",
+            "app|128|High|High|high.dll|high.dll|Libraries|0|",
+            "module|0x80000001|Top|Top|top.prg|1");
 
         var start = new VoRepoModule(0x03000001);
         Assert.Equal("Start", start.Name);
@@ -76,6 +78,8 @@ public class RepositoryTests : IDisposable
         Assert.Equal(3, start.Application.ID);
         Assert.Equal("Middle", start.Application.Name);
         Assert.False(new VoRepoModule(0x03000002).Visible);
+        // Application 128 sets the top bit of the rid.
+        Assert.Equal(128, new VoRepoModule(0x80000001).Application.ID);
 
         var unknown = new VoRepoModule(0x03000009);
         Assert.Equal("", unknown.Name);

@@ -261,7 +261,7 @@ namespace ADAM
         /// </summary>
         public static ushort Rid2Aid(uint nRID)
         {
-            return (ushort)((int)nRID >> 24);
+            return (ushort)(nRID >> 24);
         }
 
         [Vulcan.Internal.ClipperCallingConvention(new string[] { })]

@@ -217,9 +217,9 @@ namespace Facelift.Wizard
 					pB = (byte*)oRec.Get();
 					nBlen = checked((int)oRec.Size);
 					// Trims trailing NUL padding but keeps at least one byte. For example, bytes
-					// 41 42 00 00 give length 2. The zero check runs before the length check, so a
-					// zero-size record reads before the buffer.
-					while (pB[nBlen - 1] == 0 && nBlen > 1)
+					// 41 42 00 00 give length 2. The length check runs before the zero check, so a
+					// zero-size record reads nothing.
+					while (nBlen > 1 && pB[nBlen - 1] == 0)
 					{
 						nBlen--;
 					}
@@ -290,7 +290,7 @@ namespace Facelift.Wizard
 						oRec = QueryData(7u);
 						pB = (byte*)oRec.Get();
 						nBLen = oRec.Size;
-						while (pB[(int)nBLen - 1] == 0 && nBLen > 1)
+						while (nBLen > 1 && pB[(int)nBLen - 1] == 0)
 						{
 							nBLen--;
 						}
@@ -323,7 +323,7 @@ namespace Facelift.Wizard
 					oRec = QueryData(6u);
 					pB = (byte*)oRec.Get();
 					nBLen = oRec.Size;
-					while (pB[(int)nBLen - 1] == 0 && nBLen > 1)
+					while (nBLen > 1 && pB[(int)nBLen - 1] == 0)
 					{
 						nBLen--;
 					}
