@@ -233,8 +233,9 @@ public sealed class SymmetricCipher
         {
             System.IO.MemoryStream input = new System.IO.MemoryStream(cipherText.GetBytes(), 0, cipherText.GetBytes().Length);
             // The buffer is as long as the ciphertext. Padding makes the plaintext shorter, so the
-            // bytes after it stay zero and are still part of the returned KeyMaterial.
+            // buffer is cut to the bytes read before it becomes the returned KeyMaterial.
             byte[] buffer = new byte[cipherText.GetBytes().Length];
+            int total = 0, read;
             PrepareAlgorithm(false);
             System.Security.Cryptography.CryptoStream decryptor = new System.Security.Cryptography.CryptoStream(input,
                 algorithm.CreateDecryptor(), System.Security.Cryptography.CryptoStreamMode.Read);
@@ -242,7 +243,8 @@ public sealed class SymmetricCipher
             {
                 try
                 {
-                    decryptor.Read(buffer, 0, cipherText.GetBytes().Length - 1);
+                    while ((read = decryptor.Read(buffer, total, buffer.Length - total)) > 0)
+                        total += read;
                 }
                 catch (System.Security.Cryptography.CryptographicException ex)
                 {
@@ -253,6 +255,7 @@ public sealed class SymmetricCipher
             {
                 decryptor.Close();
             }
+            System.Array.Resize(ref buffer, total);
             result = new KeyMaterial(buffer);
         }
         catch (System.Exception)
@@ -360,7 +363,7 @@ public sealed class SymmetricCipher
     {
         SetIV(newIV);
         SetKey(newKey);
-        return EncryptStream(input);
+        return DecryptStream(input);
     }
 }
 [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
