@@ -239,7 +239,7 @@ namespace SDKDef28 {
 		public static extern uint AppSetIncludeRT(ushort nAID, bool lIncludeRT);
 
 		[DllImport( "cavoadam.dll", EntryPoint = "_VOSCCModsUndoCheckOut@12", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true)]
-		public static extern uint VOSCCModsUndoCheckOut(uint RID, bool fReserved);
+		public static extern unsafe uint VOSCCModsUndoCheckOut(void* RIDS, uint dwCount, bool lRefresh);
 
 		/// <summary>
 		/// The out position is declared as a __Usual passed by value, not as a pointer like its
@@ -1231,7 +1231,7 @@ namespace SDKDef28 {
 		public static extern uint EntSetBlockType(uint nRIDEnt, uint nBlockType);
 
 		[DllImport( "cavoadam.dll", EntryPoint = "_AdamImportApp@24", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true)]
-		public static extern uint AdamImportApp([ActualType(typeof(__Psz))] IntPtr pszFileName, [ActualType(typeof(__Psz))] IntPtr pszAppName, bool lDelete, bool lBuild, ref ushort pAID, ref bool pNewApp, ref bool pLastInChain);
+		public static extern uint AdamImportApp([ActualType(typeof(__Psz))] IntPtr pszFileName, [ActualType(typeof(__Psz))] IntPtr pszAppName, bool lDelete, bool lBuild, ref ushort pAID, ref bool pNewApp);
 
 		[DllImport( "cavoadam.dll", EntryPoint = "_VOSCCOptCheckOut@12", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true)]
 		public static extern uint VOSCCOptCheckOut(ushort AID, [ActualType(typeof(__Psz))] IntPtr lpchComment, bool fReserved);
