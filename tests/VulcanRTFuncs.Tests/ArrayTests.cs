@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using Vulcan;
 using Xunit;
 using F = VulcanRTFuncs.Functions;
@@ -95,6 +96,10 @@ public class ArrayTests
     {
         Assert.Equal("1,2,3,0", Show(F.ACopy((__Usual)Ints(1, 2, 3), (__Usual)Ints(0, 0, 0, 0))));
         Assert.Equal("0,0,0,2", Show(F.ACopy((__Usual)Ints(1, 2, 3), (__Usual)Ints(0, 0, 0, 0), (__Usual)2, (__Usual)1, (__Usual)4)));
+        // An array added to itself doubles once.
+        __Array twice = Ints(1, 2);
+        Assert.True(Task.Run(() => twice.Add(twice)).Wait(5000));
+        Assert.Equal("1,2,1,2", Show(twice));
 
         __Array inner = Ints(1, 2);
         __Array clone = F.AClone(new __Array((__Usual)inner, (__Usual)3));

@@ -120,6 +120,13 @@ public class CopyTests : TableFolder
         Target("back.dbf");
         Assert.True(F.DBAppSDF(At("out.sdf")));
         Assert.Equal("Ann A 10.50 20240131 .T.,bob A 20.00 20231205 .T.", Rows());
+        // DBCommitAll writes the lines of a text area that is not the current one.
+        F.DBCreate(new __Usual[] { At("all.sdf"), Stru, "SDF", true, "ALL" });
+        F.DBAppend();
+        F.FieldPut(1, "Zed");
+        F.DBSelectArea("E");
+        Assert.True(F.DBCommitAll());
+        Assert.StartsWith("Zed ", File.ReadAllText(At("all.sdf")));
     }
 
     [Fact]
@@ -140,6 +147,11 @@ public class CopyTests : TableFolder
         Assert.True(F.DBSort(At("desc.dbf"), Row("CAT/D", "AMT")));
         Assert.True(F.DBSort(At("case.dbf"), Row("NAME/C"), new Block(() => Cat() != "C")));
         Assert.Equal("S", F.Alias());
+        // VODBSort into an area of another structure fails.
+        Assert.True(F.DBCreate(At("other.dbf"), Row(Row("X", "N", 5, 0)), "DBFNTX", true, "O"));
+        uint nOther = F.Select();
+        F.DBSelectArea("S");
+        Assert.False(F.VODBSort(nOther, new _FIELDNAMES(F.DBStruct(), true), NIL, NIL, NIL, NIL, false, new _FIELDNAMES(Row("NAME"), false)));
         Assert.Equal("Eve,Dan,Cid,Ann,bob", string.Join(",", Array.ConvertAll(Rows("desc.dbf").Split(','), r => r.Split(' ')[0])));
         Assert.Equal("Ann,bob,Cid,Dan", string.Join(",", Array.ConvertAll(Rows("case.dbf").Split(','), r => r.Split(' ')[0])));
     }

@@ -81,6 +81,11 @@ public class ErrorTests
 
         // The default block (DefError) throws the error it is given.
         Assert.Same(e, Assert.Throws<Error>(() => F.Eval(F.ErrorBlock(), new __Usual((object)e))));
+        // An append-lock error that can default sets NetErr and gives false instead.
+        F.NetErr(false);
+        Assert.False((bool)F.Eval(F.ErrorBlock(), new __Usual((object)new Error { GenCode = 40, CanDefault = true })));
+        Assert.True(F.NetErr());
+        F.NetErr(false);
     }
 
     [Fact]

@@ -43,6 +43,12 @@ public unsafe class FileTests
             Assert.True(F.FClose(h));
             Assert.False(F.FClose(h));
             Assert.Equal(6u, F.FError());
+
+            // FWriteLine with a count writes that many characters, then CR LF.
+            h = F.FCreate(cFile);
+            Assert.Equal(4u, F.FWriteLine(h, "xyz", 2));
+            Assert.True(F.FClose(h));
+            Assert.Equal("xy\r\n", File.ReadAllText(cFile));
         }
         finally
         {

@@ -19,6 +19,10 @@ public class Dog : Animal
     public __Usual NoMethod(params __Usual[] a) { return "handled " + a[0].ToString() + " " + a[1].ToString(); }
 }
 
+// Two classes of one short name in two namespaces.
+namespace NsA { public class Twin { } }
+namespace NsB { public class Twin { } }
+
 // Late binding: the runtime calls methods and reads members of a class it knows only by name.
 public class LateBindingTests
 {
@@ -41,6 +45,8 @@ public class LateBindingTests
         Assert.Equal("DOG", F.ClassName(d));
         Assert.True(F.IsInstanceOf(d, "Animal"));
         Assert.False(F.IsInstanceOf(new Animal(), "Dog"));
+        Assert.IsType<NsA.Twin>(F.CreateInstance("NsA.Twin"));
+        Assert.IsType<NsB.Twin>(F.CreateInstance("NsB.Twin"));
     }
 
     [Fact]

@@ -103,6 +103,23 @@ public class NumberTests
         Assert.Equal(7, (int)F.Mod(7, 0));
         Assert.Equal(3, (int)F.Abs(-3));
         Assert.Equal(3.5, (double)F.Abs(-3.5));
+        Assert.Equal(Math.PI / 4, F.ACot(1.0), 12);
+    }
+
+    [Fact]
+    public void FloatsCompareWithoutBinaryNoise()
+    {
+        __VOFloat oldDelta = F.SetFloatDelta(0.0);
+        try
+        {
+            // 0.1 + 0.2 differs from 0.3 only by binary noise: equal, and neither is less.
+            Assert.True(new __VOFloat(0.3, 0, 1) == new __VOFloat(0.1 + 0.2, 0, 1));
+            Assert.False(new __VOFloat(0.3, 0, 1) < new __VOFloat(0.1 + 0.2, 0, 1));
+        }
+        finally
+        {
+            F.SetFloatDelta(oldDelta);
+        }
     }
 
     [Fact]
@@ -122,6 +139,8 @@ public class NumberTests
         Assert.Equal("5  ", F.Transform(5, "@B 999"));
         Assert.Equal("1.234,50", F.Transform(1234.5, "@E 9,999.99"));
         Assert.Equal("        12", F.Transform(12, ""));
+        // Ten digits fit the default mask, past the 32-bit range.
+        Assert.Equal("9876543210.00", F.Transform(9876543210.0, ""));
     }
 
     [Fact]

@@ -8,6 +8,8 @@ public class OleTests
     {
         public int Count { get; set; }
         public string Greet(string who, int n) { return "hi " + who + " x" + n; }
+        public int Calls;
+        public string Fail(string why) { Calls++; throw new System.InvalidOperationException(why); }
     }
 
     [Fact]
@@ -19,5 +21,8 @@ public class OleTests
         o.NoIvarPut("COUNT", 5);
         Assert.Equal(5, c.Count);
         Assert.Equal("hi bob x3", (string)o.NoMethod("Greet", "bob", 3));
+        // A method that throws is called once.
+        Assert.ThrowsAny<System.Exception>(() => o.NoMethod("Fail", "x"));
+        Assert.Equal(1, c.Calls);
     }
 }

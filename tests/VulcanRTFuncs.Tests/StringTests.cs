@@ -17,6 +17,10 @@ public class StringTests
         Assert.Equal("ABC", F.Upper("aBc"));
         Assert.Equal("abc", F.Lower("aBc"));
         Assert.Equal("aXYd", F.Stuff("abcd", 2, 2, "XY"));
+        // MLine hands back the position of the next line.
+        uint nPos = 0;
+        Assert.Equal("ab", F.MLine("ab\r\ncd", 1, ref nPos));
+        Assert.Equal("cd", F.MLine("ab\r\ncd", 1, ref nPos));
     }
 
     [Fact]

@@ -12,6 +12,8 @@ public unsafe class SymbolMemoryTests
         Assert.True(F.AsSymbol((__Usual)"Abc") == sym);
         Assert.True(F.AsSymbol("abc") == sym);
         Assert.Equal("ABCDE", F.Symbol2String(F.ConcatAtom(sym, F.String2Symbol("de"))));
+        // A symbol Find misses is no text.
+        Assert.False(__Symbol.Find("NO SUCH SYMBOL") == "abc");
 
         __Symbol atom = F.SysAddAtom("Hello");
         Assert.Equal("Hello", F.Symbol2String(atom));

@@ -64,6 +64,7 @@ public class TableTests : TableFolder
         Assert.Equal(-3.25, (double)F.FieldGet(2));
         Assert.Equal("19850630", F.DToS((__VODate)F.FieldGet(3)));
         Assert.True((bool)F.FieldGet(4));
+        Assert.False(F.EmptyField(2));
         F.DBGoTo(1);
         Assert.True(((__VODate)F.FieldGet(3)).IsEmpty);
         Assert.False((bool)F.FieldGet(4));
@@ -151,5 +152,6 @@ public class TableTests : TableFolder
         F.DBCloseAll();
         Error e = Assert.Throws<Error>(() => F.FieldGet(1));
         Assert.Equal("FIELDGET", e.FuncSym.ToString());
+        Assert.Equal("ORDLISTCLEAR", Assert.Throws<Error>(() => F.DBClearIndex()).FuncSym.ToString());
     }
 }

@@ -161,9 +161,10 @@ public struct __VOFloat : IComparable, IFormattable, IConvertible, IFloat
 	public static Boolean operator <(__VOFloat f1, __VOFloat f2)
 	{
 	    var d = (double)VulcanRTFuncs.Functions.SetFloatDelta();
-	    // With a nonzero delta, f1 counts as less only when f2 exceeds it by at least the delta,
-	    // matching operator >.
-	    return d == 0 ? f1._value < f2._value : f2._value - f1._value >= d;
+	    // The difference is rounded to 15 places as in operator > and Equals. With a nonzero delta,
+	    // f1 counts as less only when f2 exceeds it by at least the delta, matching operator >.
+	    var ret = Math.Round(f2._value - f1._value, 15, MidpointRounding.AwayFromZero);
+	    return d == 0 ? ret > 0.0 : ret >= d;
 	}
 	public int Decimals {
 		get { 

@@ -817,6 +817,8 @@ namespace Vulcan
                     return 11;
                 case TypeCode.Single:
                     return 15;
+                case TypeCode.String:
+                    return 7;
                 case TypeCode.UInt16:
                     return 13; 
                 case TypeCode.UInt32:

@@ -112,9 +112,10 @@ namespace Vulcan
         {
             if (CheckLock())
             {
-                Int32 i;
-                // Appends the elements of a in order after the existing ones.
-                for (i = 0; i <= a.Count - 1; i++)
+                Int32 i, n = a.Count;
+                // Appends the elements of a in order after the existing ones. The count is taken
+                // first, so adding an array to itself doubles it once.
+                for (i = 0; i <= n - 1; i++)
                 {
                     _array.Add(a._array[i]);
                 }

@@ -39,19 +39,19 @@ using System.Diagnostics;
 
         #region IConvertible
         /// <exclude/>
-        public double ToDouble(System.IFormatProvider provider) { var e = ((IConvertible)_list[(int)_index]).ToDouble(provider); return e;}
+        public double ToDouble(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToDouble(provider); return e;}
         /// <exclude/>
         public override string ToString() { var e = ((_index == 0 || _index == 0xffff) ? "" : _list[(int)_index]); return e; }
         /// <exclude/>
-        public string ToString(System.IFormatProvider provider) { var e = ((IConvertible)_list[(int)_index]).ToString(provider); return e;}
+        public string ToString(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToString(provider); return e;}
         /// <exclude/>
         public bool IsEmpty { get { var e = _index == 0; return e;} }
         /// <exclude/>
-        public float ToSingle(System.IFormatProvider provider) { var e = ((IConvertible)_list[(int)_index]).ToSingle(provider); return e;}
+        public float ToSingle(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToSingle(provider); return e;}
         /// <exclude/>
-        public byte ToByte(System.IFormatProvider provider) { var e = ((IConvertible)_list[(int)_index]).ToByte(provider); return e;}
+        public byte ToByte(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToByte(provider); return e;}
         /// <exclude/>
-        public sbyte ToSByte(System.IFormatProvider provider) { var e = ((IConvertible)_list[(int)_index]).ToSByte(provider); return e;}
+        public sbyte ToSByte(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToSByte(provider); return e;}
         /// <exclude/>
         public static bool operator > (__Symbol leftOperand, __Symbol rightOperand) { var e = Functions.__StringCompare(leftOperand.ToString(), rightOperand.ToString()) > 0; return e;}
         /// <exclude/>
@@ -63,7 +63,7 @@ using System.Diagnostics;
         /// <exclude/>
         public static implicit operator string (__Symbol s) { var e = s.ToString(); return e; }
         /// <exclude/>
-        public object ToType(System.Type conversionType, System.IFormatProvider provider) { var e = ((IConvertible)_list[(int)_index]).ToType(conversionType, provider); return e; }
+        public object ToType(System.Type conversionType, System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToType(conversionType, provider); return e; }
         /// <exclude/>
         public static bool operator !=(__Symbol leftOperand, __Symbol rightOperand) { var e = ! ( leftOperand.Equals(rightOperand) ); return e; }
         /// <exclude/>
@@ -115,11 +115,11 @@ using System.Diagnostics;
         /// <exclude/>
         public static bool operator <(string leftOperand, __Symbol rightOperand) { var e = Functions.__StringCompare(leftOperand, rightOperand.ToString()) < 0; return e; }
         /// <exclude/>
-        public Int64 ToInt64(System.IFormatProvider provider) { var e = ((IConvertible)_list[(int)_index]).ToInt64(provider); return e;}
+        public Int64 ToInt64(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToInt64(provider); return e;}
         /// <exclude/>
-        public Int32 ToInt32(System.IFormatProvider provider) { var e = ((IConvertible)_list[(int)_index]).ToInt32(provider); return e;}
+        public Int32 ToInt32(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToInt32(provider); return e;}
         /// <exclude/>
-        public char ToChar(System.IFormatProvider provider) { var e = ((IConvertible)_list[(int)_index]).ToChar(provider); return e;}
+        public char ToChar(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToChar(provider); return e;}
         /// <exclude/>
         public object Clone() { var e = ( new __Symbol(_index) ); return e; }
         /// <exclude/>
@@ -132,7 +132,7 @@ using System.Diagnostics;
             // String.CompareTo is culture-sensitive, unlike the relational operators, which go
             // through Functions.__StringCompare.
             if (t == typeof(string))
-                return _list[(int)_index].CompareTo((string)o);
+                return ToString().CompareTo((string)o);
             else if (t == typeof(__Symbol))
             {
                 __Symbol oFStr = (__Symbol)o;
@@ -140,7 +140,7 @@ using System.Diagnostics;
                 if (_index == oFStr._index)
                     return 0;
                 else
-                    return (_list[(int)_index].CompareTo(_list[(int)oFStr._index]));
+                    return (ToString().CompareTo(oFStr.ToString()));
             }
             else
                 return 1;
@@ -166,7 +166,7 @@ using System.Diagnostics;
         {
             // This is ordinal text equality. A null string is never equal, not even to the empty
             // symbol.
-            return ((s != null) && (_list[(int)_index] == s));
+            return ((s != null) && (ToString() == s));
         }
         /// <exclude/>
         public static __Symbol Find(string s)
@@ -182,7 +182,7 @@ using System.Diagnostics;
             }
             // A miss yields index 0xffff, not 0, so the result is not IsEmpty. ToString still
             // renders it as an empty string.
-            return index != -1 ? new __Symbol((UInt16)index) : new __Symbol(0xffff);
+            return index != -1 ? new __Symbol((UInt32)index) : new __Symbol(0xffff);
         }
         /// <exclude/>
         public override int GetHashCode() { var e = (int)_index; return e; }
@@ -235,7 +235,7 @@ using System.Diagnostics;
             // This is the debugger display. Index 0 shows as NULL_SYMBOL, and a symbol with text
             // ABC shows as #ABC.
             return (_index != 0) ?
-                       ((_index <= (UInt32)_list.Count) ? ("#" + _list[(int)_index]) : "<invalid symbol>") : "NULL_SYMBOL";
+                       ((_index < (UInt32)_list.Count) ? ("#" + _list[(int)_index]) : "<invalid symbol>") : "NULL_SYMBOL";
         }
 
         /// <exclude/>
@@ -313,9 +313,9 @@ using System.Diagnostics;
             var result = rightOperand == (__Symbol)leftOperand; return result;
         }
         /// <exclude/>
-        public System.DateTime ToDateTime(System.IFormatProvider provider) { var e = ((IConvertible)_list[(int)_index]).ToDateTime(provider); return e; }
+        public System.DateTime ToDateTime(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToDateTime(provider); return e; }
         /// <exclude/>
-        public UInt16 ToUInt16(System.IFormatProvider provider) { var e = ((IConvertible)_list[(int)_index]).ToUInt16(provider); return e; }
+        public UInt16 ToUInt16(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToUInt16(provider); return e; }
 
         /// <summary>Releases all memory blocks that are cached in PszString variables</summary>
         /// <seealso cref="SysGetAtomName"/>
@@ -327,7 +327,7 @@ using System.Diagnostics;
                 try{
                     // Failures are swallowed so that one entry cannot stop the rest from being
                     // freed.
-                    Functions.MemFree((void*)(System.IntPtr)enumerator.Value);
+                    Functions.MemFree((void*)(System.IntPtr)(PszString)enumerator.Value);
                 }
                 catch{
                     // ignored because programmer might already
@@ -338,11 +338,11 @@ using System.Diagnostics;
         }
 
         /// <exclude/>
-        public Int16 ToInt16(System.IFormatProvider provider) { var e = ((IConvertible)_list[(int)_index]).ToInt16(provider); return e; }
+        public Int16 ToInt16(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToInt16(provider); return e; }
         /// <exclude/>
-        public System.Collections.IEnumerator GetEnumerator() { var e = _list[(int)_index].GetEnumerator(); return e; }
+        public System.Collections.IEnumerator GetEnumerator() { var e = ToString().GetEnumerator(); return e; }
         /// <exclude/>
-        public decimal ToDecimal(System.IFormatProvider provider) { var e = ((IConvertible)_list[(int)_index]).ToDecimal(provider); return e; }
+        public decimal ToDecimal(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToDecimal(provider); return e; }
         /// <exclude/>
         private void __Init(string s)
         {
@@ -372,11 +372,11 @@ using System.Diagnostics;
         /// <exclude/>
         public static UInt32 MaxAtom() { var e = (UInt32)(_list.Count - 1); return e; }
         /// <exclude/>
-        public bool ToBoolean(System.IFormatProvider provider) { var e = ((IConvertible)_list[(int)_index]).ToBoolean(provider); return e; }
+        public bool ToBoolean(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToBoolean(provider); return e; }
         /// <exclude/>
-        public UInt32 ToUInt32(System.IFormatProvider provider) { var e = ((IConvertible)_list[(int)_index]).ToUInt32(provider); return e; }
+        public UInt32 ToUInt32(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToUInt32(provider); return e; }
         /// <exclude/>
-        public UInt64 ToUInt64(System.IFormatProvider provider) { var e = ((IConvertible)_list[(int)_index]).ToUInt64(provider); return e; }
+        public UInt64 ToUInt64(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToUInt64(provider); return e; }
 
         /// <summary>Allocates and returns a pointer to the symbol as a null-terminated string.</summary>
         /// <returns>the pointer to the symbol</returns>

@@ -318,6 +318,13 @@ namespace VulcanRTFuncs
 					else if (!(windowsScriptingObject is Error) && windowsScriptingObject is System.Exception)
 						windowsScriptingObject = Error._WrapRawException((System.Exception) windowsScriptingObject);
 					__Usual e = new __Usual(windowsScriptingObject);
+					// As on the normal path, the destination is closed and the source selected again.
+					if (nDestArea != 0)
+					{
+						VODBSetSelect((int) nDestArea);
+						VODBCloseArea();
+					}
+					VODBSetSelect((int) nArea);
 					// ANSI is restored before the caller's error block runs, so that block sees
 					// the setting as it was before DBCOPY.
 					SetAnsi( lAnsi );
@@ -346,9 +353,9 @@ namespace VulcanRTFuncs
 				lCommitOK =   true;
 				for (nArea =  1; nArea <= RDDBase.MaxWorkareas; nArea ++)
 				{
-					if ((RDDBase.CurrentWorkarea != (Object)null))
+					if ((RDDBase.GetArea(nArea) != (Object)null))
 					{
-						if (! RDDBase.CurrentWorkarea.Flush())
+						if (! RDDBase.GetArea(nArea).Flush())
 							lCommitOK =   false;
 					}
 				}
@@ -960,7 +967,7 @@ namespace VulcanRTFuncs
 		public static unsafe System.UInt32 FWriteLine( void* pHandle, string c, System.UInt32 dwCount )
 		{
 			System.UInt32 a;
-			a =   FWrite(pHandle, String.Concat(c, "\r", "\n"), dwCount + 2);
+			a =   FWrite(pHandle, String.Concat(Left(c, dwCount), "\r", "\n"), dwCount + 2);
 			return a;
 		}
 
@@ -1047,9 +1054,9 @@ namespace VulcanRTFuncs
 		internal static __Usual DefError(Error oError)
 		{
 			__Usual a;
-			// Only errors that can default with GenCode 21 and OsCode 32 or 33 set NetErr and
-			// return false, so no retry is requested. Every other error is thrown.
-			if (((oError.CanDefault   &&   oError.GenCode == 21)   &&   (oError.OsCode == 32   ||   oError.OsCode == 33   ||   oError.GenCode == 40)))
+			// Only errors that can default, with GenCode 21 and OsCode 32 or 33 or with GenCode 40,
+			// set NetErr and return false, so no retry is requested. Every other error is thrown.
+			if ((oError.CanDefault   &&   ((oError.GenCode == 21   &&   (oError.OsCode == 32   ||   oError.OsCode == 33))   ||   oError.GenCode == 40)))
 			{
 				// Set net error and do not request an attempt to try again
 				NetErr(true);

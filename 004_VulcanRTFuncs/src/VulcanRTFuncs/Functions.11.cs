@@ -346,6 +346,12 @@ namespace VulcanRTFuncs
 				}
 				oErr = new Vulcan.__Usual(oRaised);
 				_freeFieldNames(allocFieldNames);
+				// As on the normal path, the destination is closed and the source selected again.
+				if ( destWorkArea != 0 ) {
+					VODBSetSelect((int) destWorkArea);
+					VODBCloseArea();
+					VODBSetSelect((int) savWorkArea);
+				}
 				((Vulcan.Error) Vulcan.__Usual.ToObject(oErr)).FuncSym = new Vulcan.__Symbol("DBTOTAL");
 				// The error goes to the saved error block. DBTOTAL is stamped first so the block
 				// can see which command failed.
@@ -770,6 +776,12 @@ namespace VulcanRTFuncs
 				oErr = new Vulcan.__Usual(oRaised);
 				_freeFieldNames(allocFieldNames);
 				_freeFieldNames(allocNames);
+				// As on the normal path, the destination is closed and the source selected again.
+				if ( destWorkArea != 0 ) {
+					VODBSetSelect((int) destWorkArea);
+					VODBCloseArea();
+				}
+				VODBSetSelect((int) savWorkArea);
 				((Vulcan.Error) Vulcan.__Usual.ToObject(oErr)).FuncSym = new Vulcan.__Symbol("DBSORT");
 				Eval(____cb, oErr);
 			}
@@ -791,7 +803,7 @@ namespace VulcanRTFuncs
 				if ( tx == "C" ) {
 					l = __StringCompare(Upper((string) x), Upper((string) y)) < 0;
 				} else if ( tx == "L" ) {
-					l = !(x);
+					l = !(x) && (bool) y;
 				} else {
 					l = x < y;
 				}

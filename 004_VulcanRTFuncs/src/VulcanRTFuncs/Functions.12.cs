@@ -107,6 +107,13 @@ namespace VulcanRTFuncs
                     oException = Vulcan.Error._WrapRawException((Exception)oException);
                 e = new __Usual(oException);
                 ((Vulcan.Error)__Usual.ToObject(e)).FuncSym = new __Symbol("DBCOPYDELIM");
+                // As on the normal path, the delimited file is closed and the source selected again.
+                if (nDest != 0)
+                {
+                    VODBSetSelect((Int32)nDest);
+                    DBCloseArea();
+                }
+                VODBSetSelect((Int32)nCurr);
                 Eval(oErr, new __Usual[] { e });
             }
             __ErrorBlockNoWarning((Codeblock)oErr);
@@ -325,6 +332,7 @@ namespace VulcanRTFuncs
                 if (!IsStructureCompatible(ai.dbtri, fNames, oRdd, pRdd))
                 {
                     SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBSORT", 1041u, "fNames", 1u);
+                    lRetVal = false;
                 }
                 else
                 {

@@ -977,7 +977,7 @@ namespace VulcanRTFuncs
                     {
                         // Another thread may add the same type between ContainsKey and Add; the
                         // duplicate-key exception is ignored.
-                        FindClassCache.Add(t, lo);
+                        lock (FindClassCache) FindClassCache.Add(t, lo);
                     }
                     catch
                     {
@@ -1026,8 +1026,9 @@ namespace VulcanRTFuncs
                     try
                     {
                         // A duplicate from a concurrent insert is ignored; the accessor just built
-                        // is still used for this call.
-                        lo.Add(cName, tmpState);
+                        // is still used for this call. The lock keeps two callers from writing the
+                        // table at once.
+                        lock (lo) lo.Add(cName, tmpState);
                     }
                     catch
                     {
@@ -1086,7 +1087,7 @@ namespace VulcanRTFuncs
                         tmpState.oDelegate = (__IVarGetDelegate) oDM.CreateDelegate(typeof(__IVarGetDelegate));
                         try
                         {
-                            lo.Add(cName, tmpState);
+                            lock (lo) lo.Add(cName, tmpState);
                         }
                         catch
                         {

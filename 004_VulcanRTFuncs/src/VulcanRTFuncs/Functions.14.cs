@@ -565,11 +565,10 @@ namespace VulcanRTFuncs
             bool Result;
             RDDBase rdd;
             rdd = CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBORDLISTCLEAR");
-            // No current work area counts as success here; CurrentWorkareaOrFail has already
-            // recorded the error.
+            // No current work area fails; CurrentWorkareaOrFail has already recorded the error.
             if (rdd == null)
             {
-                Result = true;
+                Result = false;
             }
             else
             {

@@ -133,6 +133,13 @@ namespace VulcanRTFuncs
                 }
                 uRecover = new __Usual(oError);
                 ((Vulcan.Error)__Usual.ToObject(uRecover)).FuncSym = new __Symbol("DBCOPYSDF");
+                // As on the normal path, the target area is closed and the source selected again.
+                if (nAlias != 0)
+                {
+                    VODBSetSelect((int)nAlias);
+                    DBCloseArea();
+                }
+                VODBSetSelect((int)nSettings);
                 // The error goes to the caller's error block instead of propagating, and the
                 // function then returns false.
                 Eval(uOldErrorBlock, new __Usual[] { uRecover });

@@ -667,7 +667,7 @@ namespace VulcanRTFuncs
 								{
 									// Add throws when another caller stored the same type first.
 									// The entry already stored is kept and this one is dropped.
-									SendMethodCache.Add(xType, oClassSendCache);
+									lock (SendMethodCache) SendMethodCache.Add(xType, oClassSendCache);
 								}
 								catch
 								{
@@ -746,8 +746,9 @@ namespace VulcanRTFuncs
 							}
 							try
 							{
-								// As above, a duplicate name from a concurrent caller is ignored.
-								oClassSendCache.Add(cName, xCachedMethodInfo);
+								// As above, a duplicate name from a concurrent caller is ignored; the
+								// lock keeps two callers from writing the table at once.
+								lock (oClassSendCache) oClassSendCache.Add(cName, xCachedMethodInfo);
 							}
 							catch
 							{

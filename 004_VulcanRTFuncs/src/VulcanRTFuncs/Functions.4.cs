@@ -311,14 +311,14 @@ namespace VulcanRTFuncs
 				}
 				else
 				{
-					rvalue = (__VOFloat)(int)(-rvalue);
+					rvalue = (__VOFloat)(Int64)(-rvalue);
 					valueString = Str((__Usual)rvalue, (__Usual)(lpos - 1), (__Usual)0);
 					overflow = valueString.IndexOf('*') > -1;
 				}
 			}
 			else
 			{
-				rvalue = (__VOFloat)(int)rvalue;
+				rvalue = (__VOFloat)(Int64)rvalue;
 				valueString = Str((__Usual)rvalue, (__Usual)lpos, (__Usual)0);
 				overflow = valueString.IndexOf('*') > -1;
 			}

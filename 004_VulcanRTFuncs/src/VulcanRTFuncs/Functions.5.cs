@@ -586,9 +586,8 @@ namespace VulcanRTFuncs
 			{
 				line = "";
 			}
-			// On return nIndex holds the length of the trimmed line, not the position in the memo
-			// where the next line starts.
-			nIndex = (uint)line.Length;
+			// On return nIndex holds the position in the memo where the next line starts.
+			nIndex += (uint)MemoLineLength(memo, (int)nIndex, 79, 4, true);
 			result = line;
 			return result;
 		}

@@ -929,7 +929,7 @@ namespace VulcanRTFuncs
                 // loop copies that single element.
                 if (nLow < nHigh)
                 {
-                    for (int nCount = nLow; nCount <= nHigh; nCount++)
+                    for (int nCount = nLow; nCount <= nHigh && nTarget <= nTargetHigh; nCount++)
                     {
                         aDest.__SetElement(aRetr.__GetElement(nCount - 1), nTarget++ - 1);
                         // Copying stops once the target is full. Elements beyond its end are never
@@ -942,7 +942,7 @@ namespace VulcanRTFuncs
                 }
                 else
                 {
-                    for (int nCount = nLow; nCount >= nHigh; nCount--)
+                    for (int nCount = nLow; nCount >= nHigh && nTarget <= nTargetHigh; nCount--)
                     {
                         aDest.__SetElement(aRetr.__GetElement(nCount - 1), nTarget++ - 1);
                         if (nTarget > nTargetHigh)

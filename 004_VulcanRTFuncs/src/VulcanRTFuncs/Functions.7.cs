@@ -600,12 +600,12 @@ namespace VulcanRTFuncs {
                     // Column 2 of each structure row is the field length.
                     pos += (uint)sc.__GetElement(new int[] { (int)i - 1, 2 });
                 }
-                uint num4 = (uint)(sc.__GetElement(new int[] { n - 1, 2 }) - 1);
+                uint num4 = pos + (uint)sc.__GetElement(new int[] { n - 1, 2 }) - 1;
                 flag = true;
                 // The field counts as empty only if every byte in the scanned range is a space
                 // (0x20).
                 for (uint j = pos; j <= num4; j++) {
-                    if (buffer[j - 1] != 0x20) {
+                    if (buffer[j] != 0x20) {
                         flag = false;
                         break;
                     }

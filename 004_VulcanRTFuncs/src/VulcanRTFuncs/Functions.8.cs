@@ -89,13 +89,17 @@ namespace VulcanRTFuncs
                 if (aType != null)
                 {
                     // The type is stored under its short name and, when that differs, also under
-                    // its full name. A later lookup by either form hits the cache.
-                    typeCache.Add(aType.Name.ToUpperInvariant(), aType);
-                    // The second key is added only if it differs, because Hashtable.Add throws on
-                    // a duplicate key.
-                    if (string.Compare(aType.Name, aType.FullName, StringComparison.OrdinalIgnoreCase) != 0)
+                    // its full name. A later lookup by either form hits the cache. Two types of
+                    // one short name in different namespaces share the short-name entry, so it
+                    // is set rather than added; the lock keeps concurrent lookups from writing
+                    // the table at once.
+                    lock (typeCache)
                     {
-                        typeCache.Add(aType.FullName.ToUpperInvariant(), aType);
+                        typeCache[aType.Name.ToUpperInvariant()] = aType;
+                        if (string.Compare(aType.Name, aType.FullName, StringComparison.OrdinalIgnoreCase) != 0)
+                        {
+                            typeCache[aType.FullName.ToUpperInvariant()] = aType;
+                        }
                     }
                 }
             }
@@ -303,8 +307,8 @@ namespace VulcanRTFuncs
 
         public static double ACot(double n)
         {
-            // 2*ATan(1) is pi/2. The result is pi/2 + ATan(n), for example ACot(0) = pi/2.
-            return 2.0 * ATan(1.0) + ATan(n);
+            // 2*ATan(1) is pi/2. The result is pi/2 - ATan(n), for example ACot(0) = pi/2.
+            return 2.0 * ATan(1.0) - ATan(n);
         }
 
         public static bool __StringEquals(string l, string r)

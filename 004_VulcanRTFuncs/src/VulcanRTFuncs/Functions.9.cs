@@ -48,7 +48,7 @@ public sealed partial class Functions {
 # pragma warning restore
             bool RESULT = false;
             bool lAnsi = false;
-            uint uiArea;
+            uint uiArea = 0;
             uint employeeArea = 0;
             __Array aFields;
             __Array aParams;
@@ -100,9 +100,9 @@ public sealed partial class Functions {
                             AAdd((__Array) (acFields), FieldName(ui));
                         }
                     }
-                    // ANSI mode is switched on only when it was on before and the source driver
+                    // ANSI mode is switched on only when it was off before and the source driver
                     // reports info ordinal 25 as true.
-                    if ((lAnsi) && ((bool) DBInfo(25))) {
+                    if ((!lAnsi) && ((bool) DBInfo(25))) {
                         SetAnsi(true);
                     }
                     // The second pass narrows the target-matched fields to those that also exist
@@ -145,12 +145,13 @@ public sealed partial class Functions {
                 object oException = ex;
                 __Usual oErr = new __Usual(oException);
                 // The source area has to be current before DBCloseArea, because the failure may
-                // have happened while either area was selected. Unlike the normal path, the
-                // original area is not reselected here.
+                // have happened while either area was selected. As on the normal path, the
+                // original area is selected again afterwards.
                 if (employeeArea != 0) {
                     VODBSetSelect((int) (employeeArea));
                     DBCloseArea();
                 }
+                VODBSetSelect((int) (uiArea));
                 ((Error) __Usual.ToObject(oErr)).FuncSym = new __Symbol("DBAPP");
                 Eval(errorBlock, oErr);
             }

@@ -172,14 +172,15 @@ namespace VulcanRTFuncs
 		                }
 		            }
 
-		            // If GetDirectories fails, aDirSpec still holds the file list from above. The
-		            // loop below then passes those file names to FillDirectoryEntries.
+		            // If GetDirectories fails, aDirSpec is cleared, so the file list from above is not
+		            // passed to FillDirectoryEntries.
 		            try
 		            {
 		                aDirSpec = System.IO.Directory.GetDirectories(Path.GetDirectoryName(cFileSpec), Path.GetFileName(cFileSpec));
 		            }
 		            catch
 		            {
+		                aDirSpec = null;
 		            }
 
 		            if (aDirSpec != null)

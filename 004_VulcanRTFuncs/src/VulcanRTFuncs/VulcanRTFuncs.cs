@@ -234,15 +234,16 @@ internal class FileSearch {
     public static bool FNext() {
         // curFile is one-based and is advanced before each test, so a call always moves past the
         // current entry.
-        while( (curFile = curFile+1) <= aFiles.Length)
+        while( aFiles != null && (curFile = curFile+1) <= aFiles.Length)
         {
             if( __CheckAttribs()) {
                 break;
             }
         }
         // Running past the last entry drops the list and resets curFile to 0. The return value is
-        // then false, and the accessors return empty values until FFirst is called again.
-        if(curFile > aFiles.Length) {
+        // then false, and the accessors return empty values until FFirst is called again. Without
+        // a list, as after the end or a failed FFirst, the result is false as well.
+        if(aFiles == null || curFile > aFiles.Length) {
             aFiles= null;
             curFile= 0;
         }
@@ -769,11 +770,12 @@ namespace Vulcan {
                                     }
                                 }
                             }
-                        }catch(Exception){
+                        }catch(Exception e) when (!(e is TargetInvocationException)){
                             ok = false;
                         }
                         // If the direct Invoke or the out write-back throws, the same argument
-                        // array is sent through InvokeMember as a second try. Only
+                        // array is sent through InvokeMember as a second try; an exception thrown
+                        // by the method itself is not retried and reaches the caller. Only
                         // MissingMethodException keeps its own error code (13); every other
                         // failure ends as VO error 1.
                         if(ok==false) {
