@@ -59,7 +59,7 @@ public sealed partial class Functions {
             // A no-warning error block is installed for the duration of the append. The old block
             // is returned here and reinstated after the catch, so any runtime error raised inside
             // goes through the catch below.
-            __Usual errorBlock = __ErrorBlockNoWarning(new Codeblocks.BreakCodeblockOne());
+            __Usual errorBlock = __ErrorBlockNoWarning(new Codeblocks.BreakBlock());
             try {
                 Vulcan.Internal.CompilerServices.EnterBeginSequence();
                 try {

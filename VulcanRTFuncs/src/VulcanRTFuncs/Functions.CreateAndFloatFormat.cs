@@ -37,7 +37,7 @@ namespace VulcanRTFuncs
 			// Giving a WHILE condition forces lRest on, so the search starts from the current
 			// record; without one, a block that always returns true is used.
 			if (IsNil(uCobWhile)) 
-				uCobWhile=(__Usual)(Vulcan.Codeblock)(new Codeblocks.TrueBlockTwo());
+				uCobWhile=(__Usual)(Vulcan.Codeblock)(new Codeblocks.TrueBlock());
 			else
 				lRest=(__Usual)true;
 			if (IsNil(nNext)) 

@@ -114,7 +114,7 @@ namespace VulcanRTFuncs
 			bool lSuccess = false;
 			// The previous error block is kept so that the catch can report through it and it can
 			// be reinstated afterwards.
-			__Usual cbOldErr = (__Usual)__ErrorBlockNoWarning((Codeblock)new Codeblocks.BreakCodeblockOne());
+			__Usual cbOldErr = (__Usual)__ErrorBlockNoWarning((Codeblock)new Codeblocks.BreakBlock());
 
 			try
 			{

@@ -1405,11 +1405,11 @@ public sealed partial class Functions
 
         // With no condition, every pair is joined.
         if (IsNil(uCobFor))
-            uCobFor = (Codeblock)new Codeblocks.TrueBlockOne();
+            uCobFor = (Codeblock)new Codeblocks.TrueBlock();
         
         // The break block turns errors raised during the join into exceptions for the catch below.
         // The caller's error block is kept in oldError and restored afterwards.
-        oldError = __ErrorBlockNoWarning(new Codeblocks.BreakCodeblockTwo());
+        oldError = __ErrorBlockNoWarning(new Codeblocks.BreakBlock());
 
         try
         {

@@ -236,7 +236,7 @@ namespace VulcanRTFuncs
 				// The previous error block comes back and is kept in consOnFailure. The break
 				// block installed here sends any error raised below to the catch. The previous
 				// block is put back after the sequence and also receives the error.
-				consOnFailure = (__Usual) __ErrorBlockNoWarning((Codeblock)new Codeblocks.BreakCodeblockFour());
+				consOnFailure = (__Usual) __ErrorBlockNoWarning((Codeblock)new Codeblocks.BreakBlock());
 				try
 				{
 					Vulcan.Internal.CompilerServices.EnterBeginSequence();

@@ -37,7 +37,7 @@ namespace VulcanRTFuncs
             nCurr = VODBGetSelect();
             // The previous error block is kept in oErr. It receives the error from the catch and
             // is reinstalled afterwards on both paths.
-            oErr = (__Usual)__ErrorBlockNoWarning((Codeblock)new Codeblocks.BreakCodeblockFive());
+            oErr = (__Usual)__ErrorBlockNoWarning((Codeblock)new Codeblocks.BreakBlock());
             try
             {
                 // The finally keeps EnterBeginSequence and ExitBeginSequence paired even when an
@@ -204,7 +204,7 @@ namespace VulcanRTFuncs
             __Usual oErr;
             __Usual e;
             bool lAnsi = SetAnsi();
-            oErr = (__Usual)__ErrorBlockNoWarning((Codeblock)new Codeblocks.BreakCodeblockTwo());
+            oErr = (__Usual)__ErrorBlockNoWarning((Codeblock)new Codeblocks.BreakBlock());
             try
             {
                 Vulcan.Internal.CompilerServices.EnterBeginSequence();

@@ -315,7 +315,7 @@ namespace VulcanRTFuncs
 			bool ansi = SetAnsi();
 			// The previous error block is saved and restored after the catch. Errors raised during
 			// the export are passed to it once, tagged with DBAPPSDF.
-			errorBlock = (__Usual)__ErrorBlockNoWarning(new Codeblocks.BreakCodeblockThree());
+			errorBlock = (__Usual)__ErrorBlockNoWarning(new Codeblocks.BreakBlock());
 			try
 			{
 				Vulcan.Internal.CompilerServices.EnterBeginSequence();

@@ -54,7 +54,7 @@ namespace VulcanRTFuncs
             // While the copy runs, a break codeblock replaces the error block so that errors
             // surface as exceptions in the catch below. The old block is kept so that it can be
             // restored and can receive the error.
-            uOldErrorBlock = (__Usual)__ErrorBlockNoWarning((Codeblock)new Codeblocks.BreakCodeblockSix());
+            uOldErrorBlock = (__Usual)__ErrorBlockNoWarning((Codeblock)new Codeblocks.BreakBlock());
 
             try
             {

@@ -188,12 +188,12 @@ namespace VulcanRTFuncs
 			// A While condition implies a REST scope, so processing starts from the current record
 			// instead of the top.
 			if ( IsNil(uCobWhile) ) {
-				uCobWhile = (Vulcan.Codeblock) new Codeblocks.TrueBlockThree();
+				uCobWhile = (Vulcan.Codeblock) new Codeblocks.TrueBlock();
 			} else {
 				lRest = true;
 			}
 			if ( IsNil(uCobFor) ) {
-				uCobFor = (Vulcan.Codeblock) new Codeblocks.TrueBlockFour();
+				uCobFor = (Vulcan.Codeblock) new Codeblocks.TrueBlock();
 			}
 			if ( IsNil(lRest) ) {
 				lRest = false;
@@ -234,7 +234,7 @@ namespace VulcanRTFuncs
 			var aColSaved = ArrayNew((int) iLen);
 			// BEGIN SEQUENCE semantics: the break block turns runtime errors into exceptions, and
 			// the catch hands them to the original block.
-			var __cb = __ErrorBlockNoWarning(new Codeblocks.BreakCodeblockFour());
+			var __cb = __ErrorBlockNoWarning(new Codeblocks.BreakBlock());
 			try {
 				Vulcan.Internal.CompilerServices.EnterBeginSequence();
 				try {
@@ -714,7 +714,7 @@ namespace VulcanRTFuncs
 			// switches areas.
 			savWorkArea = VODBGetSelect();
 			Default(ref lRest, false);
-			var ____cb = __ErrorBlockNoWarning(new Codeblocks.BreakCodeblockThree());
+			var ____cb = __ErrorBlockNoWarning(new Codeblocks.BreakBlock());
 			try {
 				Vulcan.Internal.CompilerServices.EnterBeginSequence();
 				try {

@@ -90,7 +90,7 @@ namespace VulcanRTFuncs {
         internal static Codeblock __ErrorBlockNoWarning() {
             Codeblock result;
             if (CurrentErrorBlock == null) {
-                CurrentErrorBlock = new DefaultErrorBlock();
+                CurrentErrorBlock = new DefErrorBlock();
             }
             result = CurrentErrorBlock;
             return result;
@@ -739,7 +739,7 @@ namespace VulcanRTFuncs {
             // A break block is installed for the duration so that errors raised inside the
             // sequence reach the catch below. The previous block is kept in usual7, is called with
             // the error, and is restored afterwards.
-            usual7 = (__Usual)VulcanRTFuncs.Functions.__ErrorBlockNoWarning(new Codeblocks.BreakCodeblockSix());
+            usual7 = (__Usual)VulcanRTFuncs.Functions.__ErrorBlockNoWarning(new Codeblocks.BreakBlock());
             try {
                 CompilerServices.EnterBeginSequence();
                 try {

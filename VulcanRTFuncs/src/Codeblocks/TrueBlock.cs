@@ -6,16 +6,15 @@ namespace Codeblocks
     /// The default FOR or WHILE condition: a block that always returns true. Any arguments given
     /// to Eval are ignored.
     /// </summary>
-    [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
-    internal sealed class TrueBlockTwo : Vulcan.Codeblock
+    internal sealed class TrueBlock : Vulcan.Codeblock
     {
         public override Vulcan.__Usual Eval(params Vulcan.__Usual[] a)
         {
-            return (Vulcan.__Usual)true;
+            return true;
         }
 
         [System.Diagnostics.DebuggerNonUserCode]
-        internal TrueBlockTwo() : base(0)
+        internal TrueBlock() : base(0)
         {
         }
     }

@@ -6,8 +6,7 @@ namespace Codeblocks
     /// Hands the first argument given to Eval to Functions._Break and returns its result. Any
     /// further arguments are ignored.
     /// </summary>
-    [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
-    internal sealed class BreakCodeblockOne : Vulcan.Codeblock
+    internal sealed class BreakBlock : Vulcan.Codeblock
     {
         Vulcan.__Usual CallBreak(Vulcan.__Usual o)
         {
@@ -16,12 +15,11 @@ namespace Codeblocks
 
         public override Vulcan.__Usual Eval(params Vulcan.__Usual[] a)
         {
-            BreakCodeblockOne self = this;
-            Vulcan.__Usual result = self.CallBreak((Vulcan.__Usual)Vulcan.Codeblock._BlockArg(a, 0)); return (Vulcan.__Usual)result;
+            return CallBreak(_BlockArg(a, 0));
         }
 
         [System.Diagnostics.DebuggerNonUserCode]
-        internal BreakCodeblockOne() : base(1)
+        internal BreakBlock() : base(1)
         {
         }
     }
