@@ -11,13 +11,13 @@ namespace ADAM
         /// </summary>
         internal unsafe static string GetModuleFilePath(void* hModule)
         {
-            void* __pTarget;
+            void* pBuffer;
             string cPath = "";
 
-            __pTarget = VulcanRTFuncs.Functions.MemAlloc(260u);
-            GetModuleFileName(hModule, (IntPtr)__pTarget, 260u);
-            cPath = VulcanRTFuncs.Functions.Psz2String((__Psz)__pTarget);
-            VulcanRTFuncs.Functions.MemFree(__pTarget);
+            pBuffer = VulcanRTFuncs.Functions.MemAlloc(260u);
+            GetModuleFileName(hModule, (IntPtr)pBuffer, 260u);
+            cPath = VulcanRTFuncs.Functions.Psz2String((__Psz)pBuffer);
+            VulcanRTFuncs.Functions.MemFree(pBuffer);
 
             return cPath;
         }

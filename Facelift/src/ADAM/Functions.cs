@@ -11,7 +11,7 @@ using Facelift.Wizard;
 
 namespace ADAM
 {
-    [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto), CompilerGlobalScope]
+    [CompilerGlobalScope]
     public sealed partial class Functions
     {
 
@@ -57,29 +57,26 @@ namespace ADAM
             // Example: 90061 gives 1 day and 3661 seconds, shown as 01:01:01 on 2 January 1970.
             uint nDays = checked(nTime / 86400u);
             uint nSecs = checked(nTime % 86400u);
-            string cReturn = "";
 
             // Assemble a string of the form "<Date> <time>"
-            cReturn = VulcanRTFuncs.Functions.DToC(dLocalDate + nDays) + " " + VulcanRTFuncs.Functions.TString(nSecs);
-
-            return cReturn;
+            return VulcanRTFuncs.Functions.DToC(dLocalDate + nDays) + " " + VulcanRTFuncs.Functions.TString(nSecs);
         }
 
         public static uint Name2AtomName(string cName)
         {
             // Holds the unmanaged copies String2Psz makes; the finally block releases them even
             // when the atom call throws.
-            List<IntPtr> _VulcanLocalBufferArray = null;
+            List<IntPtr> pszList = null;
             uint nNameAtom;
 
             try
             {
-                _VulcanLocalBufferArray = new List<IntPtr>();
-                nNameAtom = SDKDef28.Functions.SysAddAtomAdam(new __Psz(Vulcan.Internal.CompilerServices.String2Psz(cName, _VulcanLocalBufferArray)));
+                pszList = new List<IntPtr>();
+                nNameAtom = SDKDef28.Functions.SysAddAtomAdam(new __Psz(Vulcan.Internal.CompilerServices.String2Psz(cName, pszList)));
             }
             finally
             {
-                Vulcan.Internal.CompilerServices.String2PszRelease(_VulcanLocalBufferArray);
+                Vulcan.Internal.CompilerServices.String2PszRelease(pszList);
             }
 
            return nNameAtom;
@@ -105,14 +102,12 @@ namespace ADAM
         /// </summary>
         public static __Array VOPPGetEntities(VoRepoModule oModule, __Usual bSelect, [Vulcan.Internal.DefaultParameterValue(true, 0)] bool lSort)
         {
-            uint nMod, i;
+            uint i;
             __Array aEntities;
             __Array aReturn = new __Array(new __Usual[0]);
             VoRepoEntity oEntity;
 
-            nMod = oModule.ID;
             aEntities = oModule.Entities;
-            aReturn = new __Array(new __Usual[0]);
 
             for (i = 1; i <= VulcanRTFuncs.Functions.ALen(aEntities); i = checked(i + 1u))
             {
@@ -138,20 +133,20 @@ namespace ADAM
         /// </summary>
         public unsafe static string VOPPGetProjectDir(string cProject)
         {
-            void* __pThis, __pTarget;
+            void* pProject, pDir;
             string cDir = "";
 
-            __pThis = (void*)VulcanRTFuncs.Functions.StringAlloc(cProject);
-            __pTarget = VulcanRTFuncs.Functions.MemAlloc( 2048u);
+            pProject = (void*)VulcanRTFuncs.Functions.StringAlloc(cProject);
+            pDir = VulcanRTFuncs.Functions.MemAlloc(2048u);
             // The result is taken only when the call returns 0 and the buffer holds text; 2048
             // bytes is the most the call may write.
-            if ((uint)(SDKDef28.Functions.PrjQueryDir(__pThis, __pTarget, 2048u, null)) == 0u && !VulcanRTFuncs.Functions.Empty((__Usual)VulcanRTFuncs.Functions.Psz2String((__Psz) __pTarget)))
+            if (SDKDef28.Functions.PrjQueryDir(pProject, pDir, 2048u, null) == 0u && !VulcanRTFuncs.Functions.Empty((__Usual)VulcanRTFuncs.Functions.Psz2String((__Psz)pDir)))
             {
-                cDir = VulcanRTFuncs.Functions.Psz2String((__Psz) __pTarget);
+                cDir = VulcanRTFuncs.Functions.Psz2String((__Psz)pDir);
             }
 
-            VulcanRTFuncs.Functions.MemFree(__pThis);
-            VulcanRTFuncs.Functions.MemFree(__pTarget);
+            VulcanRTFuncs.Functions.MemFree(pProject);
+            VulcanRTFuncs.Functions.MemFree(pDir);
 
             return cDir;
 
@@ -160,9 +155,7 @@ namespace ADAM
         [Vulcan.Internal.ClipperCallingConvention(new string[] { })]
         internal unsafe static string GetModuleDirectory(params __Usual[] __FuncArgs)
         {
-            string cAdamPath = "";
-
-            cAdamPath = GetModuleFilePath((void*)0);
+            string cAdamPath = GetModuleFilePath((void*)0);
 
             // Keeps the path up to and including the last directory separator ("\\" on Windows,
             // "/" under Mono on Linux); a path with none yields an empty string.
@@ -171,17 +164,17 @@ namespace ADAM
 
         internal static string ExpandSystemVarsInPath(string cFile)
         {
-            List<IntPtr> _VulcanLocalBufferArray = null;
+            List<IntPtr> pszList = null;
             string cReturn;
 
             try 
             {
-                _VulcanLocalBufferArray = new List<IntPtr>(); 
-                cReturn = VulcanRTFuncs.Functions.Psz2String(SDKDef28.Functions.ExpandSysVars(new __Psz(Vulcan.Internal.CompilerServices.String2Psz(cFile, _VulcanLocalBufferArray))));
+                pszList = new List<IntPtr>(); 
+                cReturn = VulcanRTFuncs.Functions.Psz2String(SDKDef28.Functions.ExpandSysVars(new __Psz(Vulcan.Internal.CompilerServices.String2Psz(cFile, pszList))));
             }
             finally
             {
-                Vulcan.Internal.CompilerServices.String2PszRelease(_VulcanLocalBufferArray);
+                Vulcan.Internal.CompilerServices.String2PszRelease(pszList);
             }
 
             return cReturn;
@@ -194,13 +187,13 @@ namespace ADAM
         [Vulcan.Internal.ClipperCallingConvention(new string[] { })]
         public unsafe static string VOPPPrjName(params __Usual[] __FuncArgs)
         {
-            void* __pTarget;
+            void* pBuffer;
             string cPrjName = "";
 
-            __pTarget = VulcanRTFuncs.Functions.MemAlloc( 64u);
-            SDKDef28.Functions.AdamQueryCurrentPrjName(__pTarget, 64u);
-            cPrjName = VulcanRTFuncs.Functions.Psz2String((__Psz) __pTarget);
-            VulcanRTFuncs.Functions.MemFree(__pTarget);
+            pBuffer = VulcanRTFuncs.Functions.MemAlloc(64u);
+            SDKDef28.Functions.AdamQueryCurrentPrjName(pBuffer, 64u);
+            cPrjName = VulcanRTFuncs.Functions.Psz2String((__Psz)pBuffer);
+            VulcanRTFuncs.Functions.MemFree(pBuffer);
 
             return cPrjName;
         }
@@ -213,36 +206,36 @@ namespace ADAM
         /// </summary>
         internal static __Array CollectReachableApps(ushort aidApp, __Array aReturn, [Vulcan.Internal.DefaultParameterValue(false, 0)] bool lIncludeSystem)
         {
-            WorkState __LocalsClosure;
+            WorkState oState;
             VoRepoApplication oLib;
-            __Array aLocalReturn;
+            __Array aLibs;
 
             // aWork is a field of the closure object so the match codeblock can read the current
             // candidate through Index.
-            __LocalsClosure = new WorkState();
-            __LocalsClosure.aWork = new __Array(new __Usual[0]);
+            oState = new WorkState();
+            oState.aWork = new __Array(new __Usual[0]);
 
             oLib = new VoRepoApplication(aidApp);
-            aLocalReturn = oLib.Libs;
+            aLibs = oLib.Libs;
 
             // First pass collects the direct libraries allowed by the system-library filter.
-            for (__LocalsClosure.Index = 1u; __LocalsClosure.Index <= VulcanRTFuncs.Functions.ALen(aLocalReturn); __LocalsClosure.Index = checked(__LocalsClosure.Index + 1u))
+            for (oState.Index = 1u; oState.Index <= VulcanRTFuncs.Functions.ALen(aLibs); oState.Index = checked(oState.Index + 1u))
             {
-                oLib = new VoRepoApplication((ushort)aLocalReturn.__GetElement(checked((int)__LocalsClosure.Index - 1)));
+                oLib = new VoRepoApplication((ushort)aLibs.__GetElement(checked((int)oState.Index - 1)));
                 if (!oLib.IsSysLib || lIncludeSystem)
                 {
-                    VulcanRTFuncs.Functions.AAdd(__LocalsClosure.aWork, aLocalReturn.__GetElement(checked((int)__LocalsClosure.Index - 1)));
+                    VulcanRTFuncs.Functions.AAdd(oState.aWork, aLibs.__GetElement(checked((int)oState.Index - 1)));
                 }
             }
 
             // Second pass must follow the first, because recursion reuses aReturn and only the
             // filtered list is walked.
-            for (__LocalsClosure.Index = 1u; __LocalsClosure.Index <= VulcanRTFuncs.Functions.ALen(__LocalsClosure.aWork); __LocalsClosure.Index = checked(__LocalsClosure.Index + 1u))
+            for (oState.Index = 1u; oState.Index <= VulcanRTFuncs.Functions.ALen(oState.aWork); oState.Index = checked(oState.Index + 1u))
             {
-                if (VulcanRTFuncs.Functions.AScan(new __Usual[] { (__Usual)aReturn, (__Usual)(Codeblock)new Codeblocks.WorkAidMatchCodeblock(__LocalsClosure) }) == 0u)
+                if (VulcanRTFuncs.Functions.AScan(new __Usual[] { (__Usual)aReturn, (__Usual)(Codeblock)new Codeblocks.WorkAidMatchCodeblock(oState) }) == 0u)
                 {
-                    VulcanRTFuncs.Functions.AAdd(aReturn, __LocalsClosure.aWork.__GetElement(checked((int)__LocalsClosure.Index - 1)));
-                    CollectReachableApps((ushort)__LocalsClosure.aWork.__GetElement(checked((int)__LocalsClosure.Index - 1)), aReturn, lIncludeSystem);
+                    VulcanRTFuncs.Functions.AAdd(aReturn, oState.aWork.__GetElement(checked((int)oState.Index - 1)));
+                    CollectReachableApps((ushort)oState.aWork.__GetElement(checked((int)oState.Index - 1)), aReturn, lIncludeSystem);
                 }
             }
 
@@ -267,15 +260,15 @@ namespace ADAM
         [Vulcan.Internal.ClipperCallingConvention(new string[] { })]
         public unsafe static string VOPPGetCurrentProject(params __Usual[] __FuncArgs)
         {
-            void* __pTarget;
+            void* pBuffer;
             string cPrjName = "";
 
-            __pTarget = VulcanRTFuncs.Functions.MemAlloc(256u);
-            if (SDKDef28.Functions.AdamQueryCurrentPrjName( __pTarget, 256u) == 0u)
+            pBuffer = VulcanRTFuncs.Functions.MemAlloc(256u);
+            if (SDKDef28.Functions.AdamQueryCurrentPrjName(pBuffer, 256u) == 0u)
             {
-                cPrjName = VulcanRTFuncs.Functions.Psz2String((__Psz) __pTarget);
+                cPrjName = VulcanRTFuncs.Functions.Psz2String((__Psz)pBuffer);
             }
-            VulcanRTFuncs.Functions.MemFree(__pTarget);
+            VulcanRTFuncs.Functions.MemFree(pBuffer);
 
             return cPrjName;
         }
@@ -314,21 +307,21 @@ namespace ADAM
         {
             checked
             {
-                int i = ub - lb + 1;
+                int nCount = ub - lb + 1;
                 int p = 1;
 
                 // Ranges under 14 elements get a single insertion pass with gap 1.
-                if (i < 14)
+                if (nCount < 14)
                     p = 1;
                 else
                 {
                     // Above 29524 elements the first gap is fixed at 3280, the series step just
                     // below a third of that bound.
-                    if (i > 29524)
+                    if (nCount > 29524)
                         p = 3280;
                     else
                     {
-                        while (p < i)
+                        while (p < nCount)
                             p = 3 * p + 1;
                         // Dividing twice starts at the series step about one ninth of the range;
                         // for 100 elements the loop reaches 121, then 40, then 13.
