@@ -8,7 +8,6 @@ using ADAM;
 namespace Facelift.Wizard
 {
     // CLASS VoRepoObject
-    [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
     public class VoRepoObject
     {
         /// <summary>
@@ -25,11 +24,7 @@ namespace Facelift.Wizard
         {
             get
             {
-                __Usual cDescription;
-
-                cDescription = "";
-
-                return cDescription;
+                return "";
             }
         }
 
@@ -48,19 +43,14 @@ namespace Facelift.Wizard
         {
             get
             {
-                __Usual cName;
-
-                cName = "";
-
-                return cName;
+                return "";
             }
         }
         #endregion
 
     }
     // CLASS VoRepoApplication
-     [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
-    public partial class VoRepoApplication : VoRepoObject
+     public partial class VoRepoApplication : VoRepoObject
     {
         #region INSTANCE VARIABLES
         // Instance Variables
@@ -96,11 +86,7 @@ namespace Facelift.Wizard
         {
             get
             {
-                __Usual nId;
-
-                nId = nAid;
-
-                return (ushort)nId;
+                return nAid;
             }
         }
 
@@ -191,8 +177,7 @@ namespace Facelift.Wizard
     }
 
     // CLASS VoRepoModule
-     [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
-    public partial class VoRepoModule : VoRepoObject
+     public partial class VoRepoModule : VoRepoObject
     {
         #region INSTANCE VARIABLES
         // Instance Variables
@@ -210,13 +195,9 @@ namespace Facelift.Wizard
         {
             get
             {
-                VoRepoApplication oApp;
-
                 // A new application wrapper is built on every read, so its cached name does not
                 // carry over.
-                oApp = new VoRepoApplication(ADAM.Functions.Rid2Aid(nRid));
-
-                return oApp;
+                return new VoRepoApplication(ADAM.Functions.Rid2Aid(nRid));
             }
         }
 
@@ -224,11 +205,7 @@ namespace Facelift.Wizard
         {
             get
             {
-                __Usual nValue;
-
-                nValue = nRid;
-
-                return (uint)nValue;
+                return nRid;
             }
         }
 
@@ -309,8 +286,7 @@ namespace Facelift.Wizard
     }
 
     // CLASS VoRepoRecord
-     [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
-    public partial class VoRepoRecord : VoRepoObject
+     public partial class VoRepoRecord : VoRepoObject
     {
          #region INSTANCE VARIABLES
          // Instance Variables
@@ -348,11 +324,7 @@ namespace Facelift.Wizard
         {
             get
             {
-                __Usual nValue;
-
-                nValue = nRID;
-
-                return (uint)nValue;
+                return nRID;
             }
         }
 
@@ -360,11 +332,7 @@ namespace Facelift.Wizard
         {
             get
             {
-                __Usual nValue;
-
-                nValue = nSize;
-
-                return (uint)nValue;
+                return nSize;
             }
         }
 
@@ -377,11 +345,7 @@ namespace Facelift.Wizard
         {
             get
             {
-                __Usual nValue;
-
-                nValue = nType;
-
-                return (uint)nValue;
+                return nType;
             }
         }
         #endregion
