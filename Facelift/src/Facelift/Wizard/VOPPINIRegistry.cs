@@ -83,7 +83,7 @@ namespace Facelift.Wizard
 			List<IntPtr> pszList = new List<IntPtr>();
 			try
 			{
-				string cRet = "";
+				string cRet;
 				void* pBuffer;
 				if (VulcanRTFuncs.Functions.IsNil(cDefault))
 					cDefault = (__Usual)"";

@@ -157,11 +157,7 @@ namespace Facelift.Wizard
 		{
 			get
 			{
-				uint nID;
-				string cRet;
-				nID = SubType;
-				cRet = VulcanRTFuncs.Functions.NTrim((__Usual)nID);
-				return cRet;
+				return VulcanRTFuncs.Functions.NTrim((__Usual)SubType);
 			}
 		}
 
@@ -256,7 +252,6 @@ namespace Facelift.Wizard
 				uint nVisibility;
 				string cRet;
 				nVisibility = Visibility;
-				cRet = "";
 				if (nVisibility == 2)
 					cRet = "Exported";
 				else if (nVisibility == 1)

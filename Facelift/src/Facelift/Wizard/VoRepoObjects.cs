@@ -75,7 +75,7 @@ namespace Facelift.Wizard
                 string cValue = "";
 
                 pcName = (__Psz)VulcanRTFuncs.Functions.MemAlloc(512u);
-                nError = SDKDef28.Functions.AppQueryExpandedExeName((uint)nAid, (void*) pcName, 512u);
+                nError = SDKDef28.Functions.AppQueryExpandedExeName(nAid, (void*) pcName, 512u);
                 cValue = VulcanRTFuncs.Functions.Psz2String(pcName);
                 VulcanRTFuncs.Functions.MemFree((void*)pcName);
                 return cValue;
@@ -122,7 +122,7 @@ namespace Facelift.Wizard
                 string cValue = "";
 
                 pcName = (__Psz)VulcanRTFuncs.Functions.MemAlloc(512u);
-                nError = SDKDef28.Functions.AppQueryExeName((uint)nAid, (void*) pcName, 512u);
+                nError = SDKDef28.Functions.AppQueryExeName(nAid, (void*) pcName, 512u);
                 cValue = VulcanRTFuncs.Functions.Psz2String(pcName);
                 VulcanRTFuncs.Functions.MemFree((void*)pcName);
                 return cValue;
@@ -160,7 +160,7 @@ namespace Facelift.Wizard
                 string cValue = "";
 
                 pcName = (__Psz)VulcanRTFuncs.Functions.MemAlloc(512u);
-                nError = SDKDef28.Functions.AppQueryGroupName((uint)nAid, (void*)pcName, 512u);
+                nError = SDKDef28.Functions.AppQueryGroupName(nAid, (void*)pcName, 512u);
                 cValue = VulcanRTFuncs.Functions.Psz2String(pcName);
                 VulcanRTFuncs.Functions.MemFree((void*)pcName);
                 return cValue;
