@@ -16,7 +16,6 @@ internal class Module1
         }
     }
 }
-[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
 public class DataPathBase
 {
     public static string DataDirectory;
@@ -38,14 +37,12 @@ public class DataPathBase
         System.IO.Directory.CreateDirectory(DataDirectory);
     }
 }
-[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
 public sealed class DataPath : DataPathBase
 {
     public DataPath()
     {
     }
 }
-[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
 [System.Runtime.CompilerServices.CompilerGlobalScope]
 internal sealed class NativeMethods
 {
@@ -65,7 +62,6 @@ internal sealed class NativeMethods
     {
     }
 }
-[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
 public sealed partial class KeyMaterial
 {
     private byte[] data;
@@ -113,7 +109,6 @@ public sealed partial class KeyMaterial
         DefaultEncoding = System.Text.Encoding.GetEncoding(StringDecryptor.DecodeString(-1004421544));
     }
 }
-[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
 public sealed class WindowLayout
 {
     public string Name;
@@ -128,7 +123,6 @@ public sealed class WindowLayout
     {
     }
 }
-[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
 public sealed class SavedWindow
 {
     public string Name;
@@ -141,7 +135,6 @@ public sealed class SavedWindow
     {
     }
 }
-[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
 public sealed class SymmetricCipher
 {
     private System.Security.Cryptography.SymmetricAlgorithm algorithm;
@@ -366,7 +359,6 @@ public sealed class SymmetricCipher
         return DecryptStream(input);
     }
 }
-[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
 internal sealed class HexConverter
 {
     public HexConverter()
@@ -426,7 +418,6 @@ internal sealed class HexConverter
         return result;
     }
 }
-[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
 public sealed class LayoutBox
 {
     public string Label;

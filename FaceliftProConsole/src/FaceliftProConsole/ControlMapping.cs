@@ -1,5 +1,4 @@
 using System.Collections;
-using System.Runtime.InteropServices;
 using VulcanRTFuncs;
 
 
@@ -9,7 +8,6 @@ namespace FaceliftProConsole
     /// This class is used to translate and map the controls to their
     /// class names and prefixes.
     /// </summary>
-    [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
     public class ControlMapping
     {
         // INTERNAL USES: This array contains the controls mapped in the system data structure
