@@ -14,7 +14,7 @@ namespace SDKDef28 {
 	/// unmanaged-code permission. That means any caller that can reach these members can reach the
 	/// native code directly.
 	/// </summary>
-	[StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto), CompilerGlobalScope, SuppressUnmanagedCodeSecurity]
+	[CompilerGlobalScope, SuppressUnmanagedCodeSecurity]
 	public static class Functions {
 		[DllImport( "cavoadam.dll", EntryPoint = "_AdamIndEOF@8", CharSet = CharSet.Auto, ExactSpelling = true, SetLastError = true)]
 		public static extern unsafe uint AdamIndEOF(uint nIndexFile, void* pEOF);
