@@ -32,11 +32,11 @@ public struct ShortRect
 [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Pack = 1), Vulcan.Internal.VOStructAttribute(225, 1)]
 public unsafe struct ResourceRecord
 {
-    public ResourceRecord.BufferTwo Prefix;
+    public ResourceRecord.PrefixBuffer Prefix;
     [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.I2)]
     public short Count;
-    public ResourceRecord.BufferThree Suffix;
-    public ResourceRecord.BufferOne Trailer;
+    public ResourceRecord.SuffixBuffer Suffix;
+    public ResourceRecord.TrailerBuffer Trailer;
     /// <summary>
     /// ShortRect is embedded inline as 8 bytes, not by reference.
     /// </summary>
@@ -60,17 +60,17 @@ public unsafe struct ResourceRecord
     /// shifts every later field.
     /// </summary>
     [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 65, Pack = 1), System.Runtime.CompilerServices.UnsafeValueType()]
-    public unsafe struct BufferOne
+    public unsafe struct TrailerBuffer
     {
         public byte Value;
     }
     [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 63, Pack = 1), System.Runtime.CompilerServices.UnsafeValueType()]
-    public unsafe struct BufferTwo
+    public unsafe struct PrefixBuffer
     {
         public byte Value;
     }
     [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 65, Pack = 1), System.Runtime.CompilerServices.UnsafeValueType()]
-    public unsafe struct BufferThree
+    public unsafe struct SuffixBuffer
     {
         public byte Value;
     }
