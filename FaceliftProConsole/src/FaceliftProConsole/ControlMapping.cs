@@ -29,12 +29,12 @@ namespace FaceliftProConsole
             elementPos++
             )
             {
-                ArrayList workArray = (ArrayList)Mappings[elementPos];
+                ArrayList entry = (ArrayList)Mappings[elementPos];
                 // Each entry is an ArrayList laid out as [0] control name, [1] class name, [2]
                 // prefix; a shorter or differently typed entry throws here.
-                if (Functions.Upper((string)workArray[0]) == search)
+                if (Functions.Upper((string)entry[0]) == search)
                 {
-                    retVal = (string)workArray[2];
+                    retVal = (string)entry[2];
                     break;
                 }
             };
@@ -51,7 +51,7 @@ namespace FaceliftProConsole
         /// </summary>
         public string TranslateClass(string search, string gui)
         {
-            string retVal = "_";
+            string retVal;
             int elementPos;
             // This comparison is exact and case-sensitive: "vo" gets "Control", not "TextBox".
             if (gui == "VO")
@@ -71,12 +71,12 @@ namespace FaceliftProConsole
             elementPos++
             )
             {
-                ArrayList workArray = (ArrayList)Mappings[elementPos];
-                if (Functions.Upper((string)workArray[0]) == search)
+                ArrayList entry = (ArrayList)Mappings[elementPos];
+                if (Functions.Upper((string)entry[0]) == search)
                 {
                     // Index 1 holds the class name; TranslatePrefix reads index 2 from the same
                     // entry.
-                    retVal = (string)workArray[1];
+                    retVal = (string)entry[1];
                     break;
                 }
             };
