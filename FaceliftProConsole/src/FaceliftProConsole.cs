@@ -377,7 +377,6 @@ internal sealed class HexConverter
         }
         else
         {
-            byte[] bytes;
             try
             {
                 int count = hex.Length/2;
@@ -386,14 +385,13 @@ internal sealed class HexConverter
                 {
                     buffer[index] = System.Convert.ToByte(hex.Substring(index*2, 2), 16);
                 }
-                bytes = buffer;
+                result = buffer;
             }
             catch (System.Exception ex)
             {
                 throw new System.FormatException(
                     StringDecryptor.DecodeString(-1004426140) + System.Environment.NewLine + hex + System.Environment.NewLine, ex);
             }
-            result = bytes;
         }
         return result;
     }
@@ -451,9 +449,8 @@ public sealed class LayoutBox
     public bool HasSpecialCategory()
     {
         // Category is upper-cased before the search, so the comparison ignores case.
-        bool result = VulcanRTFuncs.Functions.InStr(StringDecryptor.DecodeString(-1004425774), VulcanRTFuncs.Functions.Upper(Category) + StringDecryptor.DecodeString(-1004423436)) ||
-                      VulcanRTFuncs.Functions.InStr(StringDecryptor.DecodeString(-1004425789), VulcanRTFuncs.Functions.Upper(Category) + StringDecryptor.DecodeString(-1004423436));
-        return result;
+        return VulcanRTFuncs.Functions.InStr(StringDecryptor.DecodeString(-1004425774), VulcanRTFuncs.Functions.Upper(Category) + StringDecryptor.DecodeString(-1004423436)) ||
+               VulcanRTFuncs.Functions.InStr(StringDecryptor.DecodeString(-1004425789), VulcanRTFuncs.Functions.Upper(Category) + StringDecryptor.DecodeString(-1004423436));
     }
     public int GetTop()
     {
