@@ -16,7 +16,6 @@ internal class Module1
         }
     }
 }
-[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
 public class DataPathBase
 {
     public static string DataDirectory;
@@ -38,14 +37,12 @@ public class DataPathBase
         System.IO.Directory.CreateDirectory(DataDirectory);
     }
 }
-[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
 public sealed class DataPath : DataPathBase
 {
     public DataPath()
     {
     }
 }
-[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
 [System.Runtime.CompilerServices.CompilerGlobalScope]
 internal sealed class NativeMethods
 {
@@ -65,7 +62,6 @@ internal sealed class NativeMethods
     {
     }
 }
-[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
 public sealed partial class KeyMaterial
 {
     private byte[] data;
@@ -113,7 +109,6 @@ public sealed partial class KeyMaterial
         DefaultEncoding = System.Text.Encoding.GetEncoding(StringDecryptor.DecodeString(-1004421544));
     }
 }
-[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
 public sealed class WindowLayout
 {
     public string Name;
@@ -128,7 +123,6 @@ public sealed class WindowLayout
     {
     }
 }
-[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
 public sealed class SavedWindow
 {
     public string Name;
@@ -141,7 +135,6 @@ public sealed class SavedWindow
     {
     }
 }
-[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
 public sealed class SymmetricCipher
 {
     private System.Security.Cryptography.SymmetricAlgorithm algorithm;
@@ -366,7 +359,6 @@ public sealed class SymmetricCipher
         return DecryptStream(input);
     }
 }
-[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
 internal sealed class HexConverter
 {
     public HexConverter()
@@ -385,7 +377,6 @@ internal sealed class HexConverter
         }
         else
         {
-            byte[] bytes;
             try
             {
                 int count = hex.Length/2;
@@ -394,14 +385,13 @@ internal sealed class HexConverter
                 {
                     buffer[index] = System.Convert.ToByte(hex.Substring(index*2, 2), 16);
                 }
-                bytes = buffer;
+                result = buffer;
             }
             catch (System.Exception ex)
             {
                 throw new System.FormatException(
                     StringDecryptor.DecodeString(-1004426140) + System.Environment.NewLine + hex + System.Environment.NewLine, ex);
             }
-            result = bytes;
         }
         return result;
     }
@@ -426,7 +416,6 @@ internal sealed class HexConverter
         return result;
     }
 }
-[System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
 public sealed class LayoutBox
 {
     public string Label;
@@ -460,9 +449,8 @@ public sealed class LayoutBox
     public bool HasSpecialCategory()
     {
         // Category is upper-cased before the search, so the comparison ignores case.
-        bool result = VulcanRTFuncs.Functions.InStr(StringDecryptor.DecodeString(-1004425774), VulcanRTFuncs.Functions.Upper(Category) + StringDecryptor.DecodeString(-1004423436)) ||
-                      VulcanRTFuncs.Functions.InStr(StringDecryptor.DecodeString(-1004425789), VulcanRTFuncs.Functions.Upper(Category) + StringDecryptor.DecodeString(-1004423436));
-        return result;
+        return VulcanRTFuncs.Functions.InStr(StringDecryptor.DecodeString(-1004425774), VulcanRTFuncs.Functions.Upper(Category) + StringDecryptor.DecodeString(-1004423436)) ||
+               VulcanRTFuncs.Functions.InStr(StringDecryptor.DecodeString(-1004425789), VulcanRTFuncs.Functions.Upper(Category) + StringDecryptor.DecodeString(-1004423436));
     }
     public int GetTop()
     {
