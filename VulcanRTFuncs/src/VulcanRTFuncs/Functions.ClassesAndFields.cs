@@ -60,25 +60,25 @@ namespace VulcanRTFuncs
                 Assembly[] aAssemblies = AppDomain.CurrentDomain.GetAssemblies();
                 for (int i = 0; i < aAssemblies.Length; i++)
                 {
-                    Assembly pAss = aAssemblies[i];
+                    Assembly oAssembly = aAssemblies[i];
                     // Only assemblies marked as Vulcan class libraries are searched. Types in
                     // other loaded assemblies are never found by this lookup.
-                    if (pAss.IsDefined(typeof(Vulcan.Internal.VulcanClassLibraryAttribute), false))
+                    if (oAssembly.IsDefined(typeof(Vulcan.Internal.VulcanClassLibraryAttribute), false))
                     {
                         // The last argument asks for a case-insensitive match, so the upper-cased
                         // name still finds mixed-case types.
-                        aType = pAss.GetType(cName, false, true);
+                        aType = oAssembly.GetType(cName, false, true);
                         if (aType != null)
                         {
                             break;
                         }
                         // Tries again with the assembly's implicit namespace in front. This lets a
                         // bare class name find a type that was compiled into a namespace.
-                        if (pAss.IsDefined(typeof(VulcanImplicitNamespaceAttribute), false))
+                        if (oAssembly.IsDefined(typeof(VulcanImplicitNamespaceAttribute), false))
                         {
-                            VulcanImplicitNamespaceAttribute attr = (VulcanImplicitNamespaceAttribute)pAss.GetCustomAttributes(typeof(VulcanImplicitNamespaceAttribute), false)[0];
+                            VulcanImplicitNamespaceAttribute attr = (VulcanImplicitNamespaceAttribute)oAssembly.GetCustomAttributes(typeof(VulcanImplicitNamespaceAttribute), false)[0];
                             cTryName = attr.Namespace + "." + cName;
-                            aType = pAss.GetType(cTryName, false, true);
+                            aType = oAssembly.GetType(cTryName, false, true);
                             if (aType != null)
                             {
                                 break;
@@ -167,14 +167,14 @@ namespace VulcanRTFuncs
         /// <returns>Returns the current open workarea or reports an error if no workarea is open.</returns>
         internal static Vulcan.RDD.RDDBase CurrentWorkareaOrFail(string sFuncName)
         {
-            Vulcan.RDD.RDDBase ox = Vulcan.RDD.RDDBase.CurrentWorkarea;
-            if (ox == null)
+            Vulcan.RDD.RDDBase oRDD = Vulcan.RDD.RDDBase.CurrentWorkarea;
+            if (oRDD == null)
             {
                 // When there is no work area, SetErrorInfo records the error and the null is still returned,
                 // so callers check for null.
                 SetErrorInfo(sFuncName);
             }
-            return ox;
+            return oRDD;
         }
 
         [Obsolete("'DynLock()' is not supported and has no effect")]
@@ -461,24 +461,24 @@ namespace VulcanRTFuncs
             {
                 return 0;
             }
-            FieldInfo ftype;
+            FieldInfo oField;
             Type pType = o.GetType();
             // Try Field Access
-            ftype = pType.GetField(cName, BindingFlags.Public |
+            oField = pType.GetField(cName, BindingFlags.Public |
                                           BindingFlags.Instance |
                                           BindingFlags.NonPublic |
                                           BindingFlags.IgnoreCase);
-            if (ftype != null)
+            if (oField != null)
             {
                 // Public fields return 2. Protected fields return 1 only when they carry the VO
                 // instance marker. Any other field falls through to the property search.
-                if (ftype.IsPublic)
+                if (oField.IsPublic)
                 {
                     return 2;
                 }
-                else if (ftype.IsFamily)
+                else if (oField.IsFamily)
                 {
-                    if (ftype.IsDefined(typeof(Vulcan.Internal.IsVOInstanceAttribute), false))
+                    if (oField.IsDefined(typeof(Vulcan.Internal.IsVOInstanceAttribute), false))
                     {
                         return 1;
                     }
@@ -650,22 +650,22 @@ namespace VulcanRTFuncs
         /// <returns>A string containing the number as ASCII characters, always with a period as decimal separator.</returns>
         public static string __Str3(__VOFloat nNumber, uint nLength, uint nDecimals)
         {
-            bool l = false;
-            uint d = 0;
+            bool lReset = false;
+            uint dwDec = 0;
             string cRet;
 
             // 46 is the '.' character. The separator is changed only when it differs, and the old
             // value is restored afterwards, so the output always uses a period.
             if (SetDecimalSep() != 46u)
             {
-                l = true;
-                d = SetDecimalSep(46u);
+                lReset = true;
+                dwDec = SetDecimalSep(46u);
             }
 
             cRet = Str3(nNumber, nLength, nDecimals);
-            if (l)
+            if (lReset)
             {
-                SetDecimalSep(d);
+                SetDecimalSep(dwDec);
             }
             return cRet;
         }
@@ -1039,10 +1039,10 @@ namespace VulcanRTFuncs
         /// <returns>The previous setting.</returns>
         public static bool SetExact(bool l)
         {
-            bool lr;
-            lr = Vulcan.Runtime.State.Exact;
+            bool lOld;
+            lOld = Vulcan.Runtime.State.Exact;
             Vulcan.Runtime.State.Exact = l;
-            return lr;
+            return lOld;
         }
 
         /// <summary>Get the current Exact setting.</summary>
@@ -1106,7 +1106,7 @@ namespace VulcanRTFuncs
         {
             int uiCounter;
             int nElements;
-            int[] numberlist;
+            int[] aDimensions;
 
             nElements = a == null ? 0 : a.Length;
             if (nElements == 0)
@@ -1115,7 +1115,7 @@ namespace VulcanRTFuncs
             }
             else
             {
-                numberlist = new int[nElements];
+                aDimensions = new int[nElements];
                 for (uiCounter = 1; uiCounter <= nElements; uiCounter++)
                 {
                     // __GetFParam__ is 1-based, which is why the loop counts from 1 and stores at
@@ -1125,9 +1125,9 @@ namespace VulcanRTFuncs
                     {
                         throw Vulcan.Error.ArgumentError("VULCANRTFUNCS.FUNCTIONS:ARRAYNEW", "wElementList", (uint)uiCounter, new __Array(new __Usual[] { oParam }));
                     }
-                    numberlist[uiCounter - 1] = (int)oParam;
+                    aDimensions[uiCounter - 1] = (int)oParam;
                 }
-                return __Array.__ArrayNew(numberlist);
+                return __Array.__ArrayNew(aDimensions);
             }
         }
 

@@ -39,7 +39,7 @@ namespace VulcanRTFuncs
             bool increased = false;
             uint n;
             int l;
-            uint tmp;
+            uint nMagnitude;
             uint number;
             bool isnegative;
             int length;
@@ -62,39 +62,39 @@ namespace VulcanRTFuncs
                 isnegative = true;
                 // Negating int.MinValue wraps to itself in unchecked arithmetic, and the cast to
                 // uint then yields its magnitude, 2147483648.
-                tmp = (uint) ( - 1 * iSource);
+                nMagnitude = (uint) ( - 1 * iSource);
                 // Ten-digit negatives get one extra column for the sign and, further down, lose
                 // their leading padding. For example, -1234567890 in 10 or 12 columns gives
                 // "-1234567890", 11 characters.
-                if (tmp > 999999999)
+                if (nMagnitude > 999999999)
                 {
                     length += 1;
                     increased = true;
                 }
             }
             else
-                tmp = (uint) iSource;
+                nMagnitude = (uint) iSource;
             n = (uint) length;
             StringBuilder sBuff = new StringBuilder((int) n);
             sBuff.Append(' ', (int) n);
             l = (int) n - 1;
             // Zero makes no loop passes, so its single digit is written here.
-            if (tmp == 0)
+            if (nMagnitude == 0)
             {
                 sBuff[l] = '0';
                 length -= 1;
                 l -= 1;
             }
-            while (tmp > 0)
+            while (nMagnitude > 0)
             {
-                digits = tmp % 10;
-                tmp /= 10;
+                digits = nMagnitude % 10;
+                nMagnitude /= 10;
                 sBuff[l] = (char) ('0' + digits);
                 length -= 1;
                 // Stops as soon as the field is full with digits left. With -1 the 30 columns
                 // always suffice, so this check and the sign check below only fire for an explicit
                 // width.
-                if (length == 0 && tmp > 0)
+                if (length == 0 && nMagnitude > 0)
                 {
                     StrInt = new string('*', iStateDigits);
                     return StrInt;
@@ -265,14 +265,14 @@ namespace VulcanRTFuncs
             __Usual uRetVal = default(__Usual);
             if (!SendHelper(oObject, cName, args, ref uRetVal))
             {
-                __Usual[] args2 = new __Usual[args.Length + 1];
+                __Usual[] aNoMethodArgs = new __Usual[args.Length + 1];
                 cName = cName.ToUpperInvariant();
                 // Set before the call, so NoMethod and anything it calls see the name being
                 // dispatched.
                 State.NoMethod = cName;
-                args2[0] = cName;
-                Array.Copy(args, 0, args2, 1, args.Length);
-                if (!SendHelper(oObject, "NoMethod", args2, ref uRetVal))
+                aNoMethodArgs[0] = cName;
+                Array.Copy(args, 0, aNoMethodArgs, 1, args.Length);
+                if (!SendHelper(oObject, "NoMethod", aNoMethodArgs, ref uRetVal))
                 {
                     throw Vulcan.Error.VOError(13u, "Send", nameof(cName), 2, new __Array(new __Usual[] {cName}));
                 }
@@ -332,16 +332,16 @@ namespace VulcanRTFuncs
         public static bool VODBRelation(uint nRelation, ref string sRelation)
         {
             bool RetVal = default(bool);
-            RDD.RDDBase liInfo = CurrentWorkareaOrFail ("VULCANRTFUNCS.FUNCTIONS:VODBRELATION");
+            RDD.RDDBase oRDD = CurrentWorkareaOrFail ("VULCANRTFUNCS.FUNCTIONS:VODBRELATION");
             // Converts the 1-based relation number to 0-based. 0 is left alone, so 0 and 1 both
             // address the first relation.
             if (nRelation != 0)
             {
                 nRelation -= 1;
             }
-            if (liInfo != null)
+            if (oRDD != null)
             {
-                RetVal = liInfo.RelText(nRelation, ref sRelation);
+                RetVal = oRDD.RelText(nRelation, ref sRelation);
             }
             return RetVal;
         }
@@ -632,10 +632,10 @@ namespace VulcanRTFuncs
         public static bool VODBSetFound(bool lFound)
         {
             bool RetVal = default(bool);
-            RDD.RDDBase liInfo = CurrentWorkareaOrFail ("VULCANRTFUNCS.FUNCTIONS:VODBSETFOUND");
-            if (liInfo != null)
+            RDD.RDDBase oRDD = CurrentWorkareaOrFail ("VULCANRTFUNCS.FUNCTIONS:VODBSETFOUND");
+            if (oRDD != null)
             {
-                RetVal = liInfo.SetFound(lFound);
+                RetVal = oRDD.SetFound(lFound);
             }
             return RetVal;
         }
@@ -663,8 +663,8 @@ namespace VulcanRTFuncs
         public static bool VODBOrderInfo(uint nOrdinal, string cBagName, __Usual uOrder, ref __Usual retval)
         {
             bool RetVal = default(bool);
-            RDD.RDDBase liInfo = CurrentWorkareaOrFail ("VULCANRTFUNCS.FUNCTIONS:VODBORDERINFO");
-            if (liInfo != null)
+            RDD.RDDBase oRDD = CurrentWorkareaOrFail ("VULCANRTFUNCS.FUNCTIONS:VODBORDERINFO");
+            if (oRDD != null)
             {
                 RDD.DBORDERINFO orderInfo = new RDD.DBORDERINFO();
                 orderInfo.itmResult = __Usual.ToObject(retval);
@@ -676,9 +676,9 @@ namespace VulcanRTFuncs
                 }
                 // Locking the RDD object keeps the request and the read of its result together
                 // against other threads using the same area.
-                lock (liInfo)
+                lock (oRDD)
                 {
-                    RetVal = liInfo.OrderInfo((RDD.DBOrderInfo)(int) nOrdinal, orderInfo);
+                    RetVal = oRDD.OrderInfo((RDD.DBOrderInfo)(int) nOrdinal, orderInfo);
                     retval = new __Usual(orderInfo.itmResult);
                 }
                 // Numeric results of request 24 are mapped to other values by the table below;
@@ -743,29 +743,29 @@ namespace VulcanRTFuncs
         {
             bool lRetVal=default(bool);
             object itmExp = default(object);
-            uint i = jList.uiCount;
+            uint nCount = jList.uiCount;
             uint nDestArea = jList.uiDestSel;
             RDD.RDDBase srcRDD;
-            RDD.RDDBase destRDD1 = RDD.RDDBase.GetArea(nDestArea);
+            RDD.RDDBase destRDD = RDD.RDDBase.GetArea(nDestArea);
             // An invalid destination area records error info and returns false.
-            if (destRDD1 == null)
+            if (destRDD == null)
             {
                  SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBJOINAPPEND");
             }
             // A record is appended to the destination first; a failed append returns false.
-            else if (destRDD1.Append(true))
+            else if (destRDD.Append(true))
             {
                 // Entry j of the list is read from its source area and written to field position
                 // j-1 of the destination, so destination fields must be in list order. The first
                 // failed read or write stops the loop and its false is returned. An empty list
                 // also returns false.
-                for (uint j = 1; j <= i; j++)
+                for (uint j = 1; j <= nCount; j++)
                 {
                     srcRDD = RDD.RDDBase.GetArea(jList.jfldInfo[j - 1].uiSrcSel);
                     lRetVal = srcRDD.GetValue(jList.jfldInfo[j - 1].uiSrcPos, ref itmExp);
                     if (lRetVal)
                     {
-                        lRetVal = destRDD1.PutValue(j - 1,itmExp);
+                        lRetVal = destRDD.PutValue(j - 1,itmExp);
                     }
                     if (!lRetVal)
                     {
@@ -911,7 +911,7 @@ namespace VulcanRTFuncs
         internal static unsafe __Usual LateBoundGet(object oObject, string cName, bool isSelf)
         {
             __Usual RetVal = default(__Usual);
-            Hashtable lo = null;
+            Hashtable memberCache = null;
             PropertyInfo oPI = null;
             MethodInfo oMI = null;
             // Creates the shared per-type cache once. State 0 means not created, 2 means creation
@@ -934,11 +934,10 @@ namespace VulcanRTFuncs
                 }
                 finally
                 {
-                    StaticLocalInitFlag tmpState2 = IVarCacheInitFlag;
-                    tmpState2.State = 1;
+                    IVarCacheInitFlag.State = 1;
                 }
             }
-            __IVarGetInfo tmpState;
+            __IVarGetInfo ivarInfo;
             ConstructorInfo oCI;
             DynamicMethod oDM;
             ILGenerator oIL;
@@ -955,13 +954,13 @@ namespace VulcanRTFuncs
                 // reflection search on every call.
                 if (FindClassCache.ContainsKey(t))
                 {
-                    lo = (Hashtable) FindClassCache[t];
-                    if (lo.ContainsKey(cName))
+                    memberCache = (Hashtable) FindClassCache[t];
+                    if (memberCache.ContainsKey(cName))
                     {
-                        __IVarGetInfo tmp = (__IVarGetInfo) lo[cName];
-                        if (tmp.oDelegate != null)
+                        __IVarGetInfo cachedInfo = (__IVarGetInfo) memberCache[cName];
+                        if (cachedInfo.oDelegate != null)
                         {
-                            return tmp.oDelegate(oObject, tmp.oRetType);
+                            return cachedInfo.oDelegate(oObject, cachedInfo.oRetType);
                         }
                         if (SendHelper(oObject, "NoIVarGet", new __Usual[] {(__Usual) new __Symbol(cName.ToUpperInvariant())}, ref RetVal))
                         {
@@ -972,12 +971,12 @@ namespace VulcanRTFuncs
                 }
                 else
                 {
-                    lo = new Hashtable(10);
+                    memberCache = new Hashtable(10);
                     try
                     {
                         // Another thread may add the same type between ContainsKey and Add; the
                         // duplicate-key exception is ignored.
-                        lock (FindClassCache) FindClassCache.Add(t, lo);
+                        lock (FindClassCache) FindClassCache.Add(t, memberCache);
                     }
                     catch
                     {
@@ -996,8 +995,8 @@ namespace VulcanRTFuncs
                 // every call.
                 if (lUseCache && !oFI.FieldType.IsPointer)
                 {
-                    tmpState = new __IVarGetInfo();
-                    tmpState.oRetType = oFI.FieldType;
+                    ivarInfo = new __IVarGetInfo();
+                    ivarInfo.oRetType = oFI.FieldType;
                     oCI = typeof(__Usual).GetConstructor(new Type[] {typeof(object), typeof(Type)});
                     // A dynamic method attached to the target's module can use a non-public type;
                     // for public types the runtime's own module is used.
@@ -1012,7 +1011,7 @@ namespace VulcanRTFuncs
                     {
                         if (oFI.FieldType.IsPointer)
                         {
-                            tmpState.oRetType = typeof(void *);
+                            ivarInfo.oRetType = typeof(void *);
                         }
                         else if (oFI.FieldType.IsValueType)
                         {
@@ -1022,18 +1021,18 @@ namespace VulcanRTFuncs
                         oIL.Emit(OpCodes.Newobj, oCI);
                     }
                     oIL.Emit(OpCodes.Ret);
-                    tmpState.oDelegate = (__IVarGetDelegate)oDM.CreateDelegate(typeof(__IVarGetDelegate));
+                    ivarInfo.oDelegate = (__IVarGetDelegate)oDM.CreateDelegate(typeof(__IVarGetDelegate));
                     try
                     {
                         // A duplicate from a concurrent insert is ignored; the accessor just built
                         // is still used for this call. The lock keeps two callers from writing the
                         // table at once.
-                        lock (lo) lo.Add(cName, tmpState);
+                        lock (memberCache) memberCache.Add(cName, ivarInfo);
                     }
                     catch
                     {
                     }
-                    RetVal = tmpState.oDelegate(oObject, tmpState.oRetType);
+                    RetVal = ivarInfo.oDelegate(oObject, ivarInfo.oRetType);
                 }
                 else
                     RetVal = new __Usual(oFI.GetValue(oObject), oFI.FieldType);
@@ -1069,8 +1068,8 @@ namespace VulcanRTFuncs
                         throw Vulcan.Error.VOError(16u, !isSelf ? "IVarGet" : "IVarGetSelf", nameof(cName), 2, new __Array(new __Usual[] {cName}));
                     if (lUseCache && !oMI.ReturnType.IsPointer)
                     {
-                        tmpState = new __IVarGetInfo();
-                        tmpState.oRetType = oMI.ReturnType;
+                        ivarInfo = new __IVarGetInfo();
+                        ivarInfo.oRetType = oMI.ReturnType;
                         oCI = typeof(__Usual).GetConstructor(new Type[] {typeof(object), typeof(Type)});
                         oDM = new DynamicMethod("__LateBoundAccess_" + t.Name + ":" + cName, typeof(__Usual), new Type[] {typeof(object), typeof(Type)}, !t.IsNotPublic ? typeof(__Usual).Module : t.Module);
                         oIL = oDM.GetILGenerator();
@@ -1084,15 +1083,15 @@ namespace VulcanRTFuncs
                             oIL.Emit(OpCodes.Newobj, oCI);
                         }
                         oIL.Emit(OpCodes.Ret);
-                        tmpState.oDelegate = (__IVarGetDelegate) oDM.CreateDelegate(typeof(__IVarGetDelegate));
+                        ivarInfo.oDelegate = (__IVarGetDelegate) oDM.CreateDelegate(typeof(__IVarGetDelegate));
                         try
                         {
-                            lock (lo) lo.Add(cName, tmpState);
+                            lock (memberCache) memberCache.Add(cName, ivarInfo);
                         }
                         catch
                         {
                         }
-                        RetVal = tmpState.oDelegate(oObject, tmpState.oRetType);
+                        RetVal = ivarInfo.oDelegate(oObject, ivarInfo.oRetType);
                     }
                     else
                         RetVal = new __Usual(oPI.GetValue(oObject, null), oPI.PropertyType);
@@ -1190,8 +1189,7 @@ namespace VulcanRTFuncs
                 }
                 finally
                 {
-                    StaticLocalInitFlag tmpState2 = CopyInitFlag;
-                    tmpState2.State = 1;
+                    CopyInitFlag.State = 1;
                 }
             }
             lock (ColorInit)
@@ -1210,8 +1208,7 @@ namespace VulcanRTFuncs
                 }
                 finally
                 {
-                    StaticLocalInitFlag tmpState4 = ColorInit;
-                    tmpState4.State = 1;
+                    ColorInit.State = 1;
                 }
             }
             // First use fills the ten-slot table with eight localized strings; slots 9 and 10 are
@@ -1276,18 +1273,18 @@ namespace VulcanRTFuncs
         public static bool VODBSetLocate(Codeblock uCob)
         {
             bool RetVal = default(bool);
-            RDD.RDDBase liInfo = CurrentWorkareaOrFail ("VULCANRTFUNCS.FUNCTIONS:VODBSETLOCATE");
-            if (liInfo == null)
+            RDD.RDDBase oRDD = CurrentWorkareaOrFail ("VULCANRTFUNCS.FUNCTIONS:VODBSETLOCATE");
+            if (oRDD == null)
             {
                 return RetVal;
             }
             // The current scope is read first, so only the FOR condition changes and the other
             // scope settings are written back unchanged.
             RDD.DBSCOPEINFO scopeInfo = new RDD.DBSCOPEINFO();
-            liInfo.GetScope(scopeInfo);
+            oRDD.GetScope(scopeInfo);
             scopeInfo.itmCobFor = uCob;
             IntPtr dummy = IntPtr.Zero;
-            RetVal = liInfo.SetScope(scopeInfo, ref dummy);
+            RetVal = oRDD.SetScope(scopeInfo, ref dummy);
             return RetVal;
         }
     }

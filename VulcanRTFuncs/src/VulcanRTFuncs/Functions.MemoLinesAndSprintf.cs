@@ -39,17 +39,17 @@ namespace VulcanRTFuncs
 						nValue
 					}));
 				}
-				double num = (double)nValue;
-				num = Math.Ceiling(num);
+				double ceiling = (double)nValue;
+				ceiling = Math.Ceiling(ceiling);
 				// Whole results that fit in Int32 come back as integers; larger magnitudes stay as
 				// doubles, so 3.2 gives 4 but 1e10 stays a float.
-				if (num <= 2147483647.0 && num >= -2147483648.0)
+				if (ceiling <= 2147483647.0 && ceiling >= -2147483648.0)
 				{
-					result = (__Usual)Convert.ToInt32(num);
+					result = (__Usual)Convert.ToInt32(ceiling);
 				}
 				else
 				{
-					result = (__Usual)num;
+					result = (__Usual)ceiling;
 				}
 			}
 			return result;
@@ -58,12 +58,12 @@ namespace VulcanRTFuncs
 		[SuppressUnmanagedCodeSecurity]
 		public unsafe static bool FClose(void* p)
 		{
-			bool num = Functions.CloseHandle((IntPtr)p);
-			if (num)
+			bool lClosed = Functions.CloseHandle((IntPtr)p);
+			if (lClosed)
 				FError(0);
 			else
 				__SetFError();
-			return num;
+			return lClosed;
 		}
 
 		public static bool IsXDigit(string c)
@@ -72,9 +72,9 @@ namespace VulcanRTFuncs
 			bool isXDigit = default(bool);
 			if (!String.IsNullOrEmpty(c))
 			{
-				char c2 = c[0];
+				char ch = c[0];
 				// Only the first character is tested; an empty or null string is not a hex digit.
-				isXDigit = (char.IsDigit(c2) || ((c2 >= '\u0041' && c2 <= '\u0046') || (c2 >= '\u0061' && c2 <= '\u0066')));
+				isXDigit = (char.IsDigit(ch) || ((ch >= '\u0041' && ch <= '\u0046') || (ch >= '\u0061' && ch <= '\u0066')));
 			}
 			result = isXDigit;
 			return result;
@@ -86,8 +86,8 @@ namespace VulcanRTFuncs
 			bool isXDigit = default(bool);
 			if (c != new PszString((string)null))
 			{
-				char c2 = (char)c[0u];
-				isXDigit = (char.IsDigit(c2) || ((c2 >= '\u0041' && c2 <= '\u0046') || (c2 >= '\u0061' && c2 <= '\u0066')));
+				char ch = (char)c[0u];
+				isXDigit = (char.IsDigit(ch) || ((ch >= '\u0041' && ch <= '\u0046') || (ch >= '\u0061' && ch <= '\u0066')));
 			}
 			result = isXDigit;
 			return result;
@@ -130,14 +130,14 @@ namespace VulcanRTFuncs
 		public static bool OrdIsUnique(params __Usual[] a)
 		{
 			bool result;
-			__Usual prm1 = default(__Usual);
-			__Usual prm2 = default(__Usual);
+			__Usual xOrder = default(__Usual);
+			__Usual cOrderBag = default(__Usual);
 			if (a != null && a.Length > 0)
 			{
-				prm1 = a[0];
+				xOrder = a[0];
 				if (a.Length > 1)
 				{
-					prm2 = a[1];
+					cOrderBag = a[1];
 				}
 			}
 			// The order info call lists the bag before the order, reversing the caller's argument
@@ -145,8 +145,8 @@ namespace VulcanRTFuncs
 			result = (bool)Functions.DBOrderInfo(new __Usual[]
 			{
 				43,
-				prm2,
-				prm1
+				cOrderBag,
+				xOrder
 			});
 			return result;
 		}
@@ -228,13 +228,13 @@ namespace VulcanRTFuncs
 				throw Error.NullArgumentError("MemAtSpecial", "ptrBuff", 1u);
 			}
 			uint result;
-			for (uint num = 0u; num < dwCount; num += 1u)
+			for (uint i = 0u; i < dwCount; i += 1u)
 			{
 				// Returns the 1-based position of the first byte at or below carriage return, 0 if
 				// none appears within dwCount bytes.
-				if (ptrBuff[num] <= '\r')
+				if (ptrBuff[i] <= '\r')
 				{
-					result = num + 1u;
+					result = i + 1u;
 					return result;
 				}
 			}
@@ -384,27 +384,27 @@ namespace VulcanRTFuncs
 		public static bool OrdKeyAdd(params __Usual[] a)
 		{
 			bool result;
-			__Usual prm1 = default(__Usual);
-			__Usual prm2 = default(__Usual);
-			__Usual prm3 = default(__Usual);
+			__Usual xOrder = default(__Usual);
+			__Usual cOrdBag = default(__Usual);
+			__Usual xVal = default(__Usual);
 			if (a != null && a.Length > 0)
 			{
-				prm1 = a[0];
+				xOrder = a[0];
 				if (a.Length > 1)
 				{
-					prm2 = a[1];
+					cOrdBag = a[1];
 					if (a.Length > 2)
 					{
-						prm3 = a[2];
+						xVal = a[2];
 					}
 				}
 			}
 			result = (bool)Functions.DBOrderInfo(new __Usual[]
 			{
 				36,
-				prm2,
-				prm1,
-				prm3
+				cOrdBag,
+				xOrder,
+				xVal
 			});
 			return result;
 		}
@@ -472,8 +472,7 @@ namespace VulcanRTFuncs
 
 		public static Codeblock FieldBlock(string cFieldName)
 		{
-			Codeblock result;
-			Codeblock FieldBlock = default(Codeblock);
+			Codeblock cbField = default(Codeblock);
 			uint fieldPos = default(uint);
 			if (!String.IsNullOrEmpty(cFieldName))
 			{
@@ -488,10 +487,9 @@ namespace VulcanRTFuncs
 				// __FieldGetNum(12). The template must contain no other zero digits.
 				string cCodeBlock = "{|SetVal| IIF( SetVal == NIL, __FieldGetNum(0), __FieldSetNum(0,SetVal) ) }";
 				cCodeBlock = cCodeBlock.Replace("0", fieldPos.ToString());
-				FieldBlock = MCompile(cCodeBlock);
+				cbField = MCompile(cCodeBlock);
 			}
-			result = FieldBlock;
-			return result;
+			return cbField;
 		}
 
 		public static string MLine(__Usual cMemo, __Usual nLineNum)
@@ -784,8 +782,7 @@ namespace VulcanRTFuncs
 
 		internal static __Array GetMethodNames(Type t)
 		{
-			__Array result2;
-			__Array result = new __Array(new __Usual[0]);
+			__Array aNames = new __Array(new __Usual[0]);
 			MethodInfo[] MI = t.GetMethods(BindingFlags.Instance | BindingFlags.Public);
 			int nLen = MI.Length;
 			for (int nI = 1; nI <= nLen; nI = nI + 1)
@@ -793,15 +790,14 @@ namespace VulcanRTFuncs
 				// Overloads share a name, so each name is added only once, as a symbol.
 				if (Functions.AScanExact(new __Usual[]
 				{
-					result,
+					aNames,
 					MI[nI - 1].Name
 				}) == 0u)
 				{
-					Functions.AAdd(result, (__Usual)(__Symbol)MI[nI - 1].Name);
+					Functions.AAdd(aNames, (__Usual)(__Symbol)MI[nI - 1].Name);
 				}
 			}
-			result2 = result;
-			return result2;
+			return aNames;
 		}
 
 		public static bool FLock()
@@ -924,27 +920,27 @@ namespace VulcanRTFuncs
 		[ClipperCallingConvention(new string[] { "uOrder", "cOrdBag" })]
 		public static __Usual OrdNumber(params __Usual[] a)
 		{
-			__Usual prm1 = default(__Usual);
-			__Usual prm2 = default(__Usual);
+			__Usual uOrder = default(__Usual);
+			__Usual cOrdBag = default(__Usual);
 			if (a != null && a.Length > 0)
 			{
-				prm1 = a[0];
+				uOrder = a[0];
 				if (a.Length > 1)
 				{
-					prm2 = a[1];
+					cOrdBag = a[1];
 				}
 			}
 			// A NIL order bag becomes an empty string before DBOrderInfo is called; the bag is
 			// placed before the order in the parameter list.
-			if (IsNil(prm2))
+			if (IsNil(cOrdBag))
 			{
-				prm2 = (__Usual)"";
+				cOrdBag = (__Usual)"";
 			}
 			return Functions.DBOrderInfo(new __Usual[]
 			{
 				6,
-				prm2,
-				prm1
+				cOrdBag,
+				uOrder
 			});
 		}
 
@@ -996,8 +992,7 @@ namespace VulcanRTFuncs
 			}
 			else
 			{
-				bool result = Functions.VODBFound();
-				success = result;
+				success = Functions.VODBFound();
 			}
 			return success;
 		}
@@ -1005,37 +1000,37 @@ namespace VulcanRTFuncs
 		[ClipperCallingConvention(new string[] { "uOrder", "cOrdBag", "cFor" })]
 		public static __Usual OrdFor(params __Usual[] a)
 		{
-			__Usual prm1 = default(__Usual);
-			__Usual prm2 = default(__Usual);
-			__Usual prm3 = default(__Usual);
+			__Usual uOrder = default(__Usual);
+			__Usual cOrdBag = default(__Usual);
+			__Usual cFor = default(__Usual);
 			if (a != null && a.Length > 0)
 			{
-				prm1 = a[0];
+				uOrder = a[0];
 				if (a.Length > 1)
 				{
-					prm2 = a[1];
+					cOrdBag = a[1];
 					if (a.Length > 2)
 					{
-						prm3 = a[2];
+						cFor = a[2];
 					}
 				}
 			}
-			if (IsNil(prm2))
+			if (IsNil(cOrdBag))
 			{
-				prm2 = (__Usual)"";
+				cOrdBag = (__Usual)"";
 			}
 			// A condition that is not a string is passed as NIL, so only a string can set the FOR
 			// expression.
-			if (!IsString(prm3))
+			if (!IsString(cFor))
 			{
-				prm3 = Vulcan.__Usual._NIL;
+				cFor = Vulcan.__Usual._NIL;
 			}
 			return Functions.DBOrderInfo(new __Usual[]
 			{
 				1,
-				prm2,
-				prm1,
-				prm3
+				cOrdBag,
+				uOrder,
+				cFor
 			});
 		}
 
@@ -1233,7 +1228,6 @@ namespace VulcanRTFuncs
 		public static __Array DBRLockList()
 		{
 			__Array result = default(__Array);
-			__Array locks;
 			uint[] oLocks;
 			int l;
 			__Usual nLocks = 0;
@@ -1260,30 +1254,29 @@ namespace VulcanRTFuncs
 					result.__SetElement(oLocks[l - 1], (int)l - 1);
 				}
 			}
-			locks = result;
-			return locks;
+			return result;
 		}
 
 		[ClipperCallingConvention(new string[] { "uOrder", "cOrdBag" })]
 		public static string OrdKey(params __Usual[] a)
 		{
-			__Usual prm1 = default(__Usual);
-			__Usual prm2 = default(__Usual);
+			__Usual uOrder = default(__Usual);
+			__Usual cOrdBag = default(__Usual);
 			if (a != null && a.Length > 0)
 			{
-				prm1 = a[0];
+				uOrder = a[0];
 				if (a.Length > 1)
 				{
-					prm2 = a[1];
+					cOrdBag = a[1];
 				}
 			}
-			if (IsNil(prm2))
+			if (IsNil(cOrdBag))
 			{
-				prm2 = (__Usual)"";
+				cOrdBag = (__Usual)"";
 			}
 			__Usual Key = default(__Usual);
 			// A failed order query yields an empty key string rather than an error.
-			if (!Functions.VODBOrderInfo(2u, (string)prm2, prm1, ref Key))
+			if (!Functions.VODBOrderInfo(2u, (string)cOrdBag, uOrder, ref Key))
 			{
 				Key = (__Usual)"";
 			}

@@ -234,7 +234,7 @@ namespace VulcanRTFuncs
 			var aColSaved = ArrayNew((int) iLen);
 			// BEGIN SEQUENCE semantics: the break block turns runtime errors into exceptions, and
 			// the catch hands them to the original block.
-			var __cb = __ErrorBlockNoWarning(new Codeblocks.BreakBlock());
+			var cbOldErrorBlock = __ErrorBlockNoWarning(new Codeblocks.BreakBlock());
 			try {
 				Vulcan.Internal.CompilerServices.EnterBeginSequence();
 				try {
@@ -337,8 +337,8 @@ namespace VulcanRTFuncs
 				} finally {
 					Vulcan.Internal.CompilerServices.ExitBeginSequence();
 				}
-			} catch ( System.Exception E ) {
-				object oRaised = E is System.Runtime.CompilerServices.RuntimeWrappedException ? ((System.Runtime.CompilerServices.RuntimeWrappedException) E).WrappedException : E;
+			} catch ( System.Exception oException ) {
+				object oRaised = oException is System.Runtime.CompilerServices.RuntimeWrappedException ? ((System.Runtime.CompilerServices.RuntimeWrappedException) oException).WrappedException : oException;
 				if ( oRaised is Vulcan.Internal.VulcanWrappedException ) {
 					oRaised = ((Vulcan.Internal.VulcanWrappedException)oRaised).value;
 				} else if ( !(oRaised is Vulcan.Error) && oRaised is System.Exception ) {
@@ -355,11 +355,11 @@ namespace VulcanRTFuncs
 				((Vulcan.Error) Vulcan.__Usual.ToObject(oErr)).FuncSym = new Vulcan.__Symbol("DBTOTAL");
 				// The error goes to the saved error block. DBTOTAL is stamped first so the block
 				// can see which command failed.
-				Eval(__cb, oErr);
+				Eval(cbOldErrorBlock, oErr);
 				lRetVal = false;
 			}
 			// The caller's error block is put back on both the success and the error path.
-			__ErrorBlockNoWarning(__cb); // restore original error handler
+			__ErrorBlockNoWarning(cbOldErrorBlock); // restore original error handler
 			return lRetVal;
 		} // DBTOTAL()
 		static public Vulcan.PszString SysGetAtomName(Vulcan.__Symbol s) {
@@ -536,13 +536,13 @@ namespace VulcanRTFuncs
 		}
 		static public Vulcan.__Usual ATail(Vulcan.__Array a) {
 			Vulcan.__Usual Result;
-			int l = a.Count;
-			Vulcan.__Usual t = default;
+			int nLen = a.Count;
+			Vulcan.__Usual uLast = default;
 			// An empty array gives NIL.
-			if ( l > 0 ) {
-				t = a.__GetElement(l - 1);
+			if ( nLen > 0 ) {
+				uLast = a.__GetElement(nLen - 1);
 			}
-			Result = t;
+			Result = uLast;
 			return Result;
 		}
 
@@ -551,14 +551,14 @@ namespace VulcanRTFuncs
 			if ( nValue.IsInteger ) {
 				Result = nValue;
 			} else if ( nValue.IsFloat ) {
-				double r = (double) nValue;
-				r = System.Math.Floor(r);
+				double rFloor = (double) nValue;
+				rFloor = System.Math.Floor(rFloor);
 				// A floor that fits in Int32 becomes an integer. Larger values stay doubles, so
 				// Floor(3e10) is not truncated.
-				if ( r <= System.Int32.MaxValue && r >= System.Int32.MinValue ) {
-					Result = System.Convert.ToInt32(r);
+				if ( rFloor <= System.Int32.MaxValue && rFloor >= System.Int32.MinValue ) {
+					Result = System.Convert.ToInt32(rFloor);
 				} else {
-					Result = r;
+					Result = rFloor;
 				}
 			} else {
 				throw Vulcan.Error.ArgumentError("VULCANRTFUNCS.FUNCTIONS:FLOOR", nameof(nValue), 1u, SR.GetString("ArgNotNumeric"), new Vulcan.__Array(new Vulcan.__Usual[] { nValue }));
@@ -588,22 +588,22 @@ namespace VulcanRTFuncs
 
 		static public string ProcName(int activation) {
 			string Result;
-			string r = "";
+			string cName = "";
 			var st = new System.Diagnostics.StackTrace();
 			// The skipped frames are this method and whoever called it: activation 0 is the caller
 			// of ProcName. The overloads add 1 to skip their own frame.
 			if ( ((activation+1) < st.FrameCount ) ) {
-				var m = st.GetFrame(activation + 1).GetMethod();
-				var type = m.DeclaringType;
+				var oMethod = st.GetFrame(activation + 1).GetMethod();
+				var type = oMethod.DeclaringType;
 				// Methods of compiler global-scope types show only the name. Methods of other
 				// types show as CLASS:METHOD, upper-cased.
 				if ( (type == null) || type.IsDefined(typeof(System.Runtime.CompilerServices.CompilerGlobalScopeAttribute), false) ) {
-					r = m.Name.ToUpperInvariant();
+					cName = oMethod.Name.ToUpperInvariant();
 				} else {
-					r = (m.DeclaringType.Name + ":" + m.Name).ToUpperInvariant();
+					cName = (oMethod.DeclaringType.Name + ":" + oMethod.Name).ToUpperInvariant();
 				}
 			}
-			Result = r;
+			Result = cName;
 			return Result;
 		}
 		[System.Diagnostics.DebuggerStepThrough]
@@ -714,7 +714,7 @@ namespace VulcanRTFuncs
 			// switches areas.
 			savWorkArea = VODBGetSelect();
 			Default(ref lRest, false);
-			var ____cb = __ErrorBlockNoWarning(new Codeblocks.BreakBlock());
+			var cbOldErrorBlock = __ErrorBlockNoWarning(new Codeblocks.BreakBlock());
 			try {
 				Vulcan.Internal.CompilerServices.EnterBeginSequence();
 				try {
@@ -766,8 +766,8 @@ namespace VulcanRTFuncs
 				} finally {
 					Vulcan.Internal.CompilerServices.ExitBeginSequence();
 				}
-			} catch ( System.Exception __err ) {
-				object oRaised = __err is System.Runtime.CompilerServices.RuntimeWrappedException ? ((System.Runtime.CompilerServices.RuntimeWrappedException) __err).WrappedException : __err;
+			} catch ( System.Exception oException ) {
+				object oRaised = oException is System.Runtime.CompilerServices.RuntimeWrappedException ? ((System.Runtime.CompilerServices.RuntimeWrappedException) oException).WrappedException : oException;
 				if ( oRaised is Vulcan.Internal.VulcanWrappedException ) {
 					oRaised = ((Vulcan.Internal.VulcanWrappedException)oRaised).value;
 				} else if ( !(oRaised is Vulcan.Error) && oRaised is System.Exception ) {
@@ -783,9 +783,9 @@ namespace VulcanRTFuncs
 				}
 				VODBSetSelect((int) savWorkArea);
 				((Vulcan.Error) Vulcan.__Usual.ToObject(oErr)).FuncSym = new Vulcan.__Symbol("DBSORT");
-				Eval(____cb, oErr);
+				Eval(cbOldErrorBlock, oErr);
 			}
-			__ErrorBlockNoWarning(____cb);
+			__ErrorBlockNoWarning(cbOldErrorBlock);
 			Result = lRetVal;
 			return Result;
 		}
@@ -796,20 +796,20 @@ namespace VulcanRTFuncs
 			string ty = "";
 			tx = ValType(x);
 			ty = ValType(y);
-			bool l = default;
+			bool lLess = default;
 			// Values of the same type compare naturally. Strings compare case-insensitively, and
 			// for logicals false sorts before true.
 			if ( tx == ty ) {
 				if ( tx == "C" ) {
-					l = __StringCompare(Upper((string) x), Upper((string) y)) < 0;
+					lLess = __StringCompare(Upper((string) x), Upper((string) y)) < 0;
 				} else if ( tx == "L" ) {
-					l = !(x) && (bool) y;
+					lLess = !(x) && (bool) y;
 				} else {
-					l = x < y;
+					lLess = x < y;
 				}
 			} else if ( (tx == "N") || (tx == "D") ) {
 				if ( !((ty == "N") || (ty == "D")) ) {
-					l = true;
+					lLess = true;
 				} else {
 					if ( tx == "D" ) {
 						x = (uint) (Vulcan.__VODate) x;
@@ -817,18 +817,18 @@ namespace VulcanRTFuncs
 					if (ty == "D" ) {
 						y = (uint)(Vulcan.__VODate)y;
 					}
-					l = x < y;
+					lLess = x < y;
 				}
 			} else if ( tx == "C" ) {
 				if ( (ty == "N") || (ty == "D") ) {
-					l = false;
+					lLess = false;
 				} else if ( ty == "L" ) {
-					l = true;
+					lLess = true;
 				}
 			} else if ( tx == "L" ) {
-				l = false;
+				lLess = false;
 			}
-			Result = l;
+			Result = lLess;
 			return Result;
 		}
 

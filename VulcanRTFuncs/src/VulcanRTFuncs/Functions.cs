@@ -1121,13 +1121,13 @@ namespace VulcanRTFuncs
 				cLink = Alias(xAlias );
 			}
 
-			bool b = VODBSetRelation(cLink, uCobKey, (string) cKey);
-			if (!b)
+			bool lOk = VODBSetRelation(cLink, uCobKey, (string) cKey);
+			if (!lOk)
 			{
-				b = (bool) DoError("DBSETRELATION");
+				lOk = (bool) DoError("DBSETRELATION");
 			}
 
-			result = b;
+			result = lOk;
 			return result;
 		}
 		public static uint FAttrib()
@@ -1146,13 +1146,13 @@ namespace VulcanRTFuncs
 		/// </summary>
 		public static unsafe uint _NGet(PszString p, uint dwOffset)
 		{
-			uint result, e = 0 ; ;
+			uint result, nByte = 0 ; ;
 			if (p != new  PszString((string) null ) )
 			{
-				e = ((byte*) p)[(int) dwOffset];
+				nByte = ((byte*) p)[(int) dwOffset];
 			}
 
-			result = e;
+			result = nByte;
 			return result;
 		}
 		public static uint AtCLine(string cSearch, string cTarget)
@@ -1247,14 +1247,14 @@ namespace VulcanRTFuncs
 		internal static uint EnsureWorkarea(string sFuncName)
 		{
 			uint result;
-			uint wW = State.CurrentWorkarea;
-			if (Vulcan.RDD.RDDBase.GetArea(wW) == null)
+			uint nArea = State.CurrentWorkarea;
+			if (Vulcan.RDD.RDDBase.GetArea(nArea) == null)
 			{
 				SetErrorInfo(sFuncName);
-				wW = 0;
+				nArea = 0;
 			}
 
-			result = wW;
+			result = nArea;
 			return result;
 		}
 		public static string CharEven(string c)
@@ -1273,9 +1273,9 @@ namespace VulcanRTFuncs
 		public static __Usual __FieldGetNum(uint fieldpos)
 		{
 			__Usual result;
-			__Usual r = __Usual._NIL ; ;
-			VODBFieldGet(fieldpos, ref r);
-			result = r;
+			__Usual uValue = __Usual._NIL ; ;
+			VODBFieldGet(fieldpos, ref uValue);
+			result = uValue;
 			return result;
 		}
         /// <summary>
