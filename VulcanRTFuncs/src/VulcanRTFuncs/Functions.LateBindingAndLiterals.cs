@@ -299,7 +299,6 @@ namespace VulcanRTFuncs
         [ClipperCallingConvention( new string[]{"cOrdBag","uOrder"} )]
         public static bool OrdListClear(params __Usual[] a)
         {
-            bool RetVal;
             __Usual uOrder = default(__Usual), cOrdBag = default(__Usual);
             if ((a != null && a.Length > 0) )
             {
@@ -320,8 +319,7 @@ namespace VulcanRTFuncs
                 // On failure, the return value is whatever DoError yields.
                 lOk = (bool) DoError("ORDLISTCLEAR");
             }
-            RetVal = lOk;
-            return RetVal;
+            return lOk;
         }
 
         [Obsolete("'RegisterAxit()' is not supported and has no effect.  Destructor method are registered automatically by the CLR.")]
@@ -580,12 +578,10 @@ namespace VulcanRTFuncs
         /// <exception cref="Vulcan.Error">A run-time error is thrown if the function fails and a user-defined ERROR block is assigned.</exception>
         public static bool SetDigitFixed(bool l)
         {
-            bool RetVal = default(bool);
             // Returns the previous setting.
             bool oldVal = State.DigitFixed;
             State.DigitFixed = l;
-            RetVal = oldVal;
-            return RetVal;
+            return oldVal;
         }
 
         public static bool SetDigitFixed()

@@ -68,7 +68,6 @@ namespace VulcanRTFuncs
 
 		public static bool IsXDigit(string c)
 		{
-			bool result;
 			bool isXDigit = default(bool);
 			if (!String.IsNullOrEmpty(c))
 			{
@@ -76,21 +75,18 @@ namespace VulcanRTFuncs
 				// Only the first character is tested; an empty or null string is not a hex digit.
 				isXDigit = (char.IsDigit(ch) || ((ch >= '\u0041' && ch <= '\u0046') || (ch >= '\u0061' && ch <= '\u0066')));
 			}
-			result = isXDigit;
-			return result;
+			return isXDigit;
 		}
 
 		public static bool IsXDigit(PszString c)
 		{
-			bool result;
 			bool isXDigit = default(bool);
 			if (c != new PszString((string)null))
 			{
 				char ch = (char)c[0u];
 				isXDigit = (char.IsDigit(ch) || ((ch >= '\u0041' && ch <= '\u0046') || (ch >= '\u0061' && ch <= '\u0066')));
 			}
-			result = isXDigit;
-			return result;
+			return isXDigit;
 		}
 
 		internal static void SetErrorInfo(string funcName, uint gencode, uint subcode)
@@ -112,7 +108,6 @@ namespace VulcanRTFuncs
 
 		public static bool VODBAppend(bool lReleaseLocks)
 		{
-			bool result;
 			bool rc = default(bool);
 			RDDBase cwa = Functions.CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBAPPEND");
 			if (cwa != null)
@@ -122,8 +117,7 @@ namespace VulcanRTFuncs
 					rc = cwa.Append(lReleaseLocks);
 				}
 			}
-			result = rc;
-			return result;
+			return rc;
 		}
 
 		[ClipperCallingConvention(new string[] { "xOrder", "cOrderBag" })]
@@ -159,7 +153,6 @@ namespace VulcanRTFuncs
 
 		internal static bool IsValidAliasName(string cFilename, ref string cAlias)
 		{
-			bool result;
 			bool lGood = default(bool);
 			try
 			{
@@ -176,8 +169,7 @@ namespace VulcanRTFuncs
 			{
 				lGood = false;
 			}
-			result = lGood;
-			return result;
+			return lGood;
 		}
 
 		public static bool _SetIntl()
@@ -363,15 +355,13 @@ namespace VulcanRTFuncs
 
 		public static byte[] VODBRecordGet()
 		{
-			byte[] result;
 			byte[] record = default(byte[]);
 			RDDBase cwa = Functions.CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBRECORDGET");
 			if (cwa != null)
 			{
 				cwa.GetRec(ref record);
 			}
-			result = record;
-			return result;
+			return record;
 		}
 
 		public static uint Day(__VODate d)
@@ -500,7 +490,6 @@ namespace VulcanRTFuncs
 
 		public static string MLine(__Usual cMemo, __Usual nLineNum, uint nIndex)
 		{
-			string result;
 			string memo = "";
 			if (cMemo.IsString)
 			{
@@ -540,13 +529,11 @@ namespace VulcanRTFuncs
 			{
 				line = "";
 			}
-			result = line;
-			return result;
+			return line;
 		}
 
 		public static string MLine(__Usual cMemo, __Usual nLineNum, ref uint nIndex)
 		{
-			string result;
 			string memo = "";
 			if (cMemo.IsString)
 			{
@@ -586,8 +573,7 @@ namespace VulcanRTFuncs
 			}
 			// On return nIndex holds the position in the memo where the next line starts.
 			nIndex += (uint)MemoLineLength(memo, (int)nIndex, 79, 4, true);
-			result = line;
-			return result;
+			return line;
 		}
 
 		[ClipperCallingConvention(new string[] { "cMemo", "nLineLen", "nPos", "nTabSize", "lWrap" })]
@@ -860,7 +846,6 @@ namespace VulcanRTFuncs
 
 		internal static bool InvokeGlobalFunction(Assembly a, string funcname, __Array args, ref __Usual funcret)
 		{
-			bool result;
 			bool found = default(bool);
 			string globalClassName = "";
 			object[] cc = a.GetCustomAttributes(typeof(VulcanClassLibraryAttribute), false);
@@ -891,8 +876,7 @@ namespace VulcanRTFuncs
 					}));
 				}
 			}
-			result = found;
-			return result;
+			return found;
 		}
 
 		public static string OrdBagExt()
@@ -946,7 +930,6 @@ namespace VulcanRTFuncs
 
 		public static string VODBRDDName()
 		{
-			string result;
 			string szName = "";
 			RDDBase cwa = RDDBase.CurrentWorkarea;
 			if (cwa != null)
@@ -957,8 +940,7 @@ namespace VulcanRTFuncs
 			{
 				szName = "";
 			}
-			result = szName;
-			return result;
+			return szName;
 		}
 
 		[ClipperCallingConvention(new string[] { "xValue", "lSoft", "lLast" })]
@@ -1042,7 +1024,6 @@ namespace VulcanRTFuncs
 
 		public static bool VODBSeek(__Usual xValue, bool lSoft, bool lLast)
 		{
-			bool result;
 			bool rc = default(bool);
 			RDDBase cwa = Functions.CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBSEEK");
 			DBSCOPEINFO si = new DBSCOPEINFO();
@@ -1075,8 +1056,7 @@ namespace VulcanRTFuncs
 					}
 				}
 			}
-			result = rc;
-			return result;
+			return rc;
 		}
 
 		/// <summary>
@@ -1112,7 +1092,6 @@ namespace VulcanRTFuncs
 
 		public static string VO_Sprintf(string format, params object[] args)
 		{
-			string result;
 			string msg = "";
 			int nMaxArgs = args.Length;
 			int i;
@@ -1196,8 +1175,7 @@ namespace VulcanRTFuncs
 					msg = format;
 				}
 			}
-			result = msg;
-			return result;
+			return msg;
 		}
 
 		public static string Wide2Multi(string cStr)

@@ -112,13 +112,11 @@ namespace VulcanRTFuncs
 		}
 
 		static public Vulcan.__Array AReplicate(Vulcan.__Usual u, uint nSize) {
-			Vulcan.__Array Result;
 			Vulcan.__Array aRet = new Vulcan.__Array((int)nSize);
 			for ( uint i = 1 ; i <= nSize ; i++ ) {
 				aRet.Add(u);
 			}
-			Result = aRet;
-			return Result;
+			return aRet;
 		}
 
 		static public string Time() {
@@ -129,7 +127,7 @@ namespace VulcanRTFuncs
 		}
 
 		static public bool VODBPack() {
-			bool Result, lRet = default;
+			bool lRet = default;
 			Vulcan.RDD.RDDBase rddArea = CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBPACK");
 			if ( (rddArea != null) ) {
 				// The area object is locked so that no other thread can use it while Pack rewrites
@@ -138,8 +136,7 @@ namespace VulcanRTFuncs
 					lRet = rddArea.Pack();
 				}
 			}
-			Result = lRet;
-			return Result;
+			return lRet;
 		}
 		static public string DBF() {
 			string Result = Alias0();
@@ -371,33 +368,28 @@ namespace VulcanRTFuncs
 			return Result;
 		}	//ModuleName
 		static public bool VODBCommit() {
-			bool Result, lRet = default;
+			bool lRet = default;
 			Vulcan.RDD.RDDBase rddArea = CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBCOMMIT");
 			if ( (rddArea != null) ) {
 				lRet = rddArea.Flush();
 			}
-			Result = lRet;
-			return Result;
+			return lRet;
 		} // VODBCommit()
 		static public bool OrdListRebuild() {
-			bool Result;
 			bool lRet = VODBOrdListRebuild();
 			if ( !(lRet) ) {
 				lRet = (bool) DoError("ORDLISTREBUILD");
 			}
-			Result = lRet;
-			return Result;
+			return lRet;
 		}	// OrdListRebuild()
 
 		static public string CharPos(string c, uint n) {
-			string Result;
 			string cRet = "";
 			// n is 1-based. Zero or a position past the end gives "" instead of throwing.
 			if ( (n != 0) && (n <= c.Length) ) {
 				cRet = c.Substring((int) n - 1, 1);
 			}
-			Result = cRet;
-			return Result;
+			return cRet;
 		}
 
 		static public string LToC(bool value) {
@@ -462,13 +454,11 @@ namespace VulcanRTFuncs
 		}
 
 		static public bool DBClearFilter() {
-			bool Result;
 			bool lRet = VODBClearFilter();
 			if ( !(lRet) ) {
 				lRet = (bool) DoError("DBCLEARFILTER");
 			}
-			Result = lRet;
-			return Result;
+			return lRet;
 		}
 		static public Vulcan.Codeblock FieldWBlockSym(Vulcan.__Symbol sFieldName, uint dwArea) {
 			Vulcan.Codeblock Result = FieldWBlock((string) sFieldName, dwArea);
@@ -480,7 +470,6 @@ namespace VulcanRTFuncs
 		}
 
 		static public string VODBAlias(uint nArea) {
-			string Result;
 			string cRet = "";
 			if ( nArea == 0 ) {
 				nArea = Vulcan.Runtime.State.CurrentWorkarea;
@@ -494,18 +483,16 @@ namespace VulcanRTFuncs
 			} else {
 				cRet = Vulcan.RDD.RDDBase.GetAlias(nArea);
 			}
-			Result = cRet;
-			return Result;
+			return cRet;
 		}	// VODBAlias()
 
 		static public bool VODBClearScope() {
-			bool Result, lRet = default;
+			bool lRet = default;
 			Vulcan.RDD.RDDBase rddArea = CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBCLEARSCOPE");
 			if ( (rddArea != null) ) {
 				lRet = rddArea.ClearScope(System.IntPtr.Zero);
 			}
-			Result = lRet;
-			return Result;
+			return lRet;
 		} // VODBClearScope()
 		// Returns the current index key image
 		static public Vulcan.__Usual OrdKeyVal() {
@@ -519,7 +506,6 @@ namespace VulcanRTFuncs
 		}
 
 		static public string NToCDoW(uint n) {
-			string Result;
 			int i = default;
 			string cRet = "";
 			for(i = 1 ; i <= 7 ; i++) {
@@ -531,19 +517,16 @@ namespace VulcanRTFuncs
 					break;
 				}
 			}
-			Result = cRet;
-			return Result;
+			return cRet;
 		}
 		static public Vulcan.__Usual ATail(Vulcan.__Array a) {
-			Vulcan.__Usual Result;
 			int nLen = a.Count;
 			Vulcan.__Usual uLast = default;
 			// An empty array gives NIL.
 			if ( nLen > 0 ) {
 				uLast = a.__GetElement(nLen - 1);
 			}
-			Result = uLast;
-			return Result;
+			return uLast;
 		}
 
 		static public Vulcan.__Usual Floor(Vulcan.__Usual nValue) {
@@ -587,7 +570,6 @@ namespace VulcanRTFuncs
 		}
 
 		static public string ProcName(int activation) {
-			string Result;
 			string cName = "";
 			var st = new System.Diagnostics.StackTrace();
 			// The skipped frames are this method and whoever called it: activation 0 is the caller
@@ -603,12 +585,10 @@ namespace VulcanRTFuncs
 					cName = (oMethod.DeclaringType.Name + ":" + oMethod.Name).ToUpperInvariant();
 				}
 			}
-			Result = cName;
-			return Result;
+			return cName;
 		}
 		[System.Diagnostics.DebuggerStepThrough]
 		static public Vulcan.__Usual __FieldSet(string fieldName, Vulcan.__Usual value) {
-			Vulcan.__Usual Result;
 			uint index = FieldPos(fieldName);
 			// An unknown field name raises error 1009 instead of writing to position 0.
 			if ( index == 0 ) {
@@ -617,8 +597,7 @@ namespace VulcanRTFuncs
 			if ( !(VODBFieldPut(index, value)) ) {
 				DoError("__FIELDSET");
 			}
-			Result = value;
-			return Result;
+			return value;
 		}
 		[System.Security.SuppressUnmanagedCodeSecurity]
 		static public void _DebOut32(string s) {
@@ -703,7 +682,6 @@ namespace VulcanRTFuncs
 					}
 				}
 			}
-			bool Result;
 			uint savWorkArea = default;
 			uint destWorkArea = default;
 			Vulcan.__Usual oErr;
@@ -786,12 +764,10 @@ namespace VulcanRTFuncs
 				Eval(cbOldErrorBlock, oErr);
 			}
 			__ErrorBlockNoWarning(cbOldErrorBlock);
-			Result = lRetVal;
-			return Result;
+			return lRetVal;
 		}
 
 		static internal bool IsLessForSort(Vulcan.__Usual x, Vulcan.__Usual y) {
-			bool Result;
 			string tx = "";
 			string ty = "";
 			tx = ValType(x);
@@ -828,8 +804,7 @@ namespace VulcanRTFuncs
 			} else if ( tx == "L" ) {
 				lLess = false;
 			}
-			Result = lLess;
-			return Result;
+			return lLess;
 		}
 
 		static internal string _TimeString(System.DateTime d) {
@@ -838,7 +813,6 @@ namespace VulcanRTFuncs
 		}
 
 		static internal string _TimeString(int h, int m, int s, bool lAMPM, string cAM, string cPM) {
-			string Result;
 			string cRet = "";
 			// Each part is range-checked before formatting, so h can only be 0..23 when the
 			// 12-hour conversion runs.
@@ -865,8 +839,7 @@ namespace VulcanRTFuncs
 				}
 			}
 			cRet = $"{h:00}{cSep}{m:00}{cSep}{s:00}{(lAMPM ? (lPM ? cPM : cAM) : "")}";
-			Result = cRet;
-			return Result;
+			return cRet;
 		} // TimeString
 		static public bool IsSymbol(Vulcan.__Usual u) {
 			bool Result = u.IsSymbol;

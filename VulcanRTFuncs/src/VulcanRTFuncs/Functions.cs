@@ -203,7 +203,6 @@ namespace VulcanRTFuncs
 		/// </summary>
 		public static string __Str(__Usual nNumber)
 		{
-			string result= default(string);
 			bool lReset= false ; ;
 			uint dwDec= 0 ; ;
 			var cRet= "" ; ;
@@ -220,12 +219,10 @@ namespace VulcanRTFuncs
 				SetDecimalSep(dwDec);
 			}
 
-			result = cRet;
-			return result;
+			return cRet;
 		}
 		public static string __Str(__Usual nNumber, __Usual nLength)
 		{
-			string result= default(string);
 			bool lReset= false ; ;
 			uint dwDec= 0 ; ;
 			var cRet= "" ; ;
@@ -241,12 +238,10 @@ namespace VulcanRTFuncs
 				SetDecimalSep(dwDec);
 			}
 
-			result = cRet;
-			return result;
+			return cRet;
 		}
 		public static string __Str(__Usual nNumber, __Usual nLength, __Usual nDecimals)
 		{
-			string result= default(string);
 			bool lReset= false ; ;
 			uint dwDec= 0 ; ;
 			var cRet= "" ; ;
@@ -262,8 +257,7 @@ namespace VulcanRTFuncs
 				SetDecimalSep(dwDec);
 			}
 
-			result = cRet;
-			return result;
+			return cRet;
 		}
 		/// <summary>
 		/// Resolves optional start/count arguments for the array iterators. Both NIL gives the
@@ -326,7 +320,6 @@ namespace VulcanRTFuncs
 		/// </summary>
 		public static unsafe string MemoRead(string cFile)
 		{
-			string result= default(string);
 			IntPtr pFile= (IntPtr) 0 ; ;
 			var cRet= "" ; ;
 			uint dwSize= 0 ; ;
@@ -360,8 +353,7 @@ namespace VulcanRTFuncs
 				}
 			}
 
-			result = cRet;
-			return result;
+			return cRet;
 		}
 		public static string PadL(object uValue, int nLength)
 		{
@@ -593,7 +585,6 @@ namespace VulcanRTFuncs
 		[ClipperCallingConvention(new string[]{"nPos", "xValue"})]
 		public static __Usual FieldPut(params __Usual[] a)
 		{
-			__Usual result;
 			__Usual nPos = __Usual._NIL;
 			__Usual xValue = __Usual._NIL;
 			if (a != null && a.Length > 0)
@@ -615,8 +606,7 @@ namespace VulcanRTFuncs
 				DoError("FIELDPUT");
 			}
 
-			result = ret;
-			return result;
+			return ret;
 		}
 		[Obsolete("'OldSpaceFreeArray()' is not supported and has no effect")]
 		public static void OldSpaceFreeArray(Vulcan.__Array a)
@@ -646,7 +636,6 @@ namespace VulcanRTFuncs
 		/// </summary>
 		internal static __Array _AEvalHelper(__Array aArray, Codeblock cbBlock, int nStart, int nCount, bool bUpdateArray, bool bPassIndex)
 		{
-			__Array result;
 			int nSize = aArray.Length;
 			if (nStart == 0)
 			{
@@ -716,8 +705,7 @@ namespace VulcanRTFuncs
 
 			}
 
-			result = aArray;
-			return result;
+			return aArray;
 		}
 		/// <summary>
 		/// The result takes the sign of nBase, unlike the raw % operator. For example, Mod(-7, 3)
@@ -747,15 +735,13 @@ namespace VulcanRTFuncs
 		
 		public static bool DBDelete()
 		{
-			bool result;
 			bool ret = VODBDelete();
 			if (!ret)
 			{
 				ret = (bool) DoError("DBDELETE");
 			}
 
-			result = ret;
-			return result;
+			return ret;
 		}
 		[Obsolete("'SetMaxThreadDynSpace()' is not supported and has no effect", false)]
 		public static uint SetMaxThreadDynSpace(uint dwBytes)
@@ -833,7 +819,6 @@ namespace VulcanRTFuncs
 		[SuppressUnmanagedCodeSecurity]
 		public static unsafe bool FFLock(void* pHandle, int lOffset, uint dwLength)
 		{
-			bool result;
 			bool ret = LockFile((IntPtr) pHandle, (uint) lOffset, 0, dwLength, 0);
 			if (!ret)
 			{
@@ -846,8 +831,7 @@ namespace VulcanRTFuncs
 				FError(0);
 			}
 
-			result = ret;
-			return result;
+			return ret;
 		}
 		public static string Version()
 		{
@@ -1014,7 +998,6 @@ namespace VulcanRTFuncs
 		}
 		internal static __Array TypeHierarchy(Type t)
 		{
-			__Array result;
 			__Array a = new  __Array(new  __Usual[] {} );
 			while (t != null)
 			{
@@ -1022,8 +1005,7 @@ namespace VulcanRTFuncs
 				t = t.BaseType;
 			}
 
-			result = a;
-			return result;
+			return a;
 		}
 		[SuppressUnmanagedCodeSecurity]
 		public static unsafe PszString Ansi2OemBuff(PszString pszDest, PszString pszSource, uint dwCount)
@@ -1054,7 +1036,6 @@ namespace VulcanRTFuncs
 		[ClipperCallingConvention(new string[]{ "uOrder", "cOrdBag"})]
 		public static string OrdSetFocus(params __Usual[] a)
 		{
-			string result;
 			__Usual uOrder = __Usual._NIL;
 			__Usual cOrdBag = __Usual._NIL;
 			if (a != null && a.Length > 0)
@@ -1069,13 +1050,11 @@ namespace VulcanRTFuncs
 			string cRetBag= "" ; ;
 			Default(ref cOrdBag, "");
 			VODBOrdSetFocus((string) cOrdBag, uOrder, ref cRetBag);
-			result = cRetBag;
-			return result;
+			return cRetBag;
 		}
 		[ClipperCallingConvention(new string[] {"xAlias", "uCobKey", "cKey"})]
 		public static bool DBSetRelation(params __Usual[] a)
 		{
-			bool result= default(bool);
 			__Usual xAlias = __Usual._NIL;
 			__Usual uCobKey = __Usual._NIL ; ;
 			__Usual cKey = __Usual._NIL ; ;
@@ -1127,8 +1106,7 @@ namespace VulcanRTFuncs
 				lOk = (bool) DoError("DBSETRELATION");
 			}
 
-			result = lOk;
-			return result;
+			return lOk;
 		}
 		public static uint FAttrib()
 		{
@@ -1146,14 +1124,13 @@ namespace VulcanRTFuncs
 		/// </summary>
 		public static unsafe uint _NGet(PszString p, uint dwOffset)
 		{
-			uint result, nByte = 0 ; ;
+			uint nByte = 0 ; ;
 			if (p != new  PszString((string) null ) )
 			{
 				nByte = ((byte*) p)[(int) dwOffset];
 			}
 
-			result = nByte;
-			return result;
+			return nByte;
 		}
 		public static uint AtCLine(string cSearch, string cTarget)
 		{
@@ -1201,7 +1178,6 @@ namespace VulcanRTFuncs
 		/// </summary>
 		public static int DirRemove(string c)
 		{
-			int result;
 			int ret= default(int);
 			
 			try
@@ -1219,15 +1195,13 @@ namespace VulcanRTFuncs
 				ret = - 1;
 			}
 
-			result = ret;
-			return result;
+			return ret;
 		}
 		/// <summary>
 		/// An empty date gives eight spaces, keeping the yyyyMMdd width for sorting and keys.
 		/// </summary>
 		public static string DToS(__VODate d)
 		{
-			string result;
 			var cRet= "" ; ;
 			if (d == new __VODate(0L) )
 			{
@@ -1238,15 +1212,13 @@ namespace VulcanRTFuncs
 				cRet = d.ToDateTime().ToString("yyyyMMdd");
 			}
 
-			result = cRet;
-			return result;
+			return cRet;
 		}
 		/// <summary>
 		/// Returns the current area number, or 0 after reporting the "no database used" error.
 		/// </summary>
 		internal static uint EnsureWorkarea(string sFuncName)
 		{
-			uint result;
 			uint nArea = State.CurrentWorkarea;
 			if (Vulcan.RDD.RDDBase.GetArea(nArea) == null)
 			{
@@ -1254,8 +1226,7 @@ namespace VulcanRTFuncs
 				nArea = 0;
 			}
 
-			result = nArea;
-			return result;
+			return nArea;
 		}
 		public static string CharEven(string c)
 		{
@@ -1272,11 +1243,9 @@ namespace VulcanRTFuncs
 		[DebuggerStepThrough]
 		public static __Usual __FieldGetNum(uint fieldpos)
 		{
-			__Usual result;
 			__Usual uValue = __Usual._NIL ; ;
 			VODBFieldGet(fieldpos, ref uValue);
-			result = uValue;
-			return result;
+			return uValue;
 		}
         /// <summary>
         /// Joins all arguments with ", " and sends them to the debugger output.
@@ -1343,7 +1312,6 @@ namespace VulcanRTFuncs
 		/// </summary>
 		public static string DosErrString(uint strid)
 		{
-			string result;
 			var cResult= "" ; ;
 			cResult = SR.GetString("RT_MSG_DOSERR_" + strid.ToString());
 			if (string.IsNullOrEmpty(cResult))
@@ -1351,8 +1319,7 @@ namespace VulcanRTFuncs
 				cResult = SR.GetString("RT_MSG_ERR_UNKNOWN");
 			}
 
-			result = cResult;
-			return result;
+			return cResult;
 		}
 		#endregion
 
