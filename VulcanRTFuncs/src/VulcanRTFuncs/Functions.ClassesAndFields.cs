@@ -391,7 +391,7 @@ namespace VulcanRTFuncs
             }
             // The first argument is the info code passed to DBOrderInfo. The order bag comes
             // before the order, which is the reverse of this function's own parameter order.
-            return (uint)DBOrderInfo(new __Usual[] { 3, cOrdBag, xOrder, __Usual._NIL });
+            return (uint)DBOrderInfo(new __Usual[] { (int)Vulcan.RDD.DBOrderInfo.POSITION, cOrdBag, xOrder, __Usual._NIL });
         }
 
         /// <summary>Clear the active relations in the current work area.</summary>

@@ -392,7 +392,7 @@ namespace VulcanRTFuncs
             if (IsNumeric(uOrder) )
             {
                 __Usual cName = __Usual._NIL;
-                VODBOrderInfo(5u,"",uOrder, ref cName);
+                VODBOrderInfo((uint)RDD.DBOrderInfo.NAME,"",uOrder, ref cName);
                 uOrder = cName;
             }
             RetVal = OrdDestroy(uOrder,cOrdBag);
@@ -457,7 +457,7 @@ namespace VulcanRTFuncs
             {
                 lDescend = __Usual._NIL;
             }
-            RetVal = (bool) DBOrderInfo(22,cOrdBag,xOrder,lDescend);
+            RetVal = (bool) DBOrderInfo((int)RDD.DBOrderInfo.ISDESC,cOrdBag,xOrder,lDescend);
             return RetVal;
         }
         #region Methods
@@ -679,7 +679,7 @@ namespace VulcanRTFuncs
                 }
                 // Numeric results of request 24 are mapped to other values by the table below;
                 // numbers not listed pass through unchanged.
-                if (nOrdinal == 24)
+                if (nOrdinal == (uint)RDD.DBOrderInfo.KEYTYPE)
                 {
                     if (IsNumeric(retval))
                     {

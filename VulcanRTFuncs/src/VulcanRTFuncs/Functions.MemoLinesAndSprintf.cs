@@ -138,7 +138,7 @@ namespace VulcanRTFuncs
 			// order.
 			result = (bool)Functions.DBOrderInfo(new __Usual[]
 			{
-				43,
+				(int)Vulcan.RDD.DBOrderInfo.UNIQUE,
 				cOrderBag,
 				xOrder
 			});
@@ -391,7 +391,7 @@ namespace VulcanRTFuncs
 			}
 			result = (bool)Functions.DBOrderInfo(new __Usual[]
 			{
-				36,
+				(int)Vulcan.RDD.DBOrderInfo.KEYADD,
 				cOrdBag,
 				xOrder,
 				xVal
@@ -450,7 +450,7 @@ namespace VulcanRTFuncs
 			}
 			return Functions.DBInfo(new __Usual[]
 			{
-				216,
+				(int)Vulcan.RDD.DBInfo.DBI_BLOB_GET,
 				(__Usual)new object[]
 				{
 					__Usual.ToObject(nFieldNo),
@@ -883,7 +883,7 @@ namespace VulcanRTFuncs
 		{
 			string result = (string)Functions.DBOrderInfo(new __Usual[]
 			{
-				8
+				(int)Vulcan.RDD.DBOrderInfo.BAGEXT
 			});
 			return result;
 		}
@@ -922,7 +922,7 @@ namespace VulcanRTFuncs
 			}
 			return Functions.DBOrderInfo(new __Usual[]
 			{
-				6,
+				(int)Vulcan.RDD.DBOrderInfo.NUMBER,
 				cOrdBag,
 				uOrder
 			});
@@ -1009,7 +1009,7 @@ namespace VulcanRTFuncs
 			}
 			return Functions.DBOrderInfo(new __Usual[]
 			{
-				1,
+				(int)Vulcan.RDD.DBOrderInfo.CONDITION,
 				cOrdBag,
 				uOrder,
 				cFor
@@ -1211,7 +1211,7 @@ namespace VulcanRTFuncs
 			__Usual nLocks = 0;
 			// If the lock count cannot be read, the error handler runs and the result stays the
 			// default array.
-			if (!Functions.VODBInfo(31u, ref nLocks))
+			if (!Functions.VODBInfo((uint)Vulcan.RDD.DBInfo.DBI_LOCKCOUNT, ref nLocks))
 			{
 				Functions.DoError("DBRLOCKLIST");
 			}
@@ -1219,14 +1219,14 @@ namespace VulcanRTFuncs
 			{
 				oLocks = (uint[])__Usual.ToObject(Functions.DBInfo(new __Usual[]
 				{
-					8
+					(int)Vulcan.RDD.DBInfo.DBI_GETLOCKARRAY
 				}));
 				result = ArrayNew(new __Usual[]
 				{
 					nLocks
 				});
 				// Copies exactly nLocks entries from the locked-record list, so the list from
-				// DBInfo(8) must hold at least that many elements.
+				// DBInfo(DBI_GETLOCKARRAY) must hold at least that many elements.
 				for (l = 1; (__Usual)l <= nLocks; l = l + 1)
 				{
 					result.__SetElement(oLocks[l - 1], (int)l - 1);
@@ -1254,7 +1254,7 @@ namespace VulcanRTFuncs
 			}
 			__Usual Key = default(__Usual);
 			// A failed order query yields an empty key string rather than an error.
-			if (!Functions.VODBOrderInfo(2u, (string)cOrdBag, uOrder, ref Key))
+			if (!Functions.VODBOrderInfo((uint)Vulcan.RDD.DBOrderInfo.EXPRESSION, (string)cOrdBag, uOrder, ref Key))
 			{
 				Key = (__Usual)"";
 			}

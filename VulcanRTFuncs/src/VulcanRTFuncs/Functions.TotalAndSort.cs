@@ -5,7 +5,7 @@ namespace VulcanRTFuncs
 		static public uint IndexCount() {
 			uint Result = 0;
 			if ( Used() ) {
-				Result = (uint) DBOrderInfo(44);
+				Result = (uint) DBOrderInfo((int)Vulcan.RDD.DBOrderInfo.ORDERCOUNT);
 			}
 			return Result;
 		}
