@@ -39,17 +39,17 @@ namespace VulcanRTFuncs
 						nValue
 					}));
 				}
-				double num = (double)nValue;
-				num = Math.Ceiling(num);
+				double ceiling = (double)nValue;
+				ceiling = Math.Ceiling(ceiling);
 				// Whole results that fit in Int32 come back as integers; larger magnitudes stay as
 				// doubles, so 3.2 gives 4 but 1e10 stays a float.
-				if (num <= 2147483647.0 && num >= -2147483648.0)
+				if (ceiling <= 2147483647.0 && ceiling >= -2147483648.0)
 				{
-					result = (__Usual)Convert.ToInt32(num);
+					result = (__Usual)Convert.ToInt32(ceiling);
 				}
 				else
 				{
-					result = (__Usual)num;
+					result = (__Usual)ceiling;
 				}
 			}
 			return result;
@@ -58,39 +58,35 @@ namespace VulcanRTFuncs
 		[SuppressUnmanagedCodeSecurity]
 		public unsafe static bool FClose(void* p)
 		{
-			bool num = Functions.CloseHandle((IntPtr)p);
-			if (num)
+			bool lClosed = Functions.CloseHandle((IntPtr)p);
+			if (lClosed)
 				FError(0);
 			else
 				__SetFError();
-			return num;
+			return lClosed;
 		}
 
 		public static bool IsXDigit(string c)
 		{
-			bool result;
 			bool isXDigit = default(bool);
 			if (!String.IsNullOrEmpty(c))
 			{
-				char c2 = c[0];
+				char ch = c[0];
 				// Only the first character is tested; an empty or null string is not a hex digit.
-				isXDigit = (char.IsDigit(c2) || ((c2 >= '\u0041' && c2 <= '\u0046') || (c2 >= '\u0061' && c2 <= '\u0066')));
+				isXDigit = (char.IsDigit(ch) || ((ch >= '\u0041' && ch <= '\u0046') || (ch >= '\u0061' && ch <= '\u0066')));
 			}
-			result = isXDigit;
-			return result;
+			return isXDigit;
 		}
 
 		public static bool IsXDigit(PszString c)
 		{
-			bool result;
 			bool isXDigit = default(bool);
 			if (c != new PszString((string)null))
 			{
-				char c2 = (char)c[0u];
-				isXDigit = (char.IsDigit(c2) || ((c2 >= '\u0041' && c2 <= '\u0046') || (c2 >= '\u0061' && c2 <= '\u0066')));
+				char ch = (char)c[0u];
+				isXDigit = (char.IsDigit(ch) || ((ch >= '\u0041' && ch <= '\u0046') || (ch >= '\u0061' && ch <= '\u0066')));
 			}
-			result = isXDigit;
-			return result;
+			return isXDigit;
 		}
 
 		internal static void SetErrorInfo(string funcName, uint gencode, uint subcode)
@@ -112,7 +108,6 @@ namespace VulcanRTFuncs
 
 		public static bool VODBAppend(bool lReleaseLocks)
 		{
-			bool result;
 			bool rc = default(bool);
 			RDDBase cwa = Functions.CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBAPPEND");
 			if (cwa != null)
@@ -122,31 +117,30 @@ namespace VulcanRTFuncs
 					rc = cwa.Append(lReleaseLocks);
 				}
 			}
-			result = rc;
-			return result;
+			return rc;
 		}
 
 		[ClipperCallingConvention(new string[] { "xOrder", "cOrderBag" })]
 		public static bool OrdIsUnique(params __Usual[] a)
 		{
 			bool result;
-			__Usual prm1 = default(__Usual);
-			__Usual prm2 = default(__Usual);
+			__Usual xOrder = default(__Usual);
+			__Usual cOrderBag = default(__Usual);
 			if (a != null && a.Length > 0)
 			{
-				prm1 = a[0];
+				xOrder = a[0];
 				if (a.Length > 1)
 				{
-					prm2 = a[1];
+					cOrderBag = a[1];
 				}
 			}
 			// The order info call lists the bag before the order, reversing the caller's argument
 			// order.
 			result = (bool)Functions.DBOrderInfo(new __Usual[]
 			{
-				43,
-				prm2,
-				prm1
+				(int)Vulcan.RDD.DBOrderInfo.UNIQUE,
+				cOrderBag,
+				xOrder
 			});
 			return result;
 		}
@@ -159,7 +153,6 @@ namespace VulcanRTFuncs
 
 		internal static bool IsValidAliasName(string cFilename, ref string cAlias)
 		{
-			bool result;
 			bool lGood = default(bool);
 			try
 			{
@@ -176,8 +169,7 @@ namespace VulcanRTFuncs
 			{
 				lGood = false;
 			}
-			result = lGood;
-			return result;
+			return lGood;
 		}
 
 		public static bool _SetIntl()
@@ -228,13 +220,13 @@ namespace VulcanRTFuncs
 				throw Error.NullArgumentError("MemAtSpecial", "ptrBuff", 1u);
 			}
 			uint result;
-			for (uint num = 0u; num < dwCount; num += 1u)
+			for (uint i = 0u; i < dwCount; i += 1u)
 			{
 				// Returns the 1-based position of the first byte at or below carriage return, 0 if
 				// none appears within dwCount bytes.
-				if (ptrBuff[num] <= '\r')
+				if (ptrBuff[i] <= '\r')
 				{
-					result = num + 1u;
+					result = i + 1u;
 					return result;
 				}
 			}
@@ -363,15 +355,13 @@ namespace VulcanRTFuncs
 
 		public static byte[] VODBRecordGet()
 		{
-			byte[] result;
 			byte[] record = default(byte[]);
 			RDDBase cwa = Functions.CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBRECORDGET");
 			if (cwa != null)
 			{
 				cwa.GetRec(ref record);
 			}
-			result = record;
-			return result;
+			return record;
 		}
 
 		public static uint Day(__VODate d)
@@ -384,27 +374,27 @@ namespace VulcanRTFuncs
 		public static bool OrdKeyAdd(params __Usual[] a)
 		{
 			bool result;
-			__Usual prm1 = default(__Usual);
-			__Usual prm2 = default(__Usual);
-			__Usual prm3 = default(__Usual);
+			__Usual xOrder = default(__Usual);
+			__Usual cOrdBag = default(__Usual);
+			__Usual xVal = default(__Usual);
 			if (a != null && a.Length > 0)
 			{
-				prm1 = a[0];
+				xOrder = a[0];
 				if (a.Length > 1)
 				{
-					prm2 = a[1];
+					cOrdBag = a[1];
 					if (a.Length > 2)
 					{
-						prm3 = a[2];
+						xVal = a[2];
 					}
 				}
 			}
 			result = (bool)Functions.DBOrderInfo(new __Usual[]
 			{
-				36,
-				prm2,
-				prm1,
-				prm3
+				(int)Vulcan.RDD.DBOrderInfo.KEYADD,
+				cOrdBag,
+				xOrder,
+				xVal
 			});
 			return result;
 		}
@@ -460,7 +450,7 @@ namespace VulcanRTFuncs
 			}
 			return Functions.DBInfo(new __Usual[]
 			{
-				216,
+				(int)Vulcan.RDD.DBInfo.DBI_BLOB_GET,
 				(__Usual)new object[]
 				{
 					__Usual.ToObject(nFieldNo),
@@ -472,8 +462,7 @@ namespace VulcanRTFuncs
 
 		public static Codeblock FieldBlock(string cFieldName)
 		{
-			Codeblock result;
-			Codeblock FieldBlock = default(Codeblock);
+			Codeblock cbField = default(Codeblock);
 			uint fieldPos = default(uint);
 			if (!String.IsNullOrEmpty(cFieldName))
 			{
@@ -488,10 +477,9 @@ namespace VulcanRTFuncs
 				// __FieldGetNum(12). The template must contain no other zero digits.
 				string cCodeBlock = "{|SetVal| IIF( SetVal == NIL, __FieldGetNum(0), __FieldSetNum(0,SetVal) ) }";
 				cCodeBlock = cCodeBlock.Replace("0", fieldPos.ToString());
-				FieldBlock = MCompile(cCodeBlock);
+				cbField = MCompile(cCodeBlock);
 			}
-			result = FieldBlock;
-			return result;
+			return cbField;
 		}
 
 		public static string MLine(__Usual cMemo, __Usual nLineNum)
@@ -502,7 +490,6 @@ namespace VulcanRTFuncs
 
 		public static string MLine(__Usual cMemo, __Usual nLineNum, uint nIndex)
 		{
-			string result;
 			string memo = "";
 			if (cMemo.IsString)
 			{
@@ -542,13 +529,11 @@ namespace VulcanRTFuncs
 			{
 				line = "";
 			}
-			result = line;
-			return result;
+			return line;
 		}
 
 		public static string MLine(__Usual cMemo, __Usual nLineNum, ref uint nIndex)
 		{
-			string result;
 			string memo = "";
 			if (cMemo.IsString)
 			{
@@ -588,8 +573,7 @@ namespace VulcanRTFuncs
 			}
 			// On return nIndex holds the position in the memo where the next line starts.
 			nIndex += (uint)MemoLineLength(memo, (int)nIndex, 79, 4, true);
-			result = line;
-			return result;
+			return line;
 		}
 
 		[ClipperCallingConvention(new string[] { "cMemo", "nLineLen", "nPos", "nTabSize", "lWrap" })]
@@ -784,8 +768,7 @@ namespace VulcanRTFuncs
 
 		internal static __Array GetMethodNames(Type t)
 		{
-			__Array result2;
-			__Array result = new __Array(new __Usual[0]);
+			__Array aNames = new __Array(new __Usual[0]);
 			MethodInfo[] MI = t.GetMethods(BindingFlags.Instance | BindingFlags.Public);
 			int nLen = MI.Length;
 			for (int nI = 1; nI <= nLen; nI = nI + 1)
@@ -793,15 +776,14 @@ namespace VulcanRTFuncs
 				// Overloads share a name, so each name is added only once, as a symbol.
 				if (Functions.AScanExact(new __Usual[]
 				{
-					result,
+					aNames,
 					MI[nI - 1].Name
 				}) == 0u)
 				{
-					Functions.AAdd(result, (__Usual)(__Symbol)MI[nI - 1].Name);
+					Functions.AAdd(aNames, (__Usual)(__Symbol)MI[nI - 1].Name);
 				}
 			}
-			result2 = result;
-			return result2;
+			return aNames;
 		}
 
 		public static bool FLock()
@@ -864,7 +846,6 @@ namespace VulcanRTFuncs
 
 		internal static bool InvokeGlobalFunction(Assembly a, string funcname, __Array args, ref __Usual funcret)
 		{
-			bool result;
 			bool found = default(bool);
 			string globalClassName = "";
 			object[] cc = a.GetCustomAttributes(typeof(VulcanClassLibraryAttribute), false);
@@ -895,15 +876,14 @@ namespace VulcanRTFuncs
 					}));
 				}
 			}
-			result = found;
-			return result;
+			return found;
 		}
 
 		public static string OrdBagExt()
 		{
 			string result = (string)Functions.DBOrderInfo(new __Usual[]
 			{
-				8
+				(int)Vulcan.RDD.DBOrderInfo.BAGEXT
 			});
 			return result;
 		}
@@ -924,33 +904,32 @@ namespace VulcanRTFuncs
 		[ClipperCallingConvention(new string[] { "uOrder", "cOrdBag" })]
 		public static __Usual OrdNumber(params __Usual[] a)
 		{
-			__Usual prm1 = default(__Usual);
-			__Usual prm2 = default(__Usual);
+			__Usual uOrder = default(__Usual);
+			__Usual cOrdBag = default(__Usual);
 			if (a != null && a.Length > 0)
 			{
-				prm1 = a[0];
+				uOrder = a[0];
 				if (a.Length > 1)
 				{
-					prm2 = a[1];
+					cOrdBag = a[1];
 				}
 			}
 			// A NIL order bag becomes an empty string before DBOrderInfo is called; the bag is
 			// placed before the order in the parameter list.
-			if (IsNil(prm2))
+			if (IsNil(cOrdBag))
 			{
-				prm2 = (__Usual)"";
+				cOrdBag = (__Usual)"";
 			}
 			return Functions.DBOrderInfo(new __Usual[]
 			{
-				6,
-				prm2,
-				prm1
+				(int)Vulcan.RDD.DBOrderInfo.NUMBER,
+				cOrdBag,
+				uOrder
 			});
 		}
 
 		public static string VODBRDDName()
 		{
-			string result;
 			string szName = "";
 			RDDBase cwa = RDDBase.CurrentWorkarea;
 			if (cwa != null)
@@ -961,8 +940,7 @@ namespace VulcanRTFuncs
 			{
 				szName = "";
 			}
-			result = szName;
-			return result;
+			return szName;
 		}
 
 		[ClipperCallingConvention(new string[] { "xValue", "lSoft", "lLast" })]
@@ -996,8 +974,7 @@ namespace VulcanRTFuncs
 			}
 			else
 			{
-				bool result = Functions.VODBFound();
-				success = result;
+				success = Functions.VODBFound();
 			}
 			return success;
 		}
@@ -1005,37 +982,37 @@ namespace VulcanRTFuncs
 		[ClipperCallingConvention(new string[] { "uOrder", "cOrdBag", "cFor" })]
 		public static __Usual OrdFor(params __Usual[] a)
 		{
-			__Usual prm1 = default(__Usual);
-			__Usual prm2 = default(__Usual);
-			__Usual prm3 = default(__Usual);
+			__Usual uOrder = default(__Usual);
+			__Usual cOrdBag = default(__Usual);
+			__Usual cFor = default(__Usual);
 			if (a != null && a.Length > 0)
 			{
-				prm1 = a[0];
+				uOrder = a[0];
 				if (a.Length > 1)
 				{
-					prm2 = a[1];
+					cOrdBag = a[1];
 					if (a.Length > 2)
 					{
-						prm3 = a[2];
+						cFor = a[2];
 					}
 				}
 			}
-			if (IsNil(prm2))
+			if (IsNil(cOrdBag))
 			{
-				prm2 = (__Usual)"";
+				cOrdBag = (__Usual)"";
 			}
 			// A condition that is not a string is passed as NIL, so only a string can set the FOR
 			// expression.
-			if (!IsString(prm3))
+			if (!IsString(cFor))
 			{
-				prm3 = Vulcan.__Usual._NIL;
+				cFor = Vulcan.__Usual._NIL;
 			}
 			return Functions.DBOrderInfo(new __Usual[]
 			{
-				1,
-				prm2,
-				prm1,
-				prm3
+				(int)Vulcan.RDD.DBOrderInfo.CONDITION,
+				cOrdBag,
+				uOrder,
+				cFor
 			});
 		}
 
@@ -1047,7 +1024,6 @@ namespace VulcanRTFuncs
 
 		public static bool VODBSeek(__Usual xValue, bool lSoft, bool lLast)
 		{
-			bool result;
 			bool rc = default(bool);
 			RDDBase cwa = Functions.CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBSEEK");
 			DBSCOPEINFO si = new DBSCOPEINFO();
@@ -1080,8 +1056,7 @@ namespace VulcanRTFuncs
 					}
 				}
 			}
-			result = rc;
-			return result;
+			return rc;
 		}
 
 		/// <summary>
@@ -1117,7 +1092,6 @@ namespace VulcanRTFuncs
 
 		public static string VO_Sprintf(string format, params object[] args)
 		{
-			string result;
 			string msg = "";
 			int nMaxArgs = args.Length;
 			int i;
@@ -1201,8 +1175,7 @@ namespace VulcanRTFuncs
 					msg = format;
 				}
 			}
-			result = msg;
-			return result;
+			return msg;
 		}
 
 		public static string Wide2Multi(string cStr)
@@ -1233,13 +1206,12 @@ namespace VulcanRTFuncs
 		public static __Array DBRLockList()
 		{
 			__Array result = default(__Array);
-			__Array locks;
 			uint[] oLocks;
 			int l;
 			__Usual nLocks = 0;
 			// If the lock count cannot be read, the error handler runs and the result stays the
 			// default array.
-			if (!Functions.VODBInfo(31u, ref nLocks))
+			if (!Functions.VODBInfo((uint)Vulcan.RDD.DBInfo.DBI_LOCKCOUNT, ref nLocks))
 			{
 				Functions.DoError("DBRLOCKLIST");
 			}
@@ -1247,43 +1219,42 @@ namespace VulcanRTFuncs
 			{
 				oLocks = (uint[])__Usual.ToObject(Functions.DBInfo(new __Usual[]
 				{
-					8
+					(int)Vulcan.RDD.DBInfo.DBI_GETLOCKARRAY
 				}));
 				result = ArrayNew(new __Usual[]
 				{
 					nLocks
 				});
 				// Copies exactly nLocks entries from the locked-record list, so the list from
-				// DBInfo(8) must hold at least that many elements.
+				// DBInfo(DBI_GETLOCKARRAY) must hold at least that many elements.
 				for (l = 1; (__Usual)l <= nLocks; l = l + 1)
 				{
 					result.__SetElement(oLocks[l - 1], (int)l - 1);
 				}
 			}
-			locks = result;
-			return locks;
+			return result;
 		}
 
 		[ClipperCallingConvention(new string[] { "uOrder", "cOrdBag" })]
 		public static string OrdKey(params __Usual[] a)
 		{
-			__Usual prm1 = default(__Usual);
-			__Usual prm2 = default(__Usual);
+			__Usual uOrder = default(__Usual);
+			__Usual cOrdBag = default(__Usual);
 			if (a != null && a.Length > 0)
 			{
-				prm1 = a[0];
+				uOrder = a[0];
 				if (a.Length > 1)
 				{
-					prm2 = a[1];
+					cOrdBag = a[1];
 				}
 			}
-			if (IsNil(prm2))
+			if (IsNil(cOrdBag))
 			{
-				prm2 = (__Usual)"";
+				cOrdBag = (__Usual)"";
 			}
 			__Usual Key = default(__Usual);
 			// A failed order query yields an empty key string rather than an error.
-			if (!Functions.VODBOrderInfo(2u, (string)prm2, prm1, ref Key))
+			if (!Functions.VODBOrderInfo((uint)Vulcan.RDD.DBOrderInfo.EXPRESSION, (string)cOrdBag, uOrder, ref Key))
 			{
 				Key = (__Usual)"";
 			}

@@ -5,7 +5,7 @@ namespace VulcanRTFuncs
 		static public uint IndexCount() {
 			uint Result = 0;
 			if ( Used() ) {
-				Result = (uint) DBOrderInfo(44);
+				Result = (uint) DBOrderInfo((int)Vulcan.RDD.DBOrderInfo.ORDERCOUNT);
 			}
 			return Result;
 		}
@@ -112,13 +112,11 @@ namespace VulcanRTFuncs
 		}
 
 		static public Vulcan.__Array AReplicate(Vulcan.__Usual u, uint nSize) {
-			Vulcan.__Array Result;
 			Vulcan.__Array aRet = new Vulcan.__Array((int)nSize);
 			for ( uint i = 1 ; i <= nSize ; i++ ) {
 				aRet.Add(u);
 			}
-			Result = aRet;
-			return Result;
+			return aRet;
 		}
 
 		static public string Time() {
@@ -129,7 +127,7 @@ namespace VulcanRTFuncs
 		}
 
 		static public bool VODBPack() {
-			bool Result, lRet = default;
+			bool lRet = default;
 			Vulcan.RDD.RDDBase rddArea = CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBPACK");
 			if ( (rddArea != null) ) {
 				// The area object is locked so that no other thread can use it while Pack rewrites
@@ -138,8 +136,7 @@ namespace VulcanRTFuncs
 					lRet = rddArea.Pack();
 				}
 			}
-			Result = lRet;
-			return Result;
+			return lRet;
 		}
 		static public string DBF() {
 			string Result = Alias0();
@@ -234,7 +231,7 @@ namespace VulcanRTFuncs
 			var aColSaved = ArrayNew((int) iLen);
 			// BEGIN SEQUENCE semantics: the break block turns runtime errors into exceptions, and
 			// the catch hands them to the original block.
-			var __cb = __ErrorBlockNoWarning(new Codeblocks.BreakBlock());
+			var cbOldErrorBlock = __ErrorBlockNoWarning(new Codeblocks.BreakBlock());
 			try {
 				Vulcan.Internal.CompilerServices.EnterBeginSequence();
 				try {
@@ -337,8 +334,8 @@ namespace VulcanRTFuncs
 				} finally {
 					Vulcan.Internal.CompilerServices.ExitBeginSequence();
 				}
-			} catch ( System.Exception E ) {
-				object oRaised = E is System.Runtime.CompilerServices.RuntimeWrappedException ? ((System.Runtime.CompilerServices.RuntimeWrappedException) E).WrappedException : E;
+			} catch ( System.Exception oException ) {
+				object oRaised = oException is System.Runtime.CompilerServices.RuntimeWrappedException ? ((System.Runtime.CompilerServices.RuntimeWrappedException) oException).WrappedException : oException;
 				if ( oRaised is Vulcan.Internal.VulcanWrappedException ) {
 					oRaised = ((Vulcan.Internal.VulcanWrappedException)oRaised).value;
 				} else if ( !(oRaised is Vulcan.Error) && oRaised is System.Exception ) {
@@ -355,11 +352,11 @@ namespace VulcanRTFuncs
 				((Vulcan.Error) Vulcan.__Usual.ToObject(oErr)).FuncSym = new Vulcan.__Symbol("DBTOTAL");
 				// The error goes to the saved error block. DBTOTAL is stamped first so the block
 				// can see which command failed.
-				Eval(__cb, oErr);
+				Eval(cbOldErrorBlock, oErr);
 				lRetVal = false;
 			}
 			// The caller's error block is put back on both the success and the error path.
-			__ErrorBlockNoWarning(__cb); // restore original error handler
+			__ErrorBlockNoWarning(cbOldErrorBlock); // restore original error handler
 			return lRetVal;
 		} // DBTOTAL()
 		static public Vulcan.PszString SysGetAtomName(Vulcan.__Symbol s) {
@@ -371,33 +368,28 @@ namespace VulcanRTFuncs
 			return Result;
 		}	//ModuleName
 		static public bool VODBCommit() {
-			bool Result, lRet = default;
+			bool lRet = default;
 			Vulcan.RDD.RDDBase rddArea = CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBCOMMIT");
 			if ( (rddArea != null) ) {
 				lRet = rddArea.Flush();
 			}
-			Result = lRet;
-			return Result;
+			return lRet;
 		} // VODBCommit()
 		static public bool OrdListRebuild() {
-			bool Result;
 			bool lRet = VODBOrdListRebuild();
 			if ( !(lRet) ) {
 				lRet = (bool) DoError("ORDLISTREBUILD");
 			}
-			Result = lRet;
-			return Result;
+			return lRet;
 		}	// OrdListRebuild()
 
 		static public string CharPos(string c, uint n) {
-			string Result;
 			string cRet = "";
 			// n is 1-based. Zero or a position past the end gives "" instead of throwing.
 			if ( (n != 0) && (n <= c.Length) ) {
 				cRet = c.Substring((int) n - 1, 1);
 			}
-			Result = cRet;
-			return Result;
+			return cRet;
 		}
 
 		static public string LToC(bool value) {
@@ -462,13 +454,11 @@ namespace VulcanRTFuncs
 		}
 
 		static public bool DBClearFilter() {
-			bool Result;
 			bool lRet = VODBClearFilter();
 			if ( !(lRet) ) {
 				lRet = (bool) DoError("DBCLEARFILTER");
 			}
-			Result = lRet;
-			return Result;
+			return lRet;
 		}
 		static public Vulcan.Codeblock FieldWBlockSym(Vulcan.__Symbol sFieldName, uint dwArea) {
 			Vulcan.Codeblock Result = FieldWBlock((string) sFieldName, dwArea);
@@ -480,7 +470,6 @@ namespace VulcanRTFuncs
 		}
 
 		static public string VODBAlias(uint nArea) {
-			string Result;
 			string cRet = "";
 			if ( nArea == 0 ) {
 				nArea = Vulcan.Runtime.State.CurrentWorkarea;
@@ -494,18 +483,16 @@ namespace VulcanRTFuncs
 			} else {
 				cRet = Vulcan.RDD.RDDBase.GetAlias(nArea);
 			}
-			Result = cRet;
-			return Result;
+			return cRet;
 		}	// VODBAlias()
 
 		static public bool VODBClearScope() {
-			bool Result, lRet = default;
+			bool lRet = default;
 			Vulcan.RDD.RDDBase rddArea = CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBCLEARSCOPE");
 			if ( (rddArea != null) ) {
 				lRet = rddArea.ClearScope(System.IntPtr.Zero);
 			}
-			Result = lRet;
-			return Result;
+			return lRet;
 		} // VODBClearScope()
 		// Returns the current index key image
 		static public Vulcan.__Usual OrdKeyVal() {
@@ -519,7 +506,6 @@ namespace VulcanRTFuncs
 		}
 
 		static public string NToCDoW(uint n) {
-			string Result;
 			int i = default;
 			string cRet = "";
 			for(i = 1 ; i <= 7 ; i++) {
@@ -531,19 +517,16 @@ namespace VulcanRTFuncs
 					break;
 				}
 			}
-			Result = cRet;
-			return Result;
+			return cRet;
 		}
 		static public Vulcan.__Usual ATail(Vulcan.__Array a) {
-			Vulcan.__Usual Result;
-			int l = a.Count;
-			Vulcan.__Usual t = default;
+			int nLen = a.Count;
+			Vulcan.__Usual uLast = default;
 			// An empty array gives NIL.
-			if ( l > 0 ) {
-				t = a.__GetElement(l - 1);
+			if ( nLen > 0 ) {
+				uLast = a.__GetElement(nLen - 1);
 			}
-			Result = t;
-			return Result;
+			return uLast;
 		}
 
 		static public Vulcan.__Usual Floor(Vulcan.__Usual nValue) {
@@ -551,14 +534,14 @@ namespace VulcanRTFuncs
 			if ( nValue.IsInteger ) {
 				Result = nValue;
 			} else if ( nValue.IsFloat ) {
-				double r = (double) nValue;
-				r = System.Math.Floor(r);
+				double rFloor = (double) nValue;
+				rFloor = System.Math.Floor(rFloor);
 				// A floor that fits in Int32 becomes an integer. Larger values stay doubles, so
 				// Floor(3e10) is not truncated.
-				if ( r <= System.Int32.MaxValue && r >= System.Int32.MinValue ) {
-					Result = System.Convert.ToInt32(r);
+				if ( rFloor <= System.Int32.MaxValue && rFloor >= System.Int32.MinValue ) {
+					Result = System.Convert.ToInt32(rFloor);
 				} else {
-					Result = r;
+					Result = rFloor;
 				}
 			} else {
 				throw Vulcan.Error.ArgumentError("VULCANRTFUNCS.FUNCTIONS:FLOOR", nameof(nValue), 1u, SR.GetString("ArgNotNumeric"), new Vulcan.__Array(new Vulcan.__Usual[] { nValue }));
@@ -587,28 +570,25 @@ namespace VulcanRTFuncs
 		}
 
 		static public string ProcName(int activation) {
-			string Result;
-			string r = "";
+			string cName = "";
 			var st = new System.Diagnostics.StackTrace();
 			// The skipped frames are this method and whoever called it: activation 0 is the caller
 			// of ProcName. The overloads add 1 to skip their own frame.
 			if ( ((activation+1) < st.FrameCount ) ) {
-				var m = st.GetFrame(activation + 1).GetMethod();
-				var type = m.DeclaringType;
+				var oMethod = st.GetFrame(activation + 1).GetMethod();
+				var type = oMethod.DeclaringType;
 				// Methods of compiler global-scope types show only the name. Methods of other
 				// types show as CLASS:METHOD, upper-cased.
 				if ( (type == null) || type.IsDefined(typeof(System.Runtime.CompilerServices.CompilerGlobalScopeAttribute), false) ) {
-					r = m.Name.ToUpperInvariant();
+					cName = oMethod.Name.ToUpperInvariant();
 				} else {
-					r = (m.DeclaringType.Name + ":" + m.Name).ToUpperInvariant();
+					cName = (oMethod.DeclaringType.Name + ":" + oMethod.Name).ToUpperInvariant();
 				}
 			}
-			Result = r;
-			return Result;
+			return cName;
 		}
 		[System.Diagnostics.DebuggerStepThrough]
 		static public Vulcan.__Usual __FieldSet(string fieldName, Vulcan.__Usual value) {
-			Vulcan.__Usual Result;
 			uint index = FieldPos(fieldName);
 			// An unknown field name raises error 1009 instead of writing to position 0.
 			if ( index == 0 ) {
@@ -617,8 +597,7 @@ namespace VulcanRTFuncs
 			if ( !(VODBFieldPut(index, value)) ) {
 				DoError("__FIELDSET");
 			}
-			Result = value;
-			return Result;
+			return value;
 		}
 		[System.Security.SuppressUnmanagedCodeSecurity]
 		static public void _DebOut32(string s) {
@@ -703,7 +682,6 @@ namespace VulcanRTFuncs
 					}
 				}
 			}
-			bool Result;
 			uint savWorkArea = default;
 			uint destWorkArea = default;
 			Vulcan.__Usual oErr;
@@ -714,7 +692,7 @@ namespace VulcanRTFuncs
 			// switches areas.
 			savWorkArea = VODBGetSelect();
 			Default(ref lRest, false);
-			var ____cb = __ErrorBlockNoWarning(new Codeblocks.BreakBlock());
+			var cbOldErrorBlock = __ErrorBlockNoWarning(new Codeblocks.BreakBlock());
 			try {
 				Vulcan.Internal.CompilerServices.EnterBeginSequence();
 				try {
@@ -766,8 +744,8 @@ namespace VulcanRTFuncs
 				} finally {
 					Vulcan.Internal.CompilerServices.ExitBeginSequence();
 				}
-			} catch ( System.Exception __err ) {
-				object oRaised = __err is System.Runtime.CompilerServices.RuntimeWrappedException ? ((System.Runtime.CompilerServices.RuntimeWrappedException) __err).WrappedException : __err;
+			} catch ( System.Exception oException ) {
+				object oRaised = oException is System.Runtime.CompilerServices.RuntimeWrappedException ? ((System.Runtime.CompilerServices.RuntimeWrappedException) oException).WrappedException : oException;
 				if ( oRaised is Vulcan.Internal.VulcanWrappedException ) {
 					oRaised = ((Vulcan.Internal.VulcanWrappedException)oRaised).value;
 				} else if ( !(oRaised is Vulcan.Error) && oRaised is System.Exception ) {
@@ -783,33 +761,31 @@ namespace VulcanRTFuncs
 				}
 				VODBSetSelect((int) savWorkArea);
 				((Vulcan.Error) Vulcan.__Usual.ToObject(oErr)).FuncSym = new Vulcan.__Symbol("DBSORT");
-				Eval(____cb, oErr);
+				Eval(cbOldErrorBlock, oErr);
 			}
-			__ErrorBlockNoWarning(____cb);
-			Result = lRetVal;
-			return Result;
+			__ErrorBlockNoWarning(cbOldErrorBlock);
+			return lRetVal;
 		}
 
 		static internal bool IsLessForSort(Vulcan.__Usual x, Vulcan.__Usual y) {
-			bool Result;
 			string tx = "";
 			string ty = "";
 			tx = ValType(x);
 			ty = ValType(y);
-			bool l = default;
+			bool lLess = default;
 			// Values of the same type compare naturally. Strings compare case-insensitively, and
 			// for logicals false sorts before true.
 			if ( tx == ty ) {
 				if ( tx == "C" ) {
-					l = __StringCompare(Upper((string) x), Upper((string) y)) < 0;
+					lLess = __StringCompare(Upper((string) x), Upper((string) y)) < 0;
 				} else if ( tx == "L" ) {
-					l = !(x) && (bool) y;
+					lLess = !(x) && (bool) y;
 				} else {
-					l = x < y;
+					lLess = x < y;
 				}
 			} else if ( (tx == "N") || (tx == "D") ) {
 				if ( !((ty == "N") || (ty == "D")) ) {
-					l = true;
+					lLess = true;
 				} else {
 					if ( tx == "D" ) {
 						x = (uint) (Vulcan.__VODate) x;
@@ -817,19 +793,18 @@ namespace VulcanRTFuncs
 					if (ty == "D" ) {
 						y = (uint)(Vulcan.__VODate)y;
 					}
-					l = x < y;
+					lLess = x < y;
 				}
 			} else if ( tx == "C" ) {
 				if ( (ty == "N") || (ty == "D") ) {
-					l = false;
+					lLess = false;
 				} else if ( ty == "L" ) {
-					l = true;
+					lLess = true;
 				}
 			} else if ( tx == "L" ) {
-				l = false;
+				lLess = false;
 			}
-			Result = l;
-			return Result;
+			return lLess;
 		}
 
 		static internal string _TimeString(System.DateTime d) {
@@ -838,7 +813,6 @@ namespace VulcanRTFuncs
 		}
 
 		static internal string _TimeString(int h, int m, int s, bool lAMPM, string cAM, string cPM) {
-			string Result;
 			string cRet = "";
 			// Each part is range-checked before formatting, so h can only be 0..23 when the
 			// 12-hour conversion runs.
@@ -865,8 +839,7 @@ namespace VulcanRTFuncs
 				}
 			}
 			cRet = $"{h:00}{cSep}{m:00}{cSep}{s:00}{(lAMPM ? (lPM ? cPM : cAM) : "")}";
-			Result = cRet;
-			return Result;
+			return cRet;
 		} // TimeString
 		static public bool IsSymbol(Vulcan.__Usual u) {
 			bool Result = u.IsSymbol;
