@@ -249,18 +249,18 @@ namespace VulcanRTFuncs
 								oBreak = new VulcanWrappedException(oBreak);
 							throw (System.Exception) oBreak;
 						}
-						lTableAnsi = (bool) DBInfo((__Usual) 25);
+						lTableAnsi = (bool) DBInfo((__Usual)(int)Vulcan.RDD.DBInfo.DBI_ISANSI);
 						// A plain file copy is used only when no fields, conditions, scope, driver
-						// or RDD list are given. DBInfo(25) must also equal the saved ANSI
-						// setting, DBInfo(38) must be NIL and DBOrderInfo(44) must be 0. Any of
+						// or RDD list are given. DBI_ISANSI must also equal the saved ANSI
+						// setting, DBI_MEMOHANDLE must be NIL and ORDERCOUNT must be 0. Any of
 						// these forces the create, open and transfer path.
 						if (Empty( acFields )  &&   IsNil( cbForCondition )   &&   IsNil( cbWhileCondition )   &&
 								 IsNil( nNext )   &&   IsNil( nRecord )   &&   Empty( lRest )   &&
 								 IsNil( cDriver )   &&   IsNil( acRDDs )   &&   lTableAnsi == lAnsi   &&
-								 DBInfo((__Usual) 38) == new __Usual((object) null)   &&   DBOrderInfo((__Usual) 44) == (__Usual) 0)
+								 DBInfo((__Usual)(int)Vulcan.RDD.DBInfo.DBI_MEMOHANDLE) == new __Usual((object) null)   &&   DBOrderInfo((__Usual)(int)Vulcan.RDD.DBOrderInfo.ORDERCOUNT) == (__Usual) 0)
 						{
 							// Use file copy for files that do not use codeblocks as conditions
-							lCopyOK =   DBFileCopy(DBInfo((__Usual) 23), cFile, DBInfo((__Usual) 24));
+							lCopyOK =   DBFileCopy(DBInfo((__Usual)(int)Vulcan.RDD.DBInfo.DBI_FILEHANDLE), cFile, DBInfo((__Usual)(int)Vulcan.RDD.DBInfo.DBI_FULLPATH));
 						}
 						else
 						{
@@ -275,7 +275,7 @@ namespace VulcanRTFuncs
 							}
 							DBCreate( cFile, (__Usual) lsArray, cDriver, __Usual._NIL, (__Usual) __UniqueAlias((string) cFile), __Usual._NIL, __Usual._NIL, acRDDs);
 							// Set Ansi setting hard when needed
-							if (! lAnsi   &&   (bool) DBInfo((__Usual) 25))
+							if (! lAnsi   &&   (bool) DBInfo((__Usual)(int)Vulcan.RDD.DBInfo.DBI_ISANSI))
 							{
 								SetAnsi( true );
 							}
@@ -304,20 +304,20 @@ namespace VulcanRTFuncs
 						Vulcan.Internal.CompilerServices.ExitBeginSequence();
 					}
 				}
-				catch (System.Exception exceptionVariable0)
+				catch (System.Exception exception)
 				{
-					object windowsScriptingObject = exceptionVariable0;
+					object oError = exception;
 					// A thrown value can arrive in three forms: wrapped by the runtime as a
 					// non-exception throw, wrapped as a BREAK value, or as a plain .NET exception.
 					// Each is reduced to a single value here, and plain exceptions are wrapped
 					// into Error.
-					if (windowsScriptingObject is System.Runtime.CompilerServices.RuntimeWrappedException)
-						windowsScriptingObject = ((System.Runtime.CompilerServices.RuntimeWrappedException) windowsScriptingObject).WrappedException;
-					if (windowsScriptingObject is VulcanWrappedException)
-						windowsScriptingObject = ((VulcanWrappedException) windowsScriptingObject).value;
-					else if (!(windowsScriptingObject is Error) && windowsScriptingObject is System.Exception)
-						windowsScriptingObject = Error._WrapRawException((System.Exception) windowsScriptingObject);
-					__Usual e = new __Usual(windowsScriptingObject);
+					if (oError is System.Runtime.CompilerServices.RuntimeWrappedException)
+						oError = ((System.Runtime.CompilerServices.RuntimeWrappedException) oError).WrappedException;
+					if (oError is VulcanWrappedException)
+						oError = ((VulcanWrappedException) oError).value;
+					else if (!(oError is Error) && oError is System.Exception)
+						oError = Error._WrapRawException((System.Exception) oError);
+					__Usual e = new __Usual(oError);
 					// As on the normal path, the destination is closed and the source selected again.
 					if (nDestArea != 0)
 					{
@@ -425,8 +425,7 @@ namespace VulcanRTFuncs
 			// Get order from current index if order is not specified
 			if (IsNil( uOrder ))
 				uOrder =   (__Usual) 0;
-			// 2 = order expression
-			vIndexKey =   DBOrderInfo( (__Usual) 2, (__Usual) "", uOrder);
+			vIndexKey =   DBOrderInfo( (__Usual)(int)Vulcan.RDD.DBOrderInfo.EXPRESSION, (__Usual) "", uOrder);
 			// Order 0 means the current order. A NIL expression becomes "", so callers always get
 			// a string.
 			if (IsNil( vIndexKey ))
@@ -476,25 +475,23 @@ namespace VulcanRTFuncs
 		internal static string ApplyPicture(string cValue, string cSayPicture, bool lNullable)
 		{
 			bool lChopIfRequired;
-			string a;
-			string tmp;
-			string cPic;
-			string cPic2;
+			string cTemplateChars;
+			string cFunctions;
 			int nLenMod;
 			uint nLen;
 			uint nPLen;
 			uint nPos;
 			uint nPPos;
 			uint nValPos;
-			string cStr2;
+			string cResult;
 			nLen =   Len(cValue);
 			nPLen =   Len(cSayPicture);
 
 			// Template characters that take a character from the value
-			cPic = "ANX9#YL!";
+			cTemplateChars = "ANX9#YL!";
 			nPPos =   1;
-			cStr2 = "";
-			cPic2 = "";
+			cResult = "";
+			cFunctions = "";
 			lChopIfRequired = false;
 			// Look ahead for Transform functions
 			if (SubStr((__Usual) cSayPicture, (__Usual) 1, (__Usual) 1) == "@")
@@ -508,8 +505,8 @@ namespace VulcanRTFuncs
 				if (nLenMod < 0)
 					nLenMod =   (int)Len(cSayPicture) - 1;
 
-				cPic2 = Upper(SubStr((__Usual) cSayPicture, (__Usual) 2, (__Usual) nLenMod));
-				if (InStr("R", cPic2))
+				cFunctions = Upper(SubStr((__Usual) cSayPicture, (__Usual) 2, (__Usual) nLenMod));
+				if (InStr("R", cFunctions))
 					lChopIfRequired =   true;
 			}
 
@@ -527,31 +524,29 @@ namespace VulcanRTFuncs
 					if (nValPos > nLen)
 						break;
 					// Only template characters take the value's character
-					if (!InStr(SubStr((__Usual) cSayPicture, (__Usual) nPos, (__Usual) 1), cPic))
+					if (!InStr(SubStr((__Usual) cSayPicture, (__Usual) nPos, (__Usual) 1), cTemplateChars))
 						continue;
-					cStr2 =   String.Concat(cStr2, SubStr((__Usual) cValue, (__Usual) nValPos, (__Usual) 1));
+					cResult =   String.Concat(cResult, SubStr((__Usual) cValue, (__Usual) nValPos, (__Usual) 1));
 				}
 				// Add all remaining characters from cValue
 				if (nValPos < nLen )
 				{
 					// This step runs only when the template ends before the value does. "123-4567"
 					// under "@R 999-999" keeps "123456" from the loop, then appends "7".
-					cStr2 =   String.Concat(cStr2, SubStr((__Usual) cValue, (__Usual) (nValPos + 1), (__Usual) (nLen - nValPos)));
+					cResult =   String.Concat(cResult, SubStr((__Usual) cValue, (__Usual) (nValPos + 1), (__Usual) (nLen - nValPos)));
 				}
 			}
 			// else only pic, unchanged text
 			else
 			{
-				cStr2 =   cValue;
+				cResult =   cValue;
 			}
 			// Empty() is also true for an all-blank string, so with lNullable a blank result comes
 			// back as "".
-			if ((Empty( (__Usual) cStr2 )   &&   lNullable))
-				tmp =   "";
+			if ((Empty( (__Usual) cResult )   &&   lNullable))
+				return "";
 			else
-				tmp =   cStr2;
-			a =   tmp;
-			return a;
+				return cResult;
 		}
 
 		[ClipperCallingConvention(new string[] { "cMemo", "nLineLen", "nLineNum", "nColumn", "nTabSize", "lWrap" })]
@@ -942,9 +937,7 @@ namespace VulcanRTFuncs
 
 		public static __Usual BLOBRootGet()
 		{
-			__Usual a;
-			a =   DBInfo( (__Usual) 211 );
-			return a;
+			return DBInfo( (__Usual)(int)Vulcan.RDD.DBInfo.DBI_BLOB_ROOT_GET );
 		}
 
 		public static string CryptA( ref string cSource, string cKey )
