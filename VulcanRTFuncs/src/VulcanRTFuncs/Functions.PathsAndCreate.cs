@@ -123,7 +123,6 @@ namespace VulcanRTFuncs
                 xField = ((Usual)(a[0]));
             }
 
-            Usual __return = Usual._NIL;
             uint dwFieldPos = 0;
             if (Functions.IsNumeric(xField))
             {
@@ -145,10 +144,10 @@ namespace VulcanRTFuncs
                     {
                         // Without a field argument, the first memo field (type "M") is used. If
                         // there is none, the position stays 0.
-                        uint n = Functions.FCount();
-                        for (uint i = 1; (i <= n); i++)
+                        uint nFields = Functions.FCount();
+                        for (uint i = 1; (i <= nFields); i++)
                         {
-                            if ((Functions.DBFieldInfo(((Usual)(i)), ((Usual)(2))) == "M"))
+                            if ((Functions.DBFieldInfo(((Usual)(i)), ((Usual)((int)Vulcan.RDD.DBFieldInfo.DBS_TYPE))) == "M"))
                             {
                                 dwFieldPos = i;
                                 break;
@@ -163,10 +162,8 @@ namespace VulcanRTFuncs
 
             }
 
-            // DBInfo is called with ordinal 104 and the field position found above.
-            Usual __tmp0 = Functions.DBInfo(((Usual)(104)), ((Usual)(dwFieldPos)));
-            __return = __tmp0;
-            return __return;
+            // DBInfo is called with DBI_MEMOFIELD and the field position found above.
+            return Functions.DBInfo(((Usual)((int)Vulcan.RDD.DBInfo.DBI_MEMOFIELD)), ((Usual)(dwFieldPos)));
         }
 
         public static Usual Psz2Usual(PszString p)
@@ -179,10 +176,10 @@ namespace VulcanRTFuncs
         {
             uint __return;
             uint rc = 0;
-            RDDBase workAreaExpr2 = Functions.CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBLASTREC");
-            if (((object)(workAreaExpr2) != null))
+            RDDBase oRDD = Functions.CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBLASTREC");
+            if (((object)(oRDD) != null))
             {
-                workAreaExpr2.Reccount(ref rc);
+                oRDD.Reccount(ref rc);
             }
 
             __return = rc;
@@ -225,10 +222,10 @@ namespace VulcanRTFuncs
         {
             bool __return;
             bool rc = false;
-            RDDBase workAreaExpr2 = Functions.CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBRECORDPUT");
-            if (((object)(workAreaExpr2) != null))
+            RDDBase oRDD = Functions.CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBRECORDPUT");
+            if (((object)(oRDD) != null))
             {
-                rc = workAreaExpr2.PutRec(record);
+                rc = oRDD.PutRec(record);
             }
 
             __return = rc;
@@ -238,18 +235,16 @@ namespace VulcanRTFuncs
         [System.Diagnostics.DebuggerStepThroughAttribute()]
         public static Usual __FieldGet(string fieldName)
         {
-            Usual __return;
-            uint num;
-            num = Functions.FieldPos(fieldName);
-            if ((num == 0))
+            uint nPos;
+            nPos = Functions.FieldPos(fieldName);
+            if ((nPos == 0))
             {
                 throw Vulcan.Error.VODBError(1u, 1009u, new Vulcan.__Array(new Vulcan.__Usual[] {((Vulcan.__Usual)(fieldName))}));
             }
 
-            Usual __value = Usual._NIL;
-            Functions.VODBFieldGet(num, ref __value);
-            __return = __value;
-            return __return;
+            Usual uValue = Usual._NIL;
+            Functions.VODBFieldGet(nPos, ref uValue);
+            return uValue;
         }
 
         [Vulcan.Internal.ClipperCallingConventionAttribute(new string[] {"cName", "aStru", "cDriver", "lNew", "cAlias", "cDelim", "lJustOpen", "aHidden"})]
@@ -483,11 +478,9 @@ namespace VulcanRTFuncs
 
         public static bool SetFixed(bool l)
         {
-            bool __return;
-            bool lTemp = State.Fixed;
+            bool lOld = State.Fixed;
             State.Fixed = (l);
-            __return = lTemp;
-            return __return;
+            return lOld;
         }
 
         public static bool SetFixed()
@@ -784,8 +777,7 @@ namespace VulcanRTFuncs
                 }
 
                 // Make it EXACTLY four characters long.
-                string h = res.ToString();
-                __return = h.PadRight(4, '0');
+                __return = res.ToString().PadRight(4, '0');
             }
 
             return __return;
@@ -814,9 +806,9 @@ namespace VulcanRTFuncs
         public static bool IndexHPLock()
         {
             bool __return;
-            Usual a = Usual._NIL;
-            Functions.VODBRDDInfo(106, ref a);
-            __return = ((bool)(a));
+            Usual uSetting = Usual._NIL;
+            Functions.VODBRDDInfo(106, ref uSetting);
+            __return = ((bool)(uSetting));
             return __return;
         }
 
@@ -825,10 +817,10 @@ namespace VulcanRTFuncs
             bool __return;
             // The previous setting is read before the new one is applied, so the old value can be
             // returned.
-            bool res = Functions.NewIndexLock();
-            Usual a = ((Usual)(lNewSetting));
-            Functions.VODBRDDInfo(106, ref a);
-            __return = res;
+            bool lOld = Functions.NewIndexLock();
+            Usual uSetting = ((Usual)(lNewSetting));
+            Functions.VODBRDDInfo(106, ref uSetting);
+            __return = lOld;
             return __return;
         }
 
@@ -848,10 +840,10 @@ namespace VulcanRTFuncs
         public static unsafe int FSeek(void* pHandle, int lOffset, uint dwOrigin)
         {
             int __return;
-            uint n = Functions.SetFilePointer(((IntPtr)(pHandle)), lOffset, ((IntPtr)(0)), dwOrigin);
+            uint nPos = Functions.SetFilePointer(((IntPtr)(pHandle)), lOffset, ((IntPtr)(0)), dwOrigin);
             // SetFilePointer reports failure as all ones. The cast to int turns that into -1 for
             // callers.
-            if ((n == uint.MaxValue))
+            if ((nPos == uint.MaxValue))
             {
                 Functions.__SetFError();
             }
@@ -860,7 +852,7 @@ namespace VulcanRTFuncs
                 Functions.FError(0);
             }
 
-            __return = ((int)(n));
+            __return = ((int)(nPos));
             return __return;
         }
 
@@ -874,11 +866,11 @@ namespace VulcanRTFuncs
         public static unsafe string Ansi2Oem(string s)
         {
             string __return;
-            uint u = ((uint)(s.Length));
+            uint nLength = ((uint)(s.Length));
             PszString pBuffer = Functions.StringAlloc(s);
             // The string is converted in place inside its own buffer. The length passed is the
             // length of the .NET string.
-            CharToOemBuffA((void*)pBuffer, (void*)pBuffer, u);
+            CharToOemBuffA((void*)pBuffer, (void*)pBuffer, nLength);
             s = Functions.Psz2String(pBuffer);
             Functions.MemFree((void*)pBuffer);
             __return = s;
@@ -958,22 +950,22 @@ namespace VulcanRTFuncs
         public static Usual Send(params Usual[] a)
         {
             Usual __return;
-            Usual oForm = a == null || a.Length < 1 ? Usual._NIL : a[0];
-            Usual meth = a == null || a.Length < 2 ? Usual._NIL : a[1];
+            Usual uObject = a == null || a.Length < 1 ? Usual._NIL : a[0];
+            Usual uName = a == null || a.Length < 2 ? Usual._NIL : a[1];
             object oInst;
             string cName = "";
-            if ((Functions.IsObject(oForm) == false))
+            if ((Functions.IsObject(uObject) == false))
             {
-                throw Vulcan.Error.VOError(33u, "Send", "oObject", 1, new Vulcan.__Array(new Vulcan.__Usual[] {oForm}));
+                throw Vulcan.Error.VOError(33u, "Send", "oObject", 1, new Vulcan.__Array(new Vulcan.__Usual[] {uObject}));
             }
 
-            if (((Functions.IsString(meth) || Functions.IsSymbol(meth)) == false))
+            if (((Functions.IsString(uName) || Functions.IsSymbol(uName)) == false))
             {
-                throw Vulcan.Error.VOError(33u, "Send", "cName", 2, new Vulcan.__Array(new Vulcan.__Usual[] {meth}));
+                throw Vulcan.Error.VOError(33u, "Send", "cName", 2, new Vulcan.__Array(new Vulcan.__Usual[] {uName}));
             }
 
-            oInst = Usual.ToObject(oForm);
-            cName = ((string)(meth));
+            oInst = Usual.ToObject(uObject);
+            cName = ((string)(uName));
             // The first two arguments are the object and the method name. Everything after them is
             // passed on to the method, and the count becomes negative only if fewer than two
             // arguments were given, which the type checks above already reject.
@@ -998,7 +990,7 @@ namespace VulcanRTFuncs
                 State.NoMethod = cName;
                 aNoMethArgs[0] = ((Usual)(cName));
                 System.Array.Copy(aArgs, 0, aNoMethArgs, 1, aArgs.Length);
-                result = Functions.SendHelper(Usual.ToObject(oForm), "NoMethod", aNoMethArgs, ref retVal);
+                result = Functions.SendHelper(Usual.ToObject(uObject), "NoMethod", aNoMethArgs, ref retVal);
                 if ((result == false))
                 {
                     // This error is raised only when neither the named method nor NoMethod could
@@ -1066,11 +1058,9 @@ namespace VulcanRTFuncs
 
         public static int Header()
         {
-            Usual[] __dimvar0 = new Usual[1];
-            __dimvar0[0] = new Usual((object)Vulcan.RDD.DBInfo.DBI_GETHEADERSIZE);
-            int __tmp0 = ((int)(Functions.DBInfo(__dimvar0)));
-            int __return = __tmp0;
-            return __return;
+            Usual[] aArgs = new Usual[1];
+            aArgs[0] = new Usual((object)Vulcan.RDD.DBInfo.DBI_GETHEADERSIZE);
+            return ((int)(Functions.DBInfo(aArgs)));
         }
 
         public static int SwapLong(int i)
@@ -1185,7 +1175,7 @@ namespace VulcanRTFuncs
             Usual nMode = a == null || a.Length < 3 ? Usual._NIL : a[2];
             // Ordinal 219 takes the export mode, and it is set before the BLOB is written to the
             // file.
-            Functions.DBInfo(((Usual)(219)), nMode);
+            Functions.DBInfo(((Usual)((int)Vulcan.RDD.DBInfo.DBI_BLOB_EXPORT_MODE)), nMode);
             bool lRet = Functions.VODBFileGet(((uint)(nFieldPos)), ((string)(cFileName)));
             if ((lRet == false))
             {
