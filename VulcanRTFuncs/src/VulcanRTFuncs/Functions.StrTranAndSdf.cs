@@ -43,14 +43,14 @@ namespace VulcanRTFuncs
                     }
                 }
             }
-            uint nSettings, nAlias = 0, nDot;
+            uint nSourceArea, nTargetArea = 0, nDot;
             __Array aFS;
             bool lCopied = false;
-            __Usual uRecover, uOldErrorBlock;
+            __Usual uError, uOldErrorBlock;
             string cTargetAlias = "";
             bool lAnsiOld = SetAnsi();
-            // get current settings
-            nSettings = VODBGetSelect();
+            // get the current area
+            nSourceArea = VODBGetSelect();
             // While the copy runs, a break codeblock replaces the error block so that errors
             // surface as exceptions in the catch below. The old block is kept so that it can be
             // restored and can receive the error.
@@ -91,26 +91,26 @@ namespace VulcanRTFuncs
                     }
                     // Add an alias for the TargetArea.
                     cTargetAlias = __UniqueAlias((string)cFile);
-                    bool lTrim = (bool)DBInfo(new __Usual[] { (__Usual)25 });
+                    bool lTableAnsi = (bool)DBInfo(new __Usual[] { (__Usual)(int)Vulcan.RDD.DBInfo.DBI_ISANSI });
                     // Create the target file.
                     DBCreate(new __Usual[] { cFile, (__Usual)aFS, (__Usual)"SDF", (__Usual)true, (__Usual)cTargetAlias });
 
                     // ANSI mode is switched on only when it was off and the flag read from DBInfo
                     // is set. The original setting comes back after the catch.
-                    if (!lAnsiOld && lTrim)
+                    if (!lAnsiOld && lTableAnsi)
                     {
                         SetAnsi(true);
                     }
 
-                    // Reselects the source area. nAlias receives the area that was current after
+                    // Reselects the source area. nTargetArea receives the area that was current after
                     // DBCreate, and DBTrans copies into it.
-                    VODBSelect(nSettings, ref nAlias);
-                    lCopied = DBTrans(new __Usual[] { (__Usual)nAlias, (__Usual)aFS, cbForCondition, cbWhileCondition, nNext, nRecord, lRest });
+                    VODBSelect(nSourceArea, ref nTargetArea);
+                    lCopied = DBTrans(new __Usual[] { (__Usual)nTargetArea, (__Usual)aFS, cbForCondition, cbWhileCondition, nNext, nRecord, lRest });
                     // The area opened for the copy is closed here, and the source area is made
                     // current again after it.
-                    VODBSetSelect((int)nAlias);
+                    VODBSetSelect((int)nTargetArea);
                     DBCloseArea();
-                    VODBSetSelect((int)nSettings);
+                    VODBSetSelect((int)nSourceArea);
                 }
                 finally
                 {
@@ -131,18 +131,18 @@ namespace VulcanRTFuncs
                 {
                     oError = Vulcan.Error._WrapRawException((Exception)oError);
                 }
-                uRecover = new __Usual(oError);
-                ((Vulcan.Error)__Usual.ToObject(uRecover)).FuncSym = new __Symbol("DBCOPYSDF");
+                uError = new __Usual(oError);
+                ((Vulcan.Error)__Usual.ToObject(uError)).FuncSym = new __Symbol("DBCOPYSDF");
                 // As on the normal path, the target area is closed and the source selected again.
-                if (nAlias != 0)
+                if (nTargetArea != 0)
                 {
-                    VODBSetSelect((int)nAlias);
+                    VODBSetSelect((int)nTargetArea);
                     DBCloseArea();
                 }
-                VODBSetSelect((int)nSettings);
+                VODBSetSelect((int)nSourceArea);
                 // The error goes to the caller's error block instead of propagating, and the
                 // function then returns false.
-                Eval(uOldErrorBlock, new __Usual[] { uRecover });
+                Eval(uOldErrorBlock, new __Usual[] { uError });
             }
 
             // Runs after both a normal copy and a handled error, so the caller's error block and
@@ -679,25 +679,25 @@ namespace VulcanRTFuncs
 
         public static uint MemLines(string c)
         {
-            int lngth;
+            int nLen;
             int i = 0;
-            uint r = 0;
+            uint nLines = 0;
             if (!String.IsNullOrEmpty(c))
             {
-                lngth = c.Length;
-                r = 1;
-                while (i < lngth)
+                nLen = c.Length;
+                nLines = 1;
+                while (i < nLen)
                 {
                     // Only CR characters start a new line, so LF-only text counts as one line. For
                     // example, "a\r\nb" gives 2, and "a\r" also gives 2. Null or empty text gives
                     // 0.
                     if (c[i++] == '\r')
                     {
-                        r++;
+                        nLines++;
                     }
                 }
             }
-            return r;
+            return nLines;
         }
 
         #region Errorsys
@@ -717,85 +717,85 @@ namespace VulcanRTFuncs
         [ClipperCallingConvention(new string[] { "uTarget", "uSearch", "uReplace", "uStart", "uCount" })]
         public static string StrTran(params __Usual[] a)
         {
-            __Usual xu = default, xs = default, xr = default, xStart = default, xCount = default;
+            __Usual uTarget = default, uSearch = default, uReplace = default, uStart = default, uCount = default;
             if ((a != null) && (a.Length > 0))
             {
-                xu = a[0];
+                uTarget = a[0];
                 if (a.Length > 1)
                 {
-                    xs = a[1];
+                    uSearch = a[1];
                     if (a.Length > 2)
                     {
-                        xr = a[2];
+                        uReplace = a[2];
                         if (a.Length > 3)
                         {
-                            xStart = a[3];
+                            uStart = a[3];
                             if (a.Length > 4)
                             {
-                                xCount = a[4];
+                                uCount = a[4];
                             }
                         }
                     }
                 }
             }
-            string r;
-            string s = "";
-            string t = "";
-            string u = "";
+            string cResult;
+            string cReplace = "";
+            string cTarget = "";
+            string cSearch = "";
             int nStart = 1;
             // Default limit on replacements when nCount is not passed.
             int nCount = 65528;
-            int lens, lent, lenR, lenio, newlen, val;
-            int character_used = 0, byte_used = 0;
-            int len;
+            int nTargetLen, nSearchLen, nReplaceLen, nLenDiff, nNewLen, nOccurs;
+            int nFound = 0, nOutPos = 0;
+            int nRest;
 
             // Check first parameter
-            if (!xu.IsString)
+            if (!uTarget.IsString)
             {
-                throw Vulcan.Error.DataTypeError("StrTran", "cTarget", 1u, new __Array(new __Usual[] { xu }));
+                throw Vulcan.Error.DataTypeError("StrTran", "cTarget", 1u, new __Array(new __Usual[] { uTarget }));
             }
             else
             {
-                t = (string)xu;
+                cTarget = (string)uTarget;
                 // An empty target returns "" before the other arguments are type-checked.
-                if (t == "")
+                if (cTarget == "")
                 {
-                    r = "";
+                    cResult = "";
                 }
                 else
                 {
                     // Check second parameter
-                    if (!xs.IsString)
+                    if (!uSearch.IsString)
                     {
-                        throw Vulcan.Error.DataTypeError("StrTran", "cSearch", 2u, new __Array(new __Usual[] { xs }));
+                        throw Vulcan.Error.DataTypeError("StrTran", "cSearch", 2u, new __Array(new __Usual[] { uSearch }));
                     }
                     else
                     {
-                        u = (string)xs;
+                        cSearch = (string)uSearch;
 
                         // An empty search string returns the target unchanged, whatever the other
                         // arguments are.
-                        if (u == "")
+                        if (cSearch == "")
                         {
-                            r = t;
+                            cResult = cTarget;
                         }
                         else
                         {
                             // Check third parameter
-                            if (xr.IsString)
+                            if (uReplace.IsString)
                             {
-                                s = (string)xr;
+                                cReplace = (string)uReplace;
                             }
                             else
                             {
-                                if (xr.IsNil)
+                                if (uReplace.IsNil)
                                 {
-                                    s = "";
+                                    cReplace = "";
                                 }
                                 else
                                 {
                                     // Wrong type of the third parameter
-                                    throw Vulcan.Error.DataTypeError("StrTran", "cReplace", 3u, new __Array(new __Usual[] { xr }));
+                                    throw Vulcan.Error.DataTypeError("StrTran", "cReplace", 3u, new __Array(new __Usual[] { uReplace }));
                                 }
                             }
                             // nStart and nCount are read only when they were passed. An explicit
@@ -803,151 +803,151 @@ namespace VulcanRTFuncs
                             if ((a != null ? a.Length : 0) > 3)
                             {
                                 // Check fourth parameter
-                                if (xStart.IsNumeric)
+                                if (uStart.IsNumeric)
                                 {
-                                    nStart = (int)xStart;
+                                    nStart = (int)uStart;
                                 }
                                 else
                                 {
-                                    if (xStart.IsNil)
+                                    if (uStart.IsNil)
                                     {
                                         nStart = 0;
                                     }
                                     else
                                     {
                                         // Wrong type of the fourth parameter
-                                        throw Vulcan.Error.DataTypeError("StrTran", "nStart", 4u, new __Array(new __Usual[] { xStart }));
+                                        throw Vulcan.Error.DataTypeError("StrTran", "nStart", 4u, new __Array(new __Usual[] { uStart }));
                                     }
                                 }
                                 if ((a != null ? a.Length : 0) > 4)
                                 {
                                     // Check fifth parameter
-                                    if (xCount.IsNumeric)
+                                    if (uCount.IsNumeric)
                                     {
-                                        nCount = (int)xCount;
+                                        nCount = (int)uCount;
                                     }
                                     else
                                     {
-                                        if (xCount.IsNil)
+                                        if (uCount.IsNil)
                                         {
                                             nCount = 0;
                                         }
                                         else
                                         {
                                             // Wrong type of the fifth parameter
-                                            throw Vulcan.Error.DataTypeError("StrTran", "nCount", 5u, new __Array(new __Usual[] { xCount }));
+                                            throw Vulcan.Error.DataTypeError("StrTran", "nCount", 5u, new __Array(new __Usual[] { uCount }));
                                         }
                                     }
                                 }
                             }
 
                             // Compute the resulting string
-                            lens = t.Length;
-                            lent = u.Length;
-                            lenR = s.Length;
-                            if (lent > lens)
+                            nTargetLen = cTarget.Length;
+                            nSearchLen = cSearch.Length;
+                            nReplaceLen = cReplace.Length;
+                            if (nSearchLen > nTargetLen)
                             {
-                                r = t;
+                                cResult = cTarget;
                             }
                             else
                             {
-                                // val is taken as the number of occurrences of the search string
+                                // nOccurs is taken as the number of occurrences of the search string
                                 // in the target and bounds both nCount and nStart.
-                                val = (int)Occurs3(u, t, 0u);
-                                if (nCount > val)
+                                nOccurs = (int)Occurs3(cSearch, cTarget, 0u);
+                                if (nCount > nOccurs)
                                 {
                                     // Abort count if greater then number of occurences
-                                    nCount = val;
+                                    nCount = nOccurs;
                                 }
                                 // Include only occurences from start on
-                                if (nStart > val)
+                                if (nStart > nOccurs)
                                 {
                                     // Returns the input string if Start parameter is greater then the number
                                     // of occurrences of cSearch in cTarget
-                                    r = t;
+                                    cResult = cTarget;
                                 }
                                 else
                                 {
                                     // Only occurrences from nStart on can be replaced. For
                                     // example, 5 occurrences with nStart 2 and nCount 10 leave
                                     // nCount at 4.
-                                    nCount = Math.Min(nCount, val - nStart + 1);
-                                    if (lenR > lent)
+                                    nCount = Math.Min(nCount, nOccurs - nStart + 1);
+                                    if (nReplaceLen > nSearchLen)
                                     {
                                         // Compute length of resulting string
-                                        lenio = lenR - lent;
+                                        nLenDiff = nReplaceLen - nSearchLen;
                                         // Fast return if no occurrences have been found
-                                        if (val == 0)
+                                        if (nOccurs == 0)
                                         {
-                                            return t;
+                                            return cTarget;
                                         }
                                         // For example, a 10-character target, a 2-character search
                                         // and a 3-character replacement with 2 replacements gives
                                         // 10 + 2 * 1 = 12.
-                                        newlen = lens + nCount * lenio;
+                                        nNewLen = nTargetLen + nCount * nLenDiff;
                                     }
-                                    else if (lenR < lent)
+                                    else if (nReplaceLen < nSearchLen)
                                     {
                                         // Compute length of resulting string
-                                        lenio = lent - lenR;
+                                        nLenDiff = nSearchLen - nReplaceLen;
                                         // Fast return if no occurrences have been found
-                                        if (val == 0)
+                                        if (nOccurs == 0)
                                         {
-                                            return t;
+                                            return cTarget;
                                         }
-                                        newlen = lens - nCount * lenio;
+                                        nNewLen = nTargetLen - nCount * nLenDiff;
                                     }
                                     else
                                     {
-                                        newlen = lens;
-                                        val = newlen / lenR;
+                                        nNewLen = nTargetLen;
+                                        nOccurs = nNewLen / nReplaceLen;
                                     }
-                                    StringBuilder builder = new StringBuilder(newlen);
+                                    StringBuilder builder = new StringBuilder(nNewLen);
                                     // Pre-allocate Buffer
-                                    builder.Append('\0', newlen);
-                                    int cnt = 0, occ = 0;
+                                    builder.Append('\0', nNewLen);
+                                    int nSrcPos = 0, nOffset = 0;
                                     // Each pass resumes after the previous match, so matches never
                                     // overlap: in "aaa" the search "aa" is found once.
-                                    while ((nCount != 0) && (occ <= newlen))
+                                    while ((nCount != 0) && (nOffset <= nNewLen))
                                     {
                                         // Compute position of next occurence in the source string
-                                        occ = FindMatchOffset(u, t, lens - cnt, cnt);
-                                        if (occ != 0)
+                                        nOffset = FindMatchOffset(cSearch, cTarget, nTargetLen - nSrcPos, nSrcPos);
+                                        if (nOffset != 0)
                                         {
-                                            character_used++;
-                                            occ--;
+                                            nFound++;
+                                            nOffset--;
                                             // Matches before nStart are copied through unchanged,
                                             // including the matched text itself, and do not use up
                                             // nCount.
-                                            if (character_used < nStart)
+                                            if (nFound < nStart)
                                             {
                                                 // Copy as much as we need from beginning on
-                                                for (int i = 0; i < occ + lent; i++)
+                                                for (int i = 0; i < nOffset + nSearchLen; i++)
                                                 {
-                                                    builder[byte_used + i] = t[cnt + i];
+                                                    builder[nOutPos + i] = cTarget[nSrcPos + i];
                                                 }
-                                                cnt += occ + lent;
-                                                byte_used = cnt;
+                                                nSrcPos += nOffset + nSearchLen;
+                                                nOutPos = nSrcPos;
                                             }
                                             else
                                             {
-                                                for (int i = 0; i < occ; i++)
+                                                for (int i = 0; i < nOffset; i++)
                                                 {
-                                                    builder[byte_used + i] = t[cnt + i];
+                                                    builder[nOutPos + i] = cTarget[nSrcPos + i];
                                                 }
-                                                cnt += occ + lent;
-                                                byte_used += occ;
-                                                if (lenR > 0)
+                                                nSrcPos += nOffset + nSearchLen;
+                                                nOutPos += nOffset;
+                                                if (nReplaceLen > 0)
                                                 {
-                                                    for (int i = 0; i < lenR; i++)
+                                                    for (int i = 0; i < nReplaceLen; i++)
                                                     {
-                                                        builder[byte_used + i] = s[i];
+                                                        builder[nOutPos + i] = cReplace[i];
                                                     }
-                                                    byte_used += lenR;
+                                                    nOutPos += nReplaceLen;
                                                 }
                                                 nCount--;
                                             }
-                                            occ++;
+                                            nOffset++;
                                         }
                                         else
                                         {
@@ -955,23 +955,23 @@ namespace VulcanRTFuncs
                                         }
                                     }
                                     // Copy rest of the source string into the string buffer
-                                    if (newlen > byte_used)
+                                    if (nNewLen > nOutPos)
                                     {
-                                        len = newlen - byte_used;
-                                        for (int i = 0; i < len; i++)
+                                        nRest = nNewLen - nOutPos;
+                                        for (int i = 0; i < nRest; i++)
                                         {
-                                            builder[byte_used + i] = t[cnt + i];
+                                            builder[nOutPos + i] = cTarget[nSrcPos + i];
                                         }
                                     }
                                     // Convert string buffer to VO string
-                                    r = builder.ToString();
+                                    cResult = builder.ToString();
                                 }
                             }
                         }
                     }
                 }
             }
-            return r;
+            return cResult;
         }
         #endregion
 
@@ -1082,20 +1082,20 @@ namespace VulcanRTFuncs
             string sResult = "";
             // c is reduced modulo 256, so 321 becomes 65, "A". Values above 127 are decoded with
             // code page 1252.
-            byte dmpA = (byte)(c % 256);
-            if (dmpA > 127)
+            byte bChar = (byte)(c % 256);
+            if (bChar > 127)
             {
                 Encoding encoding = Encoding.GetEncoding(1252);
                 char[] aChars = new char[1];
                 byte[] aBytes = new byte[1];
                 Decoder decoder = encoding.GetDecoder();
-                aBytes[0] = dmpA;
+                aBytes[0] = bChar;
                 decoder.GetChars(aBytes, 0, 1, aChars, 0);
                 sResult = aChars[0].ToString();
             }
             else
             {
-                sResult = Convert.ToChar(dmpA).ToString();
+                sResult = Convert.ToChar(bChar).ToString();
             }
             return sResult;
         }
@@ -1138,28 +1138,28 @@ namespace VulcanRTFuncs
         [ClipperCallingConvention(new string[] { "a", "x", "nStart", "nCount" })]
         public static uint AScanExact(params __Usual[] a)
         {
-            __Usual oa = default, ox = default, oStart = default, oCount = default;
+            __Usual uArray = default, uValue = default, uStart = default, uCount = default;
             if ((a != null) && (a.Length > 0))
             {
-                oa = a[0];
+                uArray = a[0];
                 if (a.Length > 1)
                 {
-                    ox = a[1];
+                    uValue = a[1];
                     if (a.Length > 2)
                     {
-                        oStart = a[2];
+                        uStart = a[2];
                         if (a.Length > 3)
                         {
-                            oCount = a[3];
+                            uCount = a[3];
                         }
                     }
                 }
             }
             uint ascanResult = 0;
             uint nLen;
-            if (IsArray(oa))
+            if (IsArray(uArray))
             {
-                nLen = ALen((__Array)oa);
+                nLen = ALen((__Array)uArray);
                 // A non-array or an empty array gives 0 without scanning.
                 if (nLen == 0)
                 {
@@ -1171,26 +1171,26 @@ namespace VulcanRTFuncs
                 return ascanResult;
             }
             // set defaults
-            if (!IsNumeric(oCount))
+            if (!IsNumeric(uCount))
             {
-                oCount = (__Usual)nLen;
+                uCount = (__Usual)nLen;
             }
-            if (!IsNumeric(oStart))
+            if (!IsNumeric(uStart))
             {
                 // When nStart is missing and the count is negative, the scan starts from the last
                 // element and the count is made positive. nLen becomes 1 before it is passed on.
-                if (oCount < (__Usual)0)
+                if (uCount < (__Usual)0)
                 {
-                    oStart = (__Usual)nLen;
+                    uStart = (__Usual)nLen;
                     nLen = 1;
-                    oCount *= (__Usual)(-1);
+                    uCount *= (__Usual)(-1);
                 }
                 else
                 {
-                    oStart = (__Usual)1;
+                    uStart = (__Usual)1;
                 }
             }
-            ascanResult = ScanArray((__Array)oa, ox, (uint)oStart, (uint)oCount, true, nLen);
+            ascanResult = ScanArray((__Array)uArray, uValue, (uint)uStart, (uint)uCount, true, nLen);
             return ascanResult;
         }
         #endregion
