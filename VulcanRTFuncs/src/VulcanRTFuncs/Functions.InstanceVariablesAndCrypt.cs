@@ -105,49 +105,49 @@ namespace VulcanRTFuncs
         public static string MemoTran(params __Usual[] a)
         {
             string Result;
-            __Usual u1 = __Usual._NIL;   // target string
-            __Usual u2 = __Usual._NIL;   // replacement for hard CR
-            __Usual u3 = __Usual._NIL;   // replacement for soft CR
+            __Usual uTarget = __Usual._NIL;   // target string
+            __Usual uHardCR = __Usual._NIL;   // replacement for hard CR
+            __Usual uSoftCR = __Usual._NIL;   // replacement for soft CR
             if (a != null && a.Length > 0)
             {
-                u1 = a[0];
+                uTarget = a[0];
                 if (a.Length > 1)
                 {
-                    u2 = a[1];
+                    uHardCR = a[1];
                     if (a.Length > 2)
                     {
-                        u3 = a[2];
+                        uSoftCR = a[2];
                     }
                 }
             }
             // Defaults are a semicolon for hard returns and a space for soft returns. These are
             // applied before type checks, so NIL replacements never raise an error.
-            if (u2 == __Usual._NIL)
+            if (uHardCR == __Usual._NIL)
             {
-                u2 = (__Usual)";";
+                uHardCR = (__Usual)";";
             }
-            if (u3 == __Usual._NIL)
+            if (uSoftCR == __Usual._NIL)
             {
-                u3 = (__Usual)" ";
+                uSoftCR = (__Usual)" ";
             }
             // Target must be a string. NIL is rejected too, unlike the two replacement arguments.
-            if ((u1 == __Usual._NIL ? 1 : u1.IsString ? 0 : 1) != 0)
+            if ((uTarget == __Usual._NIL ? 1 : uTarget.IsString ? 0 : 1) != 0)
             {
-                throw Error.ArgumentError("MemoTran","cTarget", 1U, new __Array(u1));
+                throw Error.ArgumentError("MemoTran","cTarget", 1U, new __Array(uTarget));
             }
-            if ((u2.IsString ? 0 : 1) != 0)
+            if ((uHardCR.IsString ? 0 : 1) != 0)
             {
-                throw Error.ArgumentError("MemoTran","cReplaceHardCR", 1U, new __Array(u2));
+                throw Error.ArgumentError("MemoTran","cReplaceHardCR", 1U, new __Array(uHardCR));
             }
-            if ((u3.IsString ? 0 : 1) != 0)
+            if ((uSoftCR.IsString ? 0 : 1) != 0)
             {
-                throw Error.ArgumentError("MemoTran","cReplaceSoftCR", 1U, new __Array(u3));
+                throw Error.ArgumentError("MemoTran","cReplaceSoftCR", 1U, new __Array(uSoftCR));
             }
-            string w = (string)u1;
+            string w = (string)uTarget;
             // CR/LF is a hard return. Chr(141) followed by LF is a soft return. Hard returns are
             // replaced first, so the two passes cannot interfere.
-            w = w.Replace("\u000D\u000A",(string)u2);
-            w = w.Replace(Chr(141) + "\n", (string)u3);
+            w = w.Replace("\u000D\u000A",(string)uHardCR);
+            w = w.Replace(Chr(141) + "\n", (string)uSoftCR);
             Result = w;
             return Result;
         }
@@ -164,18 +164,18 @@ namespace VulcanRTFuncs
             RDDBase rdd = CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBORDCONDSET");
             if ((rdd == null ? 0 : 1) != 0)
             {
-                RDDBase xDeferedvar1;
+                RDDBase oLocked;
                 // The work area is locked for the duration of the RDD call, so concurrent callers
                 // on the same area are serialised.
-                Monitor.Enter(xDeferedvar1 = rdd);
+                Monitor.Enter(oLocked = rdd);
                 try
                 {
                     br = rdd.OrderCondition(ptrCondInfo);
                 }
                 finally
                 {
-                    Monitor.Exit(xDeferedvar1);
-                    xDeferedvar1 = null;
+                    Monitor.Exit(oLocked);
+                    oLocked = null;
                 }
             }
             Result = br;
@@ -243,7 +243,7 @@ namespace VulcanRTFuncs
         
         public static unsafe void Crypt4(byte* cSource, byte* cKey, uint uiSourceLen, uint uiKeyLen)
         {
-            byte* cVal1, cVal2 = null;
+            byte* pSource, pKey = null;
             byte cCipherVal;
             ushort uiKeyCRC, uiRand1, uiShift;
             uint cnt, i;
@@ -262,7 +262,7 @@ namespace VulcanRTFuncs
                 // here, so the key pointer must still have four readable bytes behind it.
                 uiKeyCRC = (ushort)((uint)(*(uint*)cKey^(uint) uiKeyLen));
 
-                cVal1 = cSource;            // Ursprung des Quellstrings
+                pSource = cSource;            // Ursprung des Quellstrings
                 // Encrypts in place, one byte per step. cnt counts down the unused key bytes and
                 // starts at 0, so the key pointer is set up on the first pass and reset to the key
                 // start each time the key runs out.
@@ -270,12 +270,12 @@ namespace VulcanRTFuncs
                 {
                     if (cnt == 0)
                     {
-                        cVal2 = cKey;
+                        pKey = cKey;
                         cnt = uiKeyLen;  // Die Länge des Keys
                     }
 
                     // Ber. Testverschlüsselung:
-                    cCipherVal  = (byte)((byte)(cVal1[0] ^ cVal2[0]));
+                    cCipherVal  = (byte)((byte)(pSource[0] ^ pKey[0]));
 
                     // Generiere die Bitmuster für Drehung und
                     // Critical-Bits im Encodierungswort.
@@ -315,10 +315,10 @@ namespace VulcanRTFuncs
                         uiMagic = (ushort)(uiMagic & 0xFF00 | bMagic);
                         uiRand1 = (ushort)(uiRand1 - 1);
                     }
-                    *cVal1 = (byte)(cCipherVal ^ bMagic); // Die verschlüsselt
+                    *pSource = (byte)(cCipherVal ^ bMagic); // Die verschlüsselt
                     // Zeichen an den Ursprung kopieren...
-                    cVal1++;
-                    cVal2++;        // Eins weiter im Schlüssel
+                    pSource++;
+                    pKey++;        // Eins weiter im Schlüssel
                 }
             }
         }
@@ -356,30 +356,30 @@ namespace VulcanRTFuncs
         public static __Usual Unformat(string cValue, string cSayPicture, string cType)
         {
             __Usual Result, xRes = default(__Usual);
-            bool g=false;
+            bool lNullable=false;
             // A two-character type ending in "0" sets the flag passed to every converter. Only the
             // first letter selects the converter, and an unknown type returns NIL.
             if (cType.Length == 2)
             {
-                g = Right(cType, 1U) == "0";
+                lNullable = Right(cType, 1U) == "0";
             }
             cType = Upper(Left(cType, 1U));
             cSayPicture = Upper(cSayPicture);
             if (cType == "N")
             {
-                xRes = ParseByPicture(cValue, cSayPicture, g);
+                xRes = ParseByPicture(cValue, cSayPicture, lNullable);
             }
             else if (cType == "C")
             {
-                xRes = ApplyPicture(cValue, cSayPicture, g);
+                xRes = ApplyPicture(cValue, cSayPicture, lNullable);
             }
             else if (cType == "L")
             {
-                xRes = UnformatLogic(cValue, cSayPicture, g);
+                xRes = UnformatLogic(cValue, cSayPicture, lNullable);
             }
             else if (cType == "D")
             {
-                xRes = ParseDateValue(cValue, cSayPicture, g);
+                xRes = ParseDateValue(cValue, cSayPicture, lNullable);
             }
             Result = xRes;
             return Result;
@@ -439,26 +439,26 @@ namespace VulcanRTFuncs
         public static bool OrdDestroy(params __Usual[] a)
         {
             bool Result;
-            __Usual u1 = __Usual._NIL; // order Name
-            __Usual u2 = __Usual._NIL; // order Bag Name
+            __Usual uOrder = __Usual._NIL; // order Name
+            __Usual uOrdBag = __Usual._NIL; // order Bag Name
             if (a != null && a.Length > 0)
             {
-                u1 = a[0];
+                uOrder = a[0];
                 if (a.Length > 1)
                 {
-                    u2 = a[1];
+                    uOrdBag = a[1];
                 }
             }
             // A missing bag name becomes an empty string. Only a string order name is accepted;
             // anything else fills the shared error info and goes through DoError.
-            if ((IsNil(u2) ? 1 : 0) != 0)
+            if ((IsNil(uOrdBag) ? 1 : 0) != 0)
             {
-                u2 = (__Usual)"";
+                uOrdBag = (__Usual)"";
             }
             bool br;
-            if ((IsString(u1) ? 1 : 0) != 0)
+            if ((IsString(uOrder) ? 1 : 0) != 0)
             {
-                br = VODBOrdDestroy((string) u2, u1);
+                br = VODBOrdDestroy((string) uOrdBag, uOrder);
             }
             else
             {
@@ -469,8 +469,8 @@ namespace VulcanRTFuncs
                 errInfoPtr.CanDefault = false;
                 errInfoPtr.CanRetry = true;
                 errInfoPtr.CanSubstitute = false;
-                errInfoPtr.Arg = u1.ToString();
-                errInfoPtr.ArgType = UsualType(u1);
+                errInfoPtr.Arg = uOrder.ToString();
+                errInfoPtr.ArgType = UsualType(uOrder);
                 br = false;
             }
             // DoError's result replaces the failure, so an error handler can turn it into true.
@@ -666,26 +666,26 @@ namespace VulcanRTFuncs
         public static __Usual BLOBDirectGet(params __Usual[] a)
         {
             __Usual Result;
-            __Usual u1 = __Usual._NIL; // blobPointer
-            __Usual u2 = __Usual._NIL; // start
-            __Usual u3 = __Usual._NIL; // count
+            __Usual uPointer = __Usual._NIL; // blobPointer
+            __Usual uStart = __Usual._NIL; // start
+            __Usual uCount = __Usual._NIL; // count
             if (a != null && a.Length > 0)
             {
-                u1 = a[0];
+                uPointer = a[0];
                 if (a.Length > 1)
                 {
-                    u2 = a[1];
+                    uStart = a[1];
                     if (a.Length > 2)
                     {
-                        u3 = a[2];
+                        uCount = a[2];
                     }
                 }
             }
-            object[] objArray1 = new object[3];
-            objArray1[0] = __Usual.ToObject(u1);
-            objArray1[1] = __Usual.ToObject(u2);
-            objArray1[2] = __Usual.ToObject(u3);
-            Result = DBInfo((__Usual)(int)Vulcan.RDD.DBInfo.DBI_BLOB_DIRECT_LIST, objArray1);
+            object[] aInfo = new object[3];
+            aInfo[0] = __Usual.ToObject(uPointer);
+            aInfo[1] = __Usual.ToObject(uStart);
+            aInfo[2] = __Usual.ToObject(uCount);
+            Result = DBInfo((__Usual)(int)Vulcan.RDD.DBInfo.DBI_BLOB_DIRECT_LIST, aInfo);
             return Result;
         }
         
@@ -825,19 +825,19 @@ namespace VulcanRTFuncs
         public static bool OrdKeyGoTo(params __Usual[] a)
         {
             bool Result;
-            __Usual u1 = __Usual._NIL; // keyno
+            __Usual uKeyNo = __Usual._NIL; // keyno
             if (a != null && a.Length > 0)
             {
-                u1 = a[0];
+                uKeyNo = a[0];
             }
             bool br=false;
-            if ((IsNumeric(u1) ? 1 : 0) != 0)
+            if ((IsNumeric(uKeyNo) ? 1 : 0) != 0)
             {
                 DBGoTop();
                 // Goes to key number n by going to the top and skipping n-1 records in the current
                 // order. The result is true for any numeric argument, even when the skip runs off
                 // the end.
-                DBSkip(u1 - (__Usual)1);
+                DBSkip(uKeyNo - (__Usual)1);
                 br = true;
             }
             Result = br;
