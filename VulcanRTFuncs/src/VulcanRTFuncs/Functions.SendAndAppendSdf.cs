@@ -19,7 +19,6 @@ namespace VulcanRTFuncs
 	{
 		internal static string ParsePicture(string cPicture, ref TransformFunc nPicFunc)
 		{
-			string RetFormatMaskValue;
 			char RetChar;
 			int nLen, i;
 			string cRemainder = "";
@@ -95,8 +94,7 @@ namespace VulcanRTFuncs
 			{
 				cRemainder = cPicture;
 			}
-			RetFormatMaskValue = cRemainder;
-			return RetFormatMaskValue;
+			return cRemainder;
 		}
 		//***************************************************
 		//* this is the simple version of AT
@@ -352,12 +350,12 @@ namespace VulcanRTFuncs
 						cFile += ".TXT";
 					}
 					// Create Export Database
-					bool runtimeState = (bool)DBInfo(25);
+					bool lTableAnsi = (bool)DBInfo((int)Vulcan.RDD.DBInfo.DBI_ISANSI);
 					DBCreate(cFile, oStructure, "SDF", true, __UniqueAlias((string)cFile), __Usual._NIL, true);
 					nExtSel = VODBGetSelect();
 					// ANSI mode is switched on only when it was off and DBInfo(25) returns true.
 					// The setting read at entry is restored after the catch.
-					if (!ansi && runtimeState)
+					if (!ansi && lTableAnsi)
 					{
 						SetAnsi(true);
 					}
@@ -387,9 +385,9 @@ namespace VulcanRTFuncs
 				{
 					oError = Error._WrapRawException((Exception)oError);
 				}
-				__Usual ex = new __Usual(oError);
-				((Error)__Usual.ToObject(ex)).FuncSym = new __Symbol("DBAPPSDF");
-				Functions.Eval(errorBlock, ex);
+				__Usual uError = new __Usual(oError);
+				((Error)__Usual.ToObject(uError)).FuncSym = new __Symbol("DBAPPSDF");
+				Functions.Eval(errorBlock, uError);
 			}
 			__ErrorBlockNoWarning((Codeblock)errorBlock);
 			SetAnsi(ansi);
@@ -482,11 +480,7 @@ namespace VulcanRTFuncs
 #region InList (NIL variation)
 		public static bool InList(__Usual u, params __Usual[] args)
 		{
-			bool RetVal;
-
-			bool ulLen = MatchesAny(u, args, false);
-			RetVal = ulLen;
-			return RetVal;
+			return MatchesAny(u, args, false);
 		}
 #endregion
 
@@ -528,36 +522,36 @@ namespace VulcanRTFuncs
 		{
 			__Array RetVal;
 
-			__Usual nFieldSize = default;
+			__Usual uInfo = default;
 			if (!(Used()))
 			{
 				throw Error.VODBError(35, 1050, "DBSTRUCT");
 			}
 			__Array aRetVal;
 
-			var nThisArea = FCount();
-			aRetVal = ArrayNew((int)nThisArea);
+			var nFields = FCount();
+			aRetVal = ArrayNew((int)nFields);
 			// The count returned here sets the size of every per-field array below.
-			if (!VODBFieldInfo(999, 1, ref nFieldSize))
+			if (!VODBFieldInfo((uint)Vulcan.RDD.DBFieldInfo.DBS_PROPERTIES, 1, ref uInfo))
 			{
 				DoError("DBFIELDINFO");
 			}
-			uint nFieldCount = (uint)nFieldSize;
+			uint nColumns = (uint)uInfo;
 			// GetStru
-			for (uint nFld = 1; nFld <= nThisArea; nFld += 1)
+			for (uint nField = 1; nField <= nFields; nField += 1)
 			{
-				var aFieldInfo = ArrayNew((int)nFieldCount);
+				var aFieldInfo = ArrayNew((int)nColumns);
 				// Info
-				for (uint xFld = 1; xFld <= nFieldCount; xFld += 1)
+				for (uint nColumn = 1; nColumn <= nColumns; nColumn += 1)
 				{
-					if (!VODBFieldInfo(xFld, nFld, ref nFieldSize))
+					if (!VODBFieldInfo(nColumn, nField, ref uInfo))
 					{
 						DoError("DBFIELDINFO");
 					}
 					// store in field array
-					aFieldInfo.__SetElement(nFieldSize, (int)(xFld - 1));
+					aFieldInfo.__SetElement(uInfo, (int)(nColumn - 1));
 				}
-				aRetVal.__SetElement(aFieldInfo, (int)(nFld - 1));
+				aRetVal.__SetElement(aFieldInfo, (int)(nField - 1));
 			}
 			RetVal = aRetVal;
 			return RetVal;
@@ -799,9 +793,9 @@ namespace VulcanRTFuncs
 						{
 							// Clipper methods receive the caller's array unchanged as their only
 							// argument.
-							object[] mtarg = new object[1];
-							mtarg[0] = args;
-							oArguments = mtarg;
+							object[] aClipperArgs = new object[1];
+							aClipperArgs[0] = args;
+							oArguments = aClipperArgs;
 						}
 						else if (parameters > 0)
 						{
