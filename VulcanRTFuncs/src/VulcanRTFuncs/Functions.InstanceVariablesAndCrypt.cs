@@ -59,12 +59,10 @@ namespace VulcanRTFuncs
         }
         public static bool SetExclusive(bool value)
         {
-            bool Result;
-            bool Exclusive;
-            Exclusive = (bool)Vulcan.Runtime.State.Exclusive;
+            bool lOld;
+            lOld = (bool)Vulcan.Runtime.State.Exclusive;
             Vulcan.Runtime.State.Exclusive = value;
-            Result = Exclusive;
-            return Result;
+            return lOld;
         }
         
         internal static __Usual FormatLiteral(object o)
@@ -160,7 +158,7 @@ namespace VulcanRTFuncs
         
         public static bool VODBOrdCondSet(DBORDERCONDINFO ptrCondInfo)
         {
-            bool Result, br = false;
+            bool br = false;
             RDDBase rdd = CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBORDCONDSET");
             if ((rdd == null ? 0 : 1) != 0)
             {
@@ -178,8 +176,7 @@ namespace VulcanRTFuncs
                     oLocked = null;
                 }
             }
-            Result = br;
-            return Result;
+            return br;
         }
         
         
@@ -400,7 +397,7 @@ namespace VulcanRTFuncs
         
         public static bool VODBTransRec(uint nDest, _FIELDNAMES fldNames)
         {
-            bool Result, br=false;
+            bool br=false;
             RDDBase rdd = CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBTRANSREC");
             if ((rdd == null ? 0 : 1) != 0)
             {
@@ -432,13 +429,11 @@ namespace VulcanRTFuncs
                 }
                 br = rdd.TransRec(TransInfo);
             }
-            Result = br;
-            return Result;
+            return br;
         }
         [ClipperCallingConvention(new string[] { "uOrder", "cOrdBag" })]
         public static bool OrdDestroy(params __Usual[] a)
         {
-            bool Result;
             __Usual uOrder = __Usual._NIL; // order Name
             __Usual uOrdBag = __Usual._NIL; // order Bag Name
             if (a != null && a.Length > 0)
@@ -478,8 +473,7 @@ namespace VulcanRTFuncs
             {
                 br = (bool)DoError("ORDDESTROY");
             }
-            Result = br;
-            return Result;
+            return br;
         }
         
         public static bool SetRTRegString(string cSubKey, string cKeyName, string cKeyVal)
@@ -824,7 +818,6 @@ namespace VulcanRTFuncs
         [ClipperCallingConvention(new string[] { "nKeyNo" })]
         public static bool OrdKeyGoTo(params __Usual[] a)
         {
-            bool Result;
             __Usual uKeyNo = __Usual._NIL; // keyno
             if (a != null && a.Length > 0)
             {
@@ -840,8 +833,7 @@ namespace VulcanRTFuncs
                 DBSkip(uKeyNo - (__Usual)1);
                 br = true;
             }
-            Result = br;
-            return Result;
+            return br;
         }
 
         
@@ -909,12 +901,10 @@ namespace VulcanRTFuncs
         
         public static bool SetAnsi(bool d)
         {
-            bool Result;
-            bool uAnsiFlag;
-            uAnsiFlag = Vulcan.Runtime.State.Ansi;
+            bool lOld;
+            lOld = Vulcan.Runtime.State.Ansi;
             Vulcan.Runtime.State.Ansi = d;
-            Result = uAnsiFlag;
-            return Result;
+            return lOld;
         }
         
         public static bool SetAnsi()

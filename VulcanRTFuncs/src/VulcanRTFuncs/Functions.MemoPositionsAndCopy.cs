@@ -136,7 +136,6 @@ namespace VulcanRTFuncs
 
 		public static string VODBOrdBagExt()
 		{
-			string a;
 			RDDBase oRDD;
 			string cResult;
 			// Get an RDD object and get the default bag extension
@@ -152,8 +151,7 @@ namespace VulcanRTFuncs
 			}
 			else
 				cResult = ".NTX";
-			a =   cResult;
-			return a;
+			return cResult;
 		}
 
 		// <summary>
@@ -163,7 +161,6 @@ namespace VulcanRTFuncs
 		// <returns>An AM or PM string representing the time.</returns>
 		public static string AmPm( string c )
 		{
-			string a;
 			System.Int32 nHour;
 			System.Int32 nMinute;
 			System.Int32 nSecond;
@@ -182,14 +179,12 @@ namespace VulcanRTFuncs
 					cTime = _TimeString(nHour, nMinute, nSecond, true, GetAMExt(), GetPMExt());
 				}
 			}
-			a =   cTime;
-			return a;
+			return cTime;
 		}
 
 		[ClipperCallingConvention(new string[] { "cFile", "acFields", "cbForCondition", "cbWhileCondition", "nNext", "nRecord", "lRest", "cDriver", "acRDDs" })]
 		public static System.Boolean DBCopy( params __Usual[] args )
 		{
-			System.Boolean a;
 			unchecked
 			{
 				__Usual cFile = default(__Usual);
@@ -336,14 +331,12 @@ namespace VulcanRTFuncs
 				// This runs on both the success and the error path. It undoes the forced
 				// SetAnsi(true) made for the destination.
 				SetAnsi( lAnsi );
-				a = lCopyOK;
-				return a;
+				return lCopyOK;
 			}
 		}
 
 		public static System.Boolean VODBCommitAll()
 		{
-			System.Boolean a;
 			unchecked
 			{
 				System.UInt32 nArea;
@@ -359,8 +352,7 @@ namespace VulcanRTFuncs
 							lCommitOK =   false;
 					}
 				}
-				a =   lCommitOK;
-				return a;
+				return lCommitOK;
 			}
 		}
 
@@ -372,7 +364,6 @@ namespace VulcanRTFuncs
 		/// </summary>
 		public static System.Boolean __StringNotEquals(string l, string r)
 		{
-			bool a;
 			bool lIsNotEqual;
 			// With EXACT on, the full lengths must match, and two nulls count as equal.
 			if (State.Exact)
@@ -410,15 +401,13 @@ namespace VulcanRTFuncs
 				// Exactly one side is null here, so null compared with "" gives true.
 				lIsNotEqual = true;
 			}
-			a =  lIsNotEqual;
-			return a;
+			return lIsNotEqual;
 		}
 
 		[ClipperCallingConvention(new string[] { "uOrder" })]
 		public static __Usual IndexKey( params __Usual[] args )
 		{
 			__Usual vIndexKey;
-			__Usual a;
 			__Usual uOrder = default(__Usual);
 			if (args != null && args.Length > 0)
 				uOrder = args[0];
@@ -430,8 +419,7 @@ namespace VulcanRTFuncs
 			// a string.
 			if (IsNil( vIndexKey ))
 				vIndexKey =   (__Usual) "";
-			a =   vIndexKey;
-			return a;
+			return vIndexKey;
 		}
 
 		public static System.UInt32 MBAtLine2( string cSearch, string cTarget )
@@ -828,7 +816,6 @@ namespace VulcanRTFuncs
 
 		public static System.Boolean VODBFieldGet( System.UInt32 dwFieldPos, ref __Usual uRetVal )
 		{
-			System.Boolean a;
 			unchecked
 			{
 				RDDBase oRDD;
@@ -864,8 +851,7 @@ namespace VulcanRTFuncs
 						uRetVal =   new __Usual(field);
 					}
 				}
-				a =   lFieldGetOK;
-				return a;
+				return lFieldGetOK;
 			}
 		}
 
@@ -930,9 +916,7 @@ namespace VulcanRTFuncs
 		{
 			// The lock is removed in place, and the same array is returned.
 			a.Lock(false);
-			__Array a1;
-			a1 =   a;
-			return a1;
+			return a;
 		}
 
 		public static __Usual BLOBRootGet()
@@ -944,9 +928,7 @@ namespace VulcanRTFuncs
 		{
 			// The encrypted text replaces cSource through ref and is also returned.
 			cSource =   Crypt( cSource,  cKey);
-			string a1;
-			a1 =   cSource;
-			return a1;
+			return cSource;
 		}
 
 		public static unsafe System.UInt32 FWriteLine( void* pHandle, string c )
@@ -1001,7 +983,6 @@ namespace VulcanRTFuncs
 
 		public static System.UInt32 DoW( __VODate d )
 		{
-			System.UInt32 a;
 			System.DateTime dt;
 			System.UInt32 dw;
 			// os dayofweek starts at sunday 0
@@ -1010,14 +991,12 @@ namespace VulcanRTFuncs
 			// DayOfWeek is 0 for Sunday, so the result runs from 1 for Sunday to 7 for Saturday.
 			// The empty date gives 0.
 			dw =   d.IsEmpty ? 0u : System.Convert.ToUInt32((int) dt.DayOfWeek + 1);
-			a =   dw;
-			return a;
+			return dw;
 		}
 
 		[System.Security.SuppressUnmanagedCodeSecurity]
 		public static unsafe System.UInt32 FChSize( void* pHandle, System.UInt32 uiOffset )
 		{
-			System.UInt32 a;
 			System.UInt32 dwResult;
 			// SetFilePointer cannot accept an unsigned 32-bit value, so we cast to signed 32-bit
 			dwResult =   SetFilePointer((System.IntPtr) pHandle, (int) uiOffset, unchecked((System.IntPtr) 0), 0u);
@@ -1039,8 +1018,7 @@ namespace VulcanRTFuncs
 				__SetFError();
 				dwResult =   System.UInt32.MaxValue;
 			}
-			a =   dwResult;
-			return a;
+			return dwResult;
 		}
 
 		// Default error handler
@@ -1075,7 +1053,6 @@ namespace VulcanRTFuncs
 		[ClipperCallingConvention(new string[] { "number", "digits", "decimals" })]
 		public static string Str( params __Usual[] args )
 		{
-			string a;
 			string cResult;
 			__Usual number = default(__Usual);
 			__Usual digits = default(__Usual);
@@ -1198,8 +1175,7 @@ namespace VulcanRTFuncs
 					}
 				}
 			}
-			a =   cResult;
-			return a;
+			return cResult;
 		}
 
 		public static void __pause(string entity, int line)
