@@ -100,15 +100,12 @@ namespace VulcanRTFuncs
 		//* this is the simple version of AT
 		public static uint At(string cSearch, string cTarget)
 		{
-			uint RetVal;
-
 			uint nRetVal = 0;
 			if (!(string.IsNullOrEmpty(cSearch)))
 			{
 				nRetVal = (uint)(cTarget.IndexOf(cSearch, StringComparison.Ordinal) + 1);
 			}
-			RetVal = nRetVal;
-			return RetVal;
+			return nRetVal;
 		}
 
 		/// <summary>
@@ -116,14 +113,11 @@ namespace VulcanRTFuncs
 		/// </summary>
 		public static uint SetCPU(uint nNewSetting)
 		{
-			uint RetVal;
-
 			uint nCurrent;
 			nCurrent = SetCPU();
 
 			Vulcan.Runtime.State.CPU = nNewSetting;
-			RetVal = nCurrent;
-			return RetVal;
+			return nCurrent;
 		}
 
 		public static __Usual IndexOrd()
@@ -450,22 +444,17 @@ namespace VulcanRTFuncs
 
 		public static uint FieldPos(string cFieldName)
 		{
-			uint RetVal;
-
 			uint nPos = 0;
 			// Returns 0 when no work area is selected.
 			if (RDDBase.CurrentWorkarea != null)
 			{
 				RDDBase.CurrentWorkarea.FieldIndex(cFieldName, ref nPos);
 			}
-			RetVal = nPos;
-			return RetVal;
+			return nPos;
 		}
 
 		public static uint FieldPos(string cFieldName, uint workarea)
 		{
-			uint RetVal;
-
 			uint nPos = 0;
 			// Returns 0 when the given area number has no open area.
 			var o = RDDBase.GetArea(workarea);
@@ -473,8 +462,7 @@ namespace VulcanRTFuncs
 			{
 				o.FieldIndex(cFieldName, ref nPos);
 			}
-			RetVal = nPos;
-			return RetVal;
+			return nPos;
 		}
 
 #region InList (NIL variation)
