@@ -136,7 +136,6 @@ namespace VulcanRTFuncs
 
 		public static string VODBOrdBagExt()
 		{
-			string a;
 			RDDBase oRDD;
 			string cResult;
 			// Get an RDD object and get the default bag extension
@@ -152,8 +151,7 @@ namespace VulcanRTFuncs
 			}
 			else
 				cResult = ".NTX";
-			a =   cResult;
-			return a;
+			return cResult;
 		}
 
 		// <summary>
@@ -163,7 +161,6 @@ namespace VulcanRTFuncs
 		// <returns>An AM or PM string representing the time.</returns>
 		public static string AmPm( string c )
 		{
-			string a;
 			System.Int32 nHour;
 			System.Int32 nMinute;
 			System.Int32 nSecond;
@@ -182,14 +179,12 @@ namespace VulcanRTFuncs
 					cTime = _TimeString(nHour, nMinute, nSecond, true, GetAMExt(), GetPMExt());
 				}
 			}
-			a =   cTime;
-			return a;
+			return cTime;
 		}
 
 		[ClipperCallingConvention(new string[] { "cFile", "acFields", "cbForCondition", "cbWhileCondition", "nNext", "nRecord", "lRest", "cDriver", "acRDDs" })]
 		public static System.Boolean DBCopy( params __Usual[] args )
 		{
-			System.Boolean a;
 			unchecked
 			{
 				__Usual cFile = default(__Usual);
@@ -249,18 +244,18 @@ namespace VulcanRTFuncs
 								oBreak = new VulcanWrappedException(oBreak);
 							throw (System.Exception) oBreak;
 						}
-						lTableAnsi = (bool) DBInfo((__Usual) 25);
+						lTableAnsi = (bool) DBInfo((__Usual)(int)Vulcan.RDD.DBInfo.DBI_ISANSI);
 						// A plain file copy is used only when no fields, conditions, scope, driver
-						// or RDD list are given. DBInfo(25) must also equal the saved ANSI
-						// setting, DBInfo(38) must be NIL and DBOrderInfo(44) must be 0. Any of
+						// or RDD list are given. DBI_ISANSI must also equal the saved ANSI
+						// setting, DBI_MEMOHANDLE must be NIL and ORDERCOUNT must be 0. Any of
 						// these forces the create, open and transfer path.
 						if (Empty( acFields )  &&   IsNil( cbForCondition )   &&   IsNil( cbWhileCondition )   &&
 								 IsNil( nNext )   &&   IsNil( nRecord )   &&   Empty( lRest )   &&
 								 IsNil( cDriver )   &&   IsNil( acRDDs )   &&   lTableAnsi == lAnsi   &&
-								 DBInfo((__Usual) 38) == new __Usual((object) null)   &&   DBOrderInfo((__Usual) 44) == (__Usual) 0)
+								 DBInfo((__Usual)(int)Vulcan.RDD.DBInfo.DBI_MEMOHANDLE) == new __Usual((object) null)   &&   DBOrderInfo((__Usual)(int)Vulcan.RDD.DBOrderInfo.ORDERCOUNT) == (__Usual) 0)
 						{
 							// Use file copy for files that do not use codeblocks as conditions
-							lCopyOK =   DBFileCopy(DBInfo((__Usual) 23), cFile, DBInfo((__Usual) 24));
+							lCopyOK =   DBFileCopy(DBInfo((__Usual)(int)Vulcan.RDD.DBInfo.DBI_FILEHANDLE), cFile, DBInfo((__Usual)(int)Vulcan.RDD.DBInfo.DBI_FULLPATH));
 						}
 						else
 						{
@@ -275,7 +270,7 @@ namespace VulcanRTFuncs
 							}
 							DBCreate( cFile, (__Usual) lsArray, cDriver, __Usual._NIL, (__Usual) __UniqueAlias((string) cFile), __Usual._NIL, __Usual._NIL, acRDDs);
 							// Set Ansi setting hard when needed
-							if (! lAnsi   &&   (bool) DBInfo((__Usual) 25))
+							if (! lAnsi   &&   (bool) DBInfo((__Usual)(int)Vulcan.RDD.DBInfo.DBI_ISANSI))
 							{
 								SetAnsi( true );
 							}
@@ -304,20 +299,20 @@ namespace VulcanRTFuncs
 						Vulcan.Internal.CompilerServices.ExitBeginSequence();
 					}
 				}
-				catch (System.Exception exceptionVariable0)
+				catch (System.Exception exception)
 				{
-					object windowsScriptingObject = exceptionVariable0;
+					object oError = exception;
 					// A thrown value can arrive in three forms: wrapped by the runtime as a
 					// non-exception throw, wrapped as a BREAK value, or as a plain .NET exception.
 					// Each is reduced to a single value here, and plain exceptions are wrapped
 					// into Error.
-					if (windowsScriptingObject is System.Runtime.CompilerServices.RuntimeWrappedException)
-						windowsScriptingObject = ((System.Runtime.CompilerServices.RuntimeWrappedException) windowsScriptingObject).WrappedException;
-					if (windowsScriptingObject is VulcanWrappedException)
-						windowsScriptingObject = ((VulcanWrappedException) windowsScriptingObject).value;
-					else if (!(windowsScriptingObject is Error) && windowsScriptingObject is System.Exception)
-						windowsScriptingObject = Error._WrapRawException((System.Exception) windowsScriptingObject);
-					__Usual e = new __Usual(windowsScriptingObject);
+					if (oError is System.Runtime.CompilerServices.RuntimeWrappedException)
+						oError = ((System.Runtime.CompilerServices.RuntimeWrappedException) oError).WrappedException;
+					if (oError is VulcanWrappedException)
+						oError = ((VulcanWrappedException) oError).value;
+					else if (!(oError is Error) && oError is System.Exception)
+						oError = Error._WrapRawException((System.Exception) oError);
+					__Usual e = new __Usual(oError);
 					// As on the normal path, the destination is closed and the source selected again.
 					if (nDestArea != 0)
 					{
@@ -336,14 +331,12 @@ namespace VulcanRTFuncs
 				// This runs on both the success and the error path. It undoes the forced
 				// SetAnsi(true) made for the destination.
 				SetAnsi( lAnsi );
-				a = lCopyOK;
-				return a;
+				return lCopyOK;
 			}
 		}
 
 		public static System.Boolean VODBCommitAll()
 		{
-			System.Boolean a;
 			unchecked
 			{
 				System.UInt32 nArea;
@@ -359,8 +352,7 @@ namespace VulcanRTFuncs
 							lCommitOK =   false;
 					}
 				}
-				a =   lCommitOK;
-				return a;
+				return lCommitOK;
 			}
 		}
 
@@ -372,7 +364,6 @@ namespace VulcanRTFuncs
 		/// </summary>
 		public static System.Boolean __StringNotEquals(string l, string r)
 		{
-			bool a;
 			bool lIsNotEqual;
 			// With EXACT on, the full lengths must match, and two nulls count as equal.
 			if (State.Exact)
@@ -410,29 +401,25 @@ namespace VulcanRTFuncs
 				// Exactly one side is null here, so null compared with "" gives true.
 				lIsNotEqual = true;
 			}
-			a =  lIsNotEqual;
-			return a;
+			return lIsNotEqual;
 		}
 
 		[ClipperCallingConvention(new string[] { "uOrder" })]
 		public static __Usual IndexKey( params __Usual[] args )
 		{
 			__Usual vIndexKey;
-			__Usual a;
 			__Usual uOrder = default(__Usual);
 			if (args != null && args.Length > 0)
 				uOrder = args[0];
 			// Get order from current index if order is not specified
 			if (IsNil( uOrder ))
 				uOrder =   (__Usual) 0;
-			// 2 = order expression
-			vIndexKey =   DBOrderInfo( (__Usual) 2, (__Usual) "", uOrder);
+			vIndexKey =   DBOrderInfo( (__Usual)(int)Vulcan.RDD.DBOrderInfo.EXPRESSION, (__Usual) "", uOrder);
 			// Order 0 means the current order. A NIL expression becomes "", so callers always get
 			// a string.
 			if (IsNil( vIndexKey ))
 				vIndexKey =   (__Usual) "";
-			a =   vIndexKey;
-			return a;
+			return vIndexKey;
 		}
 
 		public static System.UInt32 MBAtLine2( string cSearch, string cTarget )
@@ -476,25 +463,23 @@ namespace VulcanRTFuncs
 		internal static string ApplyPicture(string cValue, string cSayPicture, bool lNullable)
 		{
 			bool lChopIfRequired;
-			string a;
-			string tmp;
-			string cPic;
-			string cPic2;
+			string cTemplateChars;
+			string cFunctions;
 			int nLenMod;
 			uint nLen;
 			uint nPLen;
 			uint nPos;
 			uint nPPos;
 			uint nValPos;
-			string cStr2;
+			string cResult;
 			nLen =   Len(cValue);
 			nPLen =   Len(cSayPicture);
 
 			// Template characters that take a character from the value
-			cPic = "ANX9#YL!";
+			cTemplateChars = "ANX9#YL!";
 			nPPos =   1;
-			cStr2 = "";
-			cPic2 = "";
+			cResult = "";
+			cFunctions = "";
 			lChopIfRequired = false;
 			// Look ahead for Transform functions
 			if (SubStr((__Usual) cSayPicture, (__Usual) 1, (__Usual) 1) == "@")
@@ -508,8 +493,8 @@ namespace VulcanRTFuncs
 				if (nLenMod < 0)
 					nLenMod =   (int)Len(cSayPicture) - 1;
 
-				cPic2 = Upper(SubStr((__Usual) cSayPicture, (__Usual) 2, (__Usual) nLenMod));
-				if (InStr("R", cPic2))
+				cFunctions = Upper(SubStr((__Usual) cSayPicture, (__Usual) 2, (__Usual) nLenMod));
+				if (InStr("R", cFunctions))
 					lChopIfRequired =   true;
 			}
 
@@ -527,31 +512,29 @@ namespace VulcanRTFuncs
 					if (nValPos > nLen)
 						break;
 					// Only template characters take the value's character
-					if (!InStr(SubStr((__Usual) cSayPicture, (__Usual) nPos, (__Usual) 1), cPic))
+					if (!InStr(SubStr((__Usual) cSayPicture, (__Usual) nPos, (__Usual) 1), cTemplateChars))
 						continue;
-					cStr2 =   String.Concat(cStr2, SubStr((__Usual) cValue, (__Usual) nValPos, (__Usual) 1));
+					cResult =   String.Concat(cResult, SubStr((__Usual) cValue, (__Usual) nValPos, (__Usual) 1));
 				}
 				// Add all remaining characters from cValue
 				if (nValPos < nLen )
 				{
 					// This step runs only when the template ends before the value does. "123-4567"
 					// under "@R 999-999" keeps "123456" from the loop, then appends "7".
-					cStr2 =   String.Concat(cStr2, SubStr((__Usual) cValue, (__Usual) (nValPos + 1), (__Usual) (nLen - nValPos)));
+					cResult =   String.Concat(cResult, SubStr((__Usual) cValue, (__Usual) (nValPos + 1), (__Usual) (nLen - nValPos)));
 				}
 			}
 			// else only pic, unchanged text
 			else
 			{
-				cStr2 =   cValue;
+				cResult =   cValue;
 			}
 			// Empty() is also true for an all-blank string, so with lNullable a blank result comes
 			// back as "".
-			if ((Empty( (__Usual) cStr2 )   &&   lNullable))
-				tmp =   "";
+			if ((Empty( (__Usual) cResult )   &&   lNullable))
+				return "";
 			else
-				tmp =   cStr2;
-			a =   tmp;
-			return a;
+				return cResult;
 		}
 
 		[ClipperCallingConvention(new string[] { "cMemo", "nLineLen", "nLineNum", "nColumn", "nTabSize", "lWrap" })]
@@ -833,7 +816,6 @@ namespace VulcanRTFuncs
 
 		public static System.Boolean VODBFieldGet( System.UInt32 dwFieldPos, ref __Usual uRetVal )
 		{
-			System.Boolean a;
 			unchecked
 			{
 				RDDBase oRDD;
@@ -869,8 +851,7 @@ namespace VulcanRTFuncs
 						uRetVal =   new __Usual(field);
 					}
 				}
-				a =   lFieldGetOK;
-				return a;
+				return lFieldGetOK;
 			}
 		}
 
@@ -935,25 +916,19 @@ namespace VulcanRTFuncs
 		{
 			// The lock is removed in place, and the same array is returned.
 			a.Lock(false);
-			__Array a1;
-			a1 =   a;
-			return a1;
+			return a;
 		}
 
 		public static __Usual BLOBRootGet()
 		{
-			__Usual a;
-			a =   DBInfo( (__Usual) 211 );
-			return a;
+			return DBInfo( (__Usual)(int)Vulcan.RDD.DBInfo.DBI_BLOB_ROOT_GET );
 		}
 
 		public static string CryptA( ref string cSource, string cKey )
 		{
 			// The encrypted text replaces cSource through ref and is also returned.
 			cSource =   Crypt( cSource,  cKey);
-			string a1;
-			a1 =   cSource;
-			return a1;
+			return cSource;
 		}
 
 		public static unsafe System.UInt32 FWriteLine( void* pHandle, string c )
@@ -1008,7 +983,6 @@ namespace VulcanRTFuncs
 
 		public static System.UInt32 DoW( __VODate d )
 		{
-			System.UInt32 a;
 			System.DateTime dt;
 			System.UInt32 dw;
 			// os dayofweek starts at sunday 0
@@ -1017,14 +991,12 @@ namespace VulcanRTFuncs
 			// DayOfWeek is 0 for Sunday, so the result runs from 1 for Sunday to 7 for Saturday.
 			// The empty date gives 0.
 			dw =   d.IsEmpty ? 0u : System.Convert.ToUInt32((int) dt.DayOfWeek + 1);
-			a =   dw;
-			return a;
+			return dw;
 		}
 
 		[System.Security.SuppressUnmanagedCodeSecurity]
 		public static unsafe System.UInt32 FChSize( void* pHandle, System.UInt32 uiOffset )
 		{
-			System.UInt32 a;
 			System.UInt32 dwResult;
 			// SetFilePointer cannot accept an unsigned 32-bit value, so we cast to signed 32-bit
 			dwResult =   SetFilePointer((System.IntPtr) pHandle, (int) uiOffset, unchecked((System.IntPtr) 0), 0u);
@@ -1046,8 +1018,7 @@ namespace VulcanRTFuncs
 				__SetFError();
 				dwResult =   System.UInt32.MaxValue;
 			}
-			a =   dwResult;
-			return a;
+			return dwResult;
 		}
 
 		// Default error handler
@@ -1082,7 +1053,6 @@ namespace VulcanRTFuncs
 		[ClipperCallingConvention(new string[] { "number", "digits", "decimals" })]
 		public static string Str( params __Usual[] args )
 		{
-			string a;
 			string cResult;
 			__Usual number = default(__Usual);
 			__Usual digits = default(__Usual);
@@ -1205,8 +1175,7 @@ namespace VulcanRTFuncs
 					}
 				}
 			}
-			a =   cResult;
-			return a;
+			return cResult;
 		}
 
 		public static void __pause(string entity, int line)
