@@ -11,7 +11,7 @@ public delegate __Usual __SendClipConvDelegate(object o, __Usual[] args, Type re
 public delegate __Usual __SendAsUsualDelegate(object o);
 
 /// <summary>Scope of the name-matching codeblocks: the name they compare with.</summary>
-internal sealed class aw
+internal sealed class NameMatchScope
 {
     public string cName;
 }

@@ -3,7 +3,6 @@ namespace Codeblocks
 {
     using Vulcan;
 
-    [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
     internal sealed class DefErrorBlock : Codeblock
     {
         private __Usual CallDefError(__Usual e)

@@ -9,7 +9,6 @@ using Vulcan.Runtime;
 using System.Runtime.InteropServices;
 #pragma warning disable 1591
 
-[StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
 internal sealed class FieldNameBlock : Codeblock
 {
 	private ax _scope;
@@ -21,9 +20,7 @@ internal sealed class FieldNameBlock : Codeblock
 
 	public override __Usual Eval(params  __Usual[]? args)
 	{
-		var block = this;
-		var arg = _BlockArg(args, (Int32)0); 
-		return block.Matches(arg);
+		return Matches(_BlockArg(args, 0));
 	}
 
 	[DebuggerNonUserCode]

@@ -3,7 +3,6 @@ namespace Codeblocks
 {
     using Vulcan;
 
-    [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
     internal sealed class LessThanBlock : Codeblock
     {
         private __Usual IsLess(__Usual x, __Usual y)

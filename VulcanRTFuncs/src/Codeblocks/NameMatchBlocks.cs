@@ -9,10 +9,9 @@ using Vulcan.Runtime;
 using System.Runtime.InteropServices;
 #pragma warning disable 1591
 
-[StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
 internal sealed class NameMatchBlock : Codeblock
 {
-	private aw _scope;
+	private NameMatchScope _scope;
 	private __Usual Matches(__Usual value)
 	{
 		// Matches an element equal to the scope's cName.
@@ -21,22 +20,19 @@ internal sealed class NameMatchBlock : Codeblock
 
 	public override __Usual Eval(params  __Usual[]? args)
 	{
-		var block = this;
-		var arg = _BlockArg(args, (Int32)0); 
-		return block.Matches(arg);
+		return Matches(_BlockArg(args, 0));
 	}
 
 	[DebuggerNonUserCode]
-	internal NameMatchBlock(aw scope) : base(1)
+	internal NameMatchBlock(NameMatchScope scope) : base(1)
 	{
 		_scope = scope;
 	}
 }
 
-[StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
 internal sealed class ArrayFirstNameBlock : Codeblock
 {
-	private aw _scope;
+	private NameMatchScope _scope;
 	private __Usual Matches(__Usual element)
 	{
 		// Matches when the first element of a sub-array equals the scope's cName; a non-array
@@ -46,22 +42,19 @@ internal sealed class ArrayFirstNameBlock : Codeblock
 
 	public override __Usual Eval(params  __Usual[]? args)
 	{
-		var block = this;
-		var arg = _BlockArg(args, (Int32)0); 
-		return block.Matches(arg);
+		return Matches(_BlockArg(args, 0));
 	}
 
 	[DebuggerNonUserCode]
-	internal ArrayFirstNameBlock(aw scope) : base(1)
+	internal ArrayFirstNameBlock(NameMatchScope scope) : base(1)
 	{
 		_scope = scope;
 	}
 }
 
-[StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
 internal sealed class ArrayFirstNameCheckBlock : Codeblock
 {
-	private aw _scope;
+	private NameMatchScope _scope;
 
 	private __Usual Matches(__Usual element)
 	{
@@ -71,13 +64,11 @@ internal sealed class ArrayFirstNameCheckBlock : Codeblock
 
 	public override __Usual Eval(params  __Usual[]? args)
 	{
-		var block = this;
-		var arg = _BlockArg(args, (Int32)0); 
-		return block.Matches(arg);
+		return Matches(_BlockArg(args, 0));
 	}
 
 	[DebuggerNonUserCode]
-	internal ArrayFirstNameCheckBlock(aw scope) : base(1)
+	internal ArrayFirstNameCheckBlock(NameMatchScope scope) : base(1)
 	{
 		_scope = scope;
 	}
