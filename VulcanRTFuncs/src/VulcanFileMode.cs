@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 #pragma warning disable 1591
 #pragma warning disable 649
 
-[StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
 internal class VulcanFileMode
 {
     public bool lWild;

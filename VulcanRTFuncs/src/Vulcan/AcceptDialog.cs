@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 namespace Vulcan
 {
-    [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
     internal partial class AcceptDialog : Form
     {
         public AcceptDialog(string prompt)

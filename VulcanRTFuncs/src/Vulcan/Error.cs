@@ -15,7 +15,6 @@ namespace Vulcan
     /// <summary>
     /// Vulcan Error object
     /// </summary>
-    [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
     public class Error: Exception
     {
         /// <summary>

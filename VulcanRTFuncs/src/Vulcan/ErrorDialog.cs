@@ -3,7 +3,6 @@ namespace Vulcan
 using System;
 using System.Reflection;
 using System.Windows.Forms;
-    [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
     public partial class ErrorDialog : Form
     {
         public ErrorDialog(Exception e)

@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 namespace Vulcan
 {
     /// <include file="RTComments.xml" path="Comments/SD/Class[@name='NamedArg']/*" />
-    [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
     public class NamedArg
     {
         /// <include file="RTComments.xml" path="Comments/SD/Field[@name='NamedArg_ArgName']/*" />

@@ -6,7 +6,6 @@ namespace Vulcan
 {
 
     /// <include file="ClassLibrary/OleDateClass/OLEDATETIME.xml" path="Members/DateTime/*" />
-    [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
     public class OleDateTime
     {
         protected DateTime dateTime;

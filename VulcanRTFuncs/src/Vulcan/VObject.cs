@@ -5,7 +5,6 @@ using System;
 using System.Windows.Forms;
     using System.Runtime.InteropServices;
     using Vulcan;
-    [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
     public class VObject
     {
         public SysObject oCargo;

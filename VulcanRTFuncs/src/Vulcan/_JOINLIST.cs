@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using Vulcan.Runtime;
 
 #pragma warning disable 1591
-[StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
 public class _JOINLIST
 {
 	public uint uiDestSel;

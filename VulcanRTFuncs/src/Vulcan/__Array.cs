@@ -11,7 +11,6 @@ namespace Vulcan
     /// Array class for Vulcan
     /// </summary>
     [DebuggerDisplay("Count = {Count}", Type="ARRAY")]
-    [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
     public sealed class __Array
     {
         /// <summary>

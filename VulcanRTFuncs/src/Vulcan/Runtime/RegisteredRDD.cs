@@ -10,7 +10,6 @@ namespace Vulcan.Runtime
     /// This is a registry of database drivers keyed by name. An entry either holds its Type already
     /// or names an assembly and a type to load on demand.
     /// </summary>
-    [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
     class RegisteredRDD
     {
         public string AssemblyName = "";
