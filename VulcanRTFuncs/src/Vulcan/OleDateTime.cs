@@ -46,25 +46,19 @@ namespace Vulcan
         /// <include file="RTComments.xml" path="Comments/SD/Method[@name='OleDateClass2_ToString'][1]/*" />
         virtual public String ToString(IFormatProvider provider)
         {
-            String cRet;
-            cRet = dateTime.ToString(provider);
-            return cRet;
+            return dateTime.ToString(provider);
         }
 
         /// <include file="RTComments.xml" path="Comments/SD/Method[@name='OleDateClass2_ToString'][2]/*" />
         virtual public String ToString(String s, IFormatProvider fp)
         {
-            String cRet;
-            cRet = dateTime.ToString(s, fp);
-            return cRet;
+            return dateTime.ToString(s, fp);
         }
 
         /// <include file="RTComments.xml" path="Comments/SD/Method_Inherited[@name='OleDateClass2_ToString']/*" />
         override public String ToString()
         {
-            String cRet;
-            cRet = dateTime.ToString();
-            return cRet;
+            return dateTime.ToString();
         }
 
         /// <include file="RTComments.xml" path="Comments/SD/Property[@name='OleDateClass2_DateVal']/*" />
@@ -72,10 +66,8 @@ namespace Vulcan
         {
             get
             {
-                __VODate td;
                 // The conversion to a date drops the time-of-day part.
-                td = (__VODate)dateTime;
-                return td;
+                return (__VODate)dateTime;
             }
             set
             {
@@ -95,9 +87,7 @@ namespace Vulcan
         {
             get
             {
-                String cRet;
-                cRet = dateTime.TimeOfDay.ToString();
-                return cRet;
+                return dateTime.TimeOfDay.ToString();
             }
             set
             {
@@ -112,9 +102,7 @@ namespace Vulcan
         /// <include file="RTComments.xml" path="Comments/SD/Method[@name='OleDateClass2_AsString']/*" />
         public String AsString()
         {
-            String cRet;
-            cRet = dateTime.ToString();
-            return cRet;
+            return dateTime.ToString();
         }
 
         /// <include file="RTComments.xml" path="Comments/SD/Property[@name='OleDateClass2_DateTime']/*" />
@@ -122,9 +110,7 @@ namespace Vulcan
         {
             get
             {
-                DateTime dtRet;
-                dtRet = dateTime;
-                return dtRet;
+                return dateTime;
             }
             set
             {
@@ -137,10 +123,8 @@ namespace Vulcan
         {
             get
             {
-                Double tr8;
                 // Time of day as a fraction of one day; 06:00 gives 0.25.
-                tr8 = dateTime.TimeOfDay.TotalDays;
-                return (__VOFloat)tr8;
+                return (__VOFloat)dateTime.TimeOfDay.TotalDays;
             }
             set
             {
@@ -156,9 +140,7 @@ namespace Vulcan
         /// <include file="RTComments.xml" path="Comments/SD/Method[@name='OleDateClass2_AsReal8']/*" />
         public Double AsReal8()
         {
-            Double r8;
-            r8 = dateTime.ToOADate();
-            return r8;
+            return dateTime.ToOADate();
         }
     }
 }
