@@ -51,14 +51,13 @@ namespace Vulcan
         /// </summary>
         public virtual object EvalBlock(params object[] args)
         {
-            int nc = args.Length;
-            __Usual[] uArgs = new __Usual[nc];
-            for (int ic = 1; ic <= nc; ic++)
+            int nArgs = args.Length;
+            __Usual[] uArgs = new __Usual[nArgs];
+            for (int i = 1; i <= nArgs; i++)
             {
-                uArgs[ic - 1] = new __Usual(args[ic - 1]);
+                uArgs[i - 1] = new __Usual(args[i - 1]);
             }
-            object result = __Usual.ToObject(this.Eval(uArgs));
-            return result;
+            return __Usual.ToObject(this.Eval(uArgs));
         }
     }
 
@@ -80,15 +79,13 @@ namespace Vulcan
         /// </summary>
         public override __Usual Eval(params __Usual[] args)
         {
-            __Usual result;
-            int nc = args.Length;
-            object[] uArgs = new object[nc];
-            for (int ic = 1; ic <= nc; ic++)
+            int nArgs = args.Length;
+            object[] oArgs = new object[nArgs];
+            for (int i = 1; i <= nArgs; i++)
             {
-                uArgs[ic - 1] = __Usual.ToObject(args[ic - 1]);
+                oArgs[i - 1] = __Usual.ToObject(args[i - 1]);
             }
-            result = new __Usual(this.iInnerBlock.EvalBlock(uArgs));
-            return result;
+            return new __Usual(this.iInnerBlock.EvalBlock(oArgs));
         }
 
         public override string ToString()
