@@ -20,7 +20,7 @@ using System.Diagnostics;
     {
         // should only be one variable in a Symbol
         [DebuggerBrowsableAttribute(DebuggerBrowsableState.Never)]
-        private UInt32 _index; // _index of this fStr in _list below
+        private UInt32 _index; // _index of this symbol in _list below
 
         /// <summary>
         /// Entries are only ever appended by this type, so an index stays valid for the life of the
@@ -39,55 +39,55 @@ using System.Diagnostics;
 
         #region IConvertible
         /// <exclude/>
-        public double ToDouble(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToDouble(provider); return e;}
+        public double ToDouble(System.IFormatProvider provider) { return ((IConvertible)ToString()).ToDouble(provider);}
         /// <exclude/>
-        public override string ToString() { var e = ((_index == 0 || _index == 0xffff) ? "" : _list[(int)_index]); return e; }
+        public override string ToString() { return ((_index == 0 || _index == 0xffff) ? "" : _list[(int)_index]); }
         /// <exclude/>
-        public string ToString(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToString(provider); return e;}
+        public string ToString(System.IFormatProvider provider) { return ((IConvertible)ToString()).ToString(provider);}
         /// <exclude/>
-        public bool IsEmpty { get { var e = _index == 0; return e;} }
+        public bool IsEmpty { get { return _index == 0;} }
         /// <exclude/>
-        public float ToSingle(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToSingle(provider); return e;}
+        public float ToSingle(System.IFormatProvider provider) { return ((IConvertible)ToString()).ToSingle(provider);}
         /// <exclude/>
-        public byte ToByte(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToByte(provider); return e;}
+        public byte ToByte(System.IFormatProvider provider) { return ((IConvertible)ToString()).ToByte(provider);}
         /// <exclude/>
-        public sbyte ToSByte(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToSByte(provider); return e;}
+        public sbyte ToSByte(System.IFormatProvider provider) { return ((IConvertible)ToString()).ToSByte(provider);}
         /// <exclude/>
-        public static bool operator > (__Symbol leftOperand, __Symbol rightOperand) { var e = Functions.__StringCompare(leftOperand.ToString(), rightOperand.ToString()) > 0; return e;}
+        public static bool operator > (__Symbol leftOperand, __Symbol rightOperand) { return Functions.__StringCompare(leftOperand.ToString(), rightOperand.ToString()) > 0;}
         /// <exclude/>
-        public static bool operator > (__Symbol leftOperand, string rightOperand) { var e = Functions.__StringCompare(leftOperand.ToString(), rightOperand) > 0; return e;}
+        public static bool operator > (__Symbol leftOperand, string rightOperand) { return Functions.__StringCompare(leftOperand.ToString(), rightOperand) > 0;}
         /// <exclude/>
-        public static bool operator > (string leftOperand, __Symbol rightOperand) { var e = Functions.__StringCompare(leftOperand, rightOperand.ToString()) > 0; return e;}
+        public static bool operator > (string leftOperand, __Symbol rightOperand) { return Functions.__StringCompare(leftOperand, rightOperand.ToString()) > 0;}
         /// <exclude/>
-        public static implicit operator __Symbol (string s) { var e = ( new __Symbol(s,true) ); return e; }
+        public static implicit operator __Symbol (string s) { return new __Symbol(s,true); }
         /// <exclude/>
-        public static implicit operator string (__Symbol s) { var e = s.ToString(); return e; }
+        public static implicit operator string (__Symbol s) { return s.ToString(); }
         /// <exclude/>
-        public object ToType(System.Type conversionType, System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToType(conversionType, provider); return e; }
+        public object ToType(System.Type conversionType, System.IFormatProvider provider) { return ((IConvertible)ToString()).ToType(conversionType, provider); }
         /// <exclude/>
-        public static bool operator !=(__Symbol leftOperand, __Symbol rightOperand) { var e = ! ( leftOperand.Equals(rightOperand) ); return e; }
+        public static bool operator !=(__Symbol leftOperand, __Symbol rightOperand) { return ! ( leftOperand.Equals(rightOperand) ); }
         /// <exclude/>
-        public static bool operator !=(__Symbol leftOperand, string rightOperand) { var e = ! ( leftOperand.Equals(rightOperand) ); return e; }
+        public static bool operator !=(__Symbol leftOperand, string rightOperand) { return ! ( leftOperand.Equals(rightOperand) ); }
         /// <exclude/>
-        public static bool operator !=(string leftOperand, __Symbol rightOperand) { var e = ! ( rightOperand.Equals(leftOperand) ); return e; }
+        public static bool operator !=(string leftOperand, __Symbol rightOperand) { return ! ( rightOperand.Equals(leftOperand) ); }
         /// <exclude/>
-        public static bool operator !=(__Symbol leftOperand, UInt32 rightOperand) { var e = ! ( leftOperand._index == rightOperand ); return e; }
+        public static bool operator !=(__Symbol leftOperand, UInt32 rightOperand) { return ! ( leftOperand._index == rightOperand ); }
         /// <exclude/>
-        public static bool operator !=(UInt32 leftOperand, __Symbol rightOperand) { var e = ! ( rightOperand._index == leftOperand ); return e; }
+        public static bool operator !=(UInt32 leftOperand, __Symbol rightOperand) { return ! ( rightOperand._index == leftOperand ); }
         /// <exclude/>
-        public static bool operator !=(__Symbol leftOperand, object rightOperand) { var e = ! ( leftOperand == rightOperand ); return e; }
+        public static bool operator !=(__Symbol leftOperand, object rightOperand) { return ! ( leftOperand == rightOperand ); }
         /// <exclude/>
-        public static bool operator !=(object leftOperand, __Symbol rightOperand) { var e = ! ( rightOperand == leftOperand ); return e; }
+        public static bool operator !=(object leftOperand, __Symbol rightOperand) { return ! ( rightOperand == leftOperand ); }
         /// <exclude/>
-        public static bool operator !=(__Symbol leftOperand, __Usual rightOperand) { if (! (rightOperand.IsSymbol)) { throw Error.UsualBinaryOpError("!=", false, StringResources.GetString("ArgsIncompatible"), (__Usual)leftOperand, rightOperand);} var e = leftOperand != (__Symbol)rightOperand; return e; }
+        public static bool operator !=(__Symbol leftOperand, __Usual rightOperand) { if (! (rightOperand.IsSymbol)) { throw Error.UsualBinaryOpError("!=", false, StringResources.GetString("ArgsIncompatible"), (__Usual)leftOperand, rightOperand);} return leftOperand != (__Symbol)rightOperand; }
         /// <exclude/>
-        public static bool operator !=(__Usual leftOperand, __Symbol rightOperand) { if (! (leftOperand.IsSymbol)) { throw Error.UsualBinaryOpError("!=", true, StringResources.GetString("ArgsIncompatible"), leftOperand, (__Usual)rightOperand);} var e = rightOperand != (__Symbol)leftOperand; return e; }
+        public static bool operator !=(__Usual leftOperand, __Symbol rightOperand) { if (! (leftOperand.IsSymbol)) { throw Error.UsualBinaryOpError("!=", true, StringResources.GetString("ArgsIncompatible"), leftOperand, (__Usual)rightOperand);} return rightOperand != (__Symbol)leftOperand; }
         /// <exclude/>
-        public static bool operator >=(__Symbol leftOperand, __Symbol rightOperand) { var e = Functions.__StringCompare(leftOperand.ToString(), rightOperand.ToString()) > -1; return e;}
+        public static bool operator >=(__Symbol leftOperand, __Symbol rightOperand) { return Functions.__StringCompare(leftOperand.ToString(), rightOperand.ToString()) > -1;}
         /// <exclude/>
-        public static bool operator >=(__Symbol leftOperand, string rightOperand) { var e = Functions.__StringCompare(leftOperand.ToString(), rightOperand) > -1; return e;}
+        public static bool operator >=(__Symbol leftOperand, string rightOperand) { return Functions.__StringCompare(leftOperand.ToString(), rightOperand) > -1;}
         /// <exclude/>
-        public static bool operator >=(string leftOperand, __Symbol rightOperand) { var e = Functions.__StringCompare(leftOperand, rightOperand.ToString()) > -1; return e;}
+        public static bool operator >=(string leftOperand, __Symbol rightOperand) { return Functions.__StringCompare(leftOperand, rightOperand.ToString()) > -1;}
         /// <exclude/>
         static __Symbol()
         {
@@ -101,27 +101,27 @@ using System.Diagnostics;
             _hashHelper.Add("", 0);
         }
         /// <exclude/>
-        public static bool operator <=(__Symbol leftOperand, __Symbol rightOperand) { var e = Functions.__StringCompare(leftOperand.ToString(), rightOperand.ToString()) < 1; return e; }
+        public static bool operator <=(__Symbol leftOperand, __Symbol rightOperand) { return Functions.__StringCompare(leftOperand.ToString(), rightOperand.ToString()) < 1; }
         /// <exclude/>
-        public static bool operator <=(__Symbol leftOperand, string rightOperand) { var e = Functions.__StringCompare(leftOperand.ToString(), rightOperand) < 1; return e; }
+        public static bool operator <=(__Symbol leftOperand, string rightOperand) { return Functions.__StringCompare(leftOperand.ToString(), rightOperand) < 1; }
         /// <exclude/>
-        public static bool operator <=(string leftOperand, __Symbol rightOperand) { var e = Functions.__StringCompare(leftOperand, rightOperand.ToString()) < 1; return e; }
+        public static bool operator <=(string leftOperand, __Symbol rightOperand) { return Functions.__StringCompare(leftOperand, rightOperand.ToString()) < 1; }
         /// <exclude/>
-        public TypeCode GetTypeCode() { var e = TypeCode.Object; return e; }
+        public TypeCode GetTypeCode() { return TypeCode.Object; }
         /// <exclude/>
-        public static bool operator <(__Symbol leftOperand, __Symbol rightOperand) { var e = Functions.__StringCompare(leftOperand.ToString(), rightOperand.ToString()) < 0; return e; }
+        public static bool operator <(__Symbol leftOperand, __Symbol rightOperand) { return Functions.__StringCompare(leftOperand.ToString(), rightOperand.ToString()) < 0; }
         /// <exclude/>
-        public static bool operator <(__Symbol leftOperand, string rightOperand) { var e = Functions.__StringCompare(leftOperand.ToString(), rightOperand) < 0; return e; }
+        public static bool operator <(__Symbol leftOperand, string rightOperand) { return Functions.__StringCompare(leftOperand.ToString(), rightOperand) < 0; }
         /// <exclude/>
-        public static bool operator <(string leftOperand, __Symbol rightOperand) { var e = Functions.__StringCompare(leftOperand, rightOperand.ToString()) < 0; return e; }
+        public static bool operator <(string leftOperand, __Symbol rightOperand) { return Functions.__StringCompare(leftOperand, rightOperand.ToString()) < 0; }
         /// <exclude/>
-        public Int64 ToInt64(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToInt64(provider); return e;}
+        public Int64 ToInt64(System.IFormatProvider provider) { return ((IConvertible)ToString()).ToInt64(provider);}
         /// <exclude/>
-        public Int32 ToInt32(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToInt32(provider); return e;}
+        public Int32 ToInt32(System.IFormatProvider provider) { return ((IConvertible)ToString()).ToInt32(provider);}
         /// <exclude/>
-        public char ToChar(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToChar(provider); return e;}
+        public char ToChar(System.IFormatProvider provider) { return ((IConvertible)ToString()).ToChar(provider);}
         /// <exclude/>
-        public object Clone() { var e = ( new __Symbol(_index) ); return e; }
+        public object Clone() { return new __Symbol(_index); }
         /// <exclude/>
         public int CompareTo(Object o)
         {
@@ -135,20 +135,20 @@ using System.Diagnostics;
                 return ToString().CompareTo((string)o);
             else if (t == typeof(__Symbol))
             {
-                __Symbol oFStr = (__Symbol)o;
+                __Symbol oSymbol = (__Symbol)o;
                 // The same index means the same text, so the string comparison is skipped.
-                if (_index == oFStr._index)
+                if (_index == oSymbol._index)
                     return 0;
                 else
-                    return (ToString().CompareTo(oFStr.ToString()));
+                    return (ToString().CompareTo(oSymbol.ToString()));
             }
             else
                 return 1;
         }
         /// <exclude/>
-        public static explicit operator UInt32 (__Symbol s) { var e = s._index; return e; }
+        public static explicit operator UInt32 (__Symbol s) { return s._index; }
         /// <exclude/>
-        public static explicit operator __Symbol (UInt32 dw) { var e = dw >= _list.Count ? new __Symbol(0) : (new __Symbol(dw)); return e; }
+        public static explicit operator __Symbol (UInt32 dw) { return dw >= _list.Count ? new __Symbol(0) : (new __Symbol(dw)); }
         /// <exclude/>
         public override bool Equals(Object o)
         {
@@ -185,7 +185,7 @@ using System.Diagnostics;
             return index != -1 ? new __Symbol((UInt32)index) : new __Symbol(0xffff);
         }
         /// <exclude/>
-        public override int GetHashCode() { var e = (int)_index; return e; }
+        public override int GetHashCode() { return (int)_index; }
         #endregion
 
         #region  Constructors
@@ -241,31 +241,31 @@ using System.Diagnostics;
         /// <exclude/>
         public static bool operator ==(__Symbol leftOperand, __Symbol rightOperand)
         {
-            var result = leftOperand.Equals(rightOperand); return result;
+            return leftOperand.Equals(rightOperand);
         }
 
         /// <exclude/>
         public static bool operator ==(__Symbol leftOperand, string rightOperand)
         {
-            var result = leftOperand.Equals(rightOperand); return result;
+            return leftOperand.Equals(rightOperand);
         }
 
         /// <exclude/>
         public static bool operator ==(string leftOperand, __Symbol rightOperand)
         {
-            var result = rightOperand.Equals(leftOperand); return result;
+            return rightOperand.Equals(leftOperand);
         }
 
         /// <exclude/>
         public static bool operator ==(__Symbol leftOperand, UInt32 rightOperand)
         {
-            var result = leftOperand._index == rightOperand; return result;
+            return leftOperand._index == rightOperand;
         }
 
         /// <exclude/>
         public static bool operator ==(UInt32 leftOperand, __Symbol rightOperand)
         {
-            var result = rightOperand._index == leftOperand; return result;
+            return rightOperand._index == leftOperand;
         }
 
         /// <exclude/>
@@ -299,7 +299,7 @@ using System.Diagnostics;
                 throw Error.UsualBinaryOpError("==", false, StringResources.GetString("ArgsIncompatible"), (__Usual)leftOperand,
                     rightOperand);
             }
-            var result = leftOperand == (__Symbol)rightOperand; return result;
+            return leftOperand == (__Symbol)rightOperand;
         }
 
         /// <exclude/>
@@ -310,12 +310,12 @@ using System.Diagnostics;
                 throw Error.UsualBinaryOpError("==", true, StringResources.GetString("ArgsIncompatible"), leftOperand,
                     (__Usual)rightOperand);
             }
-            var result = rightOperand == (__Symbol)leftOperand; return result;
+            return rightOperand == (__Symbol)leftOperand;
         }
         /// <exclude/>
-        public System.DateTime ToDateTime(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToDateTime(provider); return e; }
+        public System.DateTime ToDateTime(System.IFormatProvider provider) { return ((IConvertible)ToString()).ToDateTime(provider); }
         /// <exclude/>
-        public UInt16 ToUInt16(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToUInt16(provider); return e; }
+        public UInt16 ToUInt16(System.IFormatProvider provider) { return ((IConvertible)ToString()).ToUInt16(provider); }
 
         /// <summary>Releases all memory blocks that are cached in PszString variables</summary>
         /// <seealso cref="SysGetAtomName"/>
@@ -338,45 +338,45 @@ using System.Diagnostics;
         }
 
         /// <exclude/>
-        public Int16 ToInt16(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToInt16(provider); return e; }
+        public Int16 ToInt16(System.IFormatProvider provider) { return ((IConvertible)ToString()).ToInt16(provider); }
         /// <exclude/>
-        public System.Collections.IEnumerator GetEnumerator() { var e = ToString().GetEnumerator(); return e; }
+        public System.Collections.IEnumerator GetEnumerator() { return ToString().GetEnumerator(); }
         /// <exclude/>
-        public decimal ToDecimal(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToDecimal(provider); return e; }
+        public decimal ToDecimal(System.IFormatProvider provider) { return ((IConvertible)ToString()).ToDecimal(provider); }
         /// <exclude/>
         private void __Init(string s)
         {
             if (s != null)
             {
-                int find;
+                int nIndex;
                 lock (_list)
                 {
                     // Interning makes every stored text the single shared instance for its
                     // content.
-                    string newstr = String.Intern(s);
+                    string cInterned = String.Intern(s);
                     // The lookup and the append happen under one lock, so two threads adding the
                     // same new text get one index.
-                    if(_hashHelper.ContainsKey(newstr))
-                        find = _hashHelper[newstr];
+                    if(_hashHelper.ContainsKey(cInterned))
+                        nIndex = _hashHelper[cInterned];
                     else{
-                        _list.Add(newstr);
+                        _list.Add(cInterned);
                         // The new index is the slot just appended. With the reserved slot 0 and
                         // two texts already added, the next text gets 3.
-                        find = _list.Count - 1;
-                        _hashHelper.Add(newstr, find);
+                        nIndex = _list.Count - 1;
+                        _hashHelper.Add(cInterned, nIndex);
                     }
                 }
-                _index = (UInt32)find;
+                _index = (UInt32)nIndex;
             }
         }
         /// <exclude/>
-        public static UInt32 MaxAtom() { var e = (UInt32)(_list.Count - 1); return e; }
+        public static UInt32 MaxAtom() { return (UInt32)(_list.Count - 1); }
         /// <exclude/>
-        public bool ToBoolean(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToBoolean(provider); return e; }
+        public bool ToBoolean(System.IFormatProvider provider) { return ((IConvertible)ToString()).ToBoolean(provider); }
         /// <exclude/>
-        public UInt32 ToUInt32(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToUInt32(provider); return e; }
+        public UInt32 ToUInt32(System.IFormatProvider provider) { return ((IConvertible)ToString()).ToUInt32(provider); }
         /// <exclude/>
-        public UInt64 ToUInt64(System.IFormatProvider provider) { var e = ((IConvertible)ToString()).ToUInt64(provider); return e; }
+        public UInt64 ToUInt64(System.IFormatProvider provider) { return ((IConvertible)ToString()).ToUInt64(provider); }
 
         /// <summary>Allocates and returns a pointer to the symbol as a null-terminated string.</summary>
         /// <returns>the pointer to the symbol</returns>
