@@ -66,10 +66,10 @@ public struct __VOFloat : IComparable, IFormattable, IConvertible, IFloat
 	public static Boolean operator >(__VOFloat f1, __VOFloat f2) {
 		// Rounding the difference to 15 places drops binary noise, so 0.1+0.2 versus 0.3 is not
 		// seen as greater.
-		var ret = Math.Round((double)(f1 - f2), 15, MidpointRounding.AwayFromZero);
+		var nDiff = Math.Round((double)(f1 - f2), 15, MidpointRounding.AwayFromZero);
 		// With a zero float delta any positive difference counts as greater; otherwise the
 		// difference must reach the delta, e.g. delta 0.01 makes 1.005 > 1.0 false.
-		return (double) VulcanRTFuncs.Functions.SetFloatDelta() == 0.0 ? ret > 0.0 : ret >= (double) VulcanRTFuncs.Functions.SetFloatDelta();
+		return (double) VulcanRTFuncs.Functions.SetFloatDelta() == 0.0 ? nDiff > 0.0 : nDiff >= (double) VulcanRTFuncs.Functions.SetFloatDelta();
 	}
 	public static implicit operator __VOFloat(float n) { 
 		return new __VOFloat((double) n, (Int32) State.Decimals); 
@@ -126,7 +126,7 @@ public struct __VOFloat : IComparable, IFormattable, IConvertible, IFloat
 		if (n.IsInteger)
 			_value -= (Int32) n;
 		else
-			throw new Error((UInt32) 1, "n", StringResources.GetString("ArgNotNumeric"));
+			throw new Error(ErrorCode.Base_Argument, "n", StringResources.GetString("ArgNotNumeric"));
 		return this;
 	}
 	public object ToType(Type conversionType, IFormatProvider? provider)
@@ -160,11 +160,11 @@ public struct __VOFloat : IComparable, IFormattable, IConvertible, IFloat
 	}
 	public static Boolean operator <(__VOFloat f1, __VOFloat f2)
 	{
-	    var d = (double)VulcanRTFuncs.Functions.SetFloatDelta();
+	    var nDelta = (double)VulcanRTFuncs.Functions.SetFloatDelta();
 	    // The difference is rounded to 15 places as in operator > and Equals. With a nonzero delta,
 	    // f1 counts as less only when f2 exceeds it by at least the delta, matching operator >.
-	    var ret = Math.Round(f2._value - f1._value, 15, MidpointRounding.AwayFromZero);
-	    return d == 0 ? ret > 0.0 : ret >= d;
+	    var nDiff = Math.Round(f2._value - f1._value, 15, MidpointRounding.AwayFromZero);
+	    return nDelta == 0 ? nDiff > 0.0 : nDiff >= nDelta;
 	}
 	public int Decimals {
 		get { 
@@ -236,12 +236,12 @@ public struct __VOFloat : IComparable, IFormattable, IConvertible, IFloat
 	}
 	public Boolean Equals(__VOFloat n)
 	{
-		double implFD = (double) VulcanRTFuncs.Functions.SetFloatDelta();
+		double nDelta = (double) VulcanRTFuncs.Functions.SetFloatDelta();
 		// Same 15-place rounding as the ordering operators, so equality agrees with < and >.
-		double implDiff = Math.Round((double) (this - n), 15, System.MidpointRounding.AwayFromZero);
-		if (implFD == 0.0) return implDiff == 0.0;
-		else if (implDiff < 0.0) return Math.Abs(implDiff) < implFD;
-		else return implDiff < implFD;
+		double nDiff = Math.Round((double) (this - n), 15, System.MidpointRounding.AwayFromZero);
+		if (nDelta == 0.0) return nDiff == 0.0;
+		else if (nDiff < 0.0) return Math.Abs(nDiff) < nDelta;
+		else return nDiff < nDelta;
 	}
 	public override int GetHashCode() { 
 		// Hashes the exact double, while Equals allows a delta tolerance, so values that compare
@@ -291,7 +291,7 @@ public struct __VOFloat : IComparable, IFormattable, IConvertible, IFloat
 		if (n.IsInteger)
 			_value += (Int32) n;
 		else
-			throw new Error((UInt32) 1, "n", StringResources.GetString("ArgNotNumeric"));
+			throw new Error(ErrorCode.Base_Argument, "n", StringResources.GetString("ArgNotNumeric"));
 		return this;
 	}
 	public UInt16 ToUInt16(IFormatProvider? provider) { 
@@ -405,7 +405,7 @@ public struct __VODate : IComparable, IFormattable, IConvertible, IDate
 			return (__Usual) Subtract((double) days);
 		if (days.IsDate) 
 			return (__Usual) Subtract((__VODate) days);
-		throw new Error((UInt32) 1, "days", StringResources.GetString("Date_Subtract"));
+		throw new Error(ErrorCode.Base_Argument, "days", StringResources.GetString("Date_Subtract"));
 	}
 	public int Subtract(__VODate d) {
 		// Whole days between dates; .Days drops any partial day.
@@ -486,7 +486,6 @@ public struct __VODate : IComparable, IFormattable, IConvertible, IDate
 		return (UInt32) ((v.value - new DateTime(1901, 1, 1)).Days + 2415386);
 	}
 	public static explicit operator __VODate(UInt32 v) {
-		__VODate result = default(__VODate);
 		// Numbers outside this range give the empty date instead of throwing.
 		if (v >= 2415386 && v <= 4606840)
 		{
@@ -495,7 +494,7 @@ public struct __VODate : IComparable, IFormattable, IConvertible, IDate
 			// to 1901-01-01.
 			return new __VODate(new DateTime(1901, 1, 1) + new TimeSpan((int)v, 0, 0, 0));
 		}
-		return result;	
+		return default(__VODate);
 	}
 	public override Boolean Equals(Object? o) {
 		if (o != null)
@@ -590,7 +589,7 @@ public struct __VODate : IComparable, IFormattable, IConvertible, IDate
 			return Add((Int32) days);
 		if (days.IsFloat)
 			return Add((double) days);
-		throw new Error((UInt32) 1, "days", StringResources.GetString("Date_Add"));
+		throw new Error(ErrorCode.Base_Argument, "days", StringResources.GetString("Date_Add"));
 	}
 	public UInt16 ToUInt16(IFormatProvider? provider) {
 		return ((IConvertible) value).ToUInt16(provider); 
@@ -655,10 +654,10 @@ public struct _FIELDNAMES
 	public String[] lpbName;
 	public _FIELDNAMES(__Array aStru, bool isMultiDim)
 	{
-		var nfields = aStru.Length;
-		lpbName = new String[nfields];
+		var nFields = aStru.Length;
+		lpbName = new String[nFields];
 		// Loops 1-based in xBase style; each index is shifted to 0-based for access.
-		for (var no = 1; no <= nfields; no++)
+		for (var no = 1; no <= nFields; no++)
 			if (!isMultiDim)
 				lpbName[no - 1] = ((String) aStru.__GetElement(no - 1))!.ToUpperInvariant();
 			else
@@ -673,23 +672,23 @@ public struct _RDDLIST
 	public string[] atomRddName;
 	public _RDDLIST(Vulcan.RDD.RDDBase rdd)
 	{
-		var arr = new System.Collections.ArrayList();
+		var aNames = new System.Collections.ArrayList();
 		var rddType = rdd.GetType();
-			String typ = "";
+			String cTypeName = "";
 			// Walks the type hierarchy up to RDDBase, collecting driver names; DBF is reported as
 			// CAVODBF and some internal layers are skipped.
 			while (rddType != typeof(Vulcan.RDD.RDDBase))
 			{
-			    typ = rddType!.Name;
-			    if (typ == "DBF")
-			        arr.Add("CAVODBF");
-			    else if (typ != "Self" && typ != "WorkArea" && typ != "Table" && typ != "TableIndex")
-			        arr.Add(rddType.Name);
+			    cTypeName = rddType!.Name;
+			    if (cTypeName == "DBF")
+			        aNames.Add("CAVODBF");
+			    else if (cTypeName != "Self" && cTypeName != "WorkArea" && cTypeName != "Table" && cTypeName != "TableIndex")
+			        aNames.Add(rddType.Name);
 				rddType = rddType.BaseType;
 			}
 		// Reversed so the list runs from the base driver to the most derived one.
-		arr.Reverse();
-		atomRddName = (string[]) arr.ToArray(typeof(string))!;
+		aNames.Reverse();
+		atomRddName = (string[]) aNames.ToArray(typeof(string))!;
 	}
 	public _RDDLIST(__Array aStru) {
 		var nRdds = aStru.Length;
