@@ -121,8 +121,7 @@ namespace Vulcan
         public static Error ArgumentError(String cFuncName, String cArgName, UInt32 iArgNum, __Array aArgs)
         {
             // Uses the standard text for Base_Argument as the description.
-            Error e = ArgumentError(cFuncName, cArgName, iArgNum, VulcanRTFuncs.Functions.ErrString(ErrorCode.Base_Argument), aArgs);
-            return e;
+            return ArgumentError(cFuncName, cArgName, iArgNum, VulcanRTFuncs.Functions.ErrString(ErrorCode.Base_Argument), aArgs);
         }
         /// <summary>
         /// Helper method to create an Argument Error with a custom message
@@ -723,120 +722,120 @@ namespace Vulcan
             }
         }
         /// <summary>
-        /// Usuals the type to type.
+        /// Maps a usual type code to its .NET type.
         /// </summary>
-        /// <param name="ut">The ut.</param>
+        /// <param name="nType">The usual type code.</param>
         /// <returns></returns>
-        private Type UsualTypeToType(UInt32 ut)
+        private Type UsualTypeToType(UInt32 nType)
         {
             // Code 0 maps to null and unknown codes map to Object. The mapping is not a full
-            // inverse of TypeToUsualType: Char becomes 13, which maps back to UInt16.
-            switch (ut)
+            // inverse of TypeToUsualType: Char becomes WORD, which maps back to UInt16.
+            switch (nType)
             {
-                case 5:
+                case (UInt32)UsualType.ARRAY:
                     return typeof(__Array);
-                case 11:
+                case (UInt32)UsualType.BYTE:
                     return typeof(Byte);
-                case 9:
+                case (UInt32)UsualType.CODEBLOCK:
                     return typeof(Codeblock);
-                case 2:
+                case (UInt32)UsualType.DATE:
                     return typeof(__VODate);
-                case 14:
+                case (UInt32)UsualType.DWORD:
                     return typeof(UInt32);
-                case 3:
+                case (UInt32)UsualType.FLOAT:
                     return typeof(__VOFloat);
-                case 12:
+                case (UInt32)UsualType.SHORTINT:
                     return typeof(Int16);
-                case 1:
+                case (UInt32)UsualType.INT:
                     return typeof(Int32);
-                case 22:
+                case (UInt32)UsualType.INT64:
                     return typeof(Int64);
-                case 23:
+                case (UInt32)UsualType.UINT64:
                     return typeof(UInt64);
-                case 8:
+                case (UInt32)UsualType.LOGIC:
                     return typeof(Boolean);
-                case 6:
+                case (UInt32)UsualType.OBJECT:
                     return typeof(Object);
-                case 17:
+                case (UInt32)UsualType.PSZ:
                     return typeof(PszString);
-                case 18:
+                case (UInt32)UsualType.PTR:
                     return typeof(IntPtr);
-                case 15:
+                case (UInt32)UsualType.REAL4:
                     return typeof(Single);
-                case 16:
+                case (UInt32)UsualType.REAL8:
                     return typeof(Double);
-                case 7:
+                case (UInt32)UsualType.STRING:
                     return typeof(String);
-                case 10:
+                case (UInt32)UsualType.SYMBOL:
                     return typeof(__Symbol);
-                case 19:
+                case (UInt32)UsualType.USUAL:
                     return typeof(__Usual);
-                case 13:
+                case (UInt32)UsualType.WORD:
                     return typeof(UInt16);
-                case 0:
+                case (UInt32)UsualType.NIL:
                     return null;
             }
             return typeof(Object);
         }
         /// <summary>
-        /// Types to usual type.
+        /// Maps a .NET type to its usual type code.
         /// </summary>
-        /// <param name="t">The t.</param>
+        /// <param name="oType">The .NET type.</param>
         /// <returns></returns>
-        private UInt32 TypeToUsualType(Type t)
+        private UInt32 TypeToUsualType(Type oType)
         {
             // A null type gives TypeCode.Empty and therefore 0. Reference types fall through to
             // the identity checks below.
-            switch (Type.GetTypeCode(t))
+            switch (Type.GetTypeCode(oType))
             {
                 case TypeCode.Boolean:
-                    return 8;
+                    return (UInt32)UsualType.LOGIC;
                 case TypeCode.Byte:
-                    return 11;
+                    return (UInt32)UsualType.BYTE;
                 case TypeCode.Char:
-                    return 13;
+                    return (UInt32)UsualType.WORD;
                 // DateTime, DBNull and Decimal have no own code and share the Object code 6.
                 case TypeCode.DateTime:
-                    return 6;
+                    return (UInt32)UsualType.OBJECT;
                 case TypeCode.DBNull:
-                    return 6;
+                    return (UInt32)UsualType.OBJECT;
                 case TypeCode.Decimal:
-                    return 6;
+                    return (UInt32)UsualType.OBJECT;
                 case TypeCode.Double:
-                    return 16;
+                    return (UInt32)UsualType.REAL8;
                 case TypeCode.Empty:
-                    return 0;
+                    return (UInt32)UsualType.NIL;
                 case TypeCode.Int16:
-                    return 12;
+                    return (UInt32)UsualType.SHORTINT;
                 case TypeCode.Int32:
-                    return 1;
+                    return (UInt32)UsualType.INT;
                 case TypeCode.Int64:
-                    return 22;
+                    return (UInt32)UsualType.INT64;
                 case TypeCode.SByte:
-                    return 11;
+                    return (UInt32)UsualType.BYTE;
                 case TypeCode.Single:
-                    return 15;
+                    return (UInt32)UsualType.REAL4;
                 case TypeCode.String:
-                    return 7;
+                    return (UInt32)UsualType.STRING;
                 case TypeCode.UInt16:
-                    return 13; 
+                    return (UInt32)UsualType.WORD; 
                 case TypeCode.UInt32:
-                    return 14;
+                    return (UInt32)UsualType.DWORD;
                 case TypeCode.UInt64:
-                    return 23;
+                    return (UInt32)UsualType.UINT64;
             }
-            if (t == typeof(__Array)) return 5;
-            if (t == typeof(Codeblock)) return 9;
-            if (t == typeof(__VODate)) return 2; 
-            if (t == typeof(__VOFloat)) return 3;
-            if (t == typeof(PszString)) return 17;
+            if (oType == typeof(__Array)) return (UInt32)UsualType.ARRAY;
+            if (oType == typeof(Codeblock)) return (UInt32)UsualType.CODEBLOCK;
+            if (oType == typeof(__VODate)) return (UInt32)UsualType.DATE; 
+            if (oType == typeof(__VOFloat)) return (UInt32)UsualType.FLOAT;
+            if (oType == typeof(PszString)) return (UInt32)UsualType.PSZ;
             // Every pointer type maps to the same code as IntPtr.
-            if (t == typeof(IntPtr) || t.IsPointer) return 18;
-            if (t == typeof(__Symbol)) return 10;
-            if (t == typeof(__Usual)) return 19;
-            if (t == typeof(void)) return 0;
+            if (oType == typeof(IntPtr) || oType.IsPointer) return (UInt32)UsualType.PTR;
+            if (oType == typeof(__Symbol)) return (UInt32)UsualType.SYMBOL;
+            if (oType == typeof(__Usual)) return (UInt32)UsualType.USUAL;
+            if (oType == typeof(void)) return (UInt32)UsualType.NIL;
             // Any type not listed above is reported as Object.
-            return 6;
+            return (UInt32)UsualType.OBJECT;
         }
         /// <summary>
         /// Gets or sets the type of the argument.
