@@ -115,40 +115,22 @@ namespace Vulcan
         /// </summary>
         public static PszString operator -(PszString lhs, PszString rhs)
         {
-            string lhstrim;
-            string rhstrim;
-            PszString retVal;
-            lhstrim = lhs.ToString();
-            rhstrim = rhs.ToString();
-            int i;
-            i = lhstrim.Length + rhstrim.Length;
+            string cLeft = lhs.ToString();
+            string cRight = rhs.ToString();
             // The result is a new allocation, and neither operand's buffer is freed here.
-            retVal = new PszString((lhstrim.TrimEnd(null) + rhstrim.TrimEnd(null)).PadRight(i));
-            return retVal;
+            return new PszString((cLeft.TrimEnd(null) + cRight.TrimEnd(null)).PadRight(cLeft.Length + cRight.Length));
         }
 
         public static PszString operator -(PszString lhs, string rhs)
         {
-            string lhstrim;
-            string rhstrim;
-            PszString retVal;
-            lhstrim = lhs.ToString();
-            rhstrim = rhs;
-            int i;
-            i = lhstrim.Length + rhstrim.Length;
-            retVal = new PszString((lhstrim.TrimEnd(null) + rhstrim.TrimEnd(null)).PadRight(i));
-            return retVal;
+            string cLeft = lhs.ToString();
+            return new PszString((cLeft.TrimEnd(null) + rhs.TrimEnd(null)).PadRight(cLeft.Length + rhs.Length));
         }
 
         public static string operator -(string lhs, PszString rhs)
         {
-            string lhstrim;
-            string rhstrim;
-            lhstrim = lhs;
-            rhstrim = rhs.ToString();
-            int i;
-            i = lhstrim.Length + rhstrim.Length;
-            return (lhstrim.TrimEnd(null) + rhstrim.TrimEnd(null)).PadRight(i);
+            string cRight = rhs.ToString();
+            return (lhs.TrimEnd(null) + cRight.TrimEnd(null)).PadRight(lhs.Length + cRight.Length);
         }
 
 
