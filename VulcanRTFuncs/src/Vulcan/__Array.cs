@@ -163,9 +163,9 @@ namespace Vulcan
             // Returns the previous state so a caller can restore it later, e.g. old = a.Lock(true)
             // ... a.Lock(old). This method skips CheckLock, so a locked array can always be
             // unlocked.
-            bool l = _isLocked;
+            bool lOld = _isLocked;
             this._isLocked = _lock;
-            return l;
+            return lOld;
         }
         /// <summary>
         /// Resizes the specified new size.
@@ -205,12 +205,12 @@ namespace Vulcan
         {
             // The capacity is only a hint. The loop fills the array with empty values, so Count
             // ends up equal to elements.
-            __Array newar = new __Array(elements);
+            __Array aNew = new __Array(elements);
             for (Int32 i = 1; i <= elements; i++)
             {
-                newar.Add(new __Usual());
+                aNew.Add(new __Usual());
             }
-            return newar;
+            return aNew;
         }
         /// <summary>
         /// Arrays the new.
