@@ -8,11 +8,10 @@ namespace Vulcan {
         /// le contenu de cette méthode avec l'éditeur de code.
         /// </summary>
         private void InitializeComponent() {
-            var self = this;
             this.PromptText = new System.Windows.Forms.Label();
             this.InputText = new System.Windows.Forms.TextBox();
             this.OKButton = new System.Windows.Forms.Button();
-            self.SuspendLayout();
+            this.SuspendLayout();
             // 
             // PromptText
             // 
@@ -57,8 +56,8 @@ namespace Vulcan {
             this.ShowIcon = false;
             this.ShowInTaskbar = false;
             this.Text = "ACCEPT";
-            self.ResumeLayout(false);
-            self.PerformLayout();
+            this.ResumeLayout(false);
+            this.PerformLayout();
         }
         #endregion
 

@@ -6,8 +6,7 @@ namespace Vulcan
     {
         public AcceptDialog(string prompt)
         {
-            AcceptDialog self = this;
-            self.InitializeComponent();
+            InitializeComponent();
             PromptText.Text = prompt;
         }
         /// <summary>
@@ -16,12 +15,10 @@ namespace Vulcan
         /// </summary>
         public string Accept()
         {
-            AcceptDialog self=this;
-            string texto = "";
-            self.ShowDialog();
-            texto = InputText.Text;
-            self.Dispose();
-            return texto;
+            ShowDialog();
+            string cText = InputText.Text;
+            Dispose();
+            return cText;
         }
         private void OKButton_Click(object sender, EventArgs e)
         {

@@ -25,11 +25,10 @@ namespace Vulcan {
         /// le contenu de cette méthode avec l'éditeur de code.
         /// </summary>
         private void InitializeComponent() {
-            var self = this;
             this.ErrorText = new System.Windows.Forms.TextBox();
             this.CloseButton = new System.Windows.Forms.Button();
             this.CopyButton = new System.Windows.Forms.Button();
-            self.SuspendLayout();
+            this.SuspendLayout();
             // 
             // ErrorText
             // 
@@ -81,8 +80,8 @@ namespace Vulcan {
             this.Controls.Add(this.ErrorText);
             this.Name = "ErrorDialog";
             this.Text = "Application Error - ";
-            self.ResumeLayout(false);
-            self.PerformLayout();
+            this.ResumeLayout(false);
+            this.PerformLayout();
         }
         #endregion
 

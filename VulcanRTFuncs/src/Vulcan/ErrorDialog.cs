@@ -7,8 +7,7 @@ using System.Windows.Forms;
     {
         public ErrorDialog(Exception e)
         {
-            ErrorDialog self = this;
-            self.InitializeComponent();
+            InitializeComponent();
             // The designer title ends in a separator, so this appends the path of the assembly
             // that called this constructor.
             Text = Text + Assembly.GetCallingAssembly().Location;
@@ -19,8 +18,7 @@ using System.Windows.Forms;
 
         public ErrorDialog(string txt)
         {
-            ErrorDialog self = this;
-            self.InitializeComponent();
+            InitializeComponent();
             Text = Text + Assembly.GetCallingAssembly().Location;
             ErrorText.Text = txt;
             ErrorText.Select(0, 0);
