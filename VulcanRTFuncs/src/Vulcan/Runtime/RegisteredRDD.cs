@@ -26,11 +26,11 @@ namespace Vulcan.Runtime
             Assembly = oType.Assembly;
             AssemblyName = oType.Assembly.GetName().Name;
         }
-        public RegisteredRDD(string _AssemblyName, __Usual _RddName, string _TypeName)
+        public RegisteredRDD(string cAssemblyName, __Usual uRddName, string cTypeName)
         {
-            AssemblyName = _AssemblyName;
-            RddName = (string)_RddName;
-            TypeName = _TypeName;
+            AssemblyName = cAssemblyName;
+            RddName = (string)uRddName;
+            TypeName = cTypeName;
         }
         /// <summary>
         /// Keys are upper-cased with the invariant culture, so names match case-insensitively. A
@@ -38,12 +38,11 @@ namespace Vulcan.Runtime
         /// </summary>
         public static bool Add(RegisteredRDD oRDD)
         {
-            string name = "";
-            name = oRDD.RddName.ToUpperInvariant();
-            if (RDDs.ContainsKey(name))
+            string cKey = oRDD.RddName.ToUpperInvariant();
+            if (RDDs.ContainsKey(cKey))
                 return false;
             else{
-                RDDs.Add(name, oRDD);
+                RDDs.Add(cKey, oRDD);
                 return true;
             }
         }
@@ -70,13 +69,13 @@ namespace Vulcan.Runtime
                 {
                     try
                     {
-                        var txtassembly = this.GetType().Assembly.FullName;
+                        var cFullName = this.GetType().Assembly.FullName;
                         
                         // This joins the short name with everything after the first comma of this
                         // runtime's full assembly name. The driver assembly must therefore match
                         // its version, culture and key.
-                        txtassembly = AssemblyName + txtassembly.Substring(txtassembly.IndexOf(','));
-                        Assembly = System.Reflection.Assembly.Load(txtassembly);
+                        cFullName = AssemblyName + cFullName.Substring(cFullName.IndexOf(','));
+                        Assembly = System.Reflection.Assembly.Load(cFullName);
                     }
                     catch (Exception)
                     {
