@@ -56,10 +56,9 @@ internal class VulcanFileMode
         }
 
         dwShare = 0;
-        uint dwShareMode = 0x0070;
         // Only bits 0x0070 select the share value. The values 0x0050, 0x0060 and 0x0070 match no
         // branch and leave dwShare at 0.
-        dwShareMode = (dwInMode & dwShareMode);
+        uint dwShareMode = dwInMode & 0x0070;
         if (dwShareMode == 0x0040)
         {
             dwShare = 3;

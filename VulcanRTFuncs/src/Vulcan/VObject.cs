@@ -21,7 +21,7 @@ using System.Windows.Forms;
         /// </summary>
         ~VObject()
         {
-            var dummy = Destroy();
+            Destroy();
         }
 
         [Vulcan.Internal.ClipperCallingConventionAttribute(new string[] { })]
