@@ -596,7 +596,7 @@ namespace Vulcan
         {
             get
             {
-                String cRetStr;
+                String cText;
 
 
                 // The text is rebuilt on every read. Optional sections appear only when their
@@ -608,10 +608,10 @@ namespace Vulcan
                 msg.Append(Environment.NewLine);
                 msg.Append(StringResources.GetString("ErrorCode"));
                 msg.Append(GenCode);
-                cRetStr = VulcanRTFuncs.Functions.ErrString(GenCode);
-                if (!String.IsNullOrEmpty(cRetStr))
+                cText = VulcanRTFuncs.Functions.ErrString(GenCode);
+                if (!String.IsNullOrEmpty(cText))
                 {
-                    msg.AppendFormat(" [{0}]", cRetStr);
+                    msg.AppendFormat(" [{0}]", cText);
                 }
                 msg.Append(Environment.NewLine);
                 if (SubCode != 0)
@@ -620,10 +620,10 @@ namespace Vulcan
                     msg.Append(SubCode);
                     // SubCode is turned into a SubCodes name, and that name is used as the
                     // resource key.
-                    cRetStr = StringResources.GetString(((SubCodes)Enum.ToObject(typeof(SubCodes), SubCode)).ToString());
-                    if (!String.IsNullOrEmpty(cRetStr))
+                    cText = StringResources.GetString(((SubCodes)Enum.ToObject(typeof(SubCodes), SubCode)).ToString());
+                    if (!String.IsNullOrEmpty(cText))
                     {
-                        msg.AppendFormat(" [{0}]", cRetStr);
+                        msg.AppendFormat(" [{0}]", cText);
                     }
                     msg.Append(Environment.NewLine);
                 }
@@ -691,9 +691,9 @@ namespace Vulcan
                 msg.Append(StringResources.GetString("CallStack"));
                 // StackTrace is empty until the error has been thrown, so a placeholder text is
                 // printed instead.
-                cRetStr = StackTrace;
+                cText = StackTrace;
                 msg.Append(Environment.NewLine);
-                msg.Append(!String.IsNullOrEmpty(cRetStr) ? cRetStr : StringResources.GetString("EmptyCallStack"));
+                msg.Append(!String.IsNullOrEmpty(cText) ? cText : StringResources.GetString("EmptyCallStack"));
                 msg.Append(Environment.NewLine);
                 if (this.InnerException != null)
                 {
