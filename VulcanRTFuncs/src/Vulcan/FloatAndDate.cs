@@ -82,19 +82,19 @@ public struct __VOFloat : IComparable, IFormattable, IConvertible, IFloat
 	/// State.Decimals.
 	/// </summary>
 	public static implicit operator __VOFloat(byte n) { 
-		return new __VOFloat((double) (Int32) n, 0); 
+		return new __VOFloat((double) n, 0); 
 	}
 	public static implicit operator __VOFloat(sbyte n) { 
-		return new __VOFloat((double) (Int32) n, 0); 
+		return new __VOFloat((double) n, 0); 
 	}
 	public static implicit operator __VOFloat(Int16 n) { 
-		return new __VOFloat((double) (Int32) n, 0); 
+		return new __VOFloat((double) n, 0); 
 	}
 	public static implicit operator __VOFloat(UInt16 n) { 
-		return new __VOFloat((double) (Int32) n, 0); 
+		return new __VOFloat((double) n, 0); 
 	}
 	public static implicit operator __VOFloat(Int32 n) { 
-		return new __VOFloat((double) (Int32) n, 0); 
+		return new __VOFloat((double) n, 0); 
 	}
 	public static implicit operator __VOFloat(UInt32 n) { 
 		return new __VOFloat((double) n, 0); 
