@@ -17,7 +17,7 @@ internal sealed class NameMatchScope
 }
 
 /// <summary>Scope of the field-name codeblock: the field name it compares with.</summary>
-internal sealed class ax
+internal sealed class FieldNameScope
 {
     public string cName;
 }

@@ -11,11 +11,11 @@ using System.Runtime.InteropServices;
 
 internal sealed class FieldNameBlock : Codeblock
 {
-	private ax _scope;
-	private __Usual Matches(__Usual aFld)
+	private FieldNameScope _scope;
+	private __Usual Matches(__Usual aField)
 	{
 		// Matches when the first element of a field row equals the scope's cName.
-		return (__Usual)(((__Array)aFld).__GetElement(0) == (__Usual)(_scope.cName)); 
+		return (__Usual)(((__Array)aField).__GetElement(0) == (__Usual)(_scope.cName)); 
 	}
 
 	public override __Usual Eval(params  __Usual[]? args)
@@ -24,7 +24,7 @@ internal sealed class FieldNameBlock : Codeblock
 	}
 
 	[DebuggerNonUserCode]
-	internal FieldNameBlock(ax scope) : base(1)
+	internal FieldNameBlock(FieldNameScope scope) : base(1)
 	{
 		_scope = scope;
 	}
