@@ -11,13 +11,13 @@ public delegate __Usual __SendClipConvDelegate(object o, __Usual[] args, Type re
 public delegate __Usual __SendAsUsualDelegate(object o);
 
 /// <summary>Scope of the name-matching codeblocks: the name they compare with.</summary>
-internal sealed class aw
+internal sealed class NameMatchScope
 {
     public string cName;
 }
 
 /// <summary>Scope of the field-name codeblock: the field name it compares with.</summary>
-internal sealed class ax
+internal sealed class FieldNameScope
 {
     public string cName;
 }

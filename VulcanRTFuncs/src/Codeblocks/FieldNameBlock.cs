@@ -9,25 +9,22 @@ using Vulcan.Runtime;
 using System.Runtime.InteropServices;
 #pragma warning disable 1591
 
-[StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
 internal sealed class FieldNameBlock : Codeblock
 {
-	private ax _scope;
-	private __Usual Matches(__Usual aFld)
+	private FieldNameScope _scope;
+	private __Usual Matches(__Usual aField)
 	{
 		// Matches when the first element of a field row equals the scope's cName.
-		return (__Usual)(((__Array)aFld).__GetElement(0) == (__Usual)(_scope.cName)); 
+		return (__Usual)(((__Array)aField).__GetElement(0) == (__Usual)(_scope.cName)); 
 	}
 
 	public override __Usual Eval(params  __Usual[]? args)
 	{
-		var block = this;
-		var arg = _BlockArg(args, (Int32)0); 
-		return block.Matches(arg);
+		return Matches(_BlockArg(args, 0));
 	}
 
 	[DebuggerNonUserCode]
-	internal FieldNameBlock(ax scope) : base(1)
+	internal FieldNameBlock(FieldNameScope scope) : base(1)
 	{
 		_scope = scope;
 	}

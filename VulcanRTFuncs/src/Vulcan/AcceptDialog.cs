@@ -2,13 +2,11 @@ using System;
 using System.Windows.Forms;
 namespace Vulcan
 {
-    [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
     internal partial class AcceptDialog : Form
     {
         public AcceptDialog(string prompt)
         {
-            AcceptDialog self = this;
-            self.InitializeComponent();
+            InitializeComponent();
             PromptText.Text = prompt;
         }
         /// <summary>
@@ -17,12 +15,10 @@ namespace Vulcan
         /// </summary>
         public string Accept()
         {
-            AcceptDialog self=this;
-            string texto = "";
-            self.ShowDialog();
-            texto = InputText.Text;
-            self.Dispose();
-            return texto;
+            ShowDialog();
+            string cText = InputText.Text;
+            Dispose();
+            return cText;
         }
         private void OKButton_Click(object sender, EventArgs e)
         {

@@ -3,13 +3,11 @@ namespace Vulcan
 using System;
 using System.Reflection;
 using System.Windows.Forms;
-    [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
     public partial class ErrorDialog : Form
     {
         public ErrorDialog(Exception e)
         {
-            ErrorDialog self = this;
-            self.InitializeComponent();
+            InitializeComponent();
             // The designer title ends in a separator, so this appends the path of the assembly
             // that called this constructor.
             Text = Text + Assembly.GetCallingAssembly().Location;
@@ -20,8 +18,7 @@ using System.Windows.Forms;
 
         public ErrorDialog(string txt)
         {
-            ErrorDialog self = this;
-            self.InitializeComponent();
+            InitializeComponent();
             Text = Text + Assembly.GetCallingAssembly().Location;
             ErrorText.Text = txt;
             ErrorText.Select(0, 0);
