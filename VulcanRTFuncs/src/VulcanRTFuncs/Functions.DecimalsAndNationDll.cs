@@ -543,7 +543,7 @@ namespace VulcanRTFuncs
 		public static __Array __DBFLEDIT(__Array aStruct, __Array aNames, __Array aMatch)
 		{
 			__Array aReturn;
-			ax fieldName = new ax();
+			FieldNameScope fieldName = new FieldNameScope();
 			fieldName.cName = "";
 			// With no names given, the same aStruct instance is returned unchanged.
 			if (Empty((__Usual)aNames))
