@@ -17,20 +17,18 @@ namespace VulcanRTFuncs {
     sealed public partial class Functions {
         #region "Functions"
         public static uint VODBSymSelect(__Symbol symAlias) {
-            uint result;
-            uint num2;
+            uint nArea;
             // A zero symbol means the current area is reported without changing the selection. An
             // unknown alias gives 0, and the selection is left as it is.
             if (symAlias == 0) {
-                num2 = State.CurrentWorkarea;
+                nArea = State.CurrentWorkarea;
             } else {
-                num2 = VulcanRTFuncs.Functions.AliasToWorkarea((string)symAlias);
-                if (num2 != 0) {
-                    VulcanRTFuncs.Functions.VODBSetSelect((int)num2);
+                nArea = VulcanRTFuncs.Functions.AliasToWorkarea((string)symAlias);
+                if (nArea != 0) {
+                    VulcanRTFuncs.Functions.VODBSetSelect((int)nArea);
                 }
             }
-            result = num2;
-            return result;
+            return nArea;
         }
         internal static bool AliasIsFree(string cAlias) {
             return VulcanRTFuncs.Functions.AliasToWorkarea(cAlias) == 0;
@@ -39,13 +37,11 @@ namespace VulcanRTFuncs {
             return VODBCommitAll();
         }
         public static bool DBGoTop() {
-            bool flag;
-            bool flag2 = VODBGoTop();
-            if (!flag2) {
-                flag2 = DoError("DBGOTOP");
+            bool lOk = VODBGoTop();
+            if (!lOk) {
+                lOk = DoError("DBGOTOP");
             }
-            flag = flag2;
-            return flag;
+            return lOk;
         }
         public unsafe static void* GetNatDllHandle() {
             void* result;
@@ -64,7 +60,7 @@ namespace VulcanRTFuncs {
                 if (nOffSet != 0) {
                     nOffSet--;
                 }
-                uint num2 = 0;
+                uint nCount = 0;
                 int index = 0;
                 // If the offset lies past the end of the target, the count stays 0.
                 if (nOffSet < cTarget.Length) {
@@ -73,11 +69,11 @@ namespace VulcanRTFuncs {
                         if (index < 0) {
                             break;
                         }
-                        num2++;
+                        nCount++;
                         nOffSet = (uint)(index + cSearch.Length);
                     }
                 }
-                result = num2;
+                result = nCount;
             }
             return result;
         }
@@ -96,13 +92,11 @@ namespace VulcanRTFuncs {
             return result;
         }
         internal static Codeblock __ErrorBlockNoWarning(Codeblock cbNew) {
-            Codeblock result;
             // ErrorBlock() is read before the swap so that the previous block can be returned and
             // restored later. The getter below creates a default block when none is set.
-            Codeblock block2 = VulcanRTFuncs.Functions.ErrorBlock();
+            Codeblock oldBlock = VulcanRTFuncs.Functions.ErrorBlock();
             CurrentErrorBlock = cbNew;
-            result = block2;
-            return result;
+            return oldBlock;
         }
         public static __Usual _SendClassParams(object o, string cName, __Array args) {
             __Usual result;
@@ -116,29 +110,25 @@ namespace VulcanRTFuncs {
             return result;
         }
         public static bool DBGoBottom() {
-            bool flag;
-            bool flag2 = VODBGoBottom();
-            if (!flag2) {
-                flag2 = DoError("DBGOBOTTOM");
+            bool lOk = VODBGoBottom();
+            if (!lOk) {
+                lOk = DoError("DBGOBOTTOM");
             }
-            flag = flag2;
-            return flag;
+            return lOk;
         }
         [ClipperCallingConvention(new string[] { "cDriver" })]
         public static string RDDSetDefault(params __Usual[] a) {
-            string result;
-            __Usual usual = default;
+            __Usual cDriver = default;
             if ((a != null) && (a.Length > 0)) {
-                usual = a[0];
+                cDriver = a[0];
             }
-            if (!IsString(usual)) {
-                usual = __Usual._NIL;
-            } else if ((usual == "") || (Functions.Empty((__Usual)Functions.Trim((string)usual)))) {
-                usual = __Usual._NIL;
+            if (!IsString(cDriver)) {
+                cDriver = __Usual._NIL;
+            } else if ((cDriver == "") || (Functions.Empty((__Usual)Functions.Trim((string)cDriver)))) {
+                cDriver = __Usual._NIL;
             }
             // 102 is passed as the RDDInfo selector for the default driver.
-            result = (string)RDDInfo(new __Usual[] { (__Usual)102, usual });
-            return result;
+            return (string)RDDInfo(new __Usual[] { (__Usual)102, cDriver });
         }
         [Obsolete("'_GetFirstParam()' is not supported", true)]
         public unsafe static __Usual _GetFirstParam(ref void* pptrStart, void* ptrFirst, uint dwTypeFirst, uint dwType) {
@@ -179,12 +169,12 @@ namespace VulcanRTFuncs {
                 if (cbBlock == null) {
                     throw Error.NullArgumentError("VULCANRTFUNCS.FUNCTIONS:AEVAL", "cbBlock", 2);
                 }
-                int num = 0;
-                int num2 = 0;
+                int nActualStart = 0;
+                int nActualCount = 0;
                 // The usual-typed start and count are validated and converted into concrete bounds
                 // before the shared helper runs.
-                Functions._xEvalCheckArgs((int)aArray.Length, nStart, nCount, ref num, ref num2);
-                result = _AEvalHelper(aArray, cbBlock, num, num2, false, false);
+                Functions._xEvalCheckArgs((int)aArray.Length, nStart, nCount, ref nActualStart, ref nActualCount);
+                result = _AEvalHelper(aArray, cbBlock, nActualStart, nActualCount, false, false);
             }
             return result;
         }
@@ -223,42 +213,36 @@ namespace VulcanRTFuncs {
         public static void UnRegisterKid(object o) {
         }
         public static bool IsAlpha(string c) {
-            bool flag;
-            bool flag2 = false;
+            bool lIsAlpha = false;
             if (!String.IsNullOrEmpty(c)) {
-                flag2 = char.IsLetter(c, 0);
+                lIsAlpha = char.IsLetter(c, 0);
             }
-            flag = flag2;
-            return flag;
+            return lIsAlpha;
         }
         public static bool IsAlpha(PszString c) {
-            bool flag;
-            bool flag2 = false;
+            bool lIsAlpha = false;
             // A PszString equal to a null PszString is treated as empty.
             if (c != new PszString((string)null)) {
-                flag2 = char.IsLetter((char)c[0]);
+                lIsAlpha = char.IsLetter((char)c[0]);
             }
-            flag = flag2;
-            return flag;
+            return lIsAlpha;
         }
         [CLSCompliant(false)]
         public unsafe static bool MemCheckPtr(void* p, uint wBytes) {
-            bool flag;
             MemBlockStart* start = null;
-            bool flag2 = false;
+            bool lValid = false;
             try {
                 if (_ValidPtr(p, ref start)) {
                     // The block counts as valid only if its recorded size equals wBytes exactly.
                     // Any exception while probing gives false.
                     if ((*start).dwSize == wBytes) {
-                        flag2 = true;
+                        lValid = true;
                     }
                 }
             } catch {
-                flag2 = false;
+                lValid = false;
             }
-            flag = flag2;
-            return flag;
+            return lValid;
         }
         public static DialogResult ErrorDialog(Exception e) {
             DialogResult result;
@@ -273,14 +257,12 @@ namespace VulcanRTFuncs {
             return result;
         }
         public static bool VODBClearRelation() {
-            bool flag;
-            bool flag2 = false;
-            RDDBase base2 = VulcanRTFuncs.Functions.CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBCLEARRELATION");
-            if (base2 != null) {
-                flag2 = base2.ClearRel();
+            bool lOk = false;
+            RDDBase oRDD = VulcanRTFuncs.Functions.CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBCLEARRELATION");
+            if (oRDD != null) {
+                lOk = oRDD.ClearRel();
             }
-            flag = flag2;
-            return flag;
+            return lOk;
         }
         public static __Usual IVarGetSelf(object oObject, string sInstanceVar) {
             if (oObject == null) {
@@ -315,13 +297,11 @@ namespace VulcanRTFuncs {
             return (ushort)VulcanRTFuncs.Functions.Bin2I(c);
         }
         public static bool DBPack() {
-            bool flag;
-            bool flag2 = VODBPack();
-            if (!flag2) {
-                flag2 = DoError("DBPACK");
+            bool lOk = VODBPack();
+            if (!lOk) {
+                lOk = DoError("DBPACK");
             }
-            flag = flag2;
-            return flag;
+            return lOk;
         }
         public static uint GetTickCountLow() {
             // The product is computed in int, so it wraps once TickCount exceeds about 214 million
@@ -341,38 +321,38 @@ namespace VulcanRTFuncs {
             return result;
         }
         internal static uint ScanArrayForValue2(__Array a, __Usual x, uint nStart, uint nCount, uint nSize) {
-            uint num;
-            uint num2 = 0;
+            uint n;
+            uint nFound = 0;
             // If nStart is below nSize the scan goes forward up to nSize. Otherwise it goes
             // backward down to nSize. Positions are 1-based, and the first match found is
             // returned. nCount limits how many elements are compared, and 0 means none are. The
             // result is 0 when nothing matches.
             if (nStart < nSize) {
-                for (num = nStart; num <= nSize; num++) {
+                for (n = nStart; n <= nSize; n++) {
                     if (nCount == 0) {
                         break;
                     }
-                    __Usual usual = a.__GetElement((int)(num - 1));
-                    if (__Usual.__InexactEquals(usual, x)) {
-                        num2 = num;
+                    __Usual uElement = a.__GetElement((int)(n - 1));
+                    if (__Usual.__InexactEquals(uElement, x)) {
+                        nFound = n;
                         break;
                     }
                     nCount--;
                 }
             } else {
-                for (num = nStart; num >= nSize; num--) {
+                for (n = nStart; n >= nSize; n--) {
                     if (nCount == 0) {
                         break;
                     }
-                    __Usual usual2 = a.__GetElement((int)(num - 1));
-                    if (__Usual.__InexactEquals(usual2, x)) {
-                        num2 = num;
+                    __Usual uElement = a.__GetElement((int)(n - 1));
+                    if (__Usual.__InexactEquals(uElement, x)) {
+                        nFound = n;
                         break;
                     }
                     nCount--;
                 }
             }
-            return num2;
+            return nFound;
         }
         public static string TypeString(uint nType) {
             string result;
@@ -444,66 +424,57 @@ namespace VulcanRTFuncs {
             throw Error.ArgumentError("VULCANRTFUNCS.FUNCTIONS:ABS", "u", 1, SR.GetString("ArgNotNumeric"), new __Array(new __Usual[] { u }));
         }
         public static double Bin2Real8(string c) {
-            double result;
-            double num = 0;
+            double nValue = 0;
             if (c.Length >= 8) {
                 // Only the low byte of each of the first 8 characters is used, in machine byte
                 // order. Shorter strings give 0.
                 byte[] buffer = new byte[] { (byte)(c[0] & 0xff), (byte)(c[1] & 0xff), (byte)(c[2] & 0xff), (byte)(c[3] & 0xff), (byte)(c[4] & 0xff), (byte)(c[5] & 0xff), (byte)(c[6] & 0xff), (byte)(c[7] & 0xff) };
-                num = BitConverter.ToDouble(buffer, 0);
+                nValue = BitConverter.ToDouble(buffer, 0);
             }
-            result = num;
-            return result;
+            return nValue;
         }
         public static bool VODBFLock() {
-            bool flag;
-            bool flag2 = false;
-            RDDBase base2 = VulcanRTFuncs.Functions.CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBFLOCK");
-            if (base2 != null) {
-                RDDBase expr_12 = base2;
+            bool lOk = false;
+            RDDBase oRDD = VulcanRTFuncs.Functions.CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBFLOCK");
+            if (oRDD != null) {
                 // The driver object is held under a monitor during the lock call so that
                 // concurrent lock requests on the same area are serialised.
-                Monitor.Enter(expr_12);
+                Monitor.Enter(oRDD);
                 try {
                     DBLOCKINFO dblockinfo = default;
                     dblockinfo.fResult = false;
                     dblockinfo.uiMethod = DBLOCKINFO.LockMethod.File;
-                    base2.Lock(ref dblockinfo);
-                    flag2 = dblockinfo.fResult;
+                    oRDD.Lock(ref dblockinfo);
+                    lOk = dblockinfo.fResult;
                 } finally {
-                    Monitor.Exit(expr_12);
+                    Monitor.Exit(oRDD);
                 }
             }
-            flag = flag2;
-            return flag;
+            return lOk;
         }
         public static bool VODBUseArea(bool lNew, _RDDLIST rddList, string cName, string cAlias, bool lShare, bool lReadOnly) {
-            bool flag;
             if (rddList.atomRddName.Length <= 0) {
-                VulcanRTFuncs.Functions.SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBUSEAREA", 0x3ed, "rddList", 2);
+                VulcanRTFuncs.Functions.SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBUSEAREA", (uint)SubCodes.EDB_USE, "rddList", 2);
                 return false;
             }
             // Only the last driver in the list is used to open the area.
-            flag = VODBUseArea(lNew, rddList.atomRddName[rddList.uiRddCount - 1], cName, cAlias, lShare, lReadOnly);
-            return flag;
+            return VODBUseArea(lNew, rddList.atomRddName[rddList.uiRddCount - 1], cName, cAlias, lShare, lReadOnly);
         }
         public static bool VODBUseArea(bool lNew, string rddName, string cName, string cAlias, bool lShare, bool lReadOnly) {
-            bool flag;
             Type theType = Functions.FindRddType(rddName);
             if (theType == null) {
-                Functions.SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBUSEAREA", 0x3f7, "rddName", 3, new __Array(new __Usual[] { (__Usual)rddName }));
+                Functions.SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBUSEAREA", (uint)SubCodes.EDB_RDDNOTFOUND, "rddName", 3, new __Array(new __Usual[] { (__Usual)rddName }));
                 return false;
             }
-            flag = VODBUseArea(lNew, theType, cName, cAlias, lShare, lReadOnly);
-            return flag;
+            return VODBUseArea(lNew, theType, cName, cAlias, lShare, lReadOnly);
         }
         public static bool VODBUseArea(bool lNew, Type rddType, string cName, string cAlias, bool lShare, bool lReadOnly) {
-            bool flag;
+            bool lOk;
             if (String.IsNullOrEmpty(cName)) {
-                VulcanRTFuncs.Functions.SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBUSEAREA", 0x3ed, "cName", 3);
+                VulcanRTFuncs.Functions.SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBUSEAREA", (uint)SubCodes.EDB_USE, "cName", 3);
                 return false;
             }
-            flag = true;
+            lOk = true;
             // NetErr is reset before the open so that a later check reflects only this call.
             VulcanRTFuncs.Functions.NetErr(false);
             cName = cName.Trim();
@@ -513,8 +484,8 @@ namespace VulcanRTFuncs {
                     // extension. A path with invalid characters makes the call fail.
                     cAlias = Path.GetFileNameWithoutExtension(cName);
                 } catch (ArgumentException) {
-                    Functions.SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBUSEAREA", 0x3ed, "cName", 3);
-                    flag = false;
+                    Functions.SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBUSEAREA", (uint)SubCodes.EDB_USE, "cName", 3);
+                    lOk = false;
                 }
             }
             if (lNew) {
@@ -522,59 +493,57 @@ namespace VulcanRTFuncs {
                 // nothing is opened.
                 uint area = Vulcan.RDD.RDDBase.FindEmptyArea(true);
                 if (area > Vulcan.RDD.RDDBase.MaxWorkareas) {
-                    flag = false;
+                    lOk = false;
                 } else {
                     State.CurrentWorkarea = area;
                 }
             }
-            if (flag) {
+            if (lOk) {
                 // Whatever occupied the target area is closed before the driver instance is
                 // created and the alias is checked, so the area's own old alias does not count as
                 // taken.
                 Vulcan.RDD.RDDBase.CloseArea(State.CurrentWorkarea);
-                RDDBase base2 = Functions.CreateRddInstance(rddType);
-                if (base2 == null) {
-                    Functions.SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBUSEAREA", 0x406, "rddType", 3, new __Array(new __Usual[] { new __Usual((object)rddType) }));
-                    flag = false;
+                RDDBase oRDD = Functions.CreateRddInstance(rddType);
+                if (oRDD == null) {
+                    Functions.SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBUSEAREA", (uint)SubCodes.EDB_DRIVERLOAD, "rddType", 3, new __Array(new __Usual[] { new __Usual((object)rddType) }));
+                    lOk = false;
                 } else {
                     if (!VulcanRTFuncs.Functions.AliasIsFree(cAlias)) {
-                        VulcanRTFuncs.Functions.SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBUSEAREA", 0x3f3, "cAlias", 4, new __Array(new __Usual[] { (__Usual)cAlias }));
-                        flag = false;
+                        VulcanRTFuncs.Functions.SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBUSEAREA", (uint)SubCodes.EDB_DUPALIAS, "cAlias", 4, new __Array(new __Usual[] { (__Usual)cAlias }));
+                        lOk = false;
                     } else {
                         cAlias = cAlias.ToUpperInvariant();
-                        DBOPENINFO info2 = new DBOPENINFO();
+                        DBOPENINFO openInfo = new DBOPENINFO();
                         uint currentWorkarea = State.CurrentWorkarea;
                         // The name is split into base and extension for the driver, so "cust.dbf"
                         // becomes "cust" and ".dbf".
-                        info2.sName = Path.ChangeExtension(cName, null);
-                        info2.sExt = Path.GetExtension(cName);
-                        info2.fShared = lShare;
-                        info2.fReadOnly = lReadOnly;
-                        info2.sAlias = cAlias;
-                        info2.uiArea = currentWorkarea;
+                        openInfo.sName = Path.ChangeExtension(cName, null);
+                        openInfo.sExt = Path.GetExtension(cName);
+                        openInfo.fShared = lShare;
+                        openInfo.fReadOnly = lReadOnly;
+                        openInfo.sAlias = cAlias;
+                        openInfo.uiArea = currentWorkarea;
                         // The area is registered under the alias before Open is called. If either
                         // step fails, the driver is disposed and the slot is cleared again so that
                         // no half-open area remains.
-                        flag = Vulcan.RDD.RDDBase.SetArea(currentWorkarea, cAlias, base2);
-                        if (flag) {
-                            flag = base2.Open(info2);
+                        lOk = Vulcan.RDD.RDDBase.SetArea(currentWorkarea, cAlias, oRDD);
+                        if (lOk) {
+                            lOk = oRDD.Open(openInfo);
                         }
-                        if (!flag) {
-                            base2.Dispose();
+                        if (!lOk) {
+                            oRDD.Dispose();
                             Vulcan.RDD.RDDBase.SetArea(currentWorkarea, (string)null, (RDDBase)null);
                         }
                     }
                 }
             }
-            return flag;
+            return lOk;
         }
         public static bool IsClassOf(string cName, string cSuperName) {
-            bool flag;
-            Type type = Functions.__FindClass(cName);
-            Type type2 = Functions.__FindClass(cSuperName);
+            Type classType = Functions.__FindClass(cName);
+            Type superType = Functions.__FindClass(cSuperName);
             // A class counts as a class of itself. If either name is unknown, the result is false.
-            flag = (((type != null) && (type2 != null)) && ((type == type2) || type.IsSubclassOf(type2)));
-            return flag;
+            return (((classType != null) && (superType != null)) && ((classType == superType) || classType.IsSubclassOf(superType)));
         }
         public static uint AtCLine2(string cSearch, string cTarget) {
             return Functions.AtCLine(cSearch, cTarget);
@@ -583,13 +552,12 @@ namespace VulcanRTFuncs {
             return FieldBlock((string)sFieldName);
         }
         public static bool EmptyField(int n) {
-            bool flag = false;
-            bool flag2;
+            bool lEmpty = false;
             // When an empty-record check already says true, the byte scan is skipped.
             if (Used()) {
-                flag = EmptyRecord();
+                lEmpty = EmptyRecord();
             }
-            if (!flag) {
+            if (!lEmpty) {
                 byte[] buffer = VODBRecordGet();
                 __Array sc = DBStruct();
                 uint pos = 1;
@@ -600,45 +568,42 @@ namespace VulcanRTFuncs {
                     // Column 2 of each structure row is the field length.
                     pos += (uint)sc.__GetElement(new int[] { (int)i - 1, 2 });
                 }
-                uint num4 = pos + (uint)sc.__GetElement(new int[] { n - 1, 2 }) - 1;
-                flag = true;
+                uint nEnd = pos + (uint)sc.__GetElement(new int[] { n - 1, 2 }) - 1;
+                lEmpty = true;
                 // The field counts as empty only if every byte in the scanned range is a space
                 // (0x20).
-                for (uint j = pos; j <= num4; j++) {
+                for (uint j = pos; j <= nEnd; j++) {
                     if (buffer[j] != 0x20) {
-                        flag = false;
+                        lEmpty = false;
                         break;
                     }
                 }
             }
-            flag2 = flag;
-            return flag2;
+            return lEmpty;
         }
         public static Codeblock FieldWBlock(string cFieldName, uint dwArea) {
-            Codeblock codeblock;
-            Codeblock block2 = null;
-            bool flag;
-            uint num2 = 0;
+            Codeblock cbField = null;
+            bool lFound;
+            uint nPos = 0;
             if (String.IsNullOrEmpty(cFieldName)) {
-                flag = false;
+                lFound = false;
             } else {
                 // An unknown field name gives position 0, and then no block is returned.
-                num2 = FieldPos((string)cFieldName, dwArea);
-                flag = num2 != 0;
+                nPos = FieldPos((string)cFieldName, dwArea);
+                lFound = nPos != 0;
             }
-            if (flag) {
+            if (lFound) {
                 // The block reads the field when it is called with NIL and writes it otherwise.
                 // The area and the field number are fixed when the block is compiled.
-                block2 = VulcanRTFuncs.Functions.MCompile($"{{|SetVal| IIF( SetVal == NIL, __FieldGetWaNum({dwArea},{num2.ToString()}), __FieldSetWaNum({dwArea},{num2.ToString()},SetVal) ) }}");
+                cbField = VulcanRTFuncs.Functions.MCompile($"{{|SetVal| IIF( SetVal == NIL, __FieldGetWaNum({dwArea},{nPos.ToString()}), __FieldSetWaNum({dwArea},{nPos.ToString()},SetVal) ) }}");
             }
-            codeblock = block2;
-            return codeblock;
+            return cbField;
         }
         public static uint FSize() {
             return (uint)FileSearch.FSize();
         }
         public static __Usual Val(string str) {
-            __Usual usual;
+            __Usual uValue;
             // Null, empty and unmatched input all give 0, never an error.
             if (String.IsNullOrEmpty(str)) {
                 return 0;
@@ -676,9 +641,9 @@ namespace VulcanRTFuncs {
                     try {
                         // Integers that do not fit in Int32 fall back to a float with 0 decimals
                         // instead of failing.
-                        usual = (__Usual)Convert.ToInt32(str);
+                        uValue = (__Usual)Convert.ToInt32(str);
                     } catch (OverflowException) {
-                        usual = (__Usual)new __VOFloat(double.Parse(str), 0);
+                        uValue = (__Usual)new __VOFloat(double.Parse(str), 0);
                     }
                 } else if (match.Groups["dec"].Success) {
                     uint sep = SetDecimalSep();
@@ -692,68 +657,66 @@ namespace VulcanRTFuncs {
                     int decPos = str.Length - str.IndexOf((char)sep) - 1;
                     if (decPos < 0 || decPos >= str.Length)
                         decPos = (int)SetDecimal();
-                    usual = (__Usual)new __VOFloat(double.Parse(str), decPos);
+                    uValue = (__Usual)new __VOFloat(double.Parse(str), decPos);
                 } else if (match.Groups["hex"].Success) {
                     str = match.Groups[0].Value;
-                    usual = (__Usual)Convert.ToUInt32(str, 16);
+                    uValue = (__Usual)Convert.ToUInt32(str, 16);
                 } else { //bin
                     str = match.Groups["bin"].Value;
-                    usual = (__Usual)Convert.ToUInt32(str, 2);
+                    uValue = (__Usual)Convert.ToUInt32(str, 2);
                 }
             } else {
-                usual = 0;
+                uValue = 0;
             }
-            return usual;
+            return uValue;
         }
         [ClipperCallingConvention(new string[] { "cFile1", "cFile2", "cDriver", "lNew", "cAlias" })]
         public static bool _DBCreate(params __Usual[] a) {
-            __Usual usual = default, cFile2 = default, usual3 = default, usual4 = default, usual5 = default;
+            __Usual cFile = default, cStructFile = default, cDriver = default, lNew = default, cAlias = default;
             if ((a != null) && (a.Length > 0)) {
-                usual = a[0];
+                cFile = a[0];
                 if (a.Length > 1) {
-                    cFile2 = a[1];
+                    cStructFile = a[1];
                     if (a.Length > 2) {
-                        usual3 = a[2];
+                        cDriver = a[2];
                         if (a.Length > 3) {
-                            usual4 = a[3];
+                            lNew = a[3];
                             if (a.Length > 4) {
-                                usual5 = a[4];
+                                cAlias = a[4];
                             }
                         }
                     }
                 }
             }
-            bool flag;
-            __Usual usual6;
-            uint num2;
-            uint num3;
-            __Usual usual7;
+            __Usual uError;
+            uint nRecords;
+            uint nRow;
+            __Usual uOldErrorBlock;
             __Array sArray;
-            int num = 0;
-            VulcanRTFuncs.Functions.Default(ref usual4, false);
+            VulcanRTFuncs.Functions.Default(ref lNew, false);
             // Unless a new area is requested, whatever is open in the current area is closed
             // first.
-            if (Used() && !((bool)usual4)) {
+            if (Used() && !((bool)lNew)) {
                 DBCloseArea();
             }
             // A break block is installed for the duration so that errors raised inside the
-            // sequence reach the catch below. The previous block is kept in usual7, is called with
+            // sequence reach the catch below. The previous block is kept in uOldErrorBlock, is called with
             // the error, and is restored afterwards.
-            usual7 = (__Usual)VulcanRTFuncs.Functions.__ErrorBlockNoWarning(new Codeblocks.BreakBlock());
+            uOldErrorBlock = (__Usual)VulcanRTFuncs.Functions.__ErrorBlockNoWarning(new Codeblocks.BreakBlock());
             try {
                 CompilerServices.EnterBeginSequence();
                 try {
-                    if (VulcanRTFuncs.Functions.Empty(cFile2)) {
+                    if (VulcanRTFuncs.Functions.Empty(cStructFile)) {
                         // With no structure file, a structure-extended table is created with the
                         // four fields FIELD_NAME, FIELD_TYPE, FIELD_LEN and FIELD_DEC. Its lNew is
                         // always false.
-                        VulcanRTFuncs.Functions.DBCreate(usual, (__Usual)new __Array(new __Usual[] { (__Usual)new __Array(new __Usual[] { (__Usual)"FIELD_NAME", (__Usual)"C", (__Usual)10, (__Usual)0 }), (__Usual)new __Array(new __Usual[] { (__Usual)"FIELD_TYPE", (__Usual)"C", (__Usual)1, (__Usual)0 }), (__Usual)new __Array(new __Usual[] { (__Usual)"FIELD_LEN", (__Usual)"N", (__Usual)3, (__Usual)0 }), (__Usual)new __Array(new __Usual[] { (__Usual)"FIELD_DEC", (__Usual)"N", (__Usual)3, (__Usual)0 }) }), usual3, (__Usual)false, usual5);
+                        VulcanRTFuncs.Functions.DBCreate(cFile, (__Usual)new __Array(new __Usual[] { (__Usual)new __Array(new __Usual[] { (__Usual)"FIELD_NAME", (__Usual)"C", (__Usual)10, (__Usual)0 }), (__Usual)new __Array(new __Usual[] { (__Usual)"FIELD_TYPE", (__Usual)"C", (__Usual)1, (__Usual)0 }), (__Usual)new __Array(new __Usual[] { (__Usual)"FIELD_LEN", (__Usual)"N", (__Usual)3, (__Usual)0 }), (__Usual)new __Array(new __Usual[] { (__Usual)"FIELD_DEC", (__Usual)"N", (__Usual)3, (__Usual)0 }) }), cDriver, (__Usual)false, cAlias);
                     } else {
-                        VulcanRTFuncs.Functions.DBUseArea(new __Usual[] { usual4, usual3, cFile2 });
+                        VulcanRTFuncs.Functions.DBUseArea(new __Usual[] { lNew, cDriver, cStructFile });
                         sArray = new __Array(new __Usual[0]);
                         // The record count is read before the table is scanned and closed, because
                         // the packing loop below uses it as its upper bound.
-                        num2 = VulcanRTFuncs.Functions.LastRec();
+                        nRecords = VulcanRTFuncs.Functions.LastRec();
                         VulcanRTFuncs.Functions.VODBGoTop();
                         while (VulcanRTFuncs.Functions.EOF() == false) {
                             __Array element = new __Array(new __Usual[0]);
@@ -768,49 +731,48 @@ namespace VulcanRTFuncs {
                         // be opened in this work area. When lNew was set, the selection then goes
                         // back to area 0.
                         VulcanRTFuncs.Functions.VODBCloseArea();
-                        if ((bool)usual4) {
-                            VulcanRTFuncs.Functions.VODBSetSelect(num);
+                        if ((bool)lNew) {
+                            VulcanRTFuncs.Functions.VODBSetSelect(0);
                         }
-                        for (num3 = 1; num3 <= num2; num3++) {
+                        for (nRow = 1; nRow <= nRecords; nRow++) {
                             // Each row is { name, type, len, dec }, so the zero-based index 1 is
                             // the type and index 3 is the decimals. The loop runs to the record
                             // count taken before the scan, which assumes one array row was added
                             // per record.
-                            if ((sArray.__GetElement(new int[] { (int)num3 - 1, 1 }) == (__Usual)"C") && (sArray.__GetElement(new int[] { (int)num3 - 1, 3 }) != (__Usual)0)) {
+                            if ((sArray.__GetElement(new int[] { (int)nRow - 1, 1 }) == (__Usual)"C") && (sArray.__GetElement(new int[] { (int)nRow - 1, 3 }) != (__Usual)0)) {
                                 // For character fields with a nonzero decimal count, the length
                                 // and the decimals are packed into one value as length + decimals
                                 // * 256, so a field of length 10 with 2 decimals is passed on as
                                 // 522. Lengths above 255 can be described this way, since the
                                 // structure file's length column holds only 3 digits.
-                                sArray.__SetElement(sArray.__GetElement(new int[] { (int)num3 - 1, 2 }) + (sArray.__GetElement(new int[] { (int)num3 - 1, 3 }) * (__Usual)0x100), new int[] { (int)num3 - 1, 2 });
+                                sArray.__SetElement(sArray.__GetElement(new int[] { (int)nRow - 1, 2 }) + (sArray.__GetElement(new int[] { (int)nRow - 1, 3 }) * (__Usual)0x100), new int[] { (int)nRow - 1, 2 });
                             }
                         }
-                        VulcanRTFuncs.Functions.DBCreate(usual, (__Usual)sArray, usual3, usual4, usual5);
+                        VulcanRTFuncs.Functions.DBCreate(cFile, (__Usual)sArray, cDriver, lNew, cAlias);
                     }
                 } finally {
                     CompilerServices.ExitBeginSequence();
                 }
             } catch (Exception exception) {
-                object obj4 = exception;
-                if (obj4 is RuntimeWrappedException) {
-                    obj4 = ((RuntimeWrappedException)exception).WrappedException;
+                object oException = exception;
+                if (oException is RuntimeWrappedException) {
+                    oException = ((RuntimeWrappedException)exception).WrappedException;
                 }
-                if (obj4 is VulcanWrappedException) {
-                    obj4 = ((VulcanWrappedException)obj4).value;
-                } else if ((!(obj4 is Error)) && (obj4 is Exception)) {
-                    obj4 = Error._WrapRawException((Exception)obj4);
+                if (oException is VulcanWrappedException) {
+                    oException = ((VulcanWrappedException)oException).value;
+                } else if ((!(oException is Error)) && (oException is Exception)) {
+                    oException = Error._WrapRawException((Exception)oException);
                 }
-                usual6 = new __Usual(obj4);
+                uError = new __Usual(oException);
                 if (VulcanRTFuncs.Functions.Used()) {
                     VulcanRTFuncs.Functions.VODBCloseArea();
                 }
-                ((Error)__Usual.ToObject(usual6)).FuncSym = new __Symbol("_DBCREATE");
-                VulcanRTFuncs.Functions.Eval(usual7, new __Usual[] { usual6 });
+                ((Error)__Usual.ToObject(uError)).FuncSym = new __Symbol("_DBCREATE");
+                VulcanRTFuncs.Functions.Eval(uOldErrorBlock, new __Usual[] { uError });
             }
-            VulcanRTFuncs.Functions.__ErrorBlockNoWarning((Codeblock)usual7);
+            VulcanRTFuncs.Functions.__ErrorBlockNoWarning((Codeblock)uOldErrorBlock);
             // The result is whether an area ended up open, not whether each step succeeded.
-            flag = VulcanRTFuncs.Functions.Used();
-            return flag;
+            return VulcanRTFuncs.Functions.Used();
         }
         [Obsolete("'StrEvaluate()' is not supported", true)]
         public static string StrEvaluate(string s) {
