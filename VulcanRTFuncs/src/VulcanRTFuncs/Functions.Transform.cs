@@ -1130,19 +1130,19 @@ namespace VulcanRTFuncs
 		[ClipperCallingConvention(new string[] { "xOrder", "cOrdBag" })]
 		public static int OrdKeyCount(params __Usual[] a)
 		{
-			__Usual u1 = default, u2 = default;
+			__Usual xOrder = default, cOrdBag = default;
 			if (a != null && a.Length > 0)
 			{
-				u1 = a[0];
+				xOrder = a[0];
 				if (a.Length > 1)
 				{
-					u2 = a[1];
+					cOrdBag = a[1];
 				}
 			}
 
 			// The arguments are passed as bag then order, the reverse of this function's own
 			// order, matching DBOrderInfo(info, bag, order, new value).
-			return (int)DBOrderInfo((__Usual)26, u2, u1, __Usual._NIL);
+			return (int)DBOrderInfo((__Usual)(int)Vulcan.RDD.DBOrderInfo.KEYCOUNT, cOrdBag, xOrder, __Usual._NIL);
 		}
 
 		/// <summary>Retrieve a repeated character string of a specified length.</summary>
@@ -1197,22 +1197,22 @@ namespace VulcanRTFuncs
 		[ClipperCallingConvention(new string[] { "nOldPointer", "uBLOB" })]
 		public static __Usual BLOBDirectPut(params __Usual[] a)
 		{
-			__Usual u1 = default, u2 = default;
+			__Usual nOldPointer = default, uBLOB = default;
 			if (a != null && a.Length > 0)
 			{
-				u1 = a[0];
+				nOldPointer = a[0];
 				if (a.Length > 1)
 				{
-					u2 = a[1];
+					uBLOB = a[1];
 				}
 			}
 
 			// Both values travel to the driver as one two-element object array.
 			object[] aValues = new object[2];
-			aValues[0] = __Usual.ToObject(u1);
-			aValues[1] = __Usual.ToObject(u2);
+			aValues[0] = __Usual.ToObject(nOldPointer);
+			aValues[1] = __Usual.ToObject(uBLOB);
 			__Usual uValues = new __Usual((object)aValues);
-			return DBInfo((__Usual)214, uValues);
+			return DBInfo((__Usual)(int)Vulcan.RDD.DBInfo.DBI_BLOB_DIRECT_PUT, uValues);
 		}
 
 		/// <summary>Get or set information about an index order.</summary>
@@ -1229,20 +1229,20 @@ namespace VulcanRTFuncs
 		[ClipperCallingConvention(new string[] { "nOrdinal", "cBagName", "uOrder", "xNewVal" })]
 		public static __Usual DBOrderInfo(params __Usual[] a)
 		{
-			__Usual u1 = default, u2 = default, u3 = default, u4 = default;
+			__Usual nOrdinal = default, cBagName = default, uOrder = default, xNewVal = default;
 			bool lEval = false;
 			if (a != null && a.Length > 0)
 			{
-				u1 = a[0];
+				nOrdinal = a[0];
 				if (a.Length > 1)
 				{
-					u2 = a[1];
+					cBagName = a[1];
 					if (a.Length > 2)
 					{
-						u3 = a[2];
+						uOrder = a[2];
 						if (a.Length > 3)
 						{
-							u4 = a[3];
+							xNewVal = a[3];
 						}
 					}
 				}
@@ -1250,42 +1250,42 @@ namespace VulcanRTFuncs
 
 			// A bag name that is not a string becomes "". An empty order name becomes NIL, so it
 			// is not looked up as a name.
-			if (!IsString(u2))
+			if (!IsString(cBagName))
 			{
-				u2 = (__Usual)"";
+				cBagName = (__Usual)"";
 			}
-			if (IsString(u3))
+			if (IsString(uOrder))
 			{
-				if (Len(u3) == 0)
+				if (Len(uOrder) == 0)
 				{
-					u3 = __Usual._NIL;
+					uOrder = __Usual._NIL;
 				}
 			}
 			// Code 38 is served as code 2, and the string that comes back is then compiled and
 			// evaluated. An empty string comes back as NIL instead.
-			if (u1 == (__Usual)38)
+			if (nOrdinal == (__Usual)38)
 			{
 				lEval = true;
-				u1 = (__Usual)2;
+				nOrdinal = (__Usual)(int)Vulcan.RDD.DBOrderInfo.EXPRESSION;
 			}
-			VODBOrderInfo((uint)u1, (string)u2, u3, ref u4);
+			VODBOrderInfo((uint)nOrdinal, (string)cBagName, uOrder, ref xNewVal);
 
 			if (lEval)
 			{
-				if (IsString(u4))
+				if (IsString(xNewVal))
 				{
-					if (Len(u4) == 0)
+					if (Len(xNewVal) == 0)
 					{
-						u4 = __Usual._NIL;
+						xNewVal = __Usual._NIL;
 					}
 					else
 					{
-						u4 = Evaluate((string)u4);
+						xNewVal = Evaluate((string)xNewVal);
 					}
 				}
 			}
 
-			return u4;
+			return xNewVal;
 		}
 
 		/// <summary>Find the numeric position of the first byte of a line in a memo string.</summary>
@@ -1370,21 +1370,21 @@ namespace VulcanRTFuncs
 		public static bool VODBInfo(uint kInfoType, ref __Usual retVal)
 		{
 			RDDBase oRDD;
-			bool flag = false;
+			bool lOk = false;
 			oRDD = RDDBase.CurrentWorkarea;
 			if (oRDD == null)
 			{
 				// With no open workarea, codes 3 and 7 give 0 and code 4 gives an empty date, and
 				// these count as success. Every other code records an error and returns FALSE.
-				if (kInfoType == 3 || kInfoType == 7)
+				if (kInfoType == (uint)Vulcan.RDD.DBInfo.DBI_GETHEADERSIZE || kInfoType == (uint)Vulcan.RDD.DBInfo.DBI_GETRECSIZE)
 				{
 					retVal = (__Usual)0;
-					flag = true;
+					lOk = true;
 				}
-				else if (kInfoType == 4)
+				else if (kInfoType == (uint)Vulcan.RDD.DBInfo.DBI_LASTUPDATE)
 				{
 					retVal = (__Usual)new __VODate(0L);
-					flag = true;
+					lOk = true;
 				}
 				else
 				{
@@ -1410,18 +1410,18 @@ namespace VulcanRTFuncs
 					// without calling Info().
 					if (kInfoType == 103)
 					{
-						flag = true;
+						lOk = true;
 						object oList = new Vulcan._RDDLIST(oRDD);
 						retVal = new __Usual(oList);
 					}
 					else
 					{
-						flag = oRDD.Info((Vulcan.RDD.DBInfo)kInfoType, ref oValue);
+						lOk = oRDD.Info((Vulcan.RDD.DBInfo)kInfoType, ref oValue);
 						retVal = new __Usual(oValue);
 					}
 				}
 			}
-			return flag;
+			return lOk;
 		}
 
 		/// <summary>Fill array elements of an array with a given value, optionally starting and ending at a specific position.</summary>

@@ -17,7 +17,6 @@ using RuntimeState = Vulcan.Runtime.State;
 namespace VulcanRTFuncs
 {
     /// <include file="VulcanRTFuncs.xml" path="doc/Functions/*" />
-	[StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
 	[CompilerGlobalScope]
 	public sealed partial class Functions
 	{
@@ -335,7 +334,7 @@ namespace VulcanRTFuncs
 			{
 				// Throw an exception, because the workarea alias is unknown
 
-                throw Error.VODBError(1U, 1010U, new __Array(new __Usual[] {@alias}));
+                throw Error.VODBError(ErrorCode.Base_Argument, (uint)SubCodes.EDB_BADALIAS, new __Array(new __Usual[] {@alias}));
 			}
 			
 			functionReturnValue = result;
@@ -378,53 +377,53 @@ namespace VulcanRTFuncs
         {
             object oResult = null;
             uint i;
-            uint j = 1U;
-            bool l;
-            uint m = 0U;
-            uint fldCnt = 0U;
+            uint nItem = 1U;
+            bool lCompatible;
+            uint nDstField = 0U;
+            uint nSrcField = 0U;
             DBFFIELD fieldSrc;
             DBFFIELD fieldDst;
 
             src.Info(Vulcan.RDD.DBInfo.DBI_FCOUNT, ref oResult);
-            fldCnt = Convert.ToUInt32(oResult);
+            nSrcField = Convert.ToUInt32(oResult);
             dst.Info(Vulcan.RDD.DBInfo.DBI_FCOUNT, ref oResult);
-            m = Convert.ToUInt32(oResult);
+            nDstField = Convert.ToUInt32(oResult);
             // The copy counts as structure-preserving only if the caller's item count equals both
             // field counts. Set dbti.uiItemCount before calling, because it is read here and
             // overwritten at the end.
-            l = dbti.uiItemCount == fldCnt & fldCnt == m;
+            lCompatible = dbti.uiItemCount == nSrcField & nSrcField == nDstField;
             for (i = 1U; i <= lpfn.uiFieldCount; i++)
             {
-                // fldCnt and m now switch from field counts to the 1-based positions of the named
+                // nSrcField and nDstField now switch from field counts to the 1-based positions of the named
                 // field. FieldIndex leaves 0 when the name is missing.
-                src.FieldIndex(lpfn.lpbName[(int) (i - 1U)], ref fldCnt);
-                dst.FieldIndex(lpfn.lpbName[(int) (i - 1U)], ref m);
-                // A name missing from either side clears the flag and adds no transfer entry, so j
+                src.FieldIndex(lpfn.lpbName[(int) (i - 1U)], ref nSrcField);
+                dst.FieldIndex(lpfn.lpbName[(int) (i - 1U)], ref nDstField);
+                // A name missing from either side clears the flag and adds no transfer entry, so nItem
                 // does not advance.
-                if (fldCnt == 0U | m == 0U)
+                if (nSrcField == 0U | nDstField == 0U)
                 {
-                    l = false;
+                    lCompatible = false;
                 }
                 else
                 {
                     // Entries are packed from slot 0 and store 0-based field numbers. For example,
                     // a field at position 3 in the source and 5 in the target is stored as 2 and
                     // 4. lpTransItems needs room for at least uiFieldCount entries.
-                    dbti.lpTransItems[(int) (j - 1U)].uiSource = fldCnt - 1U;
-                    dbti.lpTransItems[(int) (j - 1U)].uiDest = m - 1U;
-                    j++;
+                    dbti.lpTransItems[(int) (nItem - 1U)].uiSource = nSrcField - 1U;
+                    dbti.lpTransItems[(int) (nItem - 1U)].uiDest = nDstField - 1U;
+                    nItem++;
                     // Once the flag is false, field structures are no longer compared. The loop
                     // still continues so that the transfer list is complete.
-                    if (l)
+                    if (lCompatible)
                     {
-                        src.FieldInfo(fldCnt - 1U, Vulcan.RDD.DBFieldInfo.DBS_STRUCT, ref oResult);
+                        src.FieldInfo(nSrcField - 1U, Vulcan.RDD.DBFieldInfo.DBS_STRUCT, ref oResult);
                         fieldSrc = (DBFFIELD)oResult;
-                        dst.FieldInfo(m - 1U, Vulcan.RDD.DBFieldInfo.DBS_STRUCT, ref oResult);
+                        dst.FieldInfo(nDstField - 1U, Vulcan.RDD.DBFieldInfo.DBS_STRUCT, ref oResult);
                         fieldDst = (DBFFIELD)oResult;
                         // The flag stays true only while each field has the same position on both
                         // sides and the same type. For example, source 2 with target 3 breaks it
                         // even if the types match.
-                        l = fldCnt == m && fieldSrc.SameTypeAs(fieldDst);
+                        lCompatible = nSrcField == nDstField && fieldSrc.SameTypeAs(fieldDst);
                     }
 
                 }
@@ -433,8 +432,8 @@ namespace VulcanRTFuncs
 
             // The item count is rewritten to the number of names found on both sides, which can be
             // fewer than uiFieldCount.
-            dbti.uiItemCount = j - 1U;
-            return l;
+            dbti.uiItemCount = nItem - 1U;
+            return lCompatible;
         }
 
 		public static uint DBGetSelect()
