@@ -14,7 +14,6 @@ namespace VulcanRTFuncs
     {
         internal static __Usual FormatNumber(double xd, uint nSize, uint nDec)
         {
-            __Usual res;
             string cNum = "";
             // The en-US number format is fetched once and reused, so the decimal separator is
             // always '.' whatever the thread culture is.
@@ -37,9 +36,7 @@ namespace VulcanRTFuncs
                 cNum = xd.ToString("0", (IFormatProvider)CachedNumberFormat);
             }
 
-            res = (__Usual)cNum;
-
-            return res;
+            return (__Usual)cNum;
         }
 
         /// <summary>Gets the character associated with the specified character code</summary>
@@ -103,9 +100,9 @@ namespace VulcanRTFuncs
         /// </returns>
         public static uint SetTimeSep(uint n)
         {
-            uint dw = State.TimeSep;
+            uint nOldSep = State.TimeSep;
             State.TimeSep = n;
-            return dw;
+            return nOldSep;
         }
 
         /// <summary>__Run function</summary>
@@ -173,7 +170,7 @@ namespace VulcanRTFuncs
                 // both return false without raising.
                 if (string.IsNullOrEmpty(cAlias) || (oChild = GetAreaByAlias(cAlias)) == null)
                 {
-                    SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBSETRELATION", 1004u, "cAlias", 1u, new __Array(new __Usual[] { (__Usual)cAlias }));
+                    SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBSETRELATION", (uint)SubCodes.EDB_SETRELATION, "cAlias", 1u, new __Array(new __Usual[] { (__Usual)cAlias }));
                 }
                 else
                 {
@@ -644,7 +641,7 @@ namespace VulcanRTFuncs
                 if (nPos == 0)
                 {
                     VODBSetSelect((int)wOldArea);
-                    throw Error.VODBError(1u, 1009u, new __Array(new __Usual[] { (__Usual)symField }));
+                    throw Error.VODBError(ErrorCode.Base_Argument, (uint)SubCodes.EDB_FIELDNAME, new __Array(new __Usual[] { (__Usual)symField }));
                 }
                 uReturn = FieldPut(new __Usual[] { (__Usual)nPos, uValue });
             }
@@ -852,10 +849,10 @@ namespace VulcanRTFuncs
             // NIL and omitted arguments are both ignored by the IsNumeric checks.
             int nPCount = a != null ? a.Length : 0;
 
-            __Array aRetr;
+            __Array aSource;
             if (IsArray(uSource))
             {
-                aRetr = (__Array)uSource;
+                aSource = (__Array)uSource;
             }
             else
             {
@@ -872,7 +869,7 @@ namespace VulcanRTFuncs
             }
             // Get Defaults
             int nLow;
-            int nHigh = aRetr.Length;
+            int nHigh = aSource.Length;
             // An empty source copies nothing, and the target is returned unchanged.
             if (nHigh > 0)
             {
@@ -886,11 +883,11 @@ namespace VulcanRTFuncs
                         // clamped to the length.
                         if (nLow < 0)
                         {
-                            nLow = aRetr.Length;
+                            nLow = aSource.Length;
                         }
                         else
                         {
-                            nLow = Math.Min(nLow, aRetr.Length);
+                            nLow = Math.Min(nLow, aSource.Length);
                         }
                     }
                 }
@@ -931,7 +928,7 @@ namespace VulcanRTFuncs
                 {
                     for (int nCount = nLow; nCount <= nHigh && nTarget <= nTargetHigh; nCount++)
                     {
-                        aDest.__SetElement(aRetr.__GetElement(nCount - 1), nTarget++ - 1);
+                        aDest.__SetElement(aSource.__GetElement(nCount - 1), nTarget++ - 1);
                         // Copying stops once the target is full. Elements beyond its end are never
                         // written.
                         if (nTarget > nTargetHigh)
@@ -944,7 +941,7 @@ namespace VulcanRTFuncs
                 {
                     for (int nCount = nLow; nCount >= nHigh && nTarget <= nTargetHigh; nCount--)
                     {
-                        aDest.__SetElement(aRetr.__GetElement(nCount - 1), nTarget++ - 1);
+                        aDest.__SetElement(aSource.__GetElement(nCount - 1), nTarget++ - 1);
                         if (nTarget > nTargetHigh)
                         {
                             break;
@@ -1010,7 +1007,7 @@ namespace VulcanRTFuncs
         {
             // uCobFilter(1), cFilter(2)
 
-            bool lRetr = false;
+            bool lOk = false;
             RDDBase oWorkArea = CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBSETFILTER");
             if (oWorkArea != null)
             {
@@ -1020,17 +1017,17 @@ namespace VulcanRTFuncs
                 filterInfo.itmCobExpr = ConvertToCodeBlock((__Usual)uCobFilter);
                 // The code block is test-evaluated before it is installed, so a filter that fails
                 // is never set on the work area.
-                lRetr = TestCompileFilter(oWorkArea, uCobFilter);
-                if (!lRetr)
+                lOk = TestCompileFilter(oWorkArea, uCobFilter);
+                if (!lOk)
                 {
-                    SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBSETFILTER", 1012u);
+                    SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBSETFILTER", (uint)SubCodes.EDB_SETFILTER);
                 }
                 else
                 {
                     oWorkArea.SetFilter(filterInfo);
                 }
             }
-            return lRetr;
+            return lOk;
         }
 
         /// <summary>CharMix function</summary>
@@ -1285,8 +1282,8 @@ namespace VulcanRTFuncs
             // The arguments are copied as plain objects.
             oRuntimeError.Clear();
             oRuntimeError.SubSystem = "DBCMD";
-            oRuntimeError.Severity = 2u;
-            oRuntimeError.GenCode = 1u;
+            oRuntimeError.Severity = ErrorSeverityLevel.Severe;
+            oRuntimeError.GenCode = ErrorCode.Base_Argument;
             oRuntimeError.SubCode = subcode;
             oRuntimeError.Arg = argName;
             oRuntimeError.ArgNum = argNum;
@@ -1312,7 +1309,7 @@ namespace VulcanRTFuncs
         {
             // Ordinal 7 is passed to DBOrderInfo with an empty bag name to ask for the bag name of
             // this order.
-            return DBOrderInfo(new __Usual[] { (__Usual)7, (__Usual)"", (__Usual)uOrder });
+            return DBOrderInfo(new __Usual[] { (__Usual)(int)Vulcan.RDD.DBOrderInfo.BAGNAME, (__Usual)"", (__Usual)uOrder });
         }
 
         /// <summary>Select function</summary>
@@ -1351,9 +1348,7 @@ namespace VulcanRTFuncs
         /// </returns>
         public static string DiskName()
         {
-            string cs;
-            cs = CurDrive();
-            return cs;
+            return CurDrive();
         }
 
         /// <summary>VODBOrdListAdd function</summary>
@@ -1373,7 +1368,7 @@ namespace VulcanRTFuncs
                 NetErr(false);
                 if (string.IsNullOrEmpty(cOrdBag))
                 {
-                    SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBORDLISTADD", 1008u, "cOrdBag", 1u, new __Array(new __Usual[] { (__Usual)cOrdBag }));
+                    SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBORDLISTADD", (uint)SubCodes.EDB_ORDLISTADD, "cOrdBag", 1u, new __Array(new __Usual[] { (__Usual)cOrdBag }));
                 }
                 else
                 {

@@ -19,7 +19,7 @@ public sealed partial class Functions
     {
         // Missing arguments take the defaults below. lShare defaults to the opposite of
         // SetExclusive(), and xDriver to the current default RDD.
-        Boolean __Tmp;
+        Boolean lOk;
         __Usual lNew = default(__Usual);
         __Usual xDriver = default(__Usual);
         __Usual cName = default(__Usual);
@@ -57,14 +57,14 @@ public sealed partial class Functions
             // existing one.
             if (!Empty(aStru))
             {
-                __Tmp = DBCreate(cName, aStru, ATail(aHidden), lNew, cAlias, cDelim, true);
+                lOk = DBCreate(cName, aStru, ATail(aHidden), lNew, cAlias, cDelim, true);
             }
             else
             {
-                __Tmp = VODBUseArea((Boolean)lNew, aCl, (String)cName, (String)cAlias, (Boolean)lShare, (Boolean)lReadOnly);
+                lOk = VODBUseArea((Boolean)lNew, aCl, (String)cName, (String)cAlias, (Boolean)lShare, (Boolean)lReadOnly);
             }
         
-            if (__Tmp)  
+            if (lOk)  
                 break ;
             // The error handler receives the attempt number. A return of 1 asks for another try;
             // anything else ends the loop and returns false.
@@ -72,7 +72,7 @@ public sealed partial class Functions
                 break;
             nTry++;
         }
-        return __Tmp;
+        return lOk;
     }
     #endregion 
 	#region FOpen()
@@ -779,13 +779,13 @@ public sealed partial class Functions
 		}
 		else
 		{
-			StringBuilder sTopaz = new StringBuilder(sRet);
+			StringBuilder sbField = new StringBuilder(sRet);
 			if (bAutoLen)
 			{
 				// In automatic mode every leading space goes, so the result has no fixed width.
-				while (sTopaz[0] == (char)32) // ' '
+				while (sbField[0] == ' ')
 				{
-					sTopaz.Remove(0,1);
+					sbField.Remove(0,1);
 				}
 			}
 			else
@@ -794,20 +794,20 @@ public sealed partial class Functions
 				// first other character. A removed '-' is remembered so it can be put back.
 				while (bPositive && uiWholeLen > uiLen)
 				{
-					if (sTopaz[0] == (char)32) // ' ' (space)
+					if (sbField[0] == ' ')
 					{
-						sTopaz.Remove(0,1);
+						sbField.Remove(0,1);
 						uiWholeLen--;
 					}
-					else if (sTopaz[0] == (char)45)// '-'
+					else if (sbField[0] == '-')
 					{
 						bNegative = true;
-						sTopaz.Remove(0,1);
+						sbField.Remove(0,1);
 						uiWholeLen--;
 					}
-					else if (sTopaz[0] == (char)43)// '+'
+					else if (sbField[0] == '+')
 					{
-						sTopaz.Remove(0,1);
+						sbField.Remove(0,1);
 						uiWholeLen--;
 					}
 					else
@@ -822,7 +822,7 @@ public sealed partial class Functions
 				// there is no room left to put the '-' back.
 				if (!bPositive)
 				{
-					sTopaz.Insert(0,'-');
+					sbField.Insert(0,'-');
 				}
 				else
 				{
@@ -833,14 +833,14 @@ public sealed partial class Functions
 						return FormatFloatField(voflSource, uiLen, uiDec-1);	// push out length
 					}
 					// we couldn't push it out, so we need to have a bunch of asterisks.
-					StringBuilder sTemp2 = new StringBuilder();
-					return sTemp2.Insert(0,"*",(int)uiLen).ToString();
+					StringBuilder sbStars = new StringBuilder();
+					return sbStars.Insert(0,"*",(int)uiLen).ToString();
 				}
 			}
 
 			// The result is at most uiLen characters; a shorter text is returned as is, without
 			// padding.
-			sRet = sTopaz.ToString(0, Math.Min((int)uiLen , sTopaz.Length));
+			sRet = sbField.ToString(0, Math.Min((int)uiLen , sbField.Length));
 		}
 		return sRet;
 	}
@@ -1169,7 +1169,7 @@ public sealed partial class Functions
 	public static __Usual
 	BLOBRootLock()
 	{
-		return DBInfo(212);
+		return DBInfo((int)Vulcan.RDD.DBInfo.DBI_BLOB_ROOT_LOCK);
 	}
 	#endregion DBLock
 
@@ -1435,9 +1435,9 @@ public sealed partial class Functions
             {
                 Error oDbCreateError = new Error();
                 oDbCreateError.SubSystem = "DBCMD";
-                oDbCreateError.GenCode = 1;
-                oDbCreateError.SubCode = 1035;
-                oDbCreateError.Severity = 2;
+                oDbCreateError.GenCode = ErrorCode.Base_Argument;
+                oDbCreateError.SubCode = (uint)SubCodes.EDB_NOFIELDS;
+                oDbCreateError.Severity = ErrorSeverityLevel.Severe;
                 oDbCreateError.CanDefault = false;
                 oDbCreateError.CanRetry = false;
                 oDbCreateError.CanSubstitute = false;
@@ -1474,14 +1474,14 @@ public sealed partial class Functions
             // Non-Exception throws and VulcanWrappedException values are unwrapped, and other raw
             // exceptions are wrapped in Error, so the handler receives an object tagged with
             // DBJOIN.
-            Object x = (e is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)e).WrappedException : e;
-            if (x is VulcanWrappedException) x = ((VulcanWrappedException)x).value; else if (!(x is Error) && x is Exception) x = Error._WrapRawException((Exception)x);
+            Object oError = (e is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)e).WrappedException : e;
+            if (oError is VulcanWrappedException) oError = ((VulcanWrappedException)oError).value; else if (!(oError is Error) && oError is Exception) oError = Error._WrapRawException((Exception)oError);
 
-            __Usual foo = new __Usual(x);
-            ((Error)Vulcan.__Usual.ToObject(foo)).FuncSym = new Vulcan.__Symbol("DBJOIN");
+            __Usual uError = new __Usual(oError);
+            ((Error)Vulcan.__Usual.ToObject(uError)).FuncSym = new Vulcan.__Symbol("DBJOIN");
             // The caller's error block handles the error; its result is not used, and execution
             // continues with the cleanup below.
-            Eval(oldError, foo);
+            Eval(oldError, uError);
         }
 
         __ErrorBlockNoWarning((Codeblock)oldError);
@@ -1598,7 +1598,7 @@ public sealed partial class Functions
 			// ptrRet.
 			if (nPos < 1)
 			{
-				SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBBLOBINFO", 1017, "nPos", 2, new __Array(new __Usual[] { nPos }));
+				SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBBLOBINFO", (uint)SubCodes.EDB_FIELDINDEX, "nPos", 2, new __Array(new __Usual[] { nPos }));
 			}
 			else
 			{
