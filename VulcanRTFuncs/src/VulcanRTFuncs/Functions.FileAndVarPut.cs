@@ -578,7 +578,7 @@ public sealed partial class Functions
     [ClipperCallingConvention(new string[] { "cOrdBag", "uOrder" })]
     public static Boolean OrdListAdd(params __Usual[] __VaArgs__)
     {
-        Boolean Ret;
+        Boolean lOk;
         __Usual cOrdBag = default(__Usual);
         __Usual uOrder = default(__Usual);
         if (__VaArgs__ != null && __VaArgs__.Length > 0)
@@ -588,15 +588,15 @@ public sealed partial class Functions
 
 
         // Arguments that were not passed stay NIL.
-        Ret = VODBOrdListAdd((String)cOrdBag, uOrder);
-        if (!Ret)
+        lOk = VODBOrdListAdd((String)cOrdBag, uOrder);
+        if (!lOk)
         {
             // On failure, the error handler's return value converted to Boolean becomes the
             // result.
-            Ret = (Boolean)DoError("ORDLISTADD");
+            lOk = (Boolean)DoError("ORDLISTADD");
         }
 
-        return Ret;
+        return lOk;
 
     }
 

@@ -44,10 +44,8 @@ namespace VulcanRTFuncs {
             return lOk;
         }
         public unsafe static void* GetNatDllHandle() {
-            void* result;
             // This gives the module handle of the assembly that contains Error.
-            result = (void*)(IntPtr)Marshal.GetHINSTANCE(typeof(Error).Module);
-            return result;
+            return (void*)(IntPtr)Marshal.GetHINSTANCE(typeof(Error).Module);
         }
         public static uint Occurs3(string cSearch, string cTarget, uint nOffSet) {
             uint result;
@@ -78,18 +76,14 @@ namespace VulcanRTFuncs {
             return result;
         }
         public static int RGB(byte red, byte green, byte blue) {
-            int result;
             // The bytes are packed as 0x00BBGGRR. For example, RGB(1,2,3) = 0x030201.
-            result = ((blue << 0x10) | ((green << 8) | red));
-            return result;
+            return ((blue << 0x10) | ((green << 8) | red));
         }
         internal static Codeblock __ErrorBlockNoWarning() {
-            Codeblock result;
             if (CurrentErrorBlock == null) {
                 CurrentErrorBlock = new DefErrorBlock();
             }
-            result = CurrentErrorBlock;
-            return result;
+            return CurrentErrorBlock;
         }
         internal static Codeblock __ErrorBlockNoWarning(Codeblock cbNew) {
             // ErrorBlock() is read before the swap so that the previous block can be returned and
@@ -99,15 +93,13 @@ namespace VulcanRTFuncs {
             return oldBlock;
         }
         public static __Usual _SendClassParams(object o, string cName, __Array args) {
-            __Usual result;
             int count = args.Count;
             __Usual[] usualArray = new __Usual[count];
             // Arguments are copied one by one into a zero-based array for __Send.
             for (int i = 1; i <= count; i++) {
                 usualArray[i - 1] = args.__GetElement(i - 1);
             }
-            result = __Send(o, cName, usualArray);
-            return result;
+            return __Send(o, cName, usualArray);
         }
         public static bool DBGoBottom() {
             bool lOk = VODBGoBottom();
@@ -132,9 +124,7 @@ namespace VulcanRTFuncs {
         }
         [Obsolete("'_GetFirstParam()' is not supported", true)]
         public unsafe static __Usual _GetFirstParam(ref void* pptrStart, void* ptrFirst, uint dwTypeFirst, uint dwType) {
-            __Usual result;
-            result = __Usual._NIL;
-            return result;
+            return __Usual._NIL;
         }
         public static __Array AEval(__Array aArray, Codeblock cbBlock) {
             __Array result;
@@ -191,7 +181,6 @@ namespace VulcanRTFuncs {
             return result;
         }
         public static string ErrString(uint uiMsg) {
-            string result;
             string str = "";
             // Message numbers above 0x3B map to the unknown-error resource. The comparison goes
             // through int, so values with the top bit set are treated as negative and take the
@@ -201,13 +190,10 @@ namespace VulcanRTFuncs {
             } else {
                 str = "RT_MSG_ERR_" + uiMsg.ToString();
             }
-            result = SR.GetString(str);
-            return result;
+            return SR.GetString(str);
         }
         public static string GetAMExt() {
-            string result;
-            result = State.AMExt;
-            return result;
+            return State.AMExt;
         }
         [Obsolete("'UnregisterKid()' is not supported", true)]
         public static void UnRegisterKid(object o) {
@@ -245,16 +231,12 @@ namespace VulcanRTFuncs {
             return lValid;
         }
         public static DialogResult ErrorDialog(Exception e) {
-            DialogResult result;
             ErrorDialog dialog = new ErrorDialog(e);
-            result = dialog.ShowDialog();
-            return result;
+            return dialog.ShowDialog();
         }
         public static DialogResult ErrorDialog(string txt) {
-            DialogResult result;
             ErrorDialog dialog = new ErrorDialog(txt);
-            result = dialog.ShowDialog();
-            return result;
+            return dialog.ShowDialog();
         }
         public static bool VODBClearRelation() {
             bool lOk = false;
@@ -274,10 +256,8 @@ namespace VulcanRTFuncs {
             return Functions.LateBoundGet(oObject, sInstanceVar, true);
         }
         public static uint MakeDWord(ushort wLow, ushort wHigh) {
-            uint result;
             // For example, MakeDWord(0x1234, 0xABCD) = 0xABCD1234.
-            result = (uint)((wHigh << 16) | wLow);
-            return result;
+            return (uint)((wHigh << 16) | wLow);
         }
         public static uint RAt2(string cSearch, string cTarget) {
             return Functions.RAt(cSearch, cTarget);
@@ -290,8 +270,7 @@ namespace VulcanRTFuncs {
         }
         [Obsolete("'InCollect()' is not supported and always returns FALSE")]
         public static bool InCollect() {
-            bool result = false;
-            return result;
+            return false;
         }
         public static ushort Bin2W(string c) {
             return (ushort)VulcanRTFuncs.Functions.Bin2I(c);
@@ -309,16 +288,12 @@ namespace VulcanRTFuncs {
             return (uint)(Environment.TickCount * 10);
         }
         public static bool SetScience(bool l) {
-            bool result;
             bool science = State.Science;
             State.Science = l;
-            result = science;
-            return result;
+            return science;
         }
         public static bool SetScience() {
-            bool result;
-            result = State.Science;
-            return result;
+            return State.Science;
         }
         internal static uint ScanArrayForValue2(__Array a, __Usual x, uint nStart, uint nCount, uint nSize) {
             uint n;
@@ -355,7 +330,6 @@ namespace VulcanRTFuncs {
             return nFound;
         }
         public static string TypeString(uint nType) {
-            string result;
             string str = "";
             if (nType == 0) {
                 str = "NIL";
@@ -406,11 +380,9 @@ namespace VulcanRTFuncs {
             } else {
                 str = "UNKNOWN";
             }
-            result = str;
-            return result;
+            return str;
         }
         public static __Usual Abs(__Usual u) {
-            __Usual result;
             switch (u.UsualType) {
                 case Vulcan.UsualType.INT64:
                     return (__Usual)Math.Abs((long)u);
@@ -776,9 +748,7 @@ namespace VulcanRTFuncs {
         }
         [Obsolete("'StrEvaluate()' is not supported", true)]
         public static string StrEvaluate(string s) {
-            string result;
-            result = s;
-            return result;
+            return s;
         }
         #endregion
     }

@@ -270,7 +270,6 @@ namespace VulcanRTFuncs
 
         public static string __CavoStr(uint resid)
         {
-            string functionReturnValue = null;
             string resname = "";
             string resValue = "";
             // Resource ids are mapped to names through the enum. An id with no member gives a null
@@ -294,14 +293,12 @@ namespace VulcanRTFuncs
                     resValue = ": canot load string resource '" + resname + "'";
                 }
             }
-            functionReturnValue = resValue;
-            return functionReturnValue;
+            return resValue;
         }
 
 		[DebuggerStepThrough]
 		public static __Usual __FieldGetWa(string @alias, string fieldName)
 		{
-			__Usual functionReturnValue = default(__Usual);
 			uint selectedWA;
 			uint currentWA;
 			__Usual result;
@@ -337,9 +334,7 @@ namespace VulcanRTFuncs
                 throw Error.VODBError(ErrorCode.Base_Argument, (uint)SubCodes.EDB_BADALIAS, new __Array(new __Usual[] {@alias}));
 			}
 			
-			functionReturnValue = result;
-			
-			return functionReturnValue;
+			return result;
 		}
 
         public static __Array ClassTree(object o)
@@ -350,8 +345,7 @@ namespace VulcanRTFuncs
         public static uint MBSLen(string c)
         {
             // This counts UTF-16 characters, not bytes, and a null string throws.
-            uint functionReturnValue = (uint)c.Length;
-            return functionReturnValue;
+            return (uint)c.Length;
         }
 
 		public static bool VODBGoBottom()
@@ -450,7 +444,6 @@ namespace VulcanRTFuncs
 
 		public static __Array MethodListClass(string c)
 		{
-			__Array functionReturnValue = default(__Array);
             Type ovClass;
             __Array result = default(__Array);
 
@@ -460,8 +453,7 @@ namespace VulcanRTFuncs
 			{
                 result = GetMethodNames(ovClass);
 			}
-			functionReturnValue = result;
-			return functionReturnValue;
+			return result;
 		}
 
 		public static uint RAt(string cSearch, string cTarget)
@@ -489,7 +481,6 @@ namespace VulcanRTFuncs
 
         internal static __Array CloneArray(__Array a, bool lShallow)
 		{
-			__Array functionReturnValue = default(__Array);
 			__Array result = default(__Array);
 			int i;
 			int cnt;
@@ -521,17 +512,14 @@ namespace VulcanRTFuncs
 				}
 			}
 			
-			functionReturnValue = result;
-			
-			return functionReturnValue;
+			return result;
 		}
 
         public static int AbsLong(int n)
         {
             // For int.MinValue, Math.Abs throws OverflowException because the positive value does
             // not fit.
-            int functionReturnValue = System.Math.Abs(n);
-            return functionReturnValue;
+            return System.Math.Abs(n);
         }
 
         public static __Usual MExec(Codeblock macro)
