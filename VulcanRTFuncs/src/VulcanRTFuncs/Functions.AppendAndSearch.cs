@@ -49,9 +49,9 @@ public sealed partial class Functions {
             bool RESULT = false;
             bool lAnsi = false;
             uint uiArea = 0;
-            uint employeeArea = 0;
+            uint uiSourceArea = 0;
             __Array aFields;
-            __Array aParams;
+            __Array aSourceStruct;
             uint uiFieldCount;
             // SetAnsi() with no argument reads the current setting. It is restored from lAnsi on
             // every exit path after the try.
@@ -87,13 +87,13 @@ public sealed partial class Functions {
                     // Opening the source switches the current work area to it. That is why the
                     // source's own field list and structure are read right after this call.
                     DBUseArea(true, cDriver, cFile, __UniqueAlias(((string)cFile)), true, true, __Usual._NIL, __Usual._NIL, acRDDs);
-                    // A non-zero employeeArea marks that the source area was opened, and both the
+                    // A non-zero uiSourceArea marks that the source area was opened, and both the
                     // normal path and the catch use it to decide whether to close it. It is still
                     // 0 if the failure happens before DBUseArea returns.
-                    employeeArea = VODBGetSelect();
+                    uiSourceArea = VODBGetSelect();
                     acFields = new __Array();
                     uiFieldCount = FCount();
-                    aParams = DBStruct();
+                    aSourceStruct = DBStruct();
                     {
                         var ui = (uint)(1);
                         for (; ui <= uiFieldCount; ui++) {
@@ -101,20 +101,20 @@ public sealed partial class Functions {
                         }
                     }
                     // ANSI mode is switched on only when it was off before and the source driver
-                    // reports info ordinal 25 as true.
-                    if ((!lAnsi) && ((bool) DBInfo(25))) {
+                    // reports DBI_ISANSI as true.
+                    if ((!lAnsi) && ((bool) DBInfo((int) Vulcan.RDD.DBInfo.DBI_ISANSI))) {
                         SetAnsi(true);
                     }
                     // The second pass narrows the target-matched fields to those that also exist
-                    // in the source, using the source structure in aParams.
-                    aFields = __DBFLEDIT(aFields, ((__Array)acFields), aParams);
+                    // in the source, using the source structure in aSourceStruct.
+                    aFields = __DBFLEDIT(aFields, ((__Array)acFields), aSourceStruct);
                     if (!(Empty(aFields))) {
                         // DBTrans is given the target area number, and fields absent from either
                         // table are skipped. When no common field remains, RESULT stays false and
                         // no records are moved.
                         RESULT = DBTrans(uiArea, aFields, cbForCondition, cbWhileCondition, nNext, nRecord, lRest);
                     }
-                    if (employeeArea != 0) {
+                    if (uiSourceArea != 0) {
                         DBCloseArea();
                     }
                     // Reselects the target area so the caller's selection is the same after the
@@ -125,30 +125,29 @@ public sealed partial class Functions {
                     Vulcan.Internal.CompilerServices.ExitBeginSequence();
                 }
             }
-            catch (System.Exception __vcExceptionVar) {
+            catch (System.Exception exception) {
                 // Unwraps non-Exception throwables and VulcanWrappedException values, and wraps
                 // plain .NET exceptions as Error. After this, ToObject(oErr) can be cast to Error
                 // below.
-                object __vcSwitchVar3 = ((__vcExceptionVar is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)(__vcExceptionVar)).WrappedException : __vcExceptionVar);
-                object ex;
-                if (__vcSwitchVar3 is  VulcanWrappedException) {
-                    VulcanWrappedException __vcSwitchVarWhere0 = (VulcanWrappedException) __vcSwitchVar3;
-                    ex = __vcSwitchVarWhere0.value;
+                object oThrown = ((exception is System.Runtime.CompilerServices.RuntimeWrappedException) ? ((System.Runtime.CompilerServices.RuntimeWrappedException)(exception)).WrappedException : exception);
+                object oError;
+                if (oThrown is  VulcanWrappedException) {
+                    VulcanWrappedException oWrapped = (VulcanWrappedException) oThrown;
+                    oError = oWrapped.value;
                 }
-                else if (!(__vcSwitchVar3 is  Error) && __vcSwitchVar3 is  System.Exception) {
-                    System.Exception __vcSwitchVarWhere1 = (System.Exception) __vcSwitchVar3;
-                    ex = Error._WrapRawException(__vcSwitchVarWhere1);
+                else if (!(oThrown is  Error) && oThrown is  System.Exception) {
+                    System.Exception oRawException = (System.Exception) oThrown;
+                    oError = Error._WrapRawException(oRawException);
                 }
                 else {
-                    ex = __vcSwitchVar3;
+                    oError = oThrown;
                 }
-                object oException = ex;
-                __Usual oErr = new __Usual(oException);
+                __Usual oErr = new __Usual(oError);
                 // The source area has to be current before DBCloseArea, because the failure may
                 // have happened while either area was selected. As on the normal path, the
                 // original area is selected again afterwards.
-                if (employeeArea != 0) {
-                    VODBSetSelect((int) (employeeArea));
+                if (uiSourceArea != 0) {
+                    VODBSetSelect((int) (uiSourceArea));
                     DBCloseArea();
                 }
                 VODBSetSelect((int) (uiArea));
@@ -167,22 +166,21 @@ public sealed partial class Functions {
         /// </summary>
         internal static uint FindInArrayRange(__Array acPositions, __Usual uiValue, uint uiStart, uint uiCount, uint uiSize) {
             uint uiPosition = (uint)(0);
-            uint uiRetVal;
             __Usual uiTest;
-            uint ui2;
+            uint uiPos;
             if (uiStart < uiSize) {
                 {
-                    ui2 = uiStart;
+                    uiPos = uiStart;
                     for (; ; ) {
-                        if (ui2 > uiSize) {
+                        if (uiPos > uiSize) {
                             break;
                         }
                         if (uiCount != 0) {
-                            // Positions are 1-based, so the element index is ui2 - 1; a uiStart of
+                            // Positions are 1-based, so the element index is uiPos - 1; a uiStart of
                             // 0 in the downward branch would read index -1.
-                            uiTest = acPositions.__GetElement((int) ((int)ui2 - 1));
+                            uiTest = acPositions.__GetElement((int) ((int)uiPos - 1));
                             if (uiTest == uiValue) {
-                                uiPosition = (uint)(ui2);
+                                uiPosition = (uint)(uiPos);
                                 break;
                             }
                             // uiCount limits how many elements are compared, not the distance
@@ -193,21 +191,21 @@ public sealed partial class Functions {
                         else {
                             break;
                         }
-                        ui2 += 1;
+                        uiPos += 1;
                     }
                 }
             }
             else {
                 {
-                    ui2 = uiStart;
+                    uiPos = uiStart;
                     for (; ; ) {
-                        if (ui2 < uiSize) {
+                        if (uiPos < uiSize) {
                             break;
                         }
                         if (uiCount != 0) {
-                            uiTest = acPositions.__GetElement((int) ((int)ui2 - 1));
+                            uiTest = acPositions.__GetElement((int) ((int)uiPos - 1));
                             if (uiTest == uiValue) {
-                                uiPosition = (uint)(ui2);
+                                uiPosition = (uint)(uiPos);
                                 break;
                             }
                             uiCount--;
@@ -215,14 +213,13 @@ public sealed partial class Functions {
                         else {
                             break;
                         }
-                        // ui2 is unsigned, so stepping below 1 wraps to a huge value. The loop
+                        // uiPos is unsigned, so stepping below 1 wraps to a huge value. The loop
                         // therefore relies on the uiSize bound or on uiCount reaching 0 to stop.
-                        ui2 -= 1;
+                        uiPos -= 1;
                     }
                 }
             }
-            uiRetVal = uiPosition;
-            return uiRetVal;
+            return uiPosition;
         }
         /// <summary>
         /// Builds a time string from hours, minutes and seconds. The unsigned values are cast to
@@ -447,9 +444,9 @@ public sealed partial class Functions {
 #pragma warning disable 219
             string RESULT;
             __Usual cbName = default(__Usual);
-            // Field info ordinal 1 asks for the name. A missing field yields "" rather than an
+            // DBS_NAME asks for the name. A missing field yields "" rather than an
             // error.
-            if (!(VODBFieldInfo((uint) (1), dwPos, ref cbName))) {
+            if (!(VODBFieldInfo((uint) Vulcan.RDD.DBFieldInfo.DBS_NAME, dwPos, ref cbName))) {
                 cbName = "";
             }
             RESULT = (string) cbName;
@@ -467,8 +464,8 @@ public sealed partial class Functions {
                     cSourceFile = a[1];
                 }
             }
-            // Info ordinal 218 takes both arguments packed into one object array.
-            RESULT = DBInfo(218, new __Usual((object) new object[] {__Usual.ToObject(nOldPointer), __Usual.ToObject(cSourceFile)}));
+            // DBI_BLOB_DIRECT_IMPORT takes both arguments packed into one object array.
+            RESULT = DBInfo((int) Vulcan.RDD.DBInfo.DBI_BLOB_DIRECT_IMPORT, new __Usual((object) new object[] {__Usual.ToObject(nOldPointer), __Usual.ToObject(cSourceFile)}));
             return RESULT;
 # pragma warning restore
         }
@@ -489,30 +486,30 @@ public sealed partial class Functions {
             string RESULT;
             StringBuilder sb;
             bool lFirst = true;
-            uint ui2;
+            uint ui;
             // sLen is the last index, so an empty string gives -1. It is compared with the
-            // unsigned ui2, and in that case the loop body never runs.
+            // unsigned ui, and in that case the loop body never runs.
             int sLen = cText.Length - (1);
             {
                 sb = new StringBuilder(cText);
                 {
-                    ui2 = 0;
+                    ui = 0;
                     for (; ; ) {
-                        if (ui2 > sLen) {
+                        if (ui > sLen) {
                             break;
                         }
-                        char c = sb[(int) ui2];
+                        char c = sb[(int) ui];
                         if (char.IsWhiteSpace(c)) {
                             lFirst = true;
                         }
                         else if (lFirst) {
-                            sb[(int) ui2] = char.ToUpper(c);
+                            sb[(int) ui] = char.ToUpper(c);
                             lFirst = false;
                         }
                         else {
-                            sb[(int) ui2] = char.ToLower(c);
+                            sb[(int) ui] = char.ToLower(c);
                         }
-                        ui2 += 1;
+                        ui += 1;
                     }
                 }
                 RESULT = sb.ToString();
@@ -545,9 +542,9 @@ public sealed partial class Functions {
             VODBRDDInfo((int) (102), ref oldVal);
             if (!(System.String.IsNullOrEmpty(cNewSetting))) {
 # pragma warning disable
-                __Usual var2 = cNewSetting;
+                __Usual uNewSetting = cNewSetting;
 # pragma warning restore
-                VODBRDDInfo((int) (102), ref var2);
+                VODBRDDInfo((int) (102), ref uNewSetting);
             }
             RetVal = (string) oldVal;
             return RetVal;
@@ -555,7 +552,7 @@ public sealed partial class Functions {
         }
         public static __Usual BLOBRootUnlock() {
 # pragma warning disable
-            return DBInfo((int) (209));
+            return DBInfo((int) Vulcan.RDD.DBInfo.DBI_BLOB_ROOT_UNLOCK);
 # pragma warning restore
         }
         /// <summary>
@@ -572,7 +569,7 @@ public sealed partial class Functions {
                     nNew = Vulcan.RDD.RDDBase.FindEmptyArea(true);
                 }
                 if (nNew > Vulcan.RDD.RDDBase.MaxWorkareas) {
-                    SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBSELECT", 1018, "nNew", 1, new __Array(nNew));
+                    SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBSELECT", (uint) SubCodes.EDB_SELECT, "nNew", 1, new __Array(nNew));
                 }
                 else {
                     State.CurrentWorkarea = nNew;
@@ -731,12 +728,12 @@ public sealed partial class Functions {
             }
             Vulcan.Runtime.ErrorInfo ei;
             // A name of NIL is allowed only when an order tag is given, in which case it becomes
-            // "". When both are NIL, subcode 1006 is raised.
+            // "". When both are NIL, subcode EDB_CREATEINDEX is raised.
             if (IsNil(cName)) {
                 if (IsNil(cOrder)) {
                     ei = _VODBErrInfoPtr();
                     ei.GenCode = 1;
-                    ei.SubCode = 1006;
+                    ei.SubCode = (uint) SubCodes.EDB_CREATEINDEX;
                     ei.Severity = 2;
                     ei.Arg = cName.ToString();
                     ei.CanDefault = true;
@@ -753,7 +750,7 @@ public sealed partial class Functions {
                 if (IsNil(cobExpr)) {
                     ei = _VODBErrInfoPtr();
                     ei.GenCode = 1;
-                    ei.SubCode = 1022;
+                    ei.SubCode = (uint) SubCodes.EDB_EXPRESSION;
                     ei.Severity = 2;
                     ei.CanDefault = true;
                     DoError("OrdCreate");
@@ -1056,10 +1053,10 @@ public sealed partial class Functions {
                 lock (wa) {
                     RESULT = wa.PutValue((nFieldPos - 1), val);
                 }
-                // Only a failure with subcode 1122 is raised as an error; any other failure is
+                // Only a failure with subcode EDB_PUTVALUE is raised as an error; any other failure is
                 // returned silently as false.
                 if (!(RESULT)) {
-                    if (State.ErrInfo.SubCode == 1122) {
+                    if (State.ErrInfo.SubCode == (uint) SubCodes.EDB_PUTVALUE) {
                         DoError("VODBFIELDPUT");
                     }
                 }

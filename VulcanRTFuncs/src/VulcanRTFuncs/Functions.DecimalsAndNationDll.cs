@@ -221,30 +221,30 @@ namespace VulcanRTFuncs
 		{
 			bool ldNeg;
 			string cFormat = "";
-			int nSparePos, nStartCount;
-			char cLeadFormat;
+			int nFracStart, nCutPos;
+			char cFirstDropped;
 			bool rounding = false;
 
 			ldNeg = xd < new __VOFloat(0d, 0, 0);
 
 			// Worked example: 12.3456 with nDec 2 formats as "12.3456" (if the text carries more
-			// digits), the point is at index 2, so nStartCount is 5. That position holds '5', so
+			// digits), the point is at index 2, so nCutPos is 5. That position holds '5', so
 			// the text is cut to "12.34" and 0.01 is added, giving 12.35 as a double.
 			cFormat = (string)FormatNumber((double)xd, 30, nDec);
 
 			if (!string.IsNullOrEmpty(cFormat))
 			{
-				nSparePos = cFormat.IndexOf('.') + 1;
-				if (nSparePos > 0)
+				nFracStart = cFormat.IndexOf('.') + 1;
+				if (nFracStart > 0)
 				{
-					nStartCount = nSparePos + (int)nDec;
-					if (nStartCount < 30 && nStartCount < cFormat.Length)
+					nCutPos = nFracStart + (int)nDec;
+					if (nCutPos < 30 && nCutPos < cFormat.Length)
 					{
-						cLeadFormat = cFormat[nStartCount];
+						cFirstDropped = cFormat[nCutPos];
 						// Only the first dropped digit decides. A digit of 5 to 9 rounds away from
 						// zero, and any later digits are ignored.
-						rounding = cLeadFormat >= '5' && cLeadFormat <= '9';
-						cFormat = cFormat.Substring(0, nStartCount);
+						rounding = cFirstDropped >= '5' && cFirstDropped <= '9';
+						cFormat = cFormat.Substring(0, nCutPos);
 					}
 				}
 			}
@@ -256,7 +256,7 @@ namespace VulcanRTFuncs
 
 			// The text is parsed with en-US rules so that '.' is read as the decimal separator
 			// whatever the current culture is.
-			double dmVersion = Convert.ToDouble(cFormat, System.Globalization.CultureInfo.GetCultureInfo("en-us").NumberFormat);
+			double dResult = Convert.ToDouble(cFormat, System.Globalization.CultureInfo.GetCultureInfo("en-us").NumberFormat);
 			double roundingAdjust = 0;
 			if (rounding)
 			{
@@ -316,12 +316,12 @@ namespace VulcanRTFuncs
 				// Negative values are adjusted downward so rounding moves away from zero. For
 				// example, -12.3456 is cut to -12.34 and becomes -12.35.
 				if (ldNeg)
-					dmVersion -= roundingAdjust;
+					dResult -= roundingAdjust;
 				else
-					dmVersion += roundingAdjust;
+					dResult += roundingAdjust;
 			}
 
-			return dmVersion;
+			return dResult;
 		}
 
 		/// <include file="Vulcan.Runtime.Xml" path="doc/IsBiDi/*" />
@@ -338,7 +338,6 @@ namespace VulcanRTFuncs
 			string cNatDLLName = "";
 			string cResourceName = "";
 			byte[] natBytes;
-			object o;
 
 			if (cNewDLL == null)
 				return false;
@@ -398,8 +397,7 @@ namespace VulcanRTFuncs
 				try
 				{
 					RES_Collation collation = new RES_Collation();
-					o = collation.GetObject(cResourceName);
-					natBytes = (byte[])o;
+					natBytes = (byte[])collation.GetObject(cResourceName);
 					// The full name as given is stored, not the upper-cased short name.
 					lRetCode = Vulcan.Runtime.State.SetNatDLL(cNewDLL, natBytes);
 				}
@@ -562,27 +560,27 @@ namespace VulcanRTFuncs
 			aReturn = new __Array(new __Usual[0]);
 			// One codeblock object is reused. Its target name is the shared fieldName, so cName
 			// must be set before each AScan.
-			Codeblock e = new Codeblocks.FieldNameBlock(fieldName);
+			Codeblock cbFieldName = new Codeblocks.FieldNameBlock(fieldName);
 
 			// Names that are not found are dropped. The output follows the order of aNames, not
 			// the order of aStruct.
 			for (uint i = 1; i <= nCount; i++)
 			{
 				fieldName.cName = (string)aNames.__GetElement((int)i - 1);
-				uint a = AScan(new __Usual[] { (__Usual)aStruct, (__Usual)e });
+				uint nPos = AScan(new __Usual[] { (__Usual)aStruct, (__Usual)cbFieldName });
 
-				if (a != 0)
+				if (nPos != 0)
 				{
 					if (lMatchFieldType)
 					{
 						// aMatch rows are indexed by position in aNames, so aMatch must line up
 						// with aNames row for row.
-						if (aMatch.__GetElement(new int[] { (int)i - 1, 1 }) == aStruct.__GetElement(new int[] { (int)a - 1, 1 }))
-							AAdd(aReturn, aStruct.__GetElement((int)a - 1));
+						if (aMatch.__GetElement(new int[] { (int)i - 1, 1 }) == aStruct.__GetElement(new int[] { (int)nPos - 1, 1 }))
+							AAdd(aReturn, aStruct.__GetElement((int)nPos - 1));
 					}
 					else
 					{
-						AAdd(aReturn, aStruct.__GetElement((int)a - 1));
+						AAdd(aReturn, aStruct.__GetElement((int)nPos - 1));
 					}
 				}
 			}
@@ -822,7 +820,7 @@ namespace VulcanRTFuncs
 		public static uint VODBRSelect(uint nPos)
 		{
 			// Returns work area number
-			uint u = 0;
+			uint nArea = 0;
 			RDDBase oRdd = CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBRSELECT");
 			// A 1-based relation position becomes 0-based. Both 0 and 1 map to position 0.
 			if (nPos != 0)
@@ -830,9 +828,9 @@ namespace VulcanRTFuncs
 
 			// With no current work area, the result stays 0.
 			if (oRdd != null)
-				oRdd.RelArea(nPos, ref u);
+				oRdd.RelArea(nPos, ref nArea);
 
-			return u;
+			return nArea;
 		}
 
 		/// <include file="VulcanRTFuncs.Chm" path="F_Strings_Bin_Functions_Bin2I/*"/>

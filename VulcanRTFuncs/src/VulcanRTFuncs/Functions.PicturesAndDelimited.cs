@@ -28,16 +28,16 @@ namespace VulcanRTFuncs
             __Usual lRest = a != null && a.Length > 7 ? a[7] : __Usual._NIL;
             UInt32 nCurr;
             UInt32 nDest = 0;
-            UInt32 dw;
-            __Array stru;
+            UInt32 nDot;
+            __Array aStruct;
             bool bResult = false;
-            __Usual oErr;
+            __Usual cbOldErr;
             __Usual e;
             bool lAnsi = SetAnsi();
             nCurr = VODBGetSelect();
-            // The previous error block is kept in oErr. It receives the error from the catch and
+            // The previous error block is kept in cbOldErr. It receives the error from the catch and
             // is reinstalled afterwards on both paths.
-            oErr = (__Usual)__ErrorBlockNoWarning((Codeblock)new Codeblocks.BreakBlock());
+            cbOldErr = (__Usual)__ErrorBlockNoWarning((Codeblock)new Codeblocks.BreakBlock());
             try
             {
                 // The finally keeps EnterBeginSequence and ExitBeginSequence paired even when an
@@ -52,8 +52,8 @@ namespace VulcanRTFuncs
                     }
                     // acFields narrows the table's structure. An empty result raises an argument
                     // error before any file is created.
-                    stru = __DBFLEDIT(DBStruct(), (__Array)acFields, null);
-                    if (Empty((__Usual)stru))
+                    aStruct = __DBFLEDIT(DBStruct(), (__Array)acFields, null);
+                    if (Empty((__Usual)aStruct))
                     {
                         object oThrow = __Usual.ToObject(BuildArgError(5u, 3u));
                         throw oThrow as Exception ?? new VulcanWrappedException(oThrow);
@@ -65,17 +65,17 @@ namespace VulcanRTFuncs
                     }
                     // A name without any dot gets ".TXT": "CUSTOMERS" becomes "CUSTOMERS.TXT",
                     // while "CUSTOMERS.CSV" is kept.
-                    dw = At(".", (string)cFile);
-                    if (Empty((__Usual)dw))
+                    nDot = At(".", (string)cFile);
+                    if (Empty((__Usual)nDot))
                     {
                         cFile += (__Usual)".TXT";
                     }
                     // This is read from the source area before DBCreate changes the selection. If
                     // ANSI mode is off but this setting is on, ANSI is switched on for the
                     // transfer and reset to lAnsi on exit.
-                    bool lOldAnsi = (bool)DBInfo(new __Usual[] { (__Usual)25 });
-                    DBCreate(new __Usual[] { cFile, (__Usual)stru, (__Usual)"DELIM", (__Usual)true, (__Usual)__UniqueAlias((string)cFile), cDelim });
-                    if (!lAnsi && lOldAnsi)
+                    bool lTableAnsi = (bool)DBInfo(new __Usual[] { (__Usual)(int)Vulcan.RDD.DBInfo.DBI_ISANSI });
+                    DBCreate(new __Usual[] { cFile, (__Usual)aStruct, (__Usual)"DELIM", (__Usual)true, (__Usual)__UniqueAlias((string)cFile), cDelim });
+                    if (!lAnsi && lTableAnsi)
                     {
                         SetAnsi(true);
                     }
@@ -83,7 +83,7 @@ namespace VulcanRTFuncs
                     // relies on. Selecting the source again fills nDest with the file's area, so
                     // DBTrans copies into it.
                     VODBSelect(nCurr, ref nDest);
-                    bResult = DBTrans(new __Usual[] { (__Usual)nDest, (__Usual)stru, cbForCondition, cbWhileCondition, nNext, nRecord, lRest });
+                    bResult = DBTrans(new __Usual[] { (__Usual)nDest, (__Usual)aStruct, cbForCondition, cbWhileCondition, nNext, nRecord, lRest });
                     // The destination is selected only so DBCloseArea closes it; the source area
                     // is then selected again.
                     VODBSetSelect((Int32)nDest);
@@ -114,9 +114,9 @@ namespace VulcanRTFuncs
                     DBCloseArea();
                 }
                 VODBSetSelect((Int32)nCurr);
-                Eval(oErr, new __Usual[] { e });
+                Eval(cbOldErr, new __Usual[] { e });
             }
-            __ErrorBlockNoWarning((Codeblock)oErr);
+            __ErrorBlockNoWarning((Codeblock)cbOldErr);
             SetAnsi(lAnsi);
             // bResult stays false when an error was handled.
             RetVal = bResult;
@@ -198,13 +198,13 @@ namespace VulcanRTFuncs
             __Usual lRest = a != null && a.Length > 7 ? a[7] : __Usual._NIL;
             UInt32 nCurr;
             UInt32 nDest;
-            UInt32 dw;
-            __Array stru;
+            UInt32 nDot;
+            __Array aStruct;
             bool bResult = false;
-            __Usual oErr;
+            __Usual cbOldErr;
             __Usual e;
             bool lAnsi = SetAnsi();
-            oErr = (__Usual)__ErrorBlockNoWarning((Codeblock)new Codeblocks.BreakBlock());
+            cbOldErr = (__Usual)__ErrorBlockNoWarning((Codeblock)new Codeblocks.BreakBlock());
             try
             {
                 Vulcan.Internal.CompilerServices.EnterBeginSequence();
@@ -213,8 +213,8 @@ namespace VulcanRTFuncs
                     // The original area is read before DBCreate, so it is still known once the
                     // file is open.
                     nCurr = VODBGetSelect();
-                    stru = __DBFLEDIT(DBStruct(), (__Array)acFields, null);
-                    if (Empty((__Usual)stru))
+                    aStruct = __DBFLEDIT(DBStruct(), (__Array)acFields, null);
+                    if (Empty((__Usual)aStruct))
                     {
                         object oThrow = __Usual.ToObject(BuildArgError(5u, 3u));
                         throw oThrow as Exception ?? new VulcanWrappedException(oThrow);
@@ -224,21 +224,21 @@ namespace VulcanRTFuncs
                         object oThrow = __Usual.ToObject(BuildArgError(7u, 1u));
                         throw oThrow as Exception ?? new VulcanWrappedException(oThrow);
                     }
-                    dw = At(".", (string)cFile);
-                    if (Empty((__Usual)dw))
+                    nDot = At(".", (string)cFile);
+                    if (Empty((__Usual)nDot))
                     {
                         cFile += (__Usual)".TXT";
                     }
-                    bool lOldAnsi = (bool)DBInfo(new __Usual[] { (__Usual)25 });
-                    DBCreate(new __Usual[] { cFile, (__Usual)stru, (__Usual)"DELIM", (__Usual)true, (__Usual)__UniqueAlias((string)cFile), cDelim, (__Usual)true });
+                    bool lTableAnsi = (bool)DBInfo(new __Usual[] { (__Usual)(int)Vulcan.RDD.DBInfo.DBI_ISANSI });
+                    DBCreate(new __Usual[] { cFile, (__Usual)aStruct, (__Usual)"DELIM", (__Usual)true, (__Usual)__UniqueAlias((string)cFile), cDelim, (__Usual)true });
                     nDest = VODBGetSelect();
-                    if (!lAnsi && lOldAnsi)
+                    if (!lAnsi && lTableAnsi)
                     {
                         SetAnsi(true);
                     }
                     // Here the delimited file is the selected area. DBTrans reads from it and
                     // appends into the original area nCurr, and DBCloseArea then closes the file.
-                    bResult = DBTrans(new __Usual[] { (__Usual)nCurr, (__Usual)stru, cbForCondition, cbWhileCondition, nNext, nRecord, lRest });
+                    bResult = DBTrans(new __Usual[] { (__Usual)nCurr, (__Usual)aStruct, cbForCondition, cbWhileCondition, nNext, nRecord, lRest });
                     DBCloseArea();
                     VODBSetSelect((Int32)nCurr);
                 }
@@ -256,11 +256,11 @@ namespace VulcanRTFuncs
                     oException = Vulcan.Error._WrapRawException((Exception)oException);
                 e = new __Usual(oException);
                 ((Vulcan.Error)__Usual.ToObject(e)).FuncSym = new __Symbol("DBAPPDELIM");
-                Eval(oErr, new __Usual[] { e });
+                Eval(cbOldErr, new __Usual[] { e });
             }
             // Restores the caller's error block and ANSI setting, whether the transfer succeeded
             // or the error block ran.
-            __ErrorBlockNoWarning((Codeblock)oErr);
+            __ErrorBlockNoWarning((Codeblock)cbOldErr);
             SetAnsi(lAnsi);
             RetVal = bResult;
             return RetVal;
@@ -300,18 +300,18 @@ namespace VulcanRTFuncs
         public static UInt32 MLCount1(string cMemo)
         {
             UInt32 RetVal;
-            UInt32 i;
-            i = 1;
+            UInt32 nLines;
+            nLines = 1;
             // Counts CR characters plus one. "a\r\nb" gives 2, an empty string gives 1 and LF-only
             // text gives 1, while a trailing CR adds a line. A null cMemo throws.
             for (int j = 0; j <= cMemo.Length - 1; j++)
             {
                 if (cMemo[j] == '\r')         // Assume CRLF
                 {
-                    i++;
+                    nLines++;
                 }
             }
-            RetVal = i;
+            RetVal = nLines;
             return RetVal;
         }
 
@@ -319,17 +319,17 @@ namespace VulcanRTFuncs
         {
             bool RetVal;
             bool lRetVal = false;
-            object o = null;
-            UInt32 j = 0;
+            object oCanPutRec = null;
+            UInt32 nField = 0;
             RDDBase oRdd = CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBSORT");
             if (oRdd != null)
             {
                 lRetVal = true;
-                RDDBase pRdd = RDDBase.GetArea(nDest);
+                RDDBase oDestRdd = RDDBase.GetArea(nDest);
                 DBSORTINFO ai = new DBSORTINFO(fNames.uiFieldCount, fSortNames.uiFieldCount);
-                ai.dbtri.lpaDest = pRdd;
+                ai.dbtri.lpaDest = oDestRdd;
                 ai.dbtri.uiItemCount = fNames.uiFieldCount;
-                if (!IsStructureCompatible(ai.dbtri, fNames, oRdd, pRdd))
+                if (!IsStructureCompatible(ai.dbtri, fNames, oRdd, oDestRdd))
                 {
                     SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBSORT", 1041u, "fNames", 1u);
                     lRetVal = false;
@@ -339,9 +339,9 @@ namespace VulcanRTFuncs
                     // The base flag is always set. The second bit is added only when the driver
                     // answers DBI_CANPUTREC with true; a failed Info call leaves it off.
                     ai.dbtri.uiFlags = 1;
-                    if (oRdd.Info(Vulcan.RDD.DBInfo.DBI_CANPUTREC, ref o))
+                    if (oRdd.Info(Vulcan.RDD.DBInfo.DBI_CANPUTREC, ref oCanPutRec))
                     {
-                        if ((bool)o)
+                        if ((bool)oCanPutRec)
                         {
                             ai.dbtri.uiFlags |= 2;
                         }
@@ -391,10 +391,10 @@ namespace VulcanRTFuncs
                                 ai.lpdbsItem[i - 1].iFlags |= 4;
                             }
                         }
-                        oRdd.FieldIndex(aSplit[0], ref j);
+                        oRdd.FieldIndex(aSplit[0], ref nField);
                         // An unknown sort field records error info and stops the loop; lRetVal is
                         // then false, so Sort is not called.
-                        if (j == 0)
+                        if (nField == 0)
                         {
                             SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBSORT", 1009u, "fSortNames", 8u, new __Array(new __Usual[] { (__Usual)fSortNames.lpbName[i - 1] }));
                             lRetVal = false;
@@ -402,7 +402,7 @@ namespace VulcanRTFuncs
                         }
                         // FieldIndex numbers fields from 1, while the sort item stores a
                         // zero-based index.
-                        ai.lpdbsItem[i - 1].iField = (int)j - 1;
+                        ai.lpdbsItem[i - 1].iField = (int)nField - 1;
                     }
                     if (lRetVal)
                     {
