@@ -16,7 +16,7 @@ namespace VulcanRTFuncs
         #region Functions
 		[Vulcan.Internal.ClipperCallingConvention(new string[] { "uCobFor", "uCobWhile", "nNext", "uRecId", "lRest" })]
 		public static System.Boolean DBLocate(params Vulcan.__Usual[] a){
-			System.Boolean c;
+			System.Boolean lOk;
 			Vulcan.__Usual uCobFor = default(Vulcan.__Usual);
 			Vulcan.__Usual uCobWhile = default(Vulcan.__Usual);
 			Vulcan.__Usual nNext = default(Vulcan.__Usual);
@@ -44,12 +44,12 @@ namespace VulcanRTFuncs
 				nNext=(__Usual)0;
 			// A failed locate goes through the error handler and its result is returned; otherwise
 			// the result is whether a record was found.
-			c=VODBLocate(uCobFor, uCobWhile, (System.Int32)(nNext), uRecId, (System.Boolean)(lRest));
-			if (!c) 
-				c=(System.Boolean)(DoError("DBLOCATE"));
+			lOk=VODBLocate(uCobFor, uCobWhile, (System.Int32)(nNext), uRecId, (System.Boolean)(lRest));
+			if (!lOk) 
+				lOk=(System.Boolean)(DoError("DBLOCATE"));
 			else
-				c=VODBFound();
-			return c;
+				lOk=VODBFound();
+			return lOk;
 		}
 		public static System.UInt32 PszLen(PszString p)
 		{
@@ -143,11 +143,11 @@ namespace VulcanRTFuncs
 		}
 		public static System.Boolean VODBCreate(System.String cName,__Array aStru,System.String rddName,Boolean lNew,System.String cAlias,System.String cDelim,System.Boolean lKeep,System.Boolean lJustOpen)
 		{
-			System.Type st = FindRddType(rddName);
-			if (st == null) 
-				SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBCREATE", 1015, "rddName", 3, new __Array(new __Usual[] { (__Usual)rddName }));
+			System.Type oRddType = FindRddType(rddName);
+			if (oRddType == null) 
+				SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBCREATE", (System.UInt32)SubCodes.EDB_RDDNOTFOUND, "rddName", 3, new __Array(new __Usual[] { (__Usual)rddName }));
 			else
-				return VODBCreate(cName, aStru, st, lNew, cAlias, cDelim, lKeep, lJustOpen);
+				return VODBCreate(cName, aStru, oRddType, lNew, cAlias, cDelim, lKeep, lJustOpen);
 			return false;
 		}
 
@@ -160,7 +160,7 @@ namespace VulcanRTFuncs
 			else if (aStru == null)
 				SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBCREATE", 1005, "aStru", 2);
 			else if (lNew && !VODBSelect(0, ref nOldWA))
-				SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBCREATE", 20, 1032);
+				SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBCREATE", 20, (System.UInt32)SubCodes.EDB_NOAREAS);
 			else			
 				lOk = true;
 
@@ -175,13 +175,13 @@ namespace VulcanRTFuncs
 			{
 				lOk = IsValidAliasName(cName, ref cAlias);
 				if (!lOk)
-					SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBCREATE", 1010, "cAlias", 5, new __Array(new __Usual[] { (__Usual)cAlias }));
+					SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBCREATE", (System.UInt32)SubCodes.EDB_BADALIAS, "cAlias", 5, new __Array(new __Usual[] { (__Usual)cAlias }));
 			}
 			if (lOk)
 			{
 				lOk = AliasIsFree(cAlias);
 				if (!lOk)
-					SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBCREATE", 1011, "cAlias", 5, new __Array(new __Usual[] { (__Usual)cAlias }));
+					SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBCREATE", (System.UInt32)SubCodes.EDB_DUPALIAS, "cAlias", 5, new __Array(new __Usual[] { (__Usual)cAlias }));
 			}
 
 			if (lOk)
@@ -189,7 +189,7 @@ namespace VulcanRTFuncs
 				var oRdd = CreateRddInstance(rddType);
 				if ((object)oRdd == null)
 				{
-					SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBCREATE", 1030, "rddType", 3, new __Array(new __Usual[] { new __Usual((object)rddType) }));
+					SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBCREATE", (System.UInt32)SubCodes.EDB_DRIVERLOAD, "rddType", 3, new __Array(new __Usual[] { new __Usual((object)rddType) }));
 					lOk = false;
 				}
 				else
@@ -441,7 +441,7 @@ namespace VulcanRTFuncs
 			System.Int32 nCurLine;
 			System.Int32 nRealPos;
 			System.Int32 i;
-			Int32	  dwREOL = 0;
+			Int32	  nLineBreak = 0;
 										
             if (! lJustCheck)
                 cLine = new StringBuilder(nLineLen);
@@ -452,7 +452,7 @@ namespace VulcanRTFuncs
 				// Ensure tab size isn't larger than line length	
 				if (nTabSize > nLineLen)
                     nTabSize = nLineLen;
-				var dOld = (Int32) dOffset;
+				var nPos = (Int32) dOffset;
 				// The line number is made zero-based, then each earlier line is skipped by its
 				// measured length, and dOffset moves forward by the same amount.
 				--nLineNum;
@@ -461,34 +461,34 @@ namespace VulcanRTFuncs
 				// result blank.
 				while (nLineNum > 0 && nCurLine != 0)
 				{
-					nCurLine = MemoLineLength(cMemo, dOld, nLineLen, nTabSize, lWrap);
-					dOld += nCurLine;
+					nCurLine = MemoLineLength(cMemo, nPos, nLineLen, nTabSize, lWrap);
+					nPos += nCurLine;
 					dOffset = dOffset + (System.UInt32) nCurLine;
 					--nLineNum;
 				}
 				// To retrieve the line
 				if (nLineNum == 0 && nCurLine != 0)
 				{
-					nCurLine = MemoLineLength(cMemo, dOld, nLineLen, nTabSize, lWrap);
+					nCurLine = MemoLineLength(cMemo, nPos, nLineLen, nTabSize, lWrap);
                     i    = 0;
                     nRealPos = 0;
                     while (i < nCurLine && nRealPos < nLineLen)
                     {
                         // i counts source characters while nRealPos counts output columns, so tabs
                         // widen the line and line ends take no column.
-                        int chr = cMemo[i + dOld];
+                        int chr = cMemo[i + nPos];
                         // A line end is taken to be two characters wide, so both are skipped
                         // together.
-                        if (IsLineBreak(cMemo, i + dOld, ref dwREOL))
+                        if (IsLineBreak(cMemo, i + nPos, ref nLineBreak))
                             i = i + 2;
                         else if (chr == '\t')
                         {
                             // A tab is expanded with spaces up to the next tab stop; e.g. at
                             // column 3 with tab size 4 it adds 1 space.
-                            var dw = NextTabStop( nRealPos,  nTabSize );
+                            var nTabStop = NextTabStop( nRealPos,  nTabSize );
 							if (! lJustCheck)
-                            	cLine.Append(' ',(dw - nRealPos));
-                            nRealPos = dw;
+                            	cLine.Append(' ',(nTabStop - nRealPos));
+                            nRealPos = nTabStop;
                             i = i + 1;
                         }
                         else
@@ -521,42 +521,39 @@ namespace VulcanRTFuncs
 		[Vulcan.Internal.ClipperCallingConvention(new string[] { "nCount" })]
 		public static System.Boolean OrdSkipUnique(params __Usual[] a)
 		{
-			System.Boolean retval;
 			Vulcan.__Usual nCount = default(Vulcan.__Usual);
 			if (a!=null && a.Length>0)
 				nCount = a[0];
-			retval = VODBOrderInfo(46, String.Empty, __Usual._NIL, ref nCount);
-			return retval;
+			return VODBOrderInfo((System.UInt32)Vulcan.RDD.DBOrderInfo.SKIPUNIQUE, String.Empty, __Usual._NIL, ref nCount);
 		}
 
 		public static __Array __RddList(__Usual xDriver)
 		{
-			__Array list = __RddList(xDriver, (__Usual)false);
-			return list;
+			return __RddList(xDriver, (__Usual)false);
 		}					  	    
 		public static __Array __RddList(__Usual xDriver, __Usual aHidden)
 		{
 			const System.UInt32 Array_ = 5;
 			const System.UInt32 String_ = 7;
 			__Array aDriver = null;
-			System.UInt32 _type;
+			System.UInt32 nType;
 			bool lAddDbfCdx = false;
             if (IsArray(xDriver))
-                _type = Array_;
+                nType = Array_;
             else if (IsString(xDriver))
             {
                 if (((string)xDriver).Length == 0)
                     xDriver = (__Usual)RDDSetDefault(new __Usual[0]);
-                _type = String_;
+                nType = String_;
             }
             else
             {
                 xDriver = (__Usual)RDDSetDefault(new __Usual[0]);
-                _type = String_;
+                nType = String_;
             }
-			if (_type == Array_)
+			if (nType == Array_)
                 aDriver = (__Array) xDriver;
-            else if (_type == String_)
+            else if (nType == String_)
             {
                 aDriver = new __Array(new __Usual[0]);
 				bool lAddDbf;
@@ -589,8 +586,8 @@ namespace VulcanRTFuncs
             // Drivers in aHidden are added after the main list, in their own order.
             if (UsualType(aHidden) == Array_)
             {
-                System.UInt32 dw = ALen((__Array) aHidden);
-                for (System.UInt32 i = 1; i <= dw; i++)
+                System.UInt32 nHidden = ALen((__Array) aHidden);
+                for (System.UInt32 i = 1; i <= nHidden; i++)
                     AAdd(aDriver, ((__Array) aHidden).__GetElement((int)i - 1));
             }
             return aDriver;
@@ -727,19 +724,19 @@ namespace VulcanRTFuncs
 		{
 			System.UInt32 nLen = 0;
             System.UInt32 dwLen;
-            System.UInt32 dw = 0;
+            System.UInt32 dwPos = 0;
             if (pszC != new PszString((string)null))
             {
                 dwLen = PszLen(pszC);
-                while (dw < dwLen)
+                while (dwPos < dwLen)
                 {
-                    byte b = pszC[dw];
+                    byte b = pszC[dwPos];
                     // Bytes in these ranges are treated as lead bytes, so together with the next
                     // byte they count as one character.
                     if ((b >= 129 && b <= 159) || (b >= 224 && b <= 252))
-                        dw += 2;
+                        dwPos += 2;
                     else
-                        dw++;
+                        dwPos++;
     			    nLen++;
                 }
             }
@@ -748,7 +745,7 @@ namespace VulcanRTFuncs
 
 		public static System.Int32 RecSize()
 		{
-			return (Int32) DBInfo(new __Usual [] { (__Usual)7 });
+			return (Int32) DBInfo(new __Usual [] { (__Usual)(int)Vulcan.RDD.DBInfo.DBI_GETRECSIZE });
 		}
 		public static System.String WorkDir()
 		{
@@ -898,12 +895,12 @@ namespace VulcanRTFuncs
 		[Obsolete("'ErrorBlock()' is not supported")]
 		public static Codeblock ErrorBlock(Codeblock cbNew)
 		{
-			Codeblock c;
+			Codeblock cbOld;
 			// The old block is read before the new one is stored, so the default block is created
 			// if none was set.
-			c = ErrorBlock();
+			cbOld = ErrorBlock();
 			CurrentErrorBlock = cbNew;
-			return c;
+			return cbOld;
 		}
 		public static System.String GetNatDll()
 		{

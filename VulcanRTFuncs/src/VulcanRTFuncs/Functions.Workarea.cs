@@ -31,15 +31,13 @@ namespace VulcanRTFuncs
         /// <summary>End of file of the current work area.</summary>
         public static bool EOF()
         {
-            bool RetVal = VODBEof();
-            return RetVal;
+            return VODBEof();
         }
 
         /// <summary>Name of the driver of the current work area.</summary>
         public static string RDDName()
         {
-            string RetVal = VODBRDDName();
-            return RetVal;
+            return VODBRDDName();
         }
 
         /// <summary>
@@ -101,8 +99,9 @@ namespace VulcanRTFuncs
                     lSet = true;
                 }
             }
-            // Order info 39 is the top scope and 40 the bottom scope; 41 and 42 clear them.
-            uint nOrdinal = (IsNumeric(nScope) && (int)nScope == 1) ? 40u : 39u;
+            // SCOPETOP and SCOPEBOTTOM read and set the scopes; SCOPETOPCLEAR and
+            // SCOPEBOTTOMCLEAR, 2 higher, clear them.
+            uint nOrdinal = (IsNumeric(nScope) && (int)nScope == 1) ? (uint)Vulcan.RDD.DBOrderInfo.SCOPEBOTTOM : (uint)Vulcan.RDD.DBOrderInfo.SCOPETOP;
             __Usual uRet = __Usual._NIL;
             VODBOrderInfo(nOrdinal, "", __Usual._NIL, ref uRet);
             if (lSet)
@@ -272,34 +271,34 @@ namespace VulcanRTFuncs
             __Array aStruct = new __Array(new __Usual[0]);
             List<uint> aAreas = new List<uint>();
             List<uint> aPos = new List<uint>();
-            uint nArea1 = VODBGetSelect();
-            uint nArea2 = Select(cAlias);
-            __Array aStru1 = DBStruct();
-            VODBSetSelect((int)nArea2);
-            __Array aStru2 = DBStruct();
-            VODBSetSelect((int)nArea1);
-            string cAlias2 = cAlias.Trim().ToUpperInvariant();
+            uint nCurArea = VODBGetSelect();
+            uint nAliasArea = Select(cAlias);
+            __Array aCurStru = DBStruct();
+            VODBSetSelect((int)nAliasArea);
+            __Array aAliasStru = DBStruct();
+            VODBSetSelect((int)nCurArea);
+            string cAliasUpper = cAlias.Trim().ToUpperInvariant();
             if (Empty((__Usual)aNames))
             {
                 aNames = new __Array(new __Usual[0]);
-                for (int i = 1; i <= aStru1.Count; i++)
+                for (int i = 1; i <= aCurStru.Count; i++)
                 {
-                    AAdd(aNames, aStru1.__GetElement(new int[] { i - 1, 0 }));
+                    AAdd(aNames, aCurStru.__GetElement(new int[] { i - 1, 0 }));
                 }
             }
             uint nCount = Len(aNames);
             for (uint i = 1; i <= nCount; i++)
             {
                 string cName = AllTrim((string)aNames.__GetElement((int)i - 1));
-                uint nArea = nArea1;
-                __Array aStru = aStru1;
+                uint nArea = nCurArea;
+                __Array aStru = aCurStru;
                 int nArrow = cName.IndexOf("->");
                 if (nArrow >= 0)
                 {
-                    if (cName.Substring(0, nArrow).Trim().ToUpperInvariant() == cAlias2)
+                    if (cName.Substring(0, nArrow).Trim().ToUpperInvariant() == cAliasUpper)
                     {
-                        nArea = nArea2;
-                        aStru = aStru2;
+                        nArea = nAliasArea;
+                        aStru = aAliasStru;
                     }
                     cName = ExtractMemberName(cName);
                 }

@@ -79,8 +79,8 @@ public sealed partial class Functions {
         datestr = "";
         //code
         if( !(n == oldcountry) && (n < 9)) {
-            string fs;
-            fs = "";
+            string cFormat;
+            cFormat = "";
             Vulcan.Runtime.State.DateCountry = n;
             if( Vulcan.Runtime.State.Century) {
                 datestr = "YYYY";
@@ -89,36 +89,33 @@ public sealed partial class Functions {
                 datestr = "YY";
             }
             if( n == 1) {
-                fs = "MM/DD/"+datestr ;
+                cFormat = "MM/DD/"+datestr ;
             }
             else if ( n == 2) {
-                fs = datestr + ".MM.DD";
+                cFormat = datestr + ".MM.DD";
             }
             else if ( (n == 3) || (n == 4)) {
-                fs = "DD/MM/"+datestr;
+                cFormat = "DD/MM/"+datestr;
             }
             else if ( n == 5) {
-                fs = "DD.MM." + datestr ;
+                cFormat = "DD.MM." + datestr ;
             }
             else if ( n == 6) {
-                fs = "DD-MM-" + datestr ;
+                cFormat = "DD-MM-" + datestr ;
             }
             else if ( n == 7) {
-                fs = datestr + "/MM/DD";
+                cFormat = datestr + "/MM/DD";
             }
             else if ( n == 8) {
-                fs = "MM-DD-"+datestr ;
+                cFormat = "MM-DD-"+datestr ;
             }
-            SetDateFormat (fs);
+            SetDateFormat (cFormat);
         }
         return oldcountry;
     }
     public static Vulcan.__VOFloat Frac(Vulcan.__VOFloat n) {
-        //declare local variables
-        Vulcan.__VOFloat integer;
         // The fraction is n minus Integer(n), computed as __Usual and cast back to a float.
-        integer = (Vulcan.__VOFloat) ((__Usual) n - Integer(n));
-        return integer;
+        return (Vulcan.__VOFloat) ((__Usual) n - Integer(n));
     }
     [Vulcan.Internal.ClipperCallingConvention(new string[] { "nPointer", "cTargetFile", "nMode" })]
     public static bool BLOBDirectExport(params __Usual[] _args) {
@@ -138,7 +135,7 @@ public sealed partial class Functions {
         // The three arguments are passed as plain objects in one array. A false result raises an
         // error through DoError before being returned.
         object[] values = new object[] { __Usual.ToObject(nPointer), __Usual.ToObject(cTargetFile), __Usual.ToObject(nMode) };
-        result = (bool) DBInfo(217, new __Usual((object) values));
+        result = (bool) DBInfo((int) Vulcan.RDD.DBInfo.DBI_BLOB_DIRECT_EXPORT, new __Usual((object) values));
         if(!result){
             DoError("BLOBDIRECTEXPORT");
         }
@@ -526,9 +523,9 @@ namespace Vulcan {
             bool isIndexed = dims != null;
             // A public instance field, matched ignoring case, is set directly. Otherwise the name
             // is set as a property or field through InvokeMember.
-            System.Reflection.FieldInfo mi = type.GetField(cName, BindingFlags.IgnoreCase|BindingFlags.Instance|BindingFlags.Public);
-            if (mi != null)
-                mi.SetValue(oComObject, __Usual.ToObject(uValue));
+            System.Reflection.FieldInfo fi = type.GetField(cName, BindingFlags.IgnoreCase|BindingFlags.Instance|BindingFlags.Public);
+            if (fi != null)
+                fi.SetValue(oComObject, __Usual.ToObject(uValue));
             else {
                 BindingFlags flags = BindingFlags.IgnoreCase|BindingFlags.Instance|BindingFlags.Public|BindingFlags.FlattenHierarchy|BindingFlags.SetProperty|BindingFlags.SetField;
                 object[] args;
@@ -688,8 +685,8 @@ namespace Vulcan {
                     // gets the whole __Usual array as that one argument, so it sees the caller's
                     // argument list unchanged.
                     if (pi.Length == 1 && mi.IsDefined(typeof(Vulcan.Internal.ClipperCallingConventionAttribute), false) ) {
-                        object[] args2 = new object[] { args };
-                        result = mi.Invoke(oComObject, args2);
+                        object[] aClipperArgs = new object[] { args };
+                        result = mi.Invoke(oComObject, aClipperArgs);
                     }
                     else if (pi.Length == 0) {
                         result = mi.Invoke(oComObject, null);
@@ -726,13 +723,13 @@ namespace Vulcan {
                                 // give numUsed 1, the third slot 5, and the second slot its
                                 // default.
                                 numUsed = Math.Min(i-1, numUsed);
-                                NamedArg narg = (NamedArg) oArg;
-                                string na = narg.ArgName;
+                                NamedArg oNamedArg = (NamedArg) oArg;
+                                string cArgName = oNamedArg.ArgName;
                                 bool found = false;
                                 for (int ii = 1; ii <= pi.Length; ii++) {
                                     ParameterInfo p = pi[ii-1];
-                                    if (String.Compare(p.Name, na, StringComparison.OrdinalIgnoreCase) == 0) {
-                                        oArgs[ii-1] = __Usual.ToObject(narg.Value);
+                                    if (String.Compare(p.Name, cArgName, StringComparison.OrdinalIgnoreCase) == 0) {
+                                        oArgs[ii-1] = __Usual.ToObject(oNamedArg.Value);
                                         found = true;
                                         break;
                                     }
@@ -740,7 +737,7 @@ namespace Vulcan {
                                 // A name that matches no parameter raises VO error 1, reporting
                                 // the position of the named argument.
                                 if (!found) {
-                                    throw Error.VOError(1, cFunc, na, (uint) i, new __Array(new __Usual[] { new __Usual((object) narg) }));
+                                    throw Error.VOError(1, cFunc, cArgName, (uint) i, new __Array(new __Usual[] { new __Usual((object) oNamedArg) }));
                                 }
                             }
                             else {
@@ -848,15 +845,15 @@ namespace Vulcan {
             oComObject = OleUnWrapObject(oComObject, oType);
             bool isIndexed = dims != null;
             BindingFlags flags = BindingFlags.IgnoreCase|BindingFlags.Instance|BindingFlags.Public|BindingFlags.FlattenHierarchy|BindingFlags.GetProperty|BindingFlags.GetField;
-            FieldInfo mi = type.GetField(cName, flags);
+            FieldInfo fi = type.GetField(cName, flags);
             object result;
             // A matching field is read directly. An indexed name with no field is read with the
             // unwrapped index values as arguments, as for a collection.
-            if (mi != null) {
-                if (!(mi.IsPublic)) {
+            if (fi != null) {
+                if (!(fi.IsPublic)) {
                     throw Error.VOError(16, cFunc, "cName", 2, new __Array(new __Usual[] { cName }));
                 }
-                result = mi.GetValue(oComObject);
+                result = fi.GetValue(oComObject);
             }
             else if (isIndexed) {
                 /* if the name doesn't match an ivar check for an array indexed Collection */
