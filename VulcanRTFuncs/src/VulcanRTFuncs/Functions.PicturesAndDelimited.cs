@@ -17,7 +17,6 @@ namespace VulcanRTFuncs
         [ClipperCallingConvention(new string[] { "cFile", "cDelim", "acFields", "cbForCondition", "cbWhileCondition", "nNext", "nRecord", "lRest" })]
         public static bool DBCopyDelim(params __Usual[] a)
         {
-            bool RetVal;
             __Usual cFile = a != null && a.Length > 0 ? a[0] : __Usual._NIL;
             __Usual cDelim = a != null && a.Length > 1 ? a[1] : __Usual._NIL;
             __Usual acFields = a != null && a.Length > 2 ? a[2] : __Usual._NIL;
@@ -119,13 +118,11 @@ namespace VulcanRTFuncs
             __ErrorBlockNoWarning((Codeblock)cbOldErr);
             SetAnsi(lAnsi);
             // bResult stays false when an error was handled.
-            RetVal = bResult;
-            return RetVal;
+            return bResult;
         }
 
         public static bool SetEnv(string cVar, string cValue, bool lAppend)
         {
-            bool RetVal;
             string cRetVal = "";
             if (lAppend)
             {
@@ -145,13 +142,11 @@ namespace VulcanRTFuncs
             // Setting an empty string removes the variable.
             Environment.SetEnvironmentVariable(cVar, cRetVal);
             // Success means the variable now reads back exactly as written.
-            RetVal = (GetEnv(cVar) == cRetVal);
-            return RetVal;
+            return (GetEnv(cVar) == cRetVal);
         }
 
         internal static __Array GetMemberNames(System.Type t)
         {
-            __Array RetVal;
             __Array a = new __Array(new __Usual[0]);
             // A null type yields an empty array.
             if (t != null)
@@ -180,14 +175,12 @@ namespace VulcanRTFuncs
                     }
                 }
             }
-            RetVal = a;
-            return RetVal;
+            return a;
         }
 
         [ClipperCallingConvention(new string[] { "cFile", "cDelim", "acFields", "cbForCondition", "cbWhileCondition", "nNext", "nRecord", "lRest" })]
         public static bool DBAppDelim(params __Usual[] a)
         {
-            bool RetVal;
             __Usual cFile = a != null && a.Length > 0 ? a[0] : __Usual._NIL;
             __Usual cDelim = a != null && a.Length > 1 ? a[1] : __Usual._NIL;
             __Usual acFields = a != null && a.Length > 2 ? a[2] : __Usual._NIL;
@@ -262,13 +255,11 @@ namespace VulcanRTFuncs
             // or the error block ran.
             __ErrorBlockNoWarning((Codeblock)cbOldErr);
             SetAnsi(lAnsi);
-            RetVal = bResult;
-            return RetVal;
+            return bResult;
         }
 
         public static __Usual FieldGetSym(__Symbol symField)
         {
-            __Usual RetVal;
             UInt32 nPos;
             nPos = FieldPosSym(symField);
             // FieldPosSym returns 0 for an unknown name, and the error carries the symbol as its
@@ -277,8 +268,7 @@ namespace VulcanRTFuncs
             {
                 throw Vulcan.Error.VODBError(1u, 1009u, new __Array(new __Usual[] { (__Usual)symField }));
             }
-            RetVal = FieldGet(nPos);
-            return RetVal;
+            return FieldGet(nPos);
         }
 
         /// <returns>
@@ -286,9 +276,7 @@ namespace VulcanRTFuncs
         /// </returns>
         public static UInt32 MBAt2(string cSearch, string cTarget)
         {
-            UInt32 RetVal;
-            RetVal = At2(cSearch, cTarget);
-            return RetVal;
+            return At2(cSearch, cTarget);
         }
 
         /// <summary>
@@ -299,7 +287,6 @@ namespace VulcanRTFuncs
         /// Number of lines in memo {UInt}</returns>
         public static UInt32 MLCount1(string cMemo)
         {
-            UInt32 RetVal;
             UInt32 nLines;
             nLines = 1;
             // Counts CR characters plus one. "a\r\nb" gives 2, an empty string gives 1 and LF-only
@@ -311,13 +298,11 @@ namespace VulcanRTFuncs
                     nLines++;
                 }
             }
-            RetVal = nLines;
-            return RetVal;
+            return nLines;
         }
 
         public static bool VODBSort(UInt32 nDest, _FIELDNAMES fNames, __Usual uCobFor, __Usual uCobWhile, __Usual nNext, __Usual uRecID, bool lRest, _FIELDNAMES fSortNames)
         {
-            bool RetVal;
             bool lRetVal = false;
             object oCanPutRec = null;
             UInt32 nField = 0;
@@ -410,20 +395,17 @@ namespace VulcanRTFuncs
                     }
                 }
             }
-            RetVal = lRetVal;
-            return RetVal;
+            return lRetVal;
         }
 
         [ClipperCallingConvention(new string[] { "nOrdinal", "xNewVal" })]
         public static __Usual RDDInfo(params __Usual[] a)
         {
-            __Usual RetVal;
             __Usual nOrdinal = a != null && a.Length > 0 ? a[0] : __Usual._NIL;
             __Usual xNewVal = a != null && a.Length > 1 ? a[1] : __Usual._NIL;
             // xNewVal goes in by reference, and whatever VODBRDDInfo leaves in it is returned.
             VODBRDDInfo((int)nOrdinal, ref xNewVal);
-            RetVal = xNewVal;
-            return RetVal;
+            return xNewVal;
         }
 
         /// <summary>
@@ -431,7 +413,6 @@ namespace VulcanRTFuncs
         /// </summary>
         internal static __Usual ParseByPicture(string cValue, string cSayPicture, bool lNullable)
         {
-            __Usual RetVal;
             List<IntPtr> aPsz = null;
             bool lNegative = false;
             bool lDecimal = false;
@@ -528,8 +509,7 @@ namespace VulcanRTFuncs
                             cDate += SubStr(new __Usual[] { (__Usual)cValue, aDate.__GetElement(new int[] { (int)i - 1, 0 }), aDate.__GetElement(new int[] { (int)i - 1, 1 }) });
                         }
                         uValue = Val(cDate);
-                        RetVal = uValue;
-                        return RetVal;
+                        return uValue;
                     }
                 }
                 // A minus counts as a sign only when the text has more of them than the picture
@@ -659,8 +639,7 @@ namespace VulcanRTFuncs
                 {
                     uValue = -uValue;
                 }
-                RetVal = uValue;
-                return RetVal;
+                return uValue;
             }
             finally
             {
@@ -673,12 +652,10 @@ namespace VulcanRTFuncs
         [ClipperCallingConvention(new string[] { "nRelation" })]
         public static uint DBRSelect(params __Usual[] a)
         {
-            uint RetVal;
             __Usual nRelation = a != null && a.Length > 0 ? a[0] : __Usual._NIL;
             // Relation 1 is used when none is passed.
             Default(ref nRelation, (__Usual)1);
-            RetVal = VODBRSelect((uint)nRelation);
-            return RetVal;
+            return VODBRSelect((uint)nRelation);
         }
 
         /// <summary>
@@ -687,13 +664,11 @@ namespace VulcanRTFuncs
         [Obsolete("'_RegisterExit()' is not supported.  Use an event handler added to the AppDomain.CurrentDomain:ProcessExit event instead", true)]
         public static unsafe bool _RegisterExit(void* ptrFunc)
         {
-            bool RetVal = false;
-            return RetVal;
+            return false;
         }
 
         public static int DirChange(string c)
         {
-            int RetVal;
             int nResult = 0;
             try
             {
@@ -713,8 +688,7 @@ namespace VulcanRTFuncs
                 // gives 0.
                 nResult = -1;
             }
-            RetVal = nResult;
-            return RetVal;
+            return nResult;
         }
 
         /// <summary>
@@ -723,8 +697,7 @@ namespace VulcanRTFuncs
         [Obsolete("DynToOldSpaceObject() is not supported", true)]
         public static object DynToOldSpaceObject(object o)
         {
-            object RetVal = null;
-            return RetVal;
+            return null;
         }
 
         /// <summary>
@@ -735,10 +708,8 @@ namespace VulcanRTFuncs
         /// </param>
         public static string Lower(string s)
         {
-            string RetVal;
             // Uses the current culture's casing rules, and a null string throws.
-            RetVal = s.ToLower();
-            return RetVal;
+            return s.ToLower();
         }
 
         /// <summary>
@@ -749,7 +720,6 @@ namespace VulcanRTFuncs
         /// </returns>
         public static string VODBFilter()
         {
-            string RetVal;
             string cExpr = "";
             RDDBase oRdd = CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBFILTER");
             // cExpr stays empty when no work area object is returned.
@@ -757,8 +727,7 @@ namespace VulcanRTFuncs
             {
                 oRdd.FilterText(ref cExpr);
             }
-            RetVal = cExpr;
-            return RetVal;
+            return cExpr;
         }
 
         /// <summary>
@@ -770,7 +739,6 @@ namespace VulcanRTFuncs
         [ClipperCallingConvention(new string[] { "nTo", "aStru", "uCobFor", "uCobWhile", "nNext", "nRecNo", "lRest" })]
         public static bool DBTrans(params __Usual[] a)
         {
-            bool RetVal;
             __Usual nTo = a != null && a.Length > 0 ? a[0] : __Usual._NIL;
             __Usual aStru = a != null && a.Length > 1 ? a[1] : __Usual._NIL;
             __Usual uCobFor = a != null && a.Length > 2 ? a[2] : __Usual._NIL;
@@ -799,8 +767,7 @@ namespace VulcanRTFuncs
             {
                 lRetCode = (bool)DoError("DBTRANS");
             }
-            RetVal = lRetCode;
-            return RetVal;
+            return lRetCode;
         }
 
         /// <summary>
@@ -816,16 +783,12 @@ namespace VulcanRTFuncs
         /// </returns>
         public static double Log10(double n)
         {
-            double RetVal;
-            RetVal = Math.Log10(n);
-            return RetVal;
+            return Math.Log10(n);
         }
 
         public static string NetName()
         {
-            string RetVal;
-            RetVal = Environment.MachineName;
-            return RetVal;
+            return Environment.MachineName;
         }
 
         /// <summary>
@@ -848,7 +811,6 @@ namespace VulcanRTFuncs
         [DebuggerStepThrough]
         public static __Usual __FieldSetWa(string @alias, string fieldName, __Usual value)
         {
-            __Usual RetVal;
             uint workArea = Select(new __Usual[] { (__Usual)@alias });
             uint oldWA = State.CurrentWorkarea;
             // Select returns 0 for an unknown alias, which raises the error below.
@@ -870,8 +832,7 @@ namespace VulcanRTFuncs
                 throw Vulcan.Error.VODBError(1u, 1010u, new __Array(new __Usual[] { (__Usual)@alias }));
             }
             // The passed value is returned, not the field read back.
-            RetVal = value;
-            return RetVal;
+            return value;
         }
 
         /// <summary>
@@ -882,9 +843,7 @@ namespace VulcanRTFuncs
         /// </returns>
         public static ErrorInfo _VODBErrInfoPtr()
         {
-            ErrorInfo RetVal;
-            RetVal = State.ErrInfo;
-            return RetVal;
+            return State.ErrInfo;
         }
 
         /// <summary>
@@ -900,7 +859,6 @@ namespace VulcanRTFuncs
         [ClipperCallingConvention(new string[] { "cString" })]
         public static string Type(params __Usual[] a)
         {
-            string RetVal;
             __Usual cString = a != null && a.Length > 0 ? a[0] : __Usual._NIL;
             string cRet = "";
             // A NIL or empty expression gives "UE" without being evaluated.
@@ -929,8 +887,7 @@ namespace VulcanRTFuncs
                     cRet = (e.GenCode == 14u || e.SubCode == 1009u) ? "U" : "UE";
                 }
             }
-            RetVal = cRet;
-            return RetVal;
+            return cRet;
         }
 
         /// <summary>
@@ -984,7 +941,6 @@ namespace VulcanRTFuncs
         /// </returns>
         public static bool VODBLocate(__Usual uCobFor, __Usual uCobWhile, Int32 nNext, __Usual uRecId, bool lRest)
         {
-            bool RetVal;
             bool lRes = false;
             RDDBase oRdd = CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBLOCATE");
             DBSCOPEINFO info;
@@ -1009,13 +965,11 @@ namespace VulcanRTFuncs
                     lRes = oRdd.SkipScope(scope, 1);
                 }
             }
-            RetVal = lRes;
-            return RetVal;
+            return lRes;
         }
 
         internal static __Usual BuildDbCommandError()
         {
-            __Usual RetVal;
             // Starts from the current error info, then overrides the codes and subsystem and marks
             // the error as not defaultable.
             Vulcan.Error e = ErrorBuild(_VODBErrInfoPtr());
@@ -1024,8 +978,7 @@ namespace VulcanRTFuncs
             e.SubSystem = "DBCMD";
             e.Severity = 2u;
             e.CanDefault = false;
-            RetVal = new __Usual((object)e);
-            return RetVal;
+            return new __Usual((object)e);
         }
     }
 }
