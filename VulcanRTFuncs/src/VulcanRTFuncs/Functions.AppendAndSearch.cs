@@ -248,7 +248,6 @@ public sealed partial class Functions {
                 cFillStr = " ";
             }
 # pragma warning disable
-            string RetVal;
             string result = "";
             if (uValue.GetType() == typeof(__VOFloat)) {
                 // Floats are formatted with the current digit setting, and leading TrimChars are
@@ -259,9 +258,8 @@ public sealed partial class Functions {
                 result = uValue.ToString();
             }
             // A negative nLength makes String.Remove throw.
-            RetVal = (((result.Length) <= nLength) ? result.PadRight(nLength, cFillStr[0]) : result.Remove(nLength));
+            return (((result.Length) <= nLength) ? result.PadRight(nLength, cFillStr[0]) : result.Remove(nLength));
 # pragma warning restore
-            return RetVal;
         }
         public static string PadR(object uValue, uint nLength, string cFillStr) {
             return PadR(uValue, (int) (nLength), cFillStr);
@@ -410,15 +408,13 @@ public sealed partial class Functions {
 # pragma warning restore
         }
         public static __Usual FieldGet(uint nPos) {
-            __Usual RESULT;
             __Usual value = default(__Usual);
             // The field value arrives through the ref argument. On failure DoError is raised and
             // the default value is still returned.
             if (!(VODBFieldGet(nPos, ref value))) {
                 DoError("FIELDGET");
             }
-            RESULT = value;
-            return RESULT;
+            return value;
         }
         public static bool DBReindex() {
 # pragma warning disable
@@ -435,28 +431,23 @@ public sealed partial class Functions {
         /// </summary>
         public static string Right(string c, uint nLength) {
 # pragma warning disable
-            string RetVal;
-            RetVal = ((nLength < ((uint) Len(c))) ? SubStr(new __Usual( c), new __Usual( (int) (Len(c) - nLength + 1)), new __Usual( (int) (nLength))) : c);
-            return RetVal;
+            return ((nLength < ((uint) Len(c))) ? SubStr(new __Usual( c), new __Usual( (int) (Len(c) - nLength + 1)), new __Usual( (int) (nLength))) : c);
 # pragma warning restore
         }
         public static string FieldName(uint dwPos) {
 #pragma warning disable 219
-            string RESULT;
             __Usual cbName = default(__Usual);
             // DBS_NAME asks for the name. A missing field yields "" rather than an
             // error.
             if (!(VODBFieldInfo((uint) Vulcan.RDD.DBFieldInfo.DBS_NAME, dwPos, ref cbName))) {
                 cbName = "";
             }
-            RESULT = (string) cbName;
+            return (string) cbName;
 #pragma warning restore 219
-            return RESULT;
         }
         [ClipperCallingConventionAttribute(new string[] {"nOldPointer", "cSourceFile"})]
         public static __Usual BLOBDirectImport(params __Usual[] a) {
 # pragma warning disable
-            __Usual RESULT;
             __Usual nOldPointer = __Usual._NIL, cSourceFile = __Usual._NIL;
             if (a != null && a.Length > 0) {
                 nOldPointer = a[0];
@@ -465,8 +456,7 @@ public sealed partial class Functions {
                 }
             }
             // DBI_BLOB_DIRECT_IMPORT takes both arguments packed into one object array.
-            RESULT = DBInfo((int) Vulcan.RDD.DBInfo.DBI_BLOB_DIRECT_IMPORT, new __Usual((object) new object[] {__Usual.ToObject(nOldPointer), __Usual.ToObject(cSourceFile)}));
-            return RESULT;
+            return DBInfo((int) Vulcan.RDD.DBInfo.DBI_BLOB_DIRECT_IMPORT, new __Usual((object) new object[] {__Usual.ToObject(nOldPointer), __Usual.ToObject(cSourceFile)}));
 # pragma warning restore
         }
         public static __Array IVarList(object o) {
@@ -519,11 +509,9 @@ public sealed partial class Functions {
         }
         public static bool SetBeep(bool n) {
 # pragma warning disable
-            bool RetVal;
             bool oldVal = State.Bell;
             State.Bell = n;
-            RetVal = oldVal;
-            return RetVal;
+            return oldVal;
 # pragma warning restore
         }
         public static bool SetBeep() {
@@ -537,7 +525,6 @@ public sealed partial class Functions {
         /// </summary>
         public static string VODBRDDSetDefault(string cNewSetting) {
 # pragma warning disable
-            string RetVal = "";
             __Usual oldVal = default(__Usual);
             VODBRDDInfo((int) (102), ref oldVal);
             if (!(System.String.IsNullOrEmpty(cNewSetting))) {
@@ -546,8 +533,7 @@ public sealed partial class Functions {
 # pragma warning restore
                 VODBRDDInfo((int) (102), ref uNewSetting);
             }
-            RetVal = (string) oldVal;
-            return RetVal;
+            return (string) oldVal;
 # pragma warning restore
         }
         public static __Usual BLOBRootUnlock() {
@@ -581,7 +567,6 @@ public sealed partial class Functions {
         [ClipperCallingConventionAttribute(new string[] {"nOrdinal", "xNewVal"})]
         public static __Usual DBInfo(params __Usual[] a) {
 # pragma warning disable
-            __Usual RESULT;
             __Usual nOrdinal = __Usual._NIL, xNewVal = __Usual._NIL;
             if (a != null && a.Length > 0) {
                 nOrdinal = a[0];
@@ -594,8 +579,7 @@ public sealed partial class Functions {
             if (!(VODBInfo((uint) nOrdinal, ref xNewVal))) {
                 DoError("DBINFO");
             }
-            RESULT = xNewVal;
-            return RESULT;
+            return xNewVal;
 # pragma warning restore
         }
         /// <summary>
@@ -604,7 +588,6 @@ public sealed partial class Functions {
         /// and must return a negative, zero or positive number, as in a comparator.
         /// </summary>
         internal static uint BinarySearchArray(__Array acArr, __Usual seekVal, bool lExact) {
-            uint pos;
             uint lo = 1;
             uint hi = (uint) (acArr.Count);
             uint mid;
@@ -689,8 +672,7 @@ public sealed partial class Functions {
                     lo = (uint)(hi + 1);
                 }
             }
-            pos = (uint)(posFound);
-            return pos;
+            return posFound;
         }
         public static PszString AsPsz(__Usual uValue) {
 # pragma warning disable
@@ -820,12 +802,10 @@ public sealed partial class Functions {
         }
         public static bool SetImplicitString2SymbolUppercase(bool lUppercase) {
 # pragma warning disable
-            bool RetVal;
             bool oldVal;
             oldVal = ImplicitSymbolUppercase;
             ImplicitSymbolUppercase = lUppercase;
-            RetVal = oldVal;
-            return RetVal;
+            return oldVal;
 # pragma warning restore
         }
         public static bool VODBClearFilter() {
@@ -928,7 +908,6 @@ public sealed partial class Functions {
                 cFillStr = " ";
             }
 # pragma warning disable
-            string RetVal;
             string result = "";
             if (uValue.GetType() == typeof(__VOFloat)) {
                 result = FormatWithDigits(((__VOFloat) uValue), State.Digits).TrimStart(TrimChars);
@@ -946,8 +925,7 @@ public sealed partial class Functions {
                 result = result.PadLeft(valLen + (nLength - valLen) / 2, cFillStr[0]).PadRight(nLength, cFillStr[0]);
             }
 #pragma warning restore 219
-            RetVal = result;
-            return RetVal;
+            return result;
 # pragma warning restore
         }
         public static string PadC(object uValue, uint nLength, string cFillStr) {
@@ -973,7 +951,6 @@ public sealed partial class Functions {
         [ClipperCallingConventionAttribute(new string[] {"nFieldPos", "cFileName"})]
         public static __Usual BLOBImport(params __Usual[] a) {
 # pragma warning disable
-            __Usual RESULT;
             __Usual nFieldPos = __Usual._NIL, cFileName = __Usual._NIL;
             if (a != null && a.Length > 0) {
                 nFieldPos = a[0];
@@ -985,8 +962,7 @@ public sealed partial class Functions {
             if (!(ret)) {
                 DoError("BLOBIMPORT");
             }
-            RESULT = ret;
-            return RESULT;
+            return ret;
 # pragma warning restore
         }
         public static uint LoDWord(ulong ldwValue) {
@@ -1001,11 +977,9 @@ public sealed partial class Functions {
         }
         public static bool NetErr(bool l) {
 # pragma warning disable
-            bool RetVal;
             bool oldVal = State.NetErr;
             State.NetErr = l;
-            RetVal = oldVal;
-            return RetVal;
+            return oldVal;
 # pragma warning restore
         }
         public static bool VODBFilePut(uint nFieldPos, string cFile) {
@@ -1078,12 +1052,10 @@ public sealed partial class Functions {
         }
         public static int SetDigit(int n) {
 # pragma warning disable
-            int RetVal;
             int oldVal = State.Digits;
             // Digits are capped at 30, and negative values pass through unchanged.
             State.Digits = Math.Min(n, 30);
-            RetVal = oldVal;
-            return RetVal;
+            return oldVal;
 # pragma warning restore
         }
         public static int SetDigit() {
