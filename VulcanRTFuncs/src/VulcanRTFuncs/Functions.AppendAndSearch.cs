@@ -178,9 +178,9 @@ public sealed partial class Functions {
                         if (uiCount != 0) {
                             // Positions are 1-based, so the element index is uiPos - 1; a uiStart of
                             // 0 in the downward branch would read index -1.
-                            uiTest = acPositions.__GetElement((int) ((int)uiPos - 1));
+                            uiTest = acPositions.__GetElement((int)uiPos - 1);
                             if (uiTest == uiValue) {
-                                uiPosition = (uint)(uiPos);
+                                uiPosition = uiPos;
                                 break;
                             }
                             // uiCount limits how many elements are compared, not the distance
@@ -203,9 +203,9 @@ public sealed partial class Functions {
                             break;
                         }
                         if (uiCount != 0) {
-                            uiTest = acPositions.__GetElement((int) ((int)uiPos - 1));
+                            uiTest = acPositions.__GetElement((int)uiPos - 1);
                             if (uiTest == uiValue) {
-                                uiPosition = (uint)(uiPos);
+                                uiPosition = uiPos;
                                 break;
                             }
                             uiCount--;

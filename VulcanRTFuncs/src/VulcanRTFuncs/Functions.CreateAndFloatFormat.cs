@@ -515,8 +515,7 @@ namespace VulcanRTFuncs
 		[Obsolete("'IsOldSpaceObject()' is not supported and always returns FALSE")]
 		public static System.Boolean IsOldSpaceObject(object o)
 		{
-			var ret = false;
-			return ret;
+			return false;
 		}
 		[Vulcan.Internal.ClipperCallingConvention(new string[] { "nCount" })]
 		public static System.Boolean OrdSkipUnique(params __Usual[] a)
@@ -595,8 +594,7 @@ namespace VulcanRTFuncs
 		[Obsolete("'SetMaxRegisteredKids()' is not supported and has no effect", false)]
 		public static System.UInt32 SetMaxRegisteredKids(System.UInt32  dwCount)
 		{
-			System.UInt32 dwRet = 0;
-			return dwRet;
+			return 0;
 		}
 		public static void EnableLBOptimizations(System.Boolean lEnable)
 		{
@@ -785,14 +783,12 @@ namespace VulcanRTFuncs
 		[System.Security.SuppressUnmanagedCodeSecurity]
 		internal static unsafe void* OpenFileHandle(System.String cFile,VulcanFileMode oFileMode)
 		{
-			void* ret;
             IntPtr handle = CreateFile(cFile, oFileMode.dwAccess, oFileMode.dwShare, null, oFileMode.dwCreate, oFileMode.dwAttributes, IntPtr.Zero);
             if (handle.ToInt32() == -1)
                 __SetFError();
             else
                 FError(0);
-			ret = (void*)handle;
-			return  ret;
+			return (void*)handle;
 		}
 		internal static System.String FormatFloat(__VOFloat  voflSource,System.UInt32  uiLen,System.UInt32  uiDec,System.Int32  iStateDigits)
 		{
@@ -904,13 +900,11 @@ namespace VulcanRTFuncs
 		}
 		public static System.String GetNatDll()
 		{
-            var natdll = State.NationDLL;
-            return natdll;
+            return State.NationDLL;
 		}
 		public static __VOFloat SetFloatDelta()
 		{
-            var c = (__VOFloat)State.FloatDelta;
-			return c;
+			return (__VOFloat)State.FloatDelta;
 		}
 		public static __VOFloat SetFloatDelta(__VOFloat n)
 		{

@@ -28,9 +28,7 @@ namespace VulcanRTFuncs
 					Vulcan.Runtime.State.Math = nCPU;
 			}
 
-			uint nSetting = Vulcan.Runtime.State.Math;
-
-			return nSetting;
+			return Vulcan.Runtime.State.Math;
 		}
 
 		/// <include file="Vulcan.Runtime.Xml" path="doc/SetMath/*" />
@@ -133,8 +131,8 @@ namespace VulcanRTFuncs
 
 					// The structure is read before _DBCreate, because the appends and field writes
 					// below go to the newly created area.
-					__Array converted = DBStruct();
-					uint nFields = Len(converted);
+					__Array aStruct = DBStruct();
+					uint nFields = Len(aStruct);
 					// nSelect holds the area that was selected on entry, and the check after the
 					// loop compares against it.
 					VODBSelect(0, ref nSelect);
@@ -144,19 +142,19 @@ namespace VulcanRTFuncs
 						// The loop counter is 1-based, but __GetElement indexes from zero.
 						int row = (int)i - 1;
 						// Split a character field length above 255 into length and decimals
-						if (converted.__GetElement(new int[] { row, 1 }) == (__Usual)"C" && converted.__GetElement(new int[] { row, 2 }) > (__Usual)255)
+						if (aStruct.__GetElement(new int[] { row, 1 }) == (__Usual)"C" && aStruct.__GetElement(new int[] { row, 2 }) > (__Usual)255)
 						{
 							// Decimals must be taken from the original length before the next line
 							// overwrites it. For example, a length of 300 is stored as length 44
 							// with decimals 1, because 300 / 256 = 1 and 300 % 256 = 44.
-							converted.__SetElement((__Usual)(short)(converted.__GetElement(new int[] { row, 2 }) / (__Usual)256), new int[] { row, 3 });
-							converted.__SetElement(converted.__GetElement(new int[] { row, 2 }) % (__Usual)256, new int[] { row, 2 });
+							aStruct.__SetElement((__Usual)(short)(aStruct.__GetElement(new int[] { row, 2 }) / (__Usual)256), new int[] { row, 3 });
+							aStruct.__SetElement(aStruct.__GetElement(new int[] { row, 2 }) % (__Usual)256, new int[] { row, 2 });
 						}
 						lSuccess = DBAppend();
-						__FieldSet("field_name", converted.__GetElement(new int[] { row, 0 }));
-						__FieldSet("field_type", converted.__GetElement(new int[] { row, 1 }));
-						__FieldSet("field_len", converted.__GetElement(new int[] { row, 2 }));
-						__FieldSet("field_dec", converted.__GetElement(new int[] { row, 3 }));
+						__FieldSet("field_name", aStruct.__GetElement(new int[] { row, 0 }));
+						__FieldSet("field_type", aStruct.__GetElement(new int[] { row, 1 }));
+						__FieldSet("field_len", aStruct.__GetElement(new int[] { row, 2 }));
+						__FieldSet("field_dec", aStruct.__GetElement(new int[] { row, 3 }));
 					}
 					// Restore the original workarea selection
 					if (VODBGetSelect() != nSelect)
@@ -476,8 +474,7 @@ namespace VulcanRTFuncs
 		[Obsolete("'_VOLoadLibrary()' is not supported, use VulcanLoadLibrary() instead.", true)]
 		public static unsafe void* _VOLoadLibrary(string libPath)
 		{
-			void* hMod = null;
-			return hMod;
+			return null;
 		}
 
 		/// <include file="Vulcan.Runtime.Xml" path="doc/DbRUnlock/*" />
@@ -598,8 +595,7 @@ namespace VulcanRTFuncs
 		[Obsolete("'IsOldSpaceArray()' is not supported and always returns FALSE")]
 		public static bool IsOldSpaceArray(__Array a)
 		{
-			bool lRetCode = false;
-			return lRetCode;
+			return false;
 		}
 
 		/// <include file="VulcanRTFuncs.Chm" path="F_Misc_Functions_SetUnique/*"/>
@@ -624,7 +620,6 @@ namespace VulcanRTFuncs
 
 		internal static string FormatWithDigits(__VOFloat voflTemp, int iStateDigits)
 		{
-			string result;
 			uint nDigits;
 			uint nDecimal;
 
@@ -653,8 +648,7 @@ namespace VulcanRTFuncs
 				}
 			}
 
-			result = FormatFloat(voflTemp, nDigits, nDecimal, iStateDigits);
-			return result;
+			return FormatFloat(voflTemp, nDigits, nDecimal, iStateDigits);
 		}
 
 		/// <include file="VulcanRTFuncs.Chm" path="F_Strings_Functions_Chr/*"/>
@@ -714,11 +708,7 @@ namespace VulcanRTFuncs
 		/// <include file="RTComTasks.Xml" path="doc/AClone/*" />
 		public static __Array ACloneShallow(__Array a)
 		{
-			__Array aDest;
-
-			aDest = CloneArray(a, true);
-
-			return aDest;
+			return CloneArray(a, true);
 		}
 
 		/// <include file="RTComTasks.Xml" path="doc/DBRLock/*" />
@@ -852,8 +842,7 @@ namespace VulcanRTFuncs
 		/// <include file="VulcanRTFuncs.Chm" path="F_Files_File_Functions_FReadLine2/*"/>
 		public static unsafe string FReadLine2(void* pHandle, uint dwCount)
 		{
-			string res = FReadLine(pHandle, dwCount);
-			return res;
+			return FReadLine(pHandle, dwCount);
 		}
 
 		/// <inheritdoc cref="M:VulcanRTFuncs.Functions.VODBEval(Vulcan.__Usual,Vulcan.__Usual,Vulcan.__Usual,Vulcan.__Usual,Vulcan.__Usual,System.Boolean)" />
@@ -921,8 +910,7 @@ namespace VulcanRTFuncs
 		[Obsolete("'FxOpen()' is not currently supported", true)]
 		public static unsafe void* FxOpen(string cFile, uint dwMode, string cPath)
 		{
-			void* ptrFxOpenResult = (void*)(-1);
-			return ptrFxOpenResult;
+			return (void*)(-1);
 		}
 
 		/// <include file="VulcanRTFuncs.Chm" path="F_Strings_Left_Functions_Left/*" />
@@ -967,8 +955,7 @@ namespace VulcanRTFuncs
 		[Obsolete("'IsOldSpace()' is not supported and always returns FALSE")]
 		public static bool IsOldSpace(__Usual u)
 		{
-			bool lRetCode = false;
-			return lRetCode;
+			return false;
 		}
 
 		/// <include file="VulcanRTFuncs.Chm" path="F_Misc_Functions_ShowArray/*"/>

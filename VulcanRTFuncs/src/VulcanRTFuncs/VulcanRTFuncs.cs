@@ -66,48 +66,45 @@ public sealed partial class Functions {
         return (bool) DBOrderInfo(37, cOrdBag, xOrder, __Usual._NIL);
     }
     public static uint SetDateCountry() {
-        //declare local variables
-        uint oldcountry; //UInt32
-        oldcountry = Vulcan.Runtime.State.DateCountry;
-        return oldcountry;
+        return Vulcan.Runtime.State.DateCountry;
     }
     public static uint SetDateCountry(uint n ) {
         //declare local variables
         uint oldcountry; //UInt32
-        string datestr; //string
+        string cYear;
         oldcountry = Vulcan.Runtime.State.DateCountry;
-        datestr = "";
+        cYear = "";
         //code
         if( !(n == oldcountry) && (n < 9)) {
             string cFormat;
             cFormat = "";
             Vulcan.Runtime.State.DateCountry = n;
             if( Vulcan.Runtime.State.Century) {
-                datestr = "YYYY";
+                cYear = "YYYY";
             }
             else {
-                datestr = "YY";
+                cYear = "YY";
             }
             if( n == 1) {
-                cFormat = "MM/DD/"+datestr ;
+                cFormat = "MM/DD/"+cYear ;
             }
             else if ( n == 2) {
-                cFormat = datestr + ".MM.DD";
+                cFormat = cYear + ".MM.DD";
             }
             else if ( (n == 3) || (n == 4)) {
-                cFormat = "DD/MM/"+datestr;
+                cFormat = "DD/MM/"+cYear;
             }
             else if ( n == 5) {
-                cFormat = "DD.MM." + datestr ;
+                cFormat = "DD.MM." + cYear ;
             }
             else if ( n == 6) {
-                cFormat = "DD-MM-" + datestr ;
+                cFormat = "DD-MM-" + cYear ;
             }
             else if ( n == 7) {
-                cFormat = datestr + "/MM/DD";
+                cFormat = cYear + "/MM/DD";
             }
             else if ( n == 8) {
-                cFormat = "MM-DD-"+datestr ;
+                cFormat = "MM-DD-"+cYear ;
             }
             SetDateFormat (cFormat);
         }
@@ -172,8 +169,7 @@ internal class RES_Collation {
 
     protected System.Resources.ResourceManager resources;
     public RES_Collation() {
-        RES_Collation self = this;
-        this.resources = new ResourceManager(@"VulcanRT.collation", self.GetType().Assembly);
+        this.resources = new ResourceManager(@"VulcanRT.collation", this.GetType().Assembly);
     }
 
     public object GetObject(string name) {
