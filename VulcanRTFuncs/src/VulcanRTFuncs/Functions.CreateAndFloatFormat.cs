@@ -272,8 +272,7 @@ namespace VulcanRTFuncs
 		}
 		public static __Array MethodList(object o)
 		{
-			var type = o.GetType();
-			return GetMethodNames(type);
+			return GetMethodNames(o.GetType());
 		}
 		public static System.Boolean VODBGetScope(DBSCOPEINFO dbsci)
 		{
@@ -847,8 +846,7 @@ namespace VulcanRTFuncs
 				else
 				{
 					// Push back by one
-					var dwLen = uiLenDec - 1;
-					uiLenDec = dwLen;       // Integer value
+					uiLenDec = uiLenDec - 1;       // Integer value
 				}
 				// From here ui is the length the number needs, so the overflow test below compares
 				// it with the requested width.

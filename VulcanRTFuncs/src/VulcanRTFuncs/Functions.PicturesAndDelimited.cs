@@ -147,7 +147,7 @@ namespace VulcanRTFuncs
 
         internal static __Array GetMemberNames(System.Type t)
         {
-            __Array a = new __Array(new __Usual[0]);
+            __Array aNames = new __Array(new __Usual[0]);
             // A null type yields an empty array.
             if (t != null)
             {
@@ -158,9 +158,9 @@ namespace VulcanRTFuncs
                     // IsVOInstanceAttribute. IsFamily is false for protected internal fields.
                     if (fld.IsPublic || (fld.IsFamily && fld.IsDefined(typeof(IsVOInstanceAttribute), false)))
                     {
-                        if (AScan(new __Usual[] { (__Usual)a, (__Usual)(__Symbol)fld.Name }) == 0)
+                        if (AScan(new __Usual[] { (__Usual)aNames, (__Usual)(__Symbol)fld.Name }) == 0)
                         {
-                            AAdd(a, (__Usual)(__Symbol)fld.Name);
+                            AAdd(aNames, (__Usual)(__Symbol)fld.Name);
                         }
                     }
                 }
@@ -169,13 +169,13 @@ namespace VulcanRTFuncs
                 PropertyInfo[] properties = t.GetProperties(BindingFlags.Instance | BindingFlags.Public);
                 foreach (PropertyInfo prop in properties)
                 {
-                    if (AScan(new __Usual[] { (__Usual)a, (__Usual)(__Symbol)prop.Name }) == 0)
+                    if (AScan(new __Usual[] { (__Usual)aNames, (__Usual)(__Symbol)prop.Name }) == 0)
                     {
-                        AAdd(a, (__Usual)(__Symbol)prop.Name);
+                        AAdd(aNames, (__Usual)(__Symbol)prop.Name);
                     }
                 }
             }
-            return a;
+            return aNames;
         }
 
         [ClipperCallingConvention(new string[] { "cFile", "cDelim", "acFields", "cbForCondition", "cbWhileCondition", "nNext", "nRecord", "lRest" })]

@@ -70,12 +70,12 @@ public sealed partial class Functions {
     }
     public static uint SetDateCountry(uint n ) {
         //declare local variables
-        uint oldcountry; //UInt32
+        uint nOldCountry; //UInt32
         string cYear;
-        oldcountry = Vulcan.Runtime.State.DateCountry;
+        nOldCountry = Vulcan.Runtime.State.DateCountry;
         cYear = "";
         //code
-        if( !(n == oldcountry) && (n < 9)) {
+        if( !(n == nOldCountry) && (n < 9)) {
             string cFormat;
             cFormat = "";
             Vulcan.Runtime.State.DateCountry = n;
@@ -108,7 +108,7 @@ public sealed partial class Functions {
             }
             SetDateFormat (cFormat);
         }
-        return oldcountry;
+        return nOldCountry;
     }
     public static Vulcan.__VOFloat Frac(Vulcan.__VOFloat n) {
         // The fraction is n minus Integer(n), computed as __Usual and cast back to a float.
@@ -143,11 +143,11 @@ public sealed partial class Functions {
     }
     public static bool SetCentury(bool lDisplayCentury) {
         //declare local variables
-        bool oldcentury; //logic
+        bool lOldCentury; //logic
         string format; //string
-        oldcentury = Vulcan.Runtime.State.Century;
+        lOldCentury = Vulcan.Runtime.State.Century;
         //code
-        if(! (lDisplayCentury == oldcentury) ) {
+        if(! (lDisplayCentury == lOldCentury) ) {
             format = Vulcan.Runtime.State.DateFormat;
             if(lDisplayCentury) {
                 format = format.Replace( "YY" , "YYYY" );
@@ -157,7 +157,7 @@ public sealed partial class Functions {
             }
             SetDateFormat(format);
         }
-        return oldcentury;
+        return lOldCentury;
     }
     [System.Runtime.CompilerServices.SpecialName]
     public static void InitSettingsOnLoad() {
