@@ -28,9 +28,7 @@ namespace VulcanRTFuncs
 					Vulcan.Runtime.State.Math = nCPU;
 			}
 
-			uint nSetting = Vulcan.Runtime.State.Math;
-
-			return nSetting;
+			return Vulcan.Runtime.State.Math;
 		}
 
 		/// <include file="Vulcan.Runtime.Xml" path="doc/SetMath/*" />
@@ -133,8 +131,8 @@ namespace VulcanRTFuncs
 
 					// The structure is read before _DBCreate, because the appends and field writes
 					// below go to the newly created area.
-					__Array converted = DBStruct();
-					uint nFields = Len(converted);
+					__Array aStruct = DBStruct();
+					uint nFields = Len(aStruct);
 					// nSelect holds the area that was selected on entry, and the check after the
 					// loop compares against it.
 					VODBSelect(0, ref nSelect);
@@ -144,19 +142,19 @@ namespace VulcanRTFuncs
 						// The loop counter is 1-based, but __GetElement indexes from zero.
 						int row = (int)i - 1;
 						// Split a character field length above 255 into length and decimals
-						if (converted.__GetElement(new int[] { row, 1 }) == (__Usual)"C" && converted.__GetElement(new int[] { row, 2 }) > (__Usual)255)
+						if (aStruct.__GetElement(new int[] { row, 1 }) == (__Usual)"C" && aStruct.__GetElement(new int[] { row, 2 }) > (__Usual)255)
 						{
 							// Decimals must be taken from the original length before the next line
 							// overwrites it. For example, a length of 300 is stored as length 44
 							// with decimals 1, because 300 / 256 = 1 and 300 % 256 = 44.
-							converted.__SetElement((__Usual)(short)(converted.__GetElement(new int[] { row, 2 }) / (__Usual)256), new int[] { row, 3 });
-							converted.__SetElement(converted.__GetElement(new int[] { row, 2 }) % (__Usual)256, new int[] { row, 2 });
+							aStruct.__SetElement((__Usual)(short)(aStruct.__GetElement(new int[] { row, 2 }) / (__Usual)256), new int[] { row, 3 });
+							aStruct.__SetElement(aStruct.__GetElement(new int[] { row, 2 }) % (__Usual)256, new int[] { row, 2 });
 						}
 						lSuccess = DBAppend();
-						__FieldSet("field_name", converted.__GetElement(new int[] { row, 0 }));
-						__FieldSet("field_type", converted.__GetElement(new int[] { row, 1 }));
-						__FieldSet("field_len", converted.__GetElement(new int[] { row, 2 }));
-						__FieldSet("field_dec", converted.__GetElement(new int[] { row, 3 }));
+						__FieldSet("field_name", aStruct.__GetElement(new int[] { row, 0 }));
+						__FieldSet("field_type", aStruct.__GetElement(new int[] { row, 1 }));
+						__FieldSet("field_len", aStruct.__GetElement(new int[] { row, 2 }));
+						__FieldSet("field_dec", aStruct.__GetElement(new int[] { row, 3 }));
 					}
 					// Restore the original workarea selection
 					if (VODBGetSelect() != nSelect)
@@ -221,30 +219,30 @@ namespace VulcanRTFuncs
 		{
 			bool ldNeg;
 			string cFormat = "";
-			int nSparePos, nStartCount;
-			char cLeadFormat;
+			int nFracStart, nCutPos;
+			char cFirstDropped;
 			bool rounding = false;
 
 			ldNeg = xd < new __VOFloat(0d, 0, 0);
 
 			// Worked example: 12.3456 with nDec 2 formats as "12.3456" (if the text carries more
-			// digits), the point is at index 2, so nStartCount is 5. That position holds '5', so
+			// digits), the point is at index 2, so nCutPos is 5. That position holds '5', so
 			// the text is cut to "12.34" and 0.01 is added, giving 12.35 as a double.
 			cFormat = (string)FormatNumber((double)xd, 30, nDec);
 
 			if (!string.IsNullOrEmpty(cFormat))
 			{
-				nSparePos = cFormat.IndexOf('.') + 1;
-				if (nSparePos > 0)
+				nFracStart = cFormat.IndexOf('.') + 1;
+				if (nFracStart > 0)
 				{
-					nStartCount = nSparePos + (int)nDec;
-					if (nStartCount < 30 && nStartCount < cFormat.Length)
+					nCutPos = nFracStart + (int)nDec;
+					if (nCutPos < 30 && nCutPos < cFormat.Length)
 					{
-						cLeadFormat = cFormat[nStartCount];
+						cFirstDropped = cFormat[nCutPos];
 						// Only the first dropped digit decides. A digit of 5 to 9 rounds away from
 						// zero, and any later digits are ignored.
-						rounding = cLeadFormat >= '5' && cLeadFormat <= '9';
-						cFormat = cFormat.Substring(0, nStartCount);
+						rounding = cFirstDropped >= '5' && cFirstDropped <= '9';
+						cFormat = cFormat.Substring(0, nCutPos);
 					}
 				}
 			}
@@ -256,7 +254,7 @@ namespace VulcanRTFuncs
 
 			// The text is parsed with en-US rules so that '.' is read as the decimal separator
 			// whatever the current culture is.
-			double dmVersion = Convert.ToDouble(cFormat, System.Globalization.CultureInfo.GetCultureInfo("en-us").NumberFormat);
+			double dResult = Convert.ToDouble(cFormat, System.Globalization.CultureInfo.GetCultureInfo("en-us").NumberFormat);
 			double roundingAdjust = 0;
 			if (rounding)
 			{
@@ -316,12 +314,12 @@ namespace VulcanRTFuncs
 				// Negative values are adjusted downward so rounding moves away from zero. For
 				// example, -12.3456 is cut to -12.34 and becomes -12.35.
 				if (ldNeg)
-					dmVersion -= roundingAdjust;
+					dResult -= roundingAdjust;
 				else
-					dmVersion += roundingAdjust;
+					dResult += roundingAdjust;
 			}
 
-			return dmVersion;
+			return dResult;
 		}
 
 		/// <include file="Vulcan.Runtime.Xml" path="doc/IsBiDi/*" />
@@ -338,7 +336,6 @@ namespace VulcanRTFuncs
 			string cNatDLLName = "";
 			string cResourceName = "";
 			byte[] natBytes;
-			object o;
 
 			if (cNewDLL == null)
 				return false;
@@ -398,8 +395,7 @@ namespace VulcanRTFuncs
 				try
 				{
 					RES_Collation collation = new RES_Collation();
-					o = collation.GetObject(cResourceName);
-					natBytes = (byte[])o;
+					natBytes = (byte[])collation.GetObject(cResourceName);
 					// The full name as given is stored, not the upper-cased short name.
 					lRetCode = Vulcan.Runtime.State.SetNatDLL(cNewDLL, natBytes);
 				}
@@ -478,8 +474,7 @@ namespace VulcanRTFuncs
 		[Obsolete("'_VOLoadLibrary()' is not supported, use VulcanLoadLibrary() instead.", true)]
 		public static unsafe void* _VOLoadLibrary(string libPath)
 		{
-			void* hMod = null;
-			return hMod;
+			return null;
 		}
 
 		/// <include file="Vulcan.Runtime.Xml" path="doc/DbRUnlock/*" />
@@ -562,27 +557,27 @@ namespace VulcanRTFuncs
 			aReturn = new __Array(new __Usual[0]);
 			// One codeblock object is reused. Its target name is the shared fieldName, so cName
 			// must be set before each AScan.
-			Codeblock e = new Codeblocks.FieldNameBlock(fieldName);
+			Codeblock cbFieldName = new Codeblocks.FieldNameBlock(fieldName);
 
 			// Names that are not found are dropped. The output follows the order of aNames, not
 			// the order of aStruct.
 			for (uint i = 1; i <= nCount; i++)
 			{
 				fieldName.cName = (string)aNames.__GetElement((int)i - 1);
-				uint a = AScan(new __Usual[] { (__Usual)aStruct, (__Usual)e });
+				uint nPos = AScan(new __Usual[] { (__Usual)aStruct, (__Usual)cbFieldName });
 
-				if (a != 0)
+				if (nPos != 0)
 				{
 					if (lMatchFieldType)
 					{
 						// aMatch rows are indexed by position in aNames, so aMatch must line up
 						// with aNames row for row.
-						if (aMatch.__GetElement(new int[] { (int)i - 1, 1 }) == aStruct.__GetElement(new int[] { (int)a - 1, 1 }))
-							AAdd(aReturn, aStruct.__GetElement((int)a - 1));
+						if (aMatch.__GetElement(new int[] { (int)i - 1, 1 }) == aStruct.__GetElement(new int[] { (int)nPos - 1, 1 }))
+							AAdd(aReturn, aStruct.__GetElement((int)nPos - 1));
 					}
 					else
 					{
-						AAdd(aReturn, aStruct.__GetElement((int)a - 1));
+						AAdd(aReturn, aStruct.__GetElement((int)nPos - 1));
 					}
 				}
 			}
@@ -600,8 +595,7 @@ namespace VulcanRTFuncs
 		[Obsolete("'IsOldSpaceArray()' is not supported and always returns FALSE")]
 		public static bool IsOldSpaceArray(__Array a)
 		{
-			bool lRetCode = false;
-			return lRetCode;
+			return false;
 		}
 
 		/// <include file="VulcanRTFuncs.Chm" path="F_Misc_Functions_SetUnique/*"/>
@@ -626,7 +620,6 @@ namespace VulcanRTFuncs
 
 		internal static string FormatWithDigits(__VOFloat voflTemp, int iStateDigits)
 		{
-			string result;
 			uint nDigits;
 			uint nDecimal;
 
@@ -655,8 +648,7 @@ namespace VulcanRTFuncs
 				}
 			}
 
-			result = FormatFloat(voflTemp, nDigits, nDecimal, iStateDigits);
-			return result;
+			return FormatFloat(voflTemp, nDigits, nDecimal, iStateDigits);
 		}
 
 		/// <include file="VulcanRTFuncs.Chm" path="F_Strings_Functions_Chr/*"/>
@@ -716,11 +708,7 @@ namespace VulcanRTFuncs
 		/// <include file="RTComTasks.Xml" path="doc/AClone/*" />
 		public static __Array ACloneShallow(__Array a)
 		{
-			__Array aDest;
-
-			aDest = CloneArray(a, true);
-
-			return aDest;
+			return CloneArray(a, true);
 		}
 
 		/// <include file="RTComTasks.Xml" path="doc/DBRLock/*" />
@@ -822,7 +810,7 @@ namespace VulcanRTFuncs
 		public static uint VODBRSelect(uint nPos)
 		{
 			// Returns work area number
-			uint u = 0;
+			uint nArea = 0;
 			RDDBase oRdd = CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBRSELECT");
 			// A 1-based relation position becomes 0-based. Both 0 and 1 map to position 0.
 			if (nPos != 0)
@@ -830,9 +818,9 @@ namespace VulcanRTFuncs
 
 			// With no current work area, the result stays 0.
 			if (oRdd != null)
-				oRdd.RelArea(nPos, ref u);
+				oRdd.RelArea(nPos, ref nArea);
 
-			return u;
+			return nArea;
 		}
 
 		/// <include file="VulcanRTFuncs.Chm" path="F_Strings_Bin_Functions_Bin2I/*"/>
@@ -854,8 +842,7 @@ namespace VulcanRTFuncs
 		/// <include file="VulcanRTFuncs.Chm" path="F_Files_File_Functions_FReadLine2/*"/>
 		public static unsafe string FReadLine2(void* pHandle, uint dwCount)
 		{
-			string res = FReadLine(pHandle, dwCount);
-			return res;
+			return FReadLine(pHandle, dwCount);
 		}
 
 		/// <inheritdoc cref="M:VulcanRTFuncs.Functions.VODBEval(Vulcan.__Usual,Vulcan.__Usual,Vulcan.__Usual,Vulcan.__Usual,Vulcan.__Usual,System.Boolean)" />
@@ -923,8 +910,7 @@ namespace VulcanRTFuncs
 		[Obsolete("'FxOpen()' is not currently supported", true)]
 		public static unsafe void* FxOpen(string cFile, uint dwMode, string cPath)
 		{
-			void* ptrFxOpenResult = (void*)(-1);
-			return ptrFxOpenResult;
+			return (void*)(-1);
 		}
 
 		/// <include file="VulcanRTFuncs.Chm" path="F_Strings_Left_Functions_Left/*" />
@@ -969,8 +955,7 @@ namespace VulcanRTFuncs
 		[Obsolete("'IsOldSpace()' is not supported and always returns FALSE")]
 		public static bool IsOldSpace(__Usual u)
 		{
-			bool lRetCode = false;
-			return lRetCode;
+			return false;
 		}
 
 		/// <include file="VulcanRTFuncs.Chm" path="F_Misc_Functions_ShowArray/*"/>

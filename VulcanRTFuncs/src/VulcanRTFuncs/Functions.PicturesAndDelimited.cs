@@ -17,7 +17,6 @@ namespace VulcanRTFuncs
         [ClipperCallingConvention(new string[] { "cFile", "cDelim", "acFields", "cbForCondition", "cbWhileCondition", "nNext", "nRecord", "lRest" })]
         public static bool DBCopyDelim(params __Usual[] a)
         {
-            bool RetVal;
             __Usual cFile = a != null && a.Length > 0 ? a[0] : __Usual._NIL;
             __Usual cDelim = a != null && a.Length > 1 ? a[1] : __Usual._NIL;
             __Usual acFields = a != null && a.Length > 2 ? a[2] : __Usual._NIL;
@@ -28,16 +27,16 @@ namespace VulcanRTFuncs
             __Usual lRest = a != null && a.Length > 7 ? a[7] : __Usual._NIL;
             UInt32 nCurr;
             UInt32 nDest = 0;
-            UInt32 dw;
-            __Array stru;
+            UInt32 nDot;
+            __Array aStruct;
             bool bResult = false;
-            __Usual oErr;
+            __Usual cbOldErr;
             __Usual e;
             bool lAnsi = SetAnsi();
             nCurr = VODBGetSelect();
-            // The previous error block is kept in oErr. It receives the error from the catch and
+            // The previous error block is kept in cbOldErr. It receives the error from the catch and
             // is reinstalled afterwards on both paths.
-            oErr = (__Usual)__ErrorBlockNoWarning((Codeblock)new Codeblocks.BreakBlock());
+            cbOldErr = (__Usual)__ErrorBlockNoWarning((Codeblock)new Codeblocks.BreakBlock());
             try
             {
                 // The finally keeps EnterBeginSequence and ExitBeginSequence paired even when an
@@ -52,8 +51,8 @@ namespace VulcanRTFuncs
                     }
                     // acFields narrows the table's structure. An empty result raises an argument
                     // error before any file is created.
-                    stru = __DBFLEDIT(DBStruct(), (__Array)acFields, null);
-                    if (Empty((__Usual)stru))
+                    aStruct = __DBFLEDIT(DBStruct(), (__Array)acFields, null);
+                    if (Empty((__Usual)aStruct))
                     {
                         object oThrow = __Usual.ToObject(BuildArgError(5u, 3u));
                         throw oThrow as Exception ?? new VulcanWrappedException(oThrow);
@@ -65,17 +64,17 @@ namespace VulcanRTFuncs
                     }
                     // A name without any dot gets ".TXT": "CUSTOMERS" becomes "CUSTOMERS.TXT",
                     // while "CUSTOMERS.CSV" is kept.
-                    dw = At(".", (string)cFile);
-                    if (Empty((__Usual)dw))
+                    nDot = At(".", (string)cFile);
+                    if (Empty((__Usual)nDot))
                     {
                         cFile += (__Usual)".TXT";
                     }
                     // This is read from the source area before DBCreate changes the selection. If
                     // ANSI mode is off but this setting is on, ANSI is switched on for the
                     // transfer and reset to lAnsi on exit.
-                    bool lOldAnsi = (bool)DBInfo(new __Usual[] { (__Usual)25 });
-                    DBCreate(new __Usual[] { cFile, (__Usual)stru, (__Usual)"DELIM", (__Usual)true, (__Usual)__UniqueAlias((string)cFile), cDelim });
-                    if (!lAnsi && lOldAnsi)
+                    bool lTableAnsi = (bool)DBInfo(new __Usual[] { (__Usual)(int)Vulcan.RDD.DBInfo.DBI_ISANSI });
+                    DBCreate(new __Usual[] { cFile, (__Usual)aStruct, (__Usual)"DELIM", (__Usual)true, (__Usual)__UniqueAlias((string)cFile), cDelim });
+                    if (!lAnsi && lTableAnsi)
                     {
                         SetAnsi(true);
                     }
@@ -83,7 +82,7 @@ namespace VulcanRTFuncs
                     // relies on. Selecting the source again fills nDest with the file's area, so
                     // DBTrans copies into it.
                     VODBSelect(nCurr, ref nDest);
-                    bResult = DBTrans(new __Usual[] { (__Usual)nDest, (__Usual)stru, cbForCondition, cbWhileCondition, nNext, nRecord, lRest });
+                    bResult = DBTrans(new __Usual[] { (__Usual)nDest, (__Usual)aStruct, cbForCondition, cbWhileCondition, nNext, nRecord, lRest });
                     // The destination is selected only so DBCloseArea closes it; the source area
                     // is then selected again.
                     VODBSetSelect((Int32)nDest);
@@ -114,18 +113,16 @@ namespace VulcanRTFuncs
                     DBCloseArea();
                 }
                 VODBSetSelect((Int32)nCurr);
-                Eval(oErr, new __Usual[] { e });
+                Eval(cbOldErr, new __Usual[] { e });
             }
-            __ErrorBlockNoWarning((Codeblock)oErr);
+            __ErrorBlockNoWarning((Codeblock)cbOldErr);
             SetAnsi(lAnsi);
             // bResult stays false when an error was handled.
-            RetVal = bResult;
-            return RetVal;
+            return bResult;
         }
 
         public static bool SetEnv(string cVar, string cValue, bool lAppend)
         {
-            bool RetVal;
             string cRetVal = "";
             if (lAppend)
             {
@@ -145,14 +142,12 @@ namespace VulcanRTFuncs
             // Setting an empty string removes the variable.
             Environment.SetEnvironmentVariable(cVar, cRetVal);
             // Success means the variable now reads back exactly as written.
-            RetVal = (GetEnv(cVar) == cRetVal);
-            return RetVal;
+            return (GetEnv(cVar) == cRetVal);
         }
 
         internal static __Array GetMemberNames(System.Type t)
         {
-            __Array RetVal;
-            __Array a = new __Array(new __Usual[0]);
+            __Array aNames = new __Array(new __Usual[0]);
             // A null type yields an empty array.
             if (t != null)
             {
@@ -163,9 +158,9 @@ namespace VulcanRTFuncs
                     // IsVOInstanceAttribute. IsFamily is false for protected internal fields.
                     if (fld.IsPublic || (fld.IsFamily && fld.IsDefined(typeof(IsVOInstanceAttribute), false)))
                     {
-                        if (AScan(new __Usual[] { (__Usual)a, (__Usual)(__Symbol)fld.Name }) == 0)
+                        if (AScan(new __Usual[] { (__Usual)aNames, (__Usual)(__Symbol)fld.Name }) == 0)
                         {
-                            AAdd(a, (__Usual)(__Symbol)fld.Name);
+                            AAdd(aNames, (__Usual)(__Symbol)fld.Name);
                         }
                     }
                 }
@@ -174,20 +169,18 @@ namespace VulcanRTFuncs
                 PropertyInfo[] properties = t.GetProperties(BindingFlags.Instance | BindingFlags.Public);
                 foreach (PropertyInfo prop in properties)
                 {
-                    if (AScan(new __Usual[] { (__Usual)a, (__Usual)(__Symbol)prop.Name }) == 0)
+                    if (AScan(new __Usual[] { (__Usual)aNames, (__Usual)(__Symbol)prop.Name }) == 0)
                     {
-                        AAdd(a, (__Usual)(__Symbol)prop.Name);
+                        AAdd(aNames, (__Usual)(__Symbol)prop.Name);
                     }
                 }
             }
-            RetVal = a;
-            return RetVal;
+            return aNames;
         }
 
         [ClipperCallingConvention(new string[] { "cFile", "cDelim", "acFields", "cbForCondition", "cbWhileCondition", "nNext", "nRecord", "lRest" })]
         public static bool DBAppDelim(params __Usual[] a)
         {
-            bool RetVal;
             __Usual cFile = a != null && a.Length > 0 ? a[0] : __Usual._NIL;
             __Usual cDelim = a != null && a.Length > 1 ? a[1] : __Usual._NIL;
             __Usual acFields = a != null && a.Length > 2 ? a[2] : __Usual._NIL;
@@ -198,13 +191,13 @@ namespace VulcanRTFuncs
             __Usual lRest = a != null && a.Length > 7 ? a[7] : __Usual._NIL;
             UInt32 nCurr;
             UInt32 nDest;
-            UInt32 dw;
-            __Array stru;
+            UInt32 nDot;
+            __Array aStruct;
             bool bResult = false;
-            __Usual oErr;
+            __Usual cbOldErr;
             __Usual e;
             bool lAnsi = SetAnsi();
-            oErr = (__Usual)__ErrorBlockNoWarning((Codeblock)new Codeblocks.BreakBlock());
+            cbOldErr = (__Usual)__ErrorBlockNoWarning((Codeblock)new Codeblocks.BreakBlock());
             try
             {
                 Vulcan.Internal.CompilerServices.EnterBeginSequence();
@@ -213,8 +206,8 @@ namespace VulcanRTFuncs
                     // The original area is read before DBCreate, so it is still known once the
                     // file is open.
                     nCurr = VODBGetSelect();
-                    stru = __DBFLEDIT(DBStruct(), (__Array)acFields, null);
-                    if (Empty((__Usual)stru))
+                    aStruct = __DBFLEDIT(DBStruct(), (__Array)acFields, null);
+                    if (Empty((__Usual)aStruct))
                     {
                         object oThrow = __Usual.ToObject(BuildArgError(5u, 3u));
                         throw oThrow as Exception ?? new VulcanWrappedException(oThrow);
@@ -224,21 +217,21 @@ namespace VulcanRTFuncs
                         object oThrow = __Usual.ToObject(BuildArgError(7u, 1u));
                         throw oThrow as Exception ?? new VulcanWrappedException(oThrow);
                     }
-                    dw = At(".", (string)cFile);
-                    if (Empty((__Usual)dw))
+                    nDot = At(".", (string)cFile);
+                    if (Empty((__Usual)nDot))
                     {
                         cFile += (__Usual)".TXT";
                     }
-                    bool lOldAnsi = (bool)DBInfo(new __Usual[] { (__Usual)25 });
-                    DBCreate(new __Usual[] { cFile, (__Usual)stru, (__Usual)"DELIM", (__Usual)true, (__Usual)__UniqueAlias((string)cFile), cDelim, (__Usual)true });
+                    bool lTableAnsi = (bool)DBInfo(new __Usual[] { (__Usual)(int)Vulcan.RDD.DBInfo.DBI_ISANSI });
+                    DBCreate(new __Usual[] { cFile, (__Usual)aStruct, (__Usual)"DELIM", (__Usual)true, (__Usual)__UniqueAlias((string)cFile), cDelim, (__Usual)true });
                     nDest = VODBGetSelect();
-                    if (!lAnsi && lOldAnsi)
+                    if (!lAnsi && lTableAnsi)
                     {
                         SetAnsi(true);
                     }
                     // Here the delimited file is the selected area. DBTrans reads from it and
                     // appends into the original area nCurr, and DBCloseArea then closes the file.
-                    bResult = DBTrans(new __Usual[] { (__Usual)nCurr, (__Usual)stru, cbForCondition, cbWhileCondition, nNext, nRecord, lRest });
+                    bResult = DBTrans(new __Usual[] { (__Usual)nCurr, (__Usual)aStruct, cbForCondition, cbWhileCondition, nNext, nRecord, lRest });
                     DBCloseArea();
                     VODBSetSelect((Int32)nCurr);
                 }
@@ -256,19 +249,17 @@ namespace VulcanRTFuncs
                     oException = Vulcan.Error._WrapRawException((Exception)oException);
                 e = new __Usual(oException);
                 ((Vulcan.Error)__Usual.ToObject(e)).FuncSym = new __Symbol("DBAPPDELIM");
-                Eval(oErr, new __Usual[] { e });
+                Eval(cbOldErr, new __Usual[] { e });
             }
             // Restores the caller's error block and ANSI setting, whether the transfer succeeded
             // or the error block ran.
-            __ErrorBlockNoWarning((Codeblock)oErr);
+            __ErrorBlockNoWarning((Codeblock)cbOldErr);
             SetAnsi(lAnsi);
-            RetVal = bResult;
-            return RetVal;
+            return bResult;
         }
 
         public static __Usual FieldGetSym(__Symbol symField)
         {
-            __Usual RetVal;
             UInt32 nPos;
             nPos = FieldPosSym(symField);
             // FieldPosSym returns 0 for an unknown name, and the error carries the symbol as its
@@ -277,8 +268,7 @@ namespace VulcanRTFuncs
             {
                 throw Vulcan.Error.VODBError(1u, 1009u, new __Array(new __Usual[] { (__Usual)symField }));
             }
-            RetVal = FieldGet(nPos);
-            return RetVal;
+            return FieldGet(nPos);
         }
 
         /// <returns>
@@ -286,9 +276,7 @@ namespace VulcanRTFuncs
         /// </returns>
         public static UInt32 MBAt2(string cSearch, string cTarget)
         {
-            UInt32 RetVal;
-            RetVal = At2(cSearch, cTarget);
-            return RetVal;
+            return At2(cSearch, cTarget);
         }
 
         /// <summary>
@@ -299,37 +287,34 @@ namespace VulcanRTFuncs
         /// Number of lines in memo {UInt}</returns>
         public static UInt32 MLCount1(string cMemo)
         {
-            UInt32 RetVal;
-            UInt32 i;
-            i = 1;
+            UInt32 nLines;
+            nLines = 1;
             // Counts CR characters plus one. "a\r\nb" gives 2, an empty string gives 1 and LF-only
             // text gives 1, while a trailing CR adds a line. A null cMemo throws.
             for (int j = 0; j <= cMemo.Length - 1; j++)
             {
                 if (cMemo[j] == '\r')         // Assume CRLF
                 {
-                    i++;
+                    nLines++;
                 }
             }
-            RetVal = i;
-            return RetVal;
+            return nLines;
         }
 
         public static bool VODBSort(UInt32 nDest, _FIELDNAMES fNames, __Usual uCobFor, __Usual uCobWhile, __Usual nNext, __Usual uRecID, bool lRest, _FIELDNAMES fSortNames)
         {
-            bool RetVal;
             bool lRetVal = false;
-            object o = null;
-            UInt32 j = 0;
+            object oCanPutRec = null;
+            UInt32 nField = 0;
             RDDBase oRdd = CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBSORT");
             if (oRdd != null)
             {
                 lRetVal = true;
-                RDDBase pRdd = RDDBase.GetArea(nDest);
+                RDDBase oDestRdd = RDDBase.GetArea(nDest);
                 DBSORTINFO ai = new DBSORTINFO(fNames.uiFieldCount, fSortNames.uiFieldCount);
-                ai.dbtri.lpaDest = pRdd;
+                ai.dbtri.lpaDest = oDestRdd;
                 ai.dbtri.uiItemCount = fNames.uiFieldCount;
-                if (!IsStructureCompatible(ai.dbtri, fNames, oRdd, pRdd))
+                if (!IsStructureCompatible(ai.dbtri, fNames, oRdd, oDestRdd))
                 {
                     SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBSORT", 1041u, "fNames", 1u);
                     lRetVal = false;
@@ -339,9 +324,9 @@ namespace VulcanRTFuncs
                     // The base flag is always set. The second bit is added only when the driver
                     // answers DBI_CANPUTREC with true; a failed Info call leaves it off.
                     ai.dbtri.uiFlags = 1;
-                    if (oRdd.Info(Vulcan.RDD.DBInfo.DBI_CANPUTREC, ref o))
+                    if (oRdd.Info(Vulcan.RDD.DBInfo.DBI_CANPUTREC, ref oCanPutRec))
                     {
-                        if ((bool)o)
+                        if ((bool)oCanPutRec)
                         {
                             ai.dbtri.uiFlags |= 2;
                         }
@@ -391,10 +376,10 @@ namespace VulcanRTFuncs
                                 ai.lpdbsItem[i - 1].iFlags |= 4;
                             }
                         }
-                        oRdd.FieldIndex(aSplit[0], ref j);
+                        oRdd.FieldIndex(aSplit[0], ref nField);
                         // An unknown sort field records error info and stops the loop; lRetVal is
                         // then false, so Sort is not called.
-                        if (j == 0)
+                        if (nField == 0)
                         {
                             SetErrorInfo("VULCANRTFUNCS.FUNCTIONS:VODBSORT", 1009u, "fSortNames", 8u, new __Array(new __Usual[] { (__Usual)fSortNames.lpbName[i - 1] }));
                             lRetVal = false;
@@ -402,7 +387,7 @@ namespace VulcanRTFuncs
                         }
                         // FieldIndex numbers fields from 1, while the sort item stores a
                         // zero-based index.
-                        ai.lpdbsItem[i - 1].iField = (int)j - 1;
+                        ai.lpdbsItem[i - 1].iField = (int)nField - 1;
                     }
                     if (lRetVal)
                     {
@@ -410,20 +395,17 @@ namespace VulcanRTFuncs
                     }
                 }
             }
-            RetVal = lRetVal;
-            return RetVal;
+            return lRetVal;
         }
 
         [ClipperCallingConvention(new string[] { "nOrdinal", "xNewVal" })]
         public static __Usual RDDInfo(params __Usual[] a)
         {
-            __Usual RetVal;
             __Usual nOrdinal = a != null && a.Length > 0 ? a[0] : __Usual._NIL;
             __Usual xNewVal = a != null && a.Length > 1 ? a[1] : __Usual._NIL;
             // xNewVal goes in by reference, and whatever VODBRDDInfo leaves in it is returned.
             VODBRDDInfo((int)nOrdinal, ref xNewVal);
-            RetVal = xNewVal;
-            return RetVal;
+            return xNewVal;
         }
 
         /// <summary>
@@ -431,7 +413,6 @@ namespace VulcanRTFuncs
         /// </summary>
         internal static __Usual ParseByPicture(string cValue, string cSayPicture, bool lNullable)
         {
-            __Usual RetVal;
             List<IntPtr> aPsz = null;
             bool lNegative = false;
             bool lDecimal = false;
@@ -528,8 +509,7 @@ namespace VulcanRTFuncs
                             cDate += SubStr(new __Usual[] { (__Usual)cValue, aDate.__GetElement(new int[] { (int)i - 1, 0 }), aDate.__GetElement(new int[] { (int)i - 1, 1 }) });
                         }
                         uValue = Val(cDate);
-                        RetVal = uValue;
-                        return RetVal;
+                        return uValue;
                     }
                 }
                 // A minus counts as a sign only when the text has more of them than the picture
@@ -659,8 +639,7 @@ namespace VulcanRTFuncs
                 {
                     uValue = -uValue;
                 }
-                RetVal = uValue;
-                return RetVal;
+                return uValue;
             }
             finally
             {
@@ -673,12 +652,10 @@ namespace VulcanRTFuncs
         [ClipperCallingConvention(new string[] { "nRelation" })]
         public static uint DBRSelect(params __Usual[] a)
         {
-            uint RetVal;
             __Usual nRelation = a != null && a.Length > 0 ? a[0] : __Usual._NIL;
             // Relation 1 is used when none is passed.
             Default(ref nRelation, (__Usual)1);
-            RetVal = VODBRSelect((uint)nRelation);
-            return RetVal;
+            return VODBRSelect((uint)nRelation);
         }
 
         /// <summary>
@@ -687,13 +664,11 @@ namespace VulcanRTFuncs
         [Obsolete("'_RegisterExit()' is not supported.  Use an event handler added to the AppDomain.CurrentDomain:ProcessExit event instead", true)]
         public static unsafe bool _RegisterExit(void* ptrFunc)
         {
-            bool RetVal = false;
-            return RetVal;
+            return false;
         }
 
         public static int DirChange(string c)
         {
-            int RetVal;
             int nResult = 0;
             try
             {
@@ -713,8 +688,7 @@ namespace VulcanRTFuncs
                 // gives 0.
                 nResult = -1;
             }
-            RetVal = nResult;
-            return RetVal;
+            return nResult;
         }
 
         /// <summary>
@@ -723,8 +697,7 @@ namespace VulcanRTFuncs
         [Obsolete("DynToOldSpaceObject() is not supported", true)]
         public static object DynToOldSpaceObject(object o)
         {
-            object RetVal = null;
-            return RetVal;
+            return null;
         }
 
         /// <summary>
@@ -735,10 +708,8 @@ namespace VulcanRTFuncs
         /// </param>
         public static string Lower(string s)
         {
-            string RetVal;
             // Uses the current culture's casing rules, and a null string throws.
-            RetVal = s.ToLower();
-            return RetVal;
+            return s.ToLower();
         }
 
         /// <summary>
@@ -749,7 +720,6 @@ namespace VulcanRTFuncs
         /// </returns>
         public static string VODBFilter()
         {
-            string RetVal;
             string cExpr = "";
             RDDBase oRdd = CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBFILTER");
             // cExpr stays empty when no work area object is returned.
@@ -757,8 +727,7 @@ namespace VulcanRTFuncs
             {
                 oRdd.FilterText(ref cExpr);
             }
-            RetVal = cExpr;
-            return RetVal;
+            return cExpr;
         }
 
         /// <summary>
@@ -770,7 +739,6 @@ namespace VulcanRTFuncs
         [ClipperCallingConvention(new string[] { "nTo", "aStru", "uCobFor", "uCobWhile", "nNext", "nRecNo", "lRest" })]
         public static bool DBTrans(params __Usual[] a)
         {
-            bool RetVal;
             __Usual nTo = a != null && a.Length > 0 ? a[0] : __Usual._NIL;
             __Usual aStru = a != null && a.Length > 1 ? a[1] : __Usual._NIL;
             __Usual uCobFor = a != null && a.Length > 2 ? a[2] : __Usual._NIL;
@@ -799,8 +767,7 @@ namespace VulcanRTFuncs
             {
                 lRetCode = (bool)DoError("DBTRANS");
             }
-            RetVal = lRetCode;
-            return RetVal;
+            return lRetCode;
         }
 
         /// <summary>
@@ -816,16 +783,12 @@ namespace VulcanRTFuncs
         /// </returns>
         public static double Log10(double n)
         {
-            double RetVal;
-            RetVal = Math.Log10(n);
-            return RetVal;
+            return Math.Log10(n);
         }
 
         public static string NetName()
         {
-            string RetVal;
-            RetVal = Environment.MachineName;
-            return RetVal;
+            return Environment.MachineName;
         }
 
         /// <summary>
@@ -848,7 +811,6 @@ namespace VulcanRTFuncs
         [DebuggerStepThrough]
         public static __Usual __FieldSetWa(string @alias, string fieldName, __Usual value)
         {
-            __Usual RetVal;
             uint workArea = Select(new __Usual[] { (__Usual)@alias });
             uint oldWA = State.CurrentWorkarea;
             // Select returns 0 for an unknown alias, which raises the error below.
@@ -870,8 +832,7 @@ namespace VulcanRTFuncs
                 throw Vulcan.Error.VODBError(1u, 1010u, new __Array(new __Usual[] { (__Usual)@alias }));
             }
             // The passed value is returned, not the field read back.
-            RetVal = value;
-            return RetVal;
+            return value;
         }
 
         /// <summary>
@@ -882,9 +843,7 @@ namespace VulcanRTFuncs
         /// </returns>
         public static ErrorInfo _VODBErrInfoPtr()
         {
-            ErrorInfo RetVal;
-            RetVal = State.ErrInfo;
-            return RetVal;
+            return State.ErrInfo;
         }
 
         /// <summary>
@@ -900,7 +859,6 @@ namespace VulcanRTFuncs
         [ClipperCallingConvention(new string[] { "cString" })]
         public static string Type(params __Usual[] a)
         {
-            string RetVal;
             __Usual cString = a != null && a.Length > 0 ? a[0] : __Usual._NIL;
             string cRet = "";
             // A NIL or empty expression gives "UE" without being evaluated.
@@ -929,8 +887,7 @@ namespace VulcanRTFuncs
                     cRet = (e.GenCode == 14u || e.SubCode == 1009u) ? "U" : "UE";
                 }
             }
-            RetVal = cRet;
-            return RetVal;
+            return cRet;
         }
 
         /// <summary>
@@ -984,7 +941,6 @@ namespace VulcanRTFuncs
         /// </returns>
         public static bool VODBLocate(__Usual uCobFor, __Usual uCobWhile, Int32 nNext, __Usual uRecId, bool lRest)
         {
-            bool RetVal;
             bool lRes = false;
             RDDBase oRdd = CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBLOCATE");
             DBSCOPEINFO info;
@@ -1009,13 +965,11 @@ namespace VulcanRTFuncs
                     lRes = oRdd.SkipScope(scope, 1);
                 }
             }
-            RetVal = lRes;
-            return RetVal;
+            return lRes;
         }
 
         internal static __Usual BuildDbCommandError()
         {
-            __Usual RetVal;
             // Starts from the current error info, then overrides the codes and subsystem and marks
             // the error as not defaultable.
             Vulcan.Error e = ErrorBuild(_VODBErrInfoPtr());
@@ -1024,8 +978,7 @@ namespace VulcanRTFuncs
             e.SubSystem = "DBCMD";
             e.Severity = 2u;
             e.CanDefault = false;
-            RetVal = new __Usual((object)e);
-            return RetVal;
+            return new __Usual((object)e);
         }
     }
 }
