@@ -580,22 +580,22 @@ namespace VulcanRTFuncs
 				// running on this thread (the monitor is re-entrant), so re-entry throws instead
 				// of using a half-built cache. The finally block always leaves State at 1, even
 				// when creation failed.
-				System.Threading.Monitor.Enter(LiteralArrayInitFlag);
+				System.Threading.Monitor.Enter(SendMethodCacheInitFlag);
 				try
 				{
-					if (LiteralArrayInitFlag.State == 0)
+					if (SendMethodCacheInitFlag.State == 0)
 					{
-						LiteralArrayInitFlag.State = 2;
+						SendMethodCacheInitFlag.State = 2;
 						SendMethodCache = new Hashtable();
 					}
-					else if (LiteralArrayInitFlag.State == 2)
+					else if (SendMethodCacheInitFlag.State == 2)
 					{
 						throw new StaticLocalInitException();
 					}
 				}
 				finally
 				{
-					StaticLocalInitFlag temp = LiteralArrayInitFlag;
+					StaticLocalInitFlag temp = SendMethodCacheInitFlag;
 					temp.State = 1;
 					System.Threading.Monitor.Exit(temp);
 				}

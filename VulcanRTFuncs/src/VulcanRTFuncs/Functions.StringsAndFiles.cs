@@ -33,7 +33,7 @@ namespace VulcanRTFuncs
         {
             FindClassCacheInit = new StaticLocalInitFlag();
             IVarCacheInitFlag = new StaticLocalInitFlag();
-            LiteralArrayInitFlag = new StaticLocalInitFlag();
+            SendMethodCacheInitFlag = new StaticLocalInitFlag();
             CopyInitFlag = new StaticLocalInitFlag();
             ColorInit = new StaticLocalInitFlag();
         }

@@ -65,7 +65,7 @@ namespace VulcanRTFuncs
         internal static System.Collections.Hashtable FindClassCache;
         internal static StaticLocalInitFlag IVarCacheInitFlag;
         internal static System.Collections.Hashtable SendMethodCache;
-        internal static StaticLocalInitFlag LiteralArrayInitFlag;
+        internal static StaticLocalInitFlag SendMethodCacheInitFlag;
         internal static __Array LiteralArray;
         internal static StaticLocalInitFlag CopyInitFlag;
         internal static bool LiteralInitialized;
