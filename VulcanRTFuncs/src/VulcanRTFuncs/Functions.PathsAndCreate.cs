@@ -168,13 +168,11 @@ namespace VulcanRTFuncs
 
         public static Usual Psz2Usual(PszString p)
         {
-            Usual __return = ((Usual)(p));
-            return __return;
+            return ((Usual)(p));
         }
 
         public static uint VODBLastRec()
         {
-            uint __return;
             uint rc = 0;
             RDDBase oRDD = Functions.CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBLASTREC");
             if (((object)(oRDD) != null))
@@ -182,45 +180,38 @@ namespace VulcanRTFuncs
                 oRDD.Reccount(ref rc);
             }
 
-            __return = rc;
-            return __return;
+            return rc;
         }
 
         [System.ObsoleteAttribute("'_GetCmdShow()' is not supported and always returns SW_SHOWNORMAL")]
         public static uint _GetCmdShow()
         {
-            uint __return = 1;
-            return __return;
+            return 1;
         }
 
         public static string MBLTrim(string s)
         {
-            string __return = s.TrimStart(TrimChars);
-            return __return;
+            return s.TrimStart(TrimChars);
         }
 
         internal static object[] ToObjectArray(Array aValues)
         {
-            object[] __return;
             object[] aResult = new object[aValues.Length];
             for (int i = 1; (i <= aValues.Length); i++)
             {
                 aResult[(i - 1)] = Usual.ToObject(aValues.__GetElement((i - 1)));
             }
 
-            __return = aResult;
-            return __return;
+            return aResult;
         }
 
         public static string _AsString(Usual u)
         {
-            string __return = Functions.AsString(u);
-            return __return;
+            return Functions.AsString(u);
         }
 
         public static bool VODBRecordPut(byte[] record)
         {
-            bool __return;
             bool rc = false;
             RDDBase oRDD = Functions.CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBRECORDPUT");
             if (((object)(oRDD) != null))
@@ -228,8 +219,7 @@ namespace VulcanRTFuncs
                 rc = oRDD.PutRec(record);
             }
 
-            __return = rc;
-            return __return;
+            return rc;
         }
 
         [System.Diagnostics.DebuggerStepThroughAttribute()]
@@ -338,7 +328,6 @@ namespace VulcanRTFuncs
 
         public static bool VODBRDDInfo(int nOrdinal, ref Usual ptrRet)
         {
-            bool __return;
             object o = Usual.ToObject(ptrRet);
             bool result = State.SetRddInfo(nOrdinal, ref o);
             if ((o != null))
@@ -350,33 +339,28 @@ namespace VulcanRTFuncs
                 ptrRet = Usual._NIL;
             }
 
-            __return = result;
-            return __return;
+            return result;
         }
 
         public static Symbol Alias0Sym()
         {
-            Symbol __return = ((Symbol)(Functions.Alias0()));
-            return __return;
+            return ((Symbol)(Functions.Alias0()));
         }
 
         public static Usual ArrayGet(Array a, uint nIndex)
         {
-            Usual __return = a.__GetElement(((int)((nIndex - 1))));
-            return __return;
+            return a.__GetElement(((int)((nIndex - 1))));
         }
 
         public static int Days(double n)
         {
             // n is in seconds. Dividing by 86400 and keeping the integer part gives whole days,
             // for example 90000 gives 1.
-            int __return = ((int)(Functions.Integer(((Usual)((n / 86400))))));
-            return __return;
+            return ((int)(Functions.Integer(((Usual)((n / 86400))))));
         }
 
         public static string SetAMExt(string c)
         {
-            string __return;
             string oldValue = State.AMExt;
             // Null is stored as an empty string. The previous setting is returned.
             if (c == null) {
@@ -384,19 +368,16 @@ namespace VulcanRTFuncs
             }
 
             State.AMExt = c;
-            __return = oldValue;
-            return __return;
+            return oldValue;
         }
 
         public static double Log(double n)
         {
-            double __return = Math.Log(n);
-            return __return;
+            return Math.Log(n);
         }
 
         internal static bool MatchesAny(Usual u, Usual[] args, bool exact)
         {
-            bool __return;
             bool found = false;
             uint x;
             uint len = ((uint)(args.Length));
@@ -410,8 +391,7 @@ namespace VulcanRTFuncs
 
             }
 
-            __return = found;
-            return __return;
+            return found;
         }
 
         public static Usual _Break(Usual expr)
@@ -430,20 +410,17 @@ namespace VulcanRTFuncs
         [System.ObsoleteAttribute("'_GetNextParam()' is not supported", true)]
         public static unsafe Usual _GetNextParam(ref void* pptrStart, uint dwType)
         {
-            Usual __return = Usual._NIL;
-            return __return;
+            return Usual._NIL;
         }
 
         public static string AllTrim(string c)
         {
-            string __return = c.Trim(TrimChars);
-            return __return;
+            return c.Trim(TrimChars);
         }
 
         public static bool IsCodeBlock(Usual u)
         {
-            bool __return = u.IsCodeBlock;
-            return __return;
+            return u.IsCodeBlock;
         }
 
         internal static RDDBase CreateRddInstance(Type rddType)
@@ -462,18 +439,15 @@ namespace VulcanRTFuncs
 
         public static bool DBAppend()
         {
-            bool __return = Functions.DBAppend(true);
-            return __return;
+            return Functions.DBAppend(true);
         }
 
         public static bool DBAppend(bool lReleaseLocks)
         {
-            bool __return;
             bool rc = Functions.VODBAppend(lReleaseLocks);
             // NetErr is set when the append fails and cleared when it succeeds.
             Functions.NetErr((rc == false));
-            __return = rc;
-            return __return;
+            return rc;
         }
 
         public static bool SetFixed(bool l)
@@ -485,8 +459,7 @@ namespace VulcanRTFuncs
 
         public static bool SetFixed()
         {
-            bool __return = State.Fixed;
-            return __return;
+            return State.Fixed;
         }
 
         internal static Array DescribeType(Type t)
@@ -567,8 +540,7 @@ namespace VulcanRTFuncs
         [System.ObsoleteAttribute("'_DynCheck()' is not supported and always returns TRUE")]
         public static bool _DynCheck()
         {
-            bool __return = true;
-            return __return;
+            return true;
         }
 
         public static Usual Descend(Usual uValue)
@@ -655,7 +627,6 @@ namespace VulcanRTFuncs
 
         internal static PropertyInfo FindProperty(object o, string cName, bool lAccess)
         {
-            PropertyInfo __return;
             Type t = o.GetType();
             System.Reflection.PropertyInfo pi = null;
             while (((t == null) == false))
@@ -674,14 +645,12 @@ namespace VulcanRTFuncs
                 t = t.BaseType;
             }
 
-            __return = pi;
-            return __return;
+            return pi;
         }
 
         [Vulcan.Internal.ClipperCallingConventionAttribute(new string[] {"hfFrom", "cFile", "cFullPath"})]
         public static unsafe bool DBFileCopy(params Usual[] a)
         {
-            bool __return;
             Usual hfFrom = a == null || a.Length < 1 ? Usual._NIL : a[0];
             Usual cFile = a == null || a.Length < 2 ? Usual._NIL : a[1];
             Usual cFullPath = a == null || a.Length < 3 ? Usual._NIL : a[2];
@@ -733,8 +702,7 @@ namespace VulcanRTFuncs
                 Functions.FSeek3(((void*)(hfFrom)), ((int)(nOffset)), 0u);
             }
 
-            __return = result;
-            return __return;
+            return result;
         }
 
         public static string SoundEx(string c)
@@ -785,7 +753,6 @@ namespace VulcanRTFuncs
 
         public static bool VODBDelete()
         {
-            bool __return;
             bool rc = false;
             RDDBase o = Functions.CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBDELETE");
             if (((object)(o) != null))
@@ -799,47 +766,39 @@ namespace VulcanRTFuncs
 
             }
 
-            __return = rc;
-            return __return;
+            return rc;
         }
 
         public static bool IndexHPLock()
         {
-            bool __return;
             Usual uSetting = Usual._NIL;
             Functions.VODBRDDInfo(106, ref uSetting);
-            __return = ((bool)(uSetting));
-            return __return;
+            return ((bool)(uSetting));
         }
 
         public static bool IndexHPLock(bool lNewSetting)
         {
-            bool __return;
             // The previous setting is read before the new one is applied, so the old value can be
             // returned.
             bool lOld = Functions.NewIndexLock();
             Usual uSetting = ((Usual)(lNewSetting));
             Functions.VODBRDDInfo(106, ref uSetting);
-            __return = lOld;
-            return __return;
+            return lOld;
         }
 
         public static IntPtr _getPrevInst()
         {
-            IntPtr __return = System.IntPtr.Zero;
-            return __return;
+            return System.IntPtr.Zero;
         }
 
         public static unsafe uint FSeek(void* pHandle, int lOffset)
         {
-            uint __return = ((uint)(Functions.FSeek(pHandle, lOffset, 0u)));
-            return __return;
+            return ((uint)(Functions.FSeek(pHandle, lOffset, 0u)));
         }
 
         [System.Security.SuppressUnmanagedCodeSecurityAttribute()]
         public static unsafe int FSeek(void* pHandle, int lOffset, uint dwOrigin)
         {
-            int __return;
             uint nPos = Functions.SetFilePointer(((IntPtr)(pHandle)), lOffset, ((IntPtr)(0)), dwOrigin);
             // SetFilePointer reports failure as all ones. The cast to int turns that into -1 for
             // callers.
@@ -852,20 +811,17 @@ namespace VulcanRTFuncs
                 Functions.FError(0);
             }
 
-            __return = ((int)(nPos));
-            return __return;
+            return ((int)(nPos));
         }
 
         public static bool IsString(Usual u)
         {
-            bool __return = u.IsString;
-            return __return;
+            return u.IsString;
         }
 
         [System.Security.SuppressUnmanagedCodeSecurityAttribute()]
         public static unsafe string Ansi2Oem(string s)
         {
-            string __return;
             uint nLength = ((uint)(s.Length));
             PszString pBuffer = Functions.StringAlloc(s);
             // The string is converted in place inside its own buffer. The length passed is the
@@ -873,13 +829,11 @@ namespace VulcanRTFuncs
             CharToOemBuffA((void*)pBuffer, (void*)pBuffer, nLength);
             s = Functions.Psz2String(pBuffer);
             Functions.MemFree((void*)pBuffer);
-            __return = s;
-            return __return;
+            return s;
         }
 
         public static uint AtC(string cSearch, string cTarget)
         {
-            uint __return;
             uint nPos = 0;
             if ((string.IsNullOrEmpty(cSearch) == false))
             {
@@ -888,20 +842,17 @@ namespace VulcanRTFuncs
                 nPos = ((uint)((cTarget.IndexOf(cSearch, StringComparison.OrdinalIgnoreCase) + 1)));
             }
 
-            __return = nPos;
-            return __return;
+            return nPos;
         }
 
         public static Usual RecNo()
         {
-            Usual __return = Functions.VODBRecno();
-            return __return;
+            return Functions.VODBRecno();
         }
 
         public static string _ExecName()
         {
-            string __return = System.Windows.Forms.Application.ExecutablePath;
-            return __return;
+            return System.Windows.Forms.Application.ExecutablePath;
         }
 
         /// <summary>
@@ -916,7 +867,6 @@ namespace VulcanRTFuncs
 
         public static bool VODBEof()
         {
-            bool __return;
             bool rc = false;
             RDDBase o = Functions.CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBEOF");
             if (((object)(o) != null))
@@ -924,8 +874,7 @@ namespace VulcanRTFuncs
                 o.Eof(ref rc);
             }
 
-            __return = rc;
-            return __return;
+            return rc;
         }
 
         internal static bool __IsMethodHelper(System.Type t, string cName)
@@ -949,7 +898,6 @@ namespace VulcanRTFuncs
         [Vulcan.Internal.ClipperCallingConventionAttribute(new string[] {"oObject", "cName"})]
         public static Usual Send(params Usual[] a)
         {
-            Usual __return;
             Usual uObject = a == null || a.Length < 1 ? Usual._NIL : a[0];
             Usual uName = a == null || a.Length < 2 ? Usual._NIL : a[1];
             object oInst;
@@ -1000,8 +948,7 @@ namespace VulcanRTFuncs
 
             }
 
-            __return = ((Usual)(retVal));
-            return __return;
+            return ((Usual)(retVal));
         }
 
         public static bool IsBDigit(string c)
@@ -1028,13 +975,11 @@ namespace VulcanRTFuncs
 
         public static Error ErrorBuild(ErrorInfo errinfo)
         {
-            Error __return = new Error(errinfo);
-            return __return;
+            return new Error(errinfo);
         }
 
         public static bool FErase(string cFile)
         {
-            bool __return;
             bool lRet = false;
             try
             {
@@ -1052,8 +997,7 @@ namespace VulcanRTFuncs
             {
             }
 
-            __return = lRet;
-            return __return;
+            return lRet;
         }
 
         public static int Header()
@@ -1067,13 +1011,11 @@ namespace VulcanRTFuncs
         {
             // Swaps the high and low 16-bit halves. The right shift is done as unsigned so the
             // sign bit is not copied in. For example, 0x00010002 becomes 0x00020001.
-            int __return = ((int)(((i << 16) | ((int)(((uint)(i)) >> 16)))));
-            return __return;
+            return ((int)(((i << 16) | ((int)(((uint)(i)) >> 16)))));
         }
 
         public static bool VODBFileGet(uint nFieldPos, string cFile)
         {
-            bool __return;
             bool rc = false;
             RDDBase o = Functions.CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBFILEGET");
             if (((object)(o) != null))
@@ -1082,13 +1024,11 @@ namespace VulcanRTFuncs
                 rc = o.GetValueFile(((uint)((nFieldPos - 1))), cFile);
             }
 
-            __return = rc;
-            return __return;
+            return rc;
         }
 
         public static bool VODBOrdSetFocus(string cOrdBag, Usual uOrder, ref string previousOrder)
         {
-            bool __return;
             bool rc = false;
 
             RDDBase o = Functions.CurrentWorkareaOrFail("VULCANRTFUNCS.FUNCTIONS:VODBORDSETFOCUS");
@@ -1114,13 +1054,11 @@ namespace VulcanRTFuncs
                 previousOrder = ((string)(info.itmResult));
             }
 
-            __return = rc;
-            return __return;
+            return rc;
         }
 
         public static Usual _CallClipFunc(string funcname, Array args)
         {
-            Usual __return;
             Usual rc = Usual._NIL;
 
             Assembly asm = Assembly.GetEntryAssembly();
@@ -1145,31 +1083,26 @@ namespace VulcanRTFuncs
 
             }
 
-            __return = rc;
-            return __return;
+            return rc;
         }
 
         [System.Security.SuppressUnmanagedCodeSecurityAttribute()]
         public static unsafe bool FCommit(void* pHandle)
         {
-            bool __return;
             bool lSuccess = FlushFileBuffers(((System.IntPtr)(pHandle)));
             Functions.NetErr((lSuccess == false));
-            __return = lSuccess;
-            return __return;
+            return lSuccess;
         }
 
         [System.ObsoleteAttribute("'MemGrpOpen()' is not supported", true)]
         public static uint MemGrpOpen()
         {
-            uint __return = 0;
-            return __return;
+            return 0;
         }
 
         [Vulcan.Internal.ClipperCallingConventionAttribute(new string[] {"nFieldPos", "cFileName", "nMode"})]
         public static bool BLOBExport(params Usual[] a)
         {
-            bool __return;
             Usual nFieldPos = a == null || a.Length < 1 ? Usual._NIL : a[0];
             Usual cFileName = a == null || a.Length < 2 ? Usual._NIL : a[1];
             Usual nMode = a == null || a.Length < 3 ? Usual._NIL : a[2];
@@ -1182,27 +1115,23 @@ namespace VulcanRTFuncs
                 Functions.DoError("BLOBEXPORT");
             }
 
-            __return = lRet;
-            return __return;
+            return lRet;
         }
 
         [Vulcan.Internal.ClipperCallingConventionAttribute(new string[] {"nOrdinal", "uRecID", "xNewVal"})]
         public static Usual DBRecordInfo(params Usual[] a)
         {
-            Usual __return;
             Usual nOrdinal = a == null || a.Length < 1 ? Usual._NIL : a[0];
             Usual uRecID = a == null || a.Length < 2 ? Usual._NIL : a[1];
             Usual xNewVal = a == null || a.Length < 3 ? Usual._NIL : a[2];
             // VODBRecordInfo writes its result into xNewVal, so that same value is returned.
             Functions.VODBRecordInfo(((uint)(nOrdinal)), uRecID, ref xNewVal);
-            __return = xNewVal;
-            return __return;
+            return xNewVal;
         }
 
         public static double Exp(double n)
         {
-            double __return = Math.Exp(n);
-            return __return;
+            return Math.Exp(n);
         }
     }
 }
